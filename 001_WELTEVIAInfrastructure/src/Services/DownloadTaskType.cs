@@ -1,0 +1,8 @@
+namespace WELTEVIA.Infrastructure.Services
+{
+    public enum DownloadTaskType
+    {
+        Record,
+        RecordGps
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace WELTEVIA.Infrastructure.Services
+{
+    public interface IPrismWindowClose
+    {
+        bool OnClosing();
+        void OnClosed();
+        event System.Action CloseRequest;
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+using WELTEVIA.Fenrolia;
+
+namespace Platform.HW
+{
+    internal static class ConvertHW
+    {
+        /// <summary>
+        /// Offline and None both map to NetTypes.None, so callers cannot tell an offline device
+        /// from one with no network.
+        /// </summary>
+        public static NetTypes ToNetTypeWELTEVIA(SDKImport.DevNetType nt)
+        {
+            switch (nt)
+            {
+                case SDKImport.DevNetType.Offline:
+                    return NetTypes.None;
+                case SDKImport.DevNetType.None:
+                    return NetTypes.None;
+                case SDKImport.DevNetType.Cable:
+                    return NetTypes.Cable;
+                case SDKImport.DevNetType.Wifi:
+                    return NetTypes.Wifi;
+                case SDKImport.DevNetType.G2:
+                    return NetTypes.G2;
+                case SDKImport.DevNetType.G3:
+                    return NetTypes.G3;
+                case SDKImport.DevNetType.G4:
+                    return NetTypes.G4;
+                case SDKImport.DevNetType.G5:
+                    return NetTypes.G5;
+                case SDKImport.DevNetType.CableG:
+                    return NetTypes.CableG;
+                case SDKImport.DevNetType.WifiG:
+                    return NetTypes.WifiG;
+                // Any SDK value not listed also maps to None.
+                default:
+                    return NetTypes.None;
+            }
+        }
+
+        public static ServerType ToSerTypeWELTEVIA(SDKImport.ServerType serType)
+        {
+            switch (serType)
+            {
+                case SDKImport.ServerType.Media:
+                    return ServerType.MS;
+                case SDKImport.ServerType.Store:
+                    return ServerType.SS;
+                case SDKImport.ServerType.Gateway:
+                    return ServerType.GA;
+                case SDKImport.ServerType.Manager:
+                    return ServerType.MU;
+                case SDKImport.ServerType.DownLoad:
+                    return ServerType.DL;
+                case SDKImport.ServerType.FileServer:
+                    return ServerType.FS;
+                // Unlisted SDK server types map to ServerType.None.
+                default:
+                    return ServerType.None;
+            }
+        }
+
+        /// <summary>
+        /// Relies on platform event codes being the SDK codes shifted by 1000, e.g. SDK value 5
+        /// becomes 1005. Enum.ToObject does not check that the result is a defined EventType
+        /// member.
+        /// </summary>
+        public static EventType ToEventTypeWELTEVIA(Models.EventTypeHW et)
+        {
+            return (EventType)Enum.ToObject(typeof(EventType), (int)et + 1000);
+        }
+    }
+}

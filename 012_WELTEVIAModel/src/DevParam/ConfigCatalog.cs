@@ -1,0 +1,52 @@
+namespace WELTEVIA.Model.DevParam
+{
+    /// <summary>
+    /// Enum values are numbered by position, so insert new members only at the end to keep stored
+    /// numbers valid.
+    /// </summary>
+    public enum ConfigCatalog
+    {
+        /// <summary>
+        /// None and All are not tied to any one settings type.
+        /// </summary>
+        None,
+        All,
+        Account,
+        Clock,
+        DiskAlarm,
+        Display,
+        DST,
+        Encode,
+        GSensor,
+        IOSet,
+        UserDefineSelvero,
+        Base,
+        Language,
+        DialUp,
+        NetLocal,
+        MotionDetect,
+        OSD,
+        Power,
+        ProductInfo,
+        PTZ,
+        Record,
+        RsBase,
+        Server,
+        Speed,
+        Store,
+        Temp,
+        NORRIDOR,
+        Upgrade,
+        USRDF,
+        VersionInfo,
+        VideoLost,
+        VideoOut,
+        Voltage,
+        Wifi,
+        TaiDLT,
+        AiAuth,
+        DMS,
+        ADAS,
+        GpsAngle
+    }
+}

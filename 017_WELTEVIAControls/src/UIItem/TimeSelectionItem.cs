@@ -1,0 +1,50 @@
+using System;
+using WELTEVIA.Infrastructure;
+using VSBase;
+
+namespace WELTEVIA.Controls.UIItem
+{
+    /// <summary>
+    /// Each value's EnumDesc key is looked up in the language texts to build the label.
+    /// </summary>
+    public enum TimeSection
+    {
+        [EnumDesc("strTimeSectionAll")]
+        All,
+        [EnumDesc("strTimeSectionScope")]
+        Scope,
+        [EnumDesc("strTimeSectionDaily")]
+        Daily,
+        [EnumDesc("strTimeSectionWeekly")]
+        Weekly,
+        [EnumDesc("strTimeSectionCustom")]
+        Custom
+    }
+
+    /// <summary>
+    /// Selection entry for a time section, labelled from the enum description key.
+    /// </summary>
+    public class TimeSelectionItem
+    {
+        public string Name
+        {
+            get
+            {
+                try
+                {
+                    string desc = Helper.GetEnumDesc(this.Section);
+                    return Localization.GetLanguageText(desc);
+                }
+                catch (Exception ex)
+                {
+                    return Section.ToString();
+                }
+            }
+        }
+        public TimeSection Section
+        {
+            get; set;
+
+        }
+    }
+}

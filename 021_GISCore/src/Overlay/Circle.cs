@@ -1,0 +1,9 @@
+namespace GISCore.Overlay
+{
+    /// <summary>
+    /// Empty class with no members.
+    /// </summary>
+    class Circle
+    {
+    }
+}
