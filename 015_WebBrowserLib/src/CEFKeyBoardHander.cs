@@ -6,7 +6,7 @@ namespace WebBrowserLib
 {
     public class CEFKeyBoardHander : IKeyboardHandler
     {
-        public bool OnKeyEvent(IWebBrowser chromiumWebBrowser, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode, CefEventFlags modifiers, bool isSystemKey)
+        public bool OnKeyEvent(CefSharp.IWebBrowser chromiumWebBrowser, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode, CefEventFlags modifiers, bool isSystemKey)
         {
             // Reacts only on key release, and only for codes that map to a defined Keys value.
             if (type == KeyType.KeyUp && Enum.IsDefined(typeof(Keys), windowsKeyCode))
@@ -38,7 +38,7 @@ namespace WebBrowserLib
             return false;
         }
 
-        public bool OnPreKeyEvent(IWebBrowser chromiumWebBrowser, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode, CefEventFlags modifiers, bool isSystemKey, ref bool isKeyboardShortcut)
+        public bool OnPreKeyEvent(CefSharp.IWebBrowser chromiumWebBrowser, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode, CefEventFlags modifiers, bool isSystemKey, ref bool isKeyboardShortcut)
         {
             
 
