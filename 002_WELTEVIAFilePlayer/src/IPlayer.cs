@@ -25,7 +25,7 @@ namespace WELTEVIA.FilePlayer
         /// <param name="callback">是否有新数据，即是否首次访问</param>
         /// <param name="recordType"></param>
         /// <returns></returns>
-        Task SearchDirectory(string path, Action<RecordInfo, bool> callback, RecordType recordType = RecordType.None);
+        Task SearchDirectory(string path, Action<RecordInfo, bool> callback, RecordType recordType = RecordType.All);
 
         /// <summary>
         /// 播放录像

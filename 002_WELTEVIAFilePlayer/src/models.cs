@@ -31,4 +31,15 @@ namespace WELTEVIA.FilePlayer
         public int Speed { get; set; }
         public DateTime DateTime { get; set; }
     }
+    /// <summary>
+    /// G-sensor sample read alongside the video: acceleration on the three axes, already divided
+    /// by the sensor's unit; Time ties it to a playback position.
+    /// </summary>
+    public class GSensor
+    {
+        public double X { get; set; }
+        public double Y { get; set; }
+        public double Z { get; set; }
+        public DateTime Time { get; set; }
+    }
 }

@@ -345,11 +345,11 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
 
                         var rect = new RecordInfo()
                         {
-                            AlarmType = Definiens.EventType.Normal,
+                            AlarmType = Fenrolia.EventType.None,
                             FilePath = file.FullName,
                             FileLenght = file.Length,
                             Location = ResourceLocation.Local,
-                            RecordType = RecordType.Schedule,
+                            RecordType = RecordType.Normal,
                             FileNameLocal = file.FullName,
                             DeviceNo = Player.DeviceNoVirtual.ToString()
                         };
@@ -404,7 +404,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                                 rect.Begin = DateTime.Parse("1970-01-01 00:00:00").AddSeconds(double.Parse(fileNameSeg[0]));
                                 rect.End = DateTime.Parse("1970-01-01 00:00:00").AddSeconds(double.Parse(fileNameSeg[1]));
                                 rect.ChannelNum = int.Parse(fileNameSeg[2]);
-                                rect.RecordType = RecordType.Schedule;
+                                rect.RecordType = RecordType.Normal;
                             }
                             else if (fileNameSeg.Length == 5)
                             {
@@ -546,7 +546,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                         {
                             FileName = Path.GetFileName(recordInfo.FilePath),
                             PlayHandle = handle,
-                            RecordInfos = new List<Definiens.Media.RecordInfo>() { recordInfo }
+                            RecordInfos = new List<Fenrolia.Media.RecordInfo>() { recordInfo }
                         });
                     }
 
@@ -733,19 +733,19 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
             // A disk AlarmType of 1 means an alarm recording, and anything else counts as
             // scheduled.
             if (recordType == RecordType.Alarm) rectlist = rectlist.FindAll(r => r.AlarmType == 1);
-            else if (recordType == RecordType.Schedule) rectlist = rectlist.FindAll(r => r.AlarmType != 1);
+            else if (recordType == RecordType.Normal) rectlist = rectlist.FindAll(r => r.AlarmType != 1);
 
             foreach (var item in rectlist)
             {
-                var file = new Definiens.Media.RecordInfo()
+                var file = new Fenrolia.Media.RecordInfo()
                 {
                     ChannelNum = item.ChannelNum,
                     Begin = item.Begin,
                     End = item.End,
                     FilePath = item.FilePath,
                     FileLenght = item.Size,
-                    RecordType = item.AlarmType == 1 ? RecordType.Alarm : RecordType.Schedule,
-                    Location = ResourceLocation.pfs
+                    RecordType = item.AlarmType == 1 ? RecordType.Alarm : RecordType.Normal,
+                    Location = ResourceLocation.Local
                 };
                 callback?.Invoke(file, false);
             }
@@ -849,23 +849,23 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                 PlayRate rt = (PlayRate)rate;
                 switch (rt)
                 {
-                    case PlayRate.MinRate_quarter: r = -6; break;
+                    case PlayRate.Slow16: r = -6; break;
 
-                    case PlayRate.MinRate_threefold: r = -4; break;
+                    case PlayRate.Slow8: r = -4; break;
 
-                    case PlayRate.MinRate_double: r = -3; break;
+                    case PlayRate.Slow4: r = -3; break;
 
-                    case PlayRate.MinRate_Half: r = -1; break;
+                    case PlayRate.Slow2: r = -1; break;
 
                     case PlayRate.Normal: r = 0; break;
 
-                    case PlayRate.MaxRate_Double: r = 1; break;
+                    case PlayRate.Fast2: r = 1; break;
 
-                    case PlayRate.MaxRate_Fourfold: r = 3; break;
+                    case PlayRate.Fast4: r = 3; break;
 
-                    case PlayRate.MaxRate_octuple: r = 4; break;
+                    case PlayRate.Fast8: r = 4; break;
 
-                    case PlayRate.MaxRate_Sixteenfold: r = 6; break;
+                    case PlayRate.Fast16: r = 6; break;
                 }
                 VSBase.Log.Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "设置播放速度", $"AVPLAY_SetPlayRate [rate: {r}]");
                 SDKPlay.AVPLAY_SetPlayRate(handle, r);
@@ -1021,7 +1021,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                 int nConvertType = 0;
                 // Conversion always uses the std disk factory, whatever format the inputs are. The
                 // boolean chooses MP4 output.
-                int nRet = SDKPlay.AVPLAY_OpenConvertEx(_diskFactory.szFactory, files, "0", 1, fileExtensions == FileExtensions.Mp4, nConvertType, strChanStatus, 0, out channelCount, out nStatus, out handle);
+                int nRet = SDKPlay.AVPLAY_OpenConvertEx(_diskFactory.szFactory, files, "0", 1, fileExtensions == FileExtensions.MP4, nConvertType, strChanStatus, 0, out channelCount, out nStatus, out handle);
 
                 if (nRet == 0)
                 {

@@ -291,45 +291,4 @@ namespace WELTEVIA.FilePlayer.NORRIDOR.import
         }
     }
 
-    /// <summary>
-    /// iNum is the count of items at pInfo; their type depends on which search call was made.
-    /// </summary>
-    public delegate void FUNSearchCB(
-            nint pParam,
-            int iNum,
-            nint pInfo);
-
-    public delegate void BFrameCBFun(
-                nint pParam, // 在AVPLAY_SetBFrameCallBack中定义
-                int lHandle,
-                nint pBFrameHead,
-                POINT ptBFrametp);
-
-
-    public delegate void EndCBFun(
-           nint pParam, // 在AVPLAY_SetBFrameCallBack中定义
-           int lHandle,
-           int nFile,
-           int nEventType);
-
-    public delegate void DecCBFun(
-                nint pParam, // 在AVPLAY_SetDecCallBack中定义
-                int lHandle,
-                int nFile,
-                nint pVideoRaw, // OSD 在32位的pBits[2]上叠加颜色
-                nint pAudioRaw);
-
-    public delegate void DisplayCBFun(
-                nint pParam, // 在AVPLAY_SetDisplayCallBack中定义
-                int lHandle,
-                nint pVideoSDraw,
-                nint pAudioRaw);
-    /// <summary>
-    /// During conversion lValue carries the current position, and the end event marks completion.
-    /// </summary>
-    public delegate void ConvertCBFun(
-                nint pParam, // 在AVPLAY_OpenConvertEx中定义
-                int lConvertHandle,
-                int iEventType,
-                int lValue);        // 当iEventType为AVPLAY_CONVERT_MSG_POS时,lValue表示转化当前分秒   当iEventType为AVPLAY_CONVERT_MSG_END时,lValue表示转化结束
 }
