@@ -1517,6 +1517,18 @@ namespace WELTEVIA.Fenrolia
         H_ALARM_EC_HC_GSENSOR = 1214,
         //设备离线报警
         H_HC_ALARM_DEVICE_OFFLINE_VIDEO = 1145,
+        /// <summary>
+        /// 限速器启用（不计入报警）
+        /// </summary>
+        EVENT_SPEED_LIMIT_ENABLE = 1237,
+        /// <summary>
+        /// 限速器停用（不计入报警）
+        /// </summary>
+        EVENT_SPEED_LIMIT_DISABLE = 1238,
+        /// <summary>
+        /// 限速器离线（不计入报警）
+        /// </summary>
+        EVENT_SPEED_LIMIT_OFFLINE = 1239,
     }
 
     /// <summary>

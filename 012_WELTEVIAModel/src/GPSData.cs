@@ -39,7 +39,7 @@ namespace WELTEVIA.Model
         {
             // The default point is tagged BD09 and starts at 0,0. Because the LatLng setter treats
             // 0,0 as a bad fix, IsValid stays false until a real position arrives.
-            LatLng = new LatLng {Coor = CoordinateTypes.BD09};
+            LatLng = new LatLng {Coor = CoordinateTypes.Baidu};
             // Starts empty so the TimeStr getter returns "" until a real time is set.
             TimeStr = "";
         }

@@ -8,7 +8,7 @@ namespace WELTEVIA.Model
     /// </summary>
     public class NetFlowInfo : BaseModel
     {
-        public override ModelTypes ModelType => ModelTypes.NetFlow;
+        public override ModelTypes ModelType => ModelTypes.NetFlowInfo;
         /// <summary>
         /// Kept as a double, unlike the per-network counters below, which are long.
         /// </summary>

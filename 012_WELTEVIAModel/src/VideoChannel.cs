@@ -7,7 +7,7 @@ namespace WELTEVIA.Model
     //视频通道 
     public class VideoChannel : BaseModel
     {
-        public override ModelTypes ModelType => ModelTypes.Channel;
+        public override ModelTypes ModelType => ModelTypes.Camera;
 
         private int _number;
         /// <summary>

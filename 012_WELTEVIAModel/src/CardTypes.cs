@@ -1,0 +1,9 @@
+namespace WELTEVIA.Model
+{
+    /// <summary>
+    /// 卡类型（Card.CardType）
+    /// </summary>
+    public enum CardTypes
+    {
+    }
+}
