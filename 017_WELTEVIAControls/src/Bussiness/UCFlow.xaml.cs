@@ -7,9 +7,7 @@ namespace WELTEVIA.Controls.Bussiness
     using System.Windows.Controls;
     using WELTEVIA.Controls.Base;
     using WELTEVIA.DataCore;
-    using WELTEVIA.DataCore.CM;
     using WELTEVIA.Infrastructure;
-    using WELTEVIA.Infrastructure.Common;
     using WELTEVIA.Infrastructure.LocalParam;
     using WELTEVIA.Infrastructure.Services;
     using WELTEVIA.Model;

@@ -1,16 +1,13 @@
 namespace WELTEVIA.Controls.Bussiness
 {
-    using Prism.Ioc;
     using System;
     using System.ComponentModel.Composition;
     using System.Windows;
     using System.Windows.Controls;
     using WELTEVIA.Infrastructure;
-    using WELTEVIA.Infrastructure.Common;
     using WELTEVIA.Infrastructure.LocalParam;
     using WELTEVIA.Infrastructure.Services;
     using WELTEVIA.Model;
-    using WELTEVIA.Model.Msg;
     using VSBase;
     using VSBase.Log;
 

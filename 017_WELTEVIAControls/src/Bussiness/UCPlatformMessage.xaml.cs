@@ -7,11 +7,9 @@ namespace WELTEVIA.Controls.Bussiness
     using System.Windows.Controls;
     using System.Windows.Navigation;
     using WELTEVIA.Infrastructure;
-    using WELTEVIA.Infrastructure.Common;
     using WELTEVIA.Infrastructure.LocalParam;
     using WELTEVIA.Infrastructure.Services;
     using WELTEVIA.Model;
-    using WELTEVIA.Model.Msg;
     using VSBase;
     using VSBase.Log;
 

@@ -4,7 +4,6 @@ namespace WELTEVIA.Controls.Bussiness
     using System.Windows;
     using System.Windows.Controls;
     using WELTEVIA.DataCore;
-    using WELTEVIA.DataCore.CM;
     using WELTEVIA.Infrastructure;
     using WELTEVIA.Infrastructure.LocalParam;
     using WELTEVIA.Infrastructure.Services;

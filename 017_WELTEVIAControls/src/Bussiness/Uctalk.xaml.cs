@@ -7,11 +7,7 @@ namespace WELTEVIA.Controls.Bussiness
     using System.Windows.Controls;
     using WELTEVIA.Controls.Base;
     using WELTEVIA.DataCore;
-    using WELTEVIA.DataCore.CM;
     using WELTEVIA.Infrastructure;
-    using WELTEVIA.Infrastructure.Common;
-    using WELTEVIA.Infrastructure.Model.Media;
-    using WELTEVIA.Infrastructure.Model.Vehicle;
     using WELTEVIA.Infrastructure.Services;
     using WELTEVIA.Model;
     using VSBase;

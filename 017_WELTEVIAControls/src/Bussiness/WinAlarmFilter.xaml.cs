@@ -7,7 +7,6 @@ namespace WELTEVIA.Controls.Bussiness
     using WELTEVIA.Controls.Base;
     using WELTEVIA.DataCore;
     using WELTEVIA.DataCore.Alarm;
-    using WELTEVIA.Infrastructure.Common;
     using WELTEVIA.Infrastructure.LocalParam;
     using VSBase;
     using VSBase.Log;

@@ -10,9 +10,8 @@ namespace WELTEVIA.Controls.Bussiness
     using WELTEVIA.Controls.Base;
     using WELTEVIA.Controls.TipBox;
     using WELTEVIA.DataCore;
-    using WELTEVIA.DataCore.Event;
     using WELTEVIA.Infrastructure;
-    using WELTEVIA.Infrastructure.Runtime;
+    using static WELTEVIA.Infrastructure.Runtime;
     using WELTEVIA.Infrastructure.Services;
     using WELTEVIA.Model;
     using VSBase;

@@ -17,7 +17,7 @@ namespace WELTEVIA.Controls.Bussiness
     using WELTEVIA.Controls.DeviceTree;
     using WELTEVIA.Controls.TipBox;
     using WELTEVIA.Infrastructure;
-    using WELTEVIA.Infrastructure.Runtime;
+    using static WELTEVIA.Infrastructure.Runtime;
     using WELTEVIA.Infrastructure.Services;
     using VSBase;
     using VSBase.Log;

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
 using WELTEVIA.Model;
-using WELTEVIA.Model.Interface;
 
 namespace WELTEVIA.Controls.Converters
 {

@@ -22,10 +22,10 @@ namespace WELTEVIA.Controls.Converters
                 var status =(SearchUIStatus) value;
                 switch (status)
                 {
-                    case SearchUIStatus.NotStart: 
+                    case SearchUIStatus.None: 
                         return Icons.GetVectorIcon("icon_find");
                     case SearchUIStatus.Searching: 
-                    case SearchUIStatus.Stop: 
+                    case SearchUIStatus.Searched: 
                     return Icons.GetVectorIcon("icon_close");
                 }
                 // Unlisted statuses also get the close icon.

@@ -19,16 +19,11 @@ using System.Windows.Automation.Peers;
 using WELTEVIA.Fenrolia;
 using Microsoft.Practices.ServiceLocation;
 using Prism.Events;
-using WELTEVIA.Infrastructure.Event;
 using WELTEVIA.DataCore;
 using System.Windows.Media.Animation;
-using WELTEVIA.Media;
-using WELTEVIA.Media.HelpClass;
 using System.Windows.Interop;
 using VSBase.Log;
 using VSBase;
-using WELTEVIA.Theme;
-using WELTEVIA.Controls.Views;
 
 
 namespace WELTEVIA.Controls.DeviceTree

@@ -397,7 +397,7 @@ namespace WELTEVIA.Controls.Maps
                 // parsed as CmdFromVehicleInfoBoard.
                 sb.Append($"            <li><img src=\"/vss/js/webgis/baidu/images/camera.png\" onclick=\"onCarControl(\\'{vehicle.ID}\\',{(int)CmdFromVehicleInfoBoard.OpenVideo});\" style=\"cursor: pointer; \" /></li>");
                 sb.Append($"            <li><img src=\"/vss/js/webgis/baidu/images/mic.png\"  onclick=\"onCarControl(\\'{vehicle.ID}\\',{(int)CmdFromVehicleInfoBoard.Talk});\"  style=\"cursor: pointer; \" /></li>");
-                sb.Append($"            <li><img src=\"/vss/js/webgis/baidu/images/listen.png\"  onclick=\"onCarControl(\\'{vehicle.ID}\\',{(int)CmdFromVehicleInfoBoard.Monitor});\"  style=\"cursor: pointer; \" /></li>");
+                sb.Append($"            <li><img src=\"/vss/js/webgis/baidu/images/listen.png\"  onclick=\"onCarControl(\\'{vehicle.ID}\\',{(int)CmdFromVehicleInfoBoard.Listen});\"  style=\"cursor: pointer; \" /></li>");
                 // Record and track playback buttons are added only when the playback permission
                 // equals 1.
                 if (DataEntry.Instance.GetPermission().playback == 1)

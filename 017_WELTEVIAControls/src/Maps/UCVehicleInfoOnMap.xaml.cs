@@ -78,7 +78,7 @@ namespace WELTEVIA.Controls.Maps
             ViewModel.Vehicle = new Vehicle() { ManufactureDate=gPSData.Time};
             // Unlike the live path, no unit text is appended, so the board shows a bare number in
             // playback mode.
-            ViewModel.Mileage = Helper.ConvertSpeedToLocal(Definiens.SpeedUnit.KILOMETER, gPSData.Mileage);
+            ViewModel.Mileage = Helper.ConvertSpeedToLocal(Fenrolia.SpeedUnit.KILOMETER, gPSData.Mileage);
             ViewModel.TimeDesc = gPSData.Time.ToString("yyyy/MM/dd HH:mm:ss");
 
             // This runs without the dispatcher, so callers must already be on the UI thread.
@@ -208,9 +208,9 @@ namespace WELTEVIA.Controls.Maps
                         {
                             switch (Vehicle.Device.Disks[i].Type)
                             {
-                                case Definiens.DiskType.HD:
+                                case Fenrolia.DiskType.HD:
                                     break;
-                                case Definiens.DiskType.SD:
+                                case Fenrolia.DiskType.SD:
                                     if (i == 0)
                                     {
                                         Disk1IconFont = Application.Current.Resources["iconf_sdCard"].ToString();
@@ -220,9 +220,9 @@ namespace WELTEVIA.Controls.Maps
                                         Disk2IconFont = Application.Current.Resources["iconf_sdCard"].ToString();
                                     }
                                     break;
-                                case Definiens.DiskType.RAID1:
+                                case Fenrolia.DiskType.RAID1:
                                     break;
-                                case Definiens.DiskType.RAID5:
+                                case Fenrolia.DiskType.RAID5:
                                     break;
                             }
 
@@ -235,8 +235,8 @@ namespace WELTEVIA.Controls.Maps
                         DeviceDesc = string.Format("{0}({1})", value.Device.DeviceNo, value.Device.DeviceType.ToString());
                         // Mileage is converted from kilometres with the same helper that is used
                         // for speed, and the unit text comes from the configured GIS speed unit.
-                        Mileage = $"{Helper.ConvertSpeedToLocal(Definiens.SpeedUnit.KILOMETER, value.Device.GPS.Mileage)}{Helper.GetMilageUnitText(LocalParamManager.Config.GIS.SpeedUnit)}";
-                        NetTypeDesc = this.GetLangText(VSBase.Helper.GetEnumDesc<Definiens.NetTypes>(value.Device.NetType));
+                        Mileage = $"{Helper.ConvertSpeedToLocal(Fenrolia.SpeedUnit.KILOMETER, value.Device.GPS.Mileage)}{Helper.GetMilageUnitText(LocalParamManager.Config.GIS.SpeedUnit)}";
+                        NetTypeDesc = this.GetLangText(VSBase.Helper.GetEnumDesc<Fenrolia.NetTypes>(value.Device.NetType));
                         AlarmDesc = Helper.GetVehicleAlarmDesc(value);
                         AlarmDesc = string.IsNullOrWhiteSpace(AlarmDesc) ? null : AlarmDesc;
                         TimeDesc = value.Device.GPS.Time.ToString("yyyy/MM/dd HH:mm:ss");
@@ -551,9 +551,9 @@ namespace WELTEVIA.Controls.Maps
 
                 // Throws if no vehicle has been set; the catch logs it, and navigation is then
                 // skipped.
-                moduleManager.NavigateToModule(Definiens.ModuleTypes.PLAYBACK, new PlaybackModuleNavigateArgs() {
+                moduleManager.NavigateToModule(Fenrolia.ModuleTypes.PLAYBACK, new PlaybackModuleNavigateArgs() {
                     Device = this.Vehicle.Device,
-                    QueryType= Definiens.PlaybackQueryType.RECORD
+                    QueryType= Fenrolia.PlaybackQueryType.RECORD
                 });
             }
             catch (Exception exp)
@@ -573,10 +573,10 @@ namespace WELTEVIA.Controls.Maps
                 if (moduleManager == null)
                     return;
 
-                moduleManager.NavigateToModule(Definiens.ModuleTypes.PLAYBACK, new PlaybackModuleNavigateArgs()
+                moduleManager.NavigateToModule(Fenrolia.ModuleTypes.PLAYBACK, new PlaybackModuleNavigateArgs()
                 {
                     Device = this.Vehicle.Device,
-                    QueryType = Definiens.PlaybackQueryType.GPS
+                    QueryType = Fenrolia.PlaybackQueryType.GPS
                 });
             }
             catch (Exception exp)

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using WELTEVIA.Controls.Base;
-using WELTEVIA.Infrastructure.Runtime;
+using static WELTEVIA.Infrastructure.Runtime;
 using VSBase;
 using VSBase.Log;
 

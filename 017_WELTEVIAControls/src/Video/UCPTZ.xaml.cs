@@ -330,7 +330,7 @@ namespace WELTEVIA.Controls.Video
             {
                 if (!CanControl()) return;
                 Base.SwitchButton button = sender as Base.SwitchButton;
-                PTZCommand action = button.IsOn ? PTZCommand.WiperStart : PTZCommand.WiperStop;
+                PTZCommand action = button.IsOn ? PTZCommand.WiperOn : PTZCommand.WiperOff;
                 _mediaService.PTZControl(
                     LiveVideoHandle, action, PTZSpeed.ToString(),
                     PresetSelected == null ? "0" : PresetSelected.Number.ToString(),
@@ -351,7 +351,7 @@ namespace WELTEVIA.Controls.Video
             {
                 if (!CanControl()) return;
                 Base.SwitchButton button = sender as Base.SwitchButton;
-                PTZCommand action = button.IsOn ? PTZCommand.CruiseRun : PTZCommand.CruiseStopped;
+                PTZCommand action = button.IsOn ? PTZCommand.CruiseOn : PTZCommand.CruiseOFF;
                 _mediaService.PTZControl(
                     LiveVideoHandle, action, PTZSpeed.ToString(),
                     PresetSelected == null ? "0" : PresetSelected.Number.ToString(),
@@ -370,7 +370,7 @@ namespace WELTEVIA.Controls.Video
             try
             {
                 if (!CanControl()) return;
-                PTZCommand action = PTZCommand.PresetCall;
+                PTZCommand action = PTZCommand.PresetGo;
                 if (PresetSelected != null)
                 {
                     _presetIndex = PresetSelected.Number - 1;

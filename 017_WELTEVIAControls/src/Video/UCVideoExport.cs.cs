@@ -12,7 +12,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
 using WELTEVIA.Controls.Models;
-using WELTEVIA.Controls.Resources;
 using WELTEVIA.Controls.TipBox;
 using WELTEVIA.DataCore;
 using WELTEVIA.Fenrolia;
@@ -418,7 +417,7 @@ namespace WELTEVIA.Controls.Video
         {
             FolderBrowserDialog dialog = new FolderBrowserDialog();
             dialog.Description = this.GetLangText("strSelectRecordExportStorePath");
-            if (dialog.ShowDialog() == DialogResult.OK)
+            if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 // A blank selection is ignored so that the stored export path is not overwritten
                 // with an empty value.

@@ -2,13 +2,11 @@ using System.ComponentModel.Composition;
 using WELTEVIA.Model;
 using WELTEVIA.Infrastructure;
 
-using WELTEVIA.Fenrolia.ResourceEx;
 using WELTEVIA.Infrastructure.LocalParam;
 using WELTEVIA.Controls.TipBox;
 using WELTEVIA.Fenrolia.Media;
 using Prism.Regions;
 using WELTEVIA.Controls.Models;
-using WELTEVIA.Infrastructure.Drag;
 using System.Windows;
 
 namespace WELTEVIA.Controls.Video

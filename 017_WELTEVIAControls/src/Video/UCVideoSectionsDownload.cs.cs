@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;
 using WELTEVIA.Controls.Models;
-using WELTEVIA.Controls.Resources;
 using WELTEVIA.Controls.TipBox;
 using WELTEVIA.DataCore;
 using WELTEVIA.Fenrolia;

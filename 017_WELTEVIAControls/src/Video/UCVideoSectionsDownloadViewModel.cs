@@ -494,7 +494,7 @@ namespace WELTEVIA.Controls.Video
         {
             try
             {
-                var sections = navigationContext.Parameters["records"] as List<Definiens.Media.RecordInfo>;
+                var sections = navigationContext.Parameters["records"] as List<Fenrolia.Media.RecordInfo>;
                 var device = navigationContext.Parameters["device"] as WELTEVIA.Model.Device;
                 var location = navigationContext.Parameters["location"];
                 var channelsDesc = navigationContext.Parameters["ChannelsDescSelected"] as string;

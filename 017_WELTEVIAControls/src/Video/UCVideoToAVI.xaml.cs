@@ -3,7 +3,7 @@ using Prism.Mvvm;
 using Prism.Regions;
 using System.Windows;
 using System.ComponentModel.Composition;
-using WELTEVIA.Infrastructure.Runtime;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Infrastructure.Services;
 using WELTEVIA.Model;
 

@@ -1785,7 +1785,7 @@ namespace WELTEVIA.Controls.Video
                     UpdateTimerTip(Localization.GetLanguageText("msgParamsInvalid"));
                     return;
                 }
-                if (camera.DVR.State == Definiens.DeviceStates.Offline)
+                if (camera.DVR.State == Fenrolia.DeviceStates.Offline)
                 {
                     UpdateTimerTip(this.GetLangText("msgDeviceOffline"));
                     return;

@@ -1,0 +1,23 @@
+using System;
+using System.Windows;
+
+namespace WELTEVIA.Controls.WindowService
+{
+    /// <summary>
+    /// 区域激活行为用来承载视图的窗口
+    /// </summary>
+    public interface IPrismWindow
+    {
+        event EventHandler Closed;
+
+        object Content { get; set; }
+
+        object Owner { get; set; }
+
+        Style Style { get; set; }
+
+        void Show();
+
+        void Close();
+    }
+}
