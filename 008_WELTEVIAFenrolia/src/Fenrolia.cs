@@ -1043,6 +1043,16 @@ namespace WELTEVIA.Fenrolia
         DispatchTaskFinished = 5030,
 
         /// <summary>
+        /// 客户端与服务器断开连接
+        /// </summary>
+        DisConnect = 5031,
+
+        /// <summary>
+        /// 客户端重连服务器成功
+        /// </summary>
+        ClientReconnectOk = 5032,
+
+        /// <summary>
         /// H9视频文件上传完成
         /// </summary>
         VideoFileUplaodFinished = 10000,

@@ -75,7 +75,7 @@ namespace WELTEVIA.DataCore
                             // State changes are posted to the UI dispatcher because the event can
                             // arrive on a non-UI thread and State may be bound to the UI.
                             VSBase.AppDispatcher.BeginInvoke(new Action(
-                                () => { e.Info.Device.State = DeviceStates.Default; })
+                                () => { e.Info.Device.State = DeviceStates.Unknown; })
                             );
                         }
                     }
@@ -84,7 +84,7 @@ namespace WELTEVIA.DataCore
                         if (e.Info.Device != null)
                         {
                             VSBase.AppDispatcher.BeginInvoke(new Action(
-                                () => { e.Info.Device.State = DeviceStates.Connect; })
+                                () => { e.Info.Device.State = DeviceStates.Online; })
                             );
                         }
                     }
@@ -97,7 +97,7 @@ namespace WELTEVIA.DataCore
 
         public Dictionary<int, string> CustomAlarm { get; set; }
 
-        public List<DefaultMapDto.DefaultLocation_OilVolume> OilVolume { get; set; }
+        public List<WELTEVIA.Model.Dto.DefaultMapDto.DefaultLocation_OilVolume> OilVolume { get; set; }
 
         #region 前置方法
         /// <summary>
@@ -105,17 +105,17 @@ namespace WELTEVIA.DataCore
         /// media plugin.
         /// </summary>
         public Tuple<ErrorCodes, string> Login(string addr, int port, string uid, string pwd,
-            DeviceBrands pluginType, bool isPlayer = false, Cultures cultures = Cultures.Chinese)
+            DeviceBrands pluginType, bool isPlayer = false, Cultures cultures = Cultures.zh_CN)
         {
             try
             {
                 // Defalt means try WELTEVIA_VBD first and, if that fails, WELTEVIA_ClientSmall_4;
                 // player mode cannot use it.
-                bool isDef = pluginType == DeviceBrands.Defalt;
+                bool isDef = pluginType == DeviceBrands.Unknown;
                 if (isDef && isPlayer)
                     return Tuple.Create(ErrorCodes.UnSupport, (string)null);
                 if (isDef)
-                    pluginType = DeviceBrands.WELTEVIA_VBD;
+                    pluginType = DeviceBrands.Selvero;
                 var plugin = Plugins.Find(p => p.Metadata.Provider == pluginType);
                 if (plugin == null)
                     return Tuple.Create(ErrorCodes.PluginNotFound, (string)null);
@@ -144,7 +144,7 @@ namespace WELTEVIA.DataCore
                 // Fallback runs only for Defalt and only once, because the retry passes a concrete
                 // brand and drops the culture argument.
                 if (isDef)
-                    return Login(addr, port, uid, pwd, DeviceBrands.WELTEVIA_ClientSmall_4, false);
+                    return Login(addr, port, uid, pwd, DeviceBrands.NORRIDOR, false);
                 return Tuple.Create(reti, (string)null);
             }
             catch (Exception e)

@@ -6,5 +6,5 @@ namespace WELTEVIA.DataCore.Media
     /// </summary>
     public delegate void VideoDecodingCallback(int playHandle, FrameInfo frameInfo, System.IntPtr data, int len); //解码后数据回调
     public delegate void RecordVideoPlayCallback(int playHandle, System.DateTime playTime, System.DateTime startTime, System.DateTime endTime);  //回放时间回调
-    public delegate void RecordQueryCallback(string devID, Definiens.Media.RecordInfo record, Definiens.PlaybackQueryType queryType, ErrorCodes ec);// 查询回调  
+    public delegate void RecordQueryCallback(string devID, WELTEVIA.Fenrolia.Media.RecordInfo record, WELTEVIA.Fenrolia.PlaybackQueryType queryType, ErrorCodes ec);// 查询回调  
 }

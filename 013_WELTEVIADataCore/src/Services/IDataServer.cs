@@ -392,7 +392,7 @@ namespace WELTEVIA.DataCore.Services
         /// 获取MapKey
         /// </summary>
         /// <returns></returns>
-        List<DefaultMapDto.ListItem> getSeletctMapKey();
+        List<WELTEVIA.Model.Dto.DefaultMapDto.ListItem> getSeletctMapKey();
 
         /// <summary>
         /// 获取缺省视角点位和缩放因子

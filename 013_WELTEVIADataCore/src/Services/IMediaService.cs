@@ -62,7 +62,7 @@ namespace WELTEVIA.DataCore.Services
 		/// <param name="ctrlHandle">播放窗体句柄</param>
 		/// <param name="streamType"></param>
 		/// <returns></returns>
-		ErrorCodes StartLiveVideo(out int playHandle, Model.VideoChannel cam, IntPtr ctrlHandle,BitStreamTypes streamType = BitStreamTypes.Smooth);
+		ErrorCodes StartLiveVideo(out int playHandle, Model.VideoChannel cam, IntPtr ctrlHandle,BitStreamTypes streamType = BitStreamTypes.Sub);
 
 		/// <summary>
 		///     开始录制
@@ -84,7 +84,7 @@ namespace WELTEVIA.DataCore.Services
 		/// <param name="ctrlHandle">播放窗体句柄</param>
 		/// <returns></returns>
 		ErrorCodes StartLiveVideo(out int playHandle, Model.VideoChannel cam, IntPtr ctrlHandle, VideoStreamMode streamMode,
-			BitStreamTypes streamType = BitStreamTypes.Smooth);
+			BitStreamTypes streamType = BitStreamTypes.Sub);
 
 		/// <summary>
 		///     播视频声音
