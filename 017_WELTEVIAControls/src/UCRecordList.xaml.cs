@@ -113,11 +113,11 @@ namespace WELTEVIA.Controls
                 try
                 {
                     string t_channel = Localization.GetLanguageText("strChannel");
-                    string recordTimer = Localization.GetLanguageText(Helper.GetEnumDesc(RecordType.RecordTimer));
-                    string recordAlarm = Localization.GetLanguageText(Helper.GetEnumDesc(RecordType.RecordAlarm));
+                    string recordTimer = Localization.GetLanguageText(Helper.GetEnumDesc(RecordType.Normal));
+                    string recordAlarm = Localization.GetLanguageText(Helper.GetEnumDesc(RecordType.Alarm));
                     RecordInfo = rd;
                     FilePath = rd.FilePath;
-                    FileStatus = rd.RecordType == RecordType.RecordAlarm ? recordAlarm : recordTimer;
+                    FileStatus = rd.RecordType == RecordType.Alarm ? recordAlarm : recordTimer;
                     // Records with no alarm type show an empty string instead of a localized event
                     // name.
                     AlarmTypeString = rd.AlarmType == EventType.None ? "" : "".GetLangText("EventType_" + rd.AlarmType.ToString());

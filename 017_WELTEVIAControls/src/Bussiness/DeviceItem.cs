@@ -103,7 +103,7 @@ namespace WELTEVIA.Controls.Bussiness
                         return Brushes.OrangeRed;
                     }
                 }
-            } else if (model.ModelType == WELTEVIA.Fenrolia.ModelTypes.VideoChannel)
+            } else if (model.ModelType == WELTEVIA.Fenrolia.ModelTypes.Camera)
             {
                 // A model tagged as a video channel is assumed to be a VideoChannel instance. The
                 // result is not null-checked before reading DVR.
@@ -126,7 +126,7 @@ namespace WELTEVIA.Controls.Bussiness
 
             switch (dev.State)
             {
-                case WELTEVIA.Fenrolia.DeviceStates.Normal:
+                case WELTEVIA.Fenrolia.DeviceStates.Online:
                     return normal;
                 case WELTEVIA.Fenrolia.DeviceStates.Online:
                     return online;

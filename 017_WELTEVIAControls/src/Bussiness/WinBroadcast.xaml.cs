@@ -44,7 +44,7 @@ namespace WELTEVIA.Controls.Bussiness
                     // removed.
                     _audioService.AudioModeChanged += (d) =>
                     {
-                        if (_audioService.Mode == AudioMode.Phone)
+                        if (_audioService.Mode == AudioMode.Broadcast)
                         {
                             ViewModel.Description = this.GetLangText("strBroadcasting");
                             ViewModel.Running = true;
@@ -57,7 +57,7 @@ namespace WELTEVIA.Controls.Bussiness
                     };
                     // Shows the current mode immediately, since the change event only fires on
                     // later transitions.
-                    if (_audioService.Mode == AudioMode.Phone)
+                    if (_audioService.Mode == AudioMode.Broadcast)
                     {
                         ViewModel.Description = this.GetLangText("strBroadcasting");
                         ViewModel.Running = true;
@@ -101,7 +101,7 @@ namespace WELTEVIA.Controls.Bussiness
                     // audio running in the background instead.
                     if (_isMinToTitle == false)
                     {
-                        if (_audioService != null && _audioService.Mode == AudioMode.Phone)
+                        if (_audioService != null && _audioService.Mode == AudioMode.Broadcast)
                         {
                             _audioService.Stop();
                         }
@@ -166,7 +166,7 @@ namespace WELTEVIA.Controls.Bussiness
                 }
                 if (_audioService != null)
                 {
-                    if (_audioService.Mode == AudioMode.Phone)
+                    if (_audioService.Mode == AudioMode.Broadcast)
                     {
                         // Stopping re-enables the tree and starting disables it, so the device
                         // selection cannot change during a broadcast.

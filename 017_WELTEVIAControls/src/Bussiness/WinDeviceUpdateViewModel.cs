@@ -62,21 +62,21 @@ namespace WELTEVIA.Controls.Bussiness
                         {
                             // Finished and UploadFailed both reset Handle to -1 and re-enable the
                             // start button, so a new upgrade can be started.
-                            case DeviceUpgradeProcess.Finished:
+                            case DeviceUpgradeProcess.UpgradeSuccess:
                                 //升级成功
                                 UpdateProgress = 100;
                                 ProgressText = this.GetLangText("strUpgradeSuccess");
                                 Handle = -1;
                                 IsUpgradingEnable = true;
                                 break;
-                            case DeviceUpgradeProcess.StartUpgrade:
+                            case DeviceUpgradeProcess.Upgrading:
                                 //升级进度
                                 UpdateProgress = e.Progress;
                                 // e.Progress is shown as a percentage. For example, 42 gives the
                                 // upgrading text followed by "42 %".
                                 ProgressText = this.GetLangText("strUpgrading") + " " + e.Progress + @" % ";
                                 break;
-                            case DeviceUpgradeProcess.UploadFailed:
+                            case DeviceUpgradeProcess.FileUploadFailed:
                                 //升级失败
                                 ProgressText = this.GetLangText("strUpgradeFailed") + @":" + e.ErrorInfo;
                                 IsUpgradingEnable = true;
@@ -136,7 +136,7 @@ namespace WELTEVIA.Controls.Bussiness
             // is the only place in the constructor that enables upgrading.
             Task.Factory.StartNew(() =>
             {
-                var cfg = DataEntry.Instance.DataService.GetDeviceConfigAsync(Device, ConfigCatalog.ORDINARY_DVR_VERSION, (d, cfg1) =>
+                var cfg = DataEntry.Instance.DataService.GetDeviceConfigAsync(Device, ConfigCatalog.VersionInfo, (d, cfg1) =>
                 {
                     var cfgVer = cfg1 as ConfigRoot;
                     if (cfgVer != null)
@@ -273,7 +273,7 @@ namespace WELTEVIA.Controls.Bussiness
                     ScreenTips.ShowTimingTip(this.GetLangText("strHasChinese"));
                     return;
                 }
-                if (Device.State == DeviceStates.OffLine)
+                if (Device.State == DeviceStates.Offline)
                 {
                     //设备不在线
                     ScreenTips.ShowTimingTip(this.GetLangText("msgDeviceOffline"));

@@ -38,7 +38,7 @@ namespace WELTEVIA.Controls.Converters
         {
             switch (state)
             {
-                case DeviceStates.Normal:
+                case DeviceStates.Online:
                     return normal;
                 case DeviceStates.Online:
                     return online;

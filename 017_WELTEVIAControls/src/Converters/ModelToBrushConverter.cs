@@ -34,7 +34,7 @@ namespace WELTEVIA.Controls.Converters
                     }
                 }
             }
-            else if (m.ModelType==ModelTypes.VideoChannel)
+            else if (m.ModelType==ModelTypes.Camera)
             {
                 VideoChannel ch = m as VideoChannel;
                 return GetBrushByDevice(ch.DVR);
@@ -49,7 +49,7 @@ namespace WELTEVIA.Controls.Converters
             if (dev == null) return offline;
             switch (dev.State)
             {
-                case DeviceStates.Normal:
+                case DeviceStates.Online:
                     return normal;
                 case DeviceStates.Online:
                     return online;

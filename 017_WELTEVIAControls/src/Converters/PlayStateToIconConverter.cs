@@ -18,10 +18,10 @@ namespace WELTEVIA.Controls.Converters
             var v = (PlayStatus)value;
             switch (v)
             { 
-                case PlayStatus.Waiting:
+                case PlayStatus.BeforePlay:
                     // Returns null if the resource is missing or is not a VisualBrush.
                     return Application.Current.Resources["icon_play"] as VisualBrush;
-                case PlayStatus.Play:
+                case PlayStatus.Playing:
                     return Application.Current.Resources["icon_play"] as VisualBrush;
                 case PlayStatus.Pause:
                     return Application.Current.Resources["icon_pause"] as VisualBrush;
@@ -32,7 +32,7 @@ namespace WELTEVIA.Controls.Converters
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // Any back-conversion yields Waiting regardless of the incoming value.
-            return PlayStatus.Waiting;
+            return PlayStatus.BeforePlay;
         }
     }
 }

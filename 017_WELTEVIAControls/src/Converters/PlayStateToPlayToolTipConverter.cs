@@ -18,9 +18,9 @@ namespace WELTEVIA.Controls.Converters
             var v = (PlayStatus)value;
             switch (v)
             {
-                case PlayStatus.Waiting:
+                case PlayStatus.BeforePlay:
                     return this.GetLangText("strPlay");
-                case PlayStatus.Play:
+                case PlayStatus.Playing:
                     return this.GetLangText("strPlay");
                 case PlayStatus.Pause:
                     return this.GetLangText("strPause");

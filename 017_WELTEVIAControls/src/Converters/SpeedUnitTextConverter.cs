@@ -35,11 +35,11 @@ namespace WELTEVIA.Controls.Converters
             // Reverses by comparing against the current-language strings, so text from another
             // language will not match.
             string str = value.ToString();
-            if (str == Localization.GetLanguageText("strSpeedUnitKM")) return SpeedUnit.Kilometers;
-            else if (str == Localization.GetLanguageText("strSpeedUnitMile")) return SpeedUnit.Miles;
-            else if (str == Localization.GetLanguageText("strSpeedUnitNauticalMile")) return SpeedUnit.NauticalMiles;
+            if (str == Localization.GetLanguageText("strSpeedUnitKM")) return SpeedUnit.KM;
+            else if (str == Localization.GetLanguageText("strSpeedUnitMile")) return SpeedUnit.Mile;
+            else if (str == Localization.GetLanguageText("strSpeedUnitNauticalMile")) return SpeedUnit.NauticalMile;
             // Unrecognised text maps to Kilometers.
-            return SpeedUnit.Kilometers;
+            return SpeedUnit.KM;
         }
     }
 }

@@ -16,7 +16,7 @@ namespace WELTEVIA.Controls.DeviceTree
     {
         int _count = 0;
         ModelTypes _modelTypes;
-        NetTypes _netTypes = NetTypes.UNKNOWN;
+        NetTypes _netTypes = NetTypes.Unknown;
         string _text;
         string _id = null;
         string icon;
@@ -64,14 +64,14 @@ namespace WELTEVIA.Controls.DeviceTree
                 counter.Sum = 0;
                 // Only channel groups count channels. Any other node returns 0 and leaves _count
                 // unchanged.
-                if (this.ModelTypes != ModelTypes.VIDEOCHANNELGROUP) return counter.Sum;
+                if (this.ModelTypes != ModelTypes.Device) return counter.Sum;
                 // Counting only direct VIDEOCHANNEL children here resets _count, so the total
                 // restarts on every read of OnLineCount. CountDescendants then adds nested groups
                 // to it, so Count is only current after OnLineCount has been read.
-                this._count = Children.Count(d => d.ModelTypes == ModelTypes.VIDEOCHANNEL);
+                this._count = Children.Count(d => d.ModelTypes == ModelTypes.Camera);
                 // A channel counts as online when its NetTypes is anything other than UNKNOWN.
-                counter.Sum = Children.Count(d => d.ModelTypes == ModelTypes.VIDEOCHANNEL && (d.NetTypes) != NetTypes.UNKNOWN);
-                var nex = Children.Where(d => d.ModelTypes == ModelTypes.VIDEOCHANNELGROUP);
+                counter.Sum = Children.Count(d => d.ModelTypes == ModelTypes.Camera && (d.NetTypes) != NetTypes.Unknown);
+                var nex = Children.Where(d => d.ModelTypes == ModelTypes.Device);
                 CountDescendants(nex, ref counter);
                 return counter.Sum;
             }
@@ -133,7 +133,7 @@ namespace WELTEVIA.Controls.DeviceTree
         {
             get
             {
-                if (this.ModelTypes != ModelTypes.VIDEOCHANNELGROUP) return "";
+                if (this.ModelTypes != ModelTypes.Device) return "";
                 // OnLineCount is read before Count on purpose: the OnLineCount getter rebuilds
                 // _count. Swapping the two arguments would show the previous total. Example: 3 of
                 // 5 channels online gives "[3/5]".
@@ -272,7 +272,7 @@ namespace WELTEVIA.Controls.DeviceTree
                     // Only a definite true or false goes down to the children. The indeterminate
                     // state (null) is left on the group alone. Each child's setter raises its own
                     // events and cascades further if that child is itself a group.
-                    if (value != null && this.ModelTypes == ModelTypes.VIDEOCHANNELGROUP)
+                    if (value != null && this.ModelTypes == ModelTypes.Device)
                     {
                         foreach (var c in Children)
                             c.IsChecked = value;
@@ -353,7 +353,7 @@ namespace WELTEVIA.Controls.DeviceTree
         Brush GetBrushOfModel(BaseModel model)
         {
             if (model == null) return Brushes.Silver;
-            if (model.ModelType == ModelTypes.VEHICLE)
+            if (model.ModelType == ModelTypes.Vehicle)
             {
                 Vehicle vc = model as Vehicle;
                 if (vc != null)
@@ -365,11 +365,11 @@ namespace WELTEVIA.Controls.DeviceTree
                     return Brushes.OrangeRed;
                 }
             }
-            else if (model.ModelType == ModelTypes.DEVICE)
+            else if (model.ModelType == ModelTypes.Device)
             {
                 return GetBrushByDevice(model as Device);
             }
-            else if (model.ModelType == ModelTypes.NETVIDEOCHANNEL)
+            else if (model.ModelType == ModelTypes.Camera)
             {
                 // The casts below use "as" with no null check, so they rely on ModelType agreeing
                 // with the object's real type.
@@ -386,7 +386,7 @@ namespace WELTEVIA.Controls.DeviceTree
                     return Application.Current.Resources["OnlineBrush"] as Brush;
                 }
             }
-            else if (model.ModelType == ModelTypes.EVENTINFO)
+            else if (model.ModelType == ModelTypes.EventInfo)
             {
                 EventInfo eventInfo = model as EventInfo;
                 if (eventInfo.Handled)
@@ -404,7 +404,7 @@ namespace WELTEVIA.Controls.DeviceTree
         Brush GetBrushByDevice(Device dev)
         {
             if (dev == null) return Application.Current.Resources["OfflineBrush"] as Brush;
-            if (dev.State == DeviceStates.Alarming)
+            if (dev.State == DeviceStates.Alarm)
             {
                 return Application.Current.Resources["AlarmBrush"] as Brush;
             }
@@ -441,9 +441,9 @@ namespace WELTEVIA.Controls.DeviceTree
             {
                 if (node.Children.Count > 0)
                 {
-                    this._count += node.Children.Count(d => d.ModelTypes == ModelTypes.VIDEOCHANNEL);
-                    counter.Sum += node.Children.Count(d => d.ModelTypes == ModelTypes.VIDEOCHANNEL && (d.NetTypes) != NetTypes.UNKNOWN);
-                    CountDescendants(node.Children.Where(c => c.ModelTypes == ModelTypes.VIDEOCHANNELGROUP), ref counter);
+                    this._count += node.Children.Count(d => d.ModelTypes == ModelTypes.Camera);
+                    counter.Sum += node.Children.Count(d => d.ModelTypes == ModelTypes.Camera && (d.NetTypes) != NetTypes.Unknown);
+                    CountDescendants(node.Children.Where(c => c.ModelTypes == ModelTypes.Device), ref counter);
                 }
             }
         }

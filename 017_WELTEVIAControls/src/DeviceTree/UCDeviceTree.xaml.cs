@@ -247,7 +247,7 @@ namespace WELTEVIA.Controls.DeviceTree
                 return;
             // A context menu is attached on demand only to nodes that are not Inside and have none
             // yet: Video nodes get ChannelContextMenu and Vehicle nodes get VehicleContextMenu.
-            if (i.ContextMenu == null && xx.NetTypes != NetTypeEnum.Inside && (( xx.ModelTypes) == ModelTypes.Video))
+            if (i.ContextMenu == null && xx.NetTypes != NetTypeEnum.Inside && (( xx.ModelTypes) == ModelTypes.Camera))
                 i.ContextMenu = ChannelContextMenu;
             else if (i.ContextMenu == null && xx.NetTypes != NetTypeEnum.Inside && xx.ModelTypes == ModelTypes.Vehicle)
                 i.ContextMenu = VehicleContextMenu;
@@ -315,7 +315,7 @@ namespace WELTEVIA.Controls.DeviceTree
                     {
                         tvi.IsSelected = true;
 
-                        if (tn.ModelTypes == ModelTypes.Group)
+                        if (tn.ModelTypes == ModelTypes.Fleet)
                         {
                             e.Handled = true;
                             return;
@@ -344,7 +344,7 @@ namespace WELTEVIA.Controls.DeviceTree
                 // VehicleNodeDragable, which tests ModelTypes.Device.
                 if (tn == null)
                     return;
-                else if (!FleetNodeDragable && tn.ModelTypes == ModelTypes.Group)
+                else if (!FleetNodeDragable && tn.ModelTypes == ModelTypes.Fleet)
                 {
                     return;
                 }
@@ -352,7 +352,7 @@ namespace WELTEVIA.Controls.DeviceTree
                 {
                     return;
                 }
-                else if (!ChannelNodeDragable && tn.ModelTypes == ModelTypes.Video)
+                else if (!ChannelNodeDragable && tn.ModelTypes == ModelTypes.Camera)
                 {
                     return;
                 }
@@ -516,7 +516,7 @@ namespace WELTEVIA.Controls.DeviceTree
                 if (child.Children != null && child.Children.Count > 0)
                 {
                     indexs.Add(i);
-                    if (child.ModelTypes == ModelTypes.Group)
+                    if (child.ModelTypes == ModelTypes.Fleet)
                     {
                         if (RecursionContainPathNode(child.Children, target, ref indexs, ref treeNode))
                         {
@@ -897,7 +897,7 @@ namespace WELTEVIA.Controls.DeviceTree
                             // brought into view.
                             vsp.BringIntoView(i);
                             subContainer = (TreeViewItem)container.ItemContainerGenerator.ContainerFromIndex(i);
-                            if ((subContainer.DataContext as TreeNode).ModelTypes == ModelTypes.Video)
+                            if ((subContainer.DataContext as TreeNode).ModelTypes == ModelTypes.Camera)
                             {
                                 break;
                             }

@@ -205,8 +205,8 @@ namespace WELTEVIA.Controls.DeviceTree
                 if (node == null)
                     return;
                 var IconColor = "#afb5bc";
-                var netTypes = NetTypes.None;
-                if (args.Dev.NetType != NetTypes.None)
+                var netTypes = NetTypes.Unknown;
+                if (args.Dev.NetType != NetTypes.Unknown)
                 {
                     IconColor = "#1ccd19";
                     netTypes = args.Dev.NetType;
@@ -290,12 +290,12 @@ namespace WELTEVIA.Controls.DeviceTree
                     var child = node.Children[i];
                     // A location update marks every channel with live video as reachable on all
                     // three network types, whatever the device reports.
-                    child.NetTypes = NetTypes.WiFi | NetTypes.Lte | NetTypes.Lan;
+                    child.NetTypes = NetTypes.Wifi | NetTypes.G4 | NetTypes.Wire;
                     child.IconColor = "#1ccd19";
                     if (args.Device.Channels[i].VideoLost)
                     {
                         child.IconColor = "#afb5bc";
-                        child.NetTypes = NetTypes.None;
+                        child.NetTypes = NetTypes.Unknown;
                     }
                 }
             });
@@ -432,7 +432,7 @@ namespace WELTEVIA.Controls.DeviceTree
                     });
                     switch (state)
                     {
-                        case GlobalSearchError.None:
+                        case GlobalSearchError.Success:
                             break;
                         case GlobalSearchError.ManagersEmpty:
                             break;
@@ -535,7 +535,7 @@ namespace WELTEVIA.Controls.DeviceTree
                 if (SearchUIDeviceStatus == SearchUIDeviceStatus.All)
                     vehicles = DataEntry.Instance.GetAll<Vehicle>().FindAll(v => v.Fleet == fleet);
                 else
-                    vehicles = DataEntry.Instance.GetAll<Vehicle>().FindAll(v => v.Fleet == fleet && v.Device.State != DeviceStates.Offline && v.Device.State != DeviceStates.None);
+                    vehicles = DataEntry.Instance.GetAll<Vehicle>().FindAll(v => v.Fleet == fleet && v.Device.State != DeviceStates.Offline && v.Device.State != DeviceStates.Unknown);
 
                 foreach (Vehicle item in vehicles)
                 {
@@ -651,7 +651,7 @@ namespace WELTEVIA.Controls.DeviceTree
                     NetTypes = device.NetType,
                     ID = device.ID,
                     ObjValue = device,
-                    IconColor = device.NetType == NetTypes.None ? "#afb5bc" : "#1ccd19",
+                    IconColor = device.NetType == NetTypes.Unknown ? "#afb5bc" : "#1ccd19",
                     Icon = Helper.Decode(device.Icon.Replace("xe", "\\ue"))
                 };
 
@@ -676,11 +676,11 @@ namespace WELTEVIA.Controls.DeviceTree
                 node.DeviceTree = DeviceTree;
                 node.ShowCheckBox = this.DeviceTree.ShowCheckBoxChannel;
                 node.ContextMenu = DeviceTree.ChannelContextMenu;
-                node.ModelTypes = ModelTypes.Channel;
+                node.ModelTypes = ModelTypes.Camera;
                 node.Text = channel.Name;
                 // A channel is grey when its device has no network or its video is lost, and green
                 // otherwise.
-                node.IconColor = device.NetType == NetTypes.None ? "#afb5bc" : channel.VideoLost ? "#afb5bc" : "#1ccd19";
+                node.IconColor = device.NetType == NetTypes.Unknown ? "#afb5bc" : channel.VideoLost ? "#afb5bc" : "#1ccd19";
                 node.NetTypes = device.NetType;
                 // Channels start with the stopped icon; ChannelPlay toggles it.
                 node.Icon = "\uE6AF";

@@ -113,7 +113,7 @@ namespace WELTEVIA.Controls.Maps
                 // becomes a culture tag: an underscore turns into a hyphen, so en_US becomes
                 // en-US, and an '@' becomes a space that Trim drops at the ends. If reading the
                 // config throws, "en-US" is kept.
-                localName = languageCulture == Cultures.DEFAULT ? System.Globalization.CultureInfo.InstalledUICulture.Name : languageCulture.ToString().Replace('_', '-').Replace('@', ' ').Trim();
+                localName = languageCulture == Cultures.GlobalSetting ? System.Globalization.CultureInfo.InstalledUICulture.Name : languageCulture.ToString().Replace('_', '-').Replace('@', ' ').Trim();
             }
             catch (Exception ex)
             {
@@ -360,9 +360,9 @@ namespace WELTEVIA.Controls.Maps
             {
                 string netType = "";
                 //和对讲一样，要求终端上报4G或者限制4G
-                if(vehicle.Device.NetType == NetTypes._4G || vehicle.Device.NetType == NetTypes._4G_LIMIT)
+                if(vehicle.Device.NetType == NetTypes.G4 || vehicle.Device.NetType == NetTypes.G4)
                 {
-                    if (vehicle.Device.WirelessType != WELTEVIA.Fenrolia.WirelessType.Invalid)
+                    if (vehicle.Device.WirelessType != WELTEVIA.Fenrolia.WirelessType.Unknown)
                         netType = $"{this.GetLangText(VSBase.Helper.GetEnumDesc(vehicle.Device.NetType))}({VSBase.Helper.GetEnumDesc(vehicle.Device.WirelessType)})";
                     else
                         netType = $"{this.GetLangText(VSBase.Helper.GetEnumDesc(vehicle.Device.NetType))}";
@@ -622,7 +622,7 @@ namespace WELTEVIA.Controls.Maps
                                         new PlaybackModuleNavigateArgs()
                                         {
                                             Device = vehicle.Device,
-                                            QueryType = cmdFromVehicleInfoBoard == CmdFromVehicleInfoBoard.RecordPlayback ? PlaybackQueryType.Record : PlaybackQueryType.GPS
+                                            QueryType = cmdFromVehicleInfoBoard == CmdFromVehicleInfoBoard.RecordPlayback ? PlaybackQueryType.Record : PlaybackQueryType.Track
                                         });
                                 }
 
@@ -733,7 +733,7 @@ namespace WELTEVIA.Controls.Maps
 
                 // Bing aerial mode is refused with a tip when the configured culture is the
                 // Chinese one. The map type stays unchanged.
-                if (Map.MapProvider == MapProviders.Bing && LocalParamManager.Config.Normal.Culture == Cultures.strCultureName_zhCN)
+                if (Map.MapProvider == MapProviders.Bing && LocalParamManager.Config.Normal.Culture == Cultures.zh_CN)
                 {
                     MessageTip.ShowTipCenter(this.GetLangText("strBingAerialModeNotSupportedCN"));
                     return;
@@ -888,7 +888,7 @@ namespace WELTEVIA.Controls.Maps
                     // overlay's default type.
                     if (vehicle.Device.Icon == "xe6a0")
                     {
-                        v1.VehicleType = GISCore.Overlay.VehicleType.MotorCar;
+                        v1.VehicleType = GISCore.Overlay.VehicleType.Car;
                     }
                     else if (vehicle.Device.Icon == "xe688")
                     {
@@ -1066,16 +1066,16 @@ namespace WELTEVIA.Controls.Maps
                     switch (vehicle.Device.GPS.LatLng.Coor)
                     {
                         // INVALID leaves the WGS84 default, so such positions are drawn as WGS84.
-                        case WELTEVIA.Fenrolia.CoordinateTypes.INVALID:
+                        case WELTEVIA.Fenrolia.CoordinateTypes.None:
                             break;
                         case WELTEVIA.Fenrolia.CoordinateTypes.WGS84:
                             coor = CoordinateTypes.WGS84;
                             break;
-                        case WELTEVIA.Fenrolia.CoordinateTypes.GCJ02:
-                            coor = CoordinateTypes.GCJ02;
+                        case WELTEVIA.Fenrolia.CoordinateTypes.Google:
+                            coor = CoordinateTypes.Google;
                             break;
-                        case WELTEVIA.Fenrolia.CoordinateTypes.BD09:
-                            coor = CoordinateTypes.BD09;
+                        case WELTEVIA.Fenrolia.CoordinateTypes.Baidu:
+                            coor = CoordinateTypes.Baidu;
                             break;
                     }
                     _map.VehicleMove(vehicle.ID, new GISCore.LatLng() { Lat = vehicle.Device.GPS.LatLng.Lat, Lng = vehicle.Device.GPS.LatLng.Lng, CoordinateType = coor });
@@ -1342,7 +1342,7 @@ namespace WELTEVIA.Controls.Maps
                 this._ucVideo.WindowSplit(config);
                 for (int i = 0; i < chs.Count; i++)
                 {
-                    this._ucVideo.Cells[i].StartLiveView(chs[i], BitStreamTypes.Auto, VideoStreamMode.Realtime);
+                    this._ucVideo.Cells[i].StartLiveView(chs[i], BitStreamTypes.None, VideoStreamMode.Real);
                 }
             }
             catch (Exception ex)

@@ -78,7 +78,7 @@ namespace WELTEVIA.Controls.Maps
             ViewModel.Vehicle = new Vehicle() { ManufactureDate=gPSData.Time};
             // Unlike the live path, no unit text is appended, so the board shows a bare number in
             // playback mode.
-            ViewModel.Mileage = Helper.ConvertSpeedToLocal(Fenrolia.SpeedUnit.KILOMETER, gPSData.Mileage);
+            ViewModel.Mileage = Helper.ConvertSpeedToLocal(Fenrolia.SpeedUnit.KM, gPSData.Mileage);
             ViewModel.TimeDesc = gPSData.Time.ToString("yyyy/MM/dd HH:mm:ss");
 
             // This runs without the dispatcher, so callers must already be on the UI thread.
@@ -208,9 +208,9 @@ namespace WELTEVIA.Controls.Maps
                         {
                             switch (Vehicle.Device.Disks[i].Type)
                             {
-                                case Fenrolia.DiskType.HD:
+                                case Fenrolia.DiskType.GPS_DISK_TYPE_HDD:
                                     break;
-                                case Fenrolia.DiskType.SD:
+                                case Fenrolia.DiskType.GPS_DISK_TYPE_SD:
                                     if (i == 0)
                                     {
                                         Disk1IconFont = Application.Current.Resources["iconf_sdCard"].ToString();
@@ -235,7 +235,7 @@ namespace WELTEVIA.Controls.Maps
                         DeviceDesc = string.Format("{0}({1})", value.Device.DeviceNo, value.Device.DeviceType.ToString());
                         // Mileage is converted from kilometres with the same helper that is used
                         // for speed, and the unit text comes from the configured GIS speed unit.
-                        Mileage = $"{Helper.ConvertSpeedToLocal(Fenrolia.SpeedUnit.KILOMETER, value.Device.GPS.Mileage)}{Helper.GetMilageUnitText(LocalParamManager.Config.GIS.SpeedUnit)}";
+                        Mileage = $"{Helper.ConvertSpeedToLocal(Fenrolia.SpeedUnit.KM, value.Device.GPS.Mileage)}{Helper.GetMilageUnitText(LocalParamManager.Config.GIS.SpeedUnit)}";
                         NetTypeDesc = this.GetLangText(VSBase.Helper.GetEnumDesc<Fenrolia.NetTypes>(value.Device.NetType));
                         AlarmDesc = Helper.GetVehicleAlarmDesc(value);
                         AlarmDesc = string.IsNullOrWhiteSpace(AlarmDesc) ? null : AlarmDesc;
@@ -551,9 +551,9 @@ namespace WELTEVIA.Controls.Maps
 
                 // Throws if no vehicle has been set; the catch logs it, and navigation is then
                 // skipped.
-                moduleManager.NavigateToModule(Fenrolia.ModuleTypes.PLAYBACK, new PlaybackModuleNavigateArgs() {
+                moduleManager.NavigateToModule(Fenrolia.ModuleTypes.Playback, new PlaybackModuleNavigateArgs() {
                     Device = this.Vehicle.Device,
-                    QueryType= Fenrolia.PlaybackQueryType.RECORD
+                    QueryType= Fenrolia.PlaybackQueryType.Record
                 });
             }
             catch (Exception exp)
@@ -573,10 +573,10 @@ namespace WELTEVIA.Controls.Maps
                 if (moduleManager == null)
                     return;
 
-                moduleManager.NavigateToModule(Fenrolia.ModuleTypes.PLAYBACK, new PlaybackModuleNavigateArgs()
+                moduleManager.NavigateToModule(Fenrolia.ModuleTypes.Playback, new PlaybackModuleNavigateArgs()
                 {
                     Device = this.Vehicle.Device,
-                    QueryType = Fenrolia.PlaybackQueryType.GPS
+                    QueryType = Fenrolia.PlaybackQueryType.Track
                 });
             }
             catch (Exception exp)

@@ -18,10 +18,10 @@ namespace WELTEVIA.Controls.UIItem
             {
                 try
                 {
-                    if (this.State == RecordType.Event)
+                    if (this.State == RecordType.Alarm)
                     {
                         // Alarm events use the "strAlarm" text, not the general event type string.
-                        if (this.EventType == EventType.Alarm)
+                        if (this.EventType == EventType.None)
                         {
                             return Localization.GetLanguageText("strAlarm");
                         }

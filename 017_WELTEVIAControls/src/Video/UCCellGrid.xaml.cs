@@ -886,7 +886,7 @@ namespace WELTEVIA.Controls.Video
                                     AppDispatcher.BeginInvoke(() =>
                                     {
                                         //停止播放的Cell
-                                        var cellsToStop = this.Cells.FindAll(c => c.ViewModel.PlayMode == PlayMode.Real || c.ViewModel.PlayMode == PlayMode.Playback);
+                                        var cellsToStop = this.Cells.FindAll(c => c.ViewModel.PlayMode == PlayMode.Live || c.ViewModel.PlayMode == PlayMode.PlaybackRemote);
                                         foreach (var item in cellsToStop)
                                         {
                                             item.StopPlay();
@@ -1118,7 +1118,7 @@ namespace WELTEVIA.Controls.Video
                             // In the CMS module, double-clicking an idle channel starts live view
                             // through the device dialog instead of maximizing. A second
                             // double-click while a cell is maximized restores the layout.
-                            if (Runtime.ModuleManager.CurrentModule == ModuleTypes.CMS && videoCell.ViewModel.VideoChannel != null && !videoCell.ViewModel.VideoChannel.IsPlaying)
+                            if (Runtime.ModuleManager.CurrentModule == ModuleTypes.Live && videoCell.ViewModel.VideoChannel != null && !videoCell.ViewModel.VideoChannel.IsPlaying)
                             {
                                 UCFlow.OpenDialog(videoCell.ViewModel.VideoChannel.DVR, () =>
                                 {
@@ -1378,7 +1378,7 @@ namespace WELTEVIA.Controls.Video
                             BeginTime = item.Begin,
                             EndTime = item.End,
                             Tag = item,
-                            Background = item.RecordType == RecordType.MD ? Brushes.Red : Brushes.RoyalBlue,
+                            Background = item.RecordType == RecordType.Alarm ? Brushes.Red : Brushes.RoyalBlue,
                         }, item.ChannelNum, false);
                     }
 
@@ -1596,7 +1596,7 @@ namespace WELTEVIA.Controls.Video
                     // playback while it is pending. They are applied again afterwards, together
                     // with the shared handle.
                     frees[i].ViewModel.PlayStatus = PlayStatus.Pause;
-                    frees[i].ViewModel.PlayMode = PlayMode.Playback;
+                    frees[i].ViewModel.PlayMode = PlayMode.PlaybackRemote;
                 }
 
                 // Every cell's window handle is passed, not only those used by the listed
@@ -1613,7 +1613,7 @@ namespace WELTEVIA.Controls.Video
                 {
                     frees[i].ViewModel.PlayTitle = string.Format("{0} - {1}", deice.Name, "CH" + ch[i]);
                     frees[i].ViewModel.PlayStatus = PlayStatus.Pause;
-                    frees[i].ViewModel.PlayMode = PlayMode.Playback;
+                    frees[i].ViewModel.PlayMode = PlayMode.PlaybackRemote;
                     // All the listed cells share the one handle that the synchronized request
                     // returns. It is -1 if no request was made.
                     frees[i].PlayHandle = hc;
@@ -2179,7 +2179,7 @@ namespace WELTEVIA.Controls.Video
             {
                 // In sync mode, Play resumes every cell when any of them has a play status. When
                 // none has, it starts time-based playback at the pointer.
-                if (Cells.Any(c => c.ViewModel.PlayStatus != PlayStatus.None))
+                if (Cells.Any(c => c.ViewModel.PlayStatus != PlayStatus.Stop))
                 {
                     for (int i = 0; i < Cells.Count; i++)
                     {

@@ -393,16 +393,16 @@ namespace WELTEVIA.Controls.Video
                 return this.GetLangText("strPlay");
             switch (CellSelected.ViewModel.PlayStatus)
             {
-                case PlayStatus.IFrame:
+                case PlayStatus.IFrameForward:
                     return this.GetLangText("strPlay");
                 case PlayStatus.Stop:
                     return this.GetLangText("strPlay");
                 case PlayStatus.Playing:
                     return this.GetLangText("strPause");
-                case PlayStatus.FastPlay:
-                case PlayStatus.SlowPlay:
-                case PlayStatus.ReversePlay:
-                case PlayStatus.ReverseFastPlay:
+                case PlayStatus.FastForward:
+                case PlayStatus.SlowForward:
+                case PlayStatus.FrameBack:
+                case PlayStatus.IFrameBack:
                     return this.GetLangText("strPlayNormalSpeed");
                 default:
                     return this.GetLangText("strPlay");

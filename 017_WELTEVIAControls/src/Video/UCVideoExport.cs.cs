@@ -360,7 +360,7 @@ namespace WELTEVIA.Controls.Video
                 recordPartItem.FileNameConverted = path + "\\" + fileName; ;
                 // The returned handle is how FilePlayer_ConvertRecordProgress finds this item
                 // again, so it must be stored on the item.
-                recordPartItem.ConvertHandle = DataEntry.Instance.MediaService.FilePlayer.ConvertRecord(recordPartItem.RecordInfo, FileExtensions.TypeAvi, path + "\\" + fileName);//开始打包
+                recordPartItem.ConvertHandle = DataEntry.Instance.MediaService.FilePlayer.ConvertRecord(recordPartItem.RecordInfo, FileExtensions.AVI, path + "\\" + fileName);//开始打包
             }
             catch (Exception exp)
             {
@@ -400,7 +400,7 @@ namespace WELTEVIA.Controls.Video
                         string deviceNo = record.DeviceNo == null ? "" : record.DeviceNo;
                         string fileName = string.Format("{0}-{1}-{2}-0000-{3}.avi", begin, end, record.ChannelNum.ToString("00"), deviceNo);//文件名称 
                         recordInfoItem.FileNameConverted = path + "\\" + fileName;
-                        recordInfoItem.ConvertHandle = DataEntry.Instance.MediaService.FilePlayer.ConvertRecord(recordInfoItem.RecordInfo, FileExtensions.TypeAvi, path + "\\" + fileName);//开始打包
+                        recordInfoItem.ConvertHandle = DataEntry.Instance.MediaService.FilePlayer.ConvertRecord(recordInfoItem.RecordInfo, FileExtensions.AVI, path + "\\" + fileName);//开始打包
                     }
                     // Blocks this worker thread until one conversion completes; if no completion
                     // event ever arrives, the loop never ends and the working tip stays open.

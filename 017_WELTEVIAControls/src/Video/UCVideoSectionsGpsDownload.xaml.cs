@@ -67,7 +67,7 @@ namespace WELTEVIA.Controls.Video
                     DownloadBegin = Convert.ToDateTime(DateTimeBegin),
                     DownloadEnd = Convert.ToDateTime(DateTimeEnd),
                     StoreFile = System.IO.Path.Combine(StorePath, FileName + ".csv"),
-                    DownloadTaskType = DownloadTaskType.GPSInfo,
+                    DownloadTaskType = DownloadTaskType.RecordGps,
                     Device = _device,
                     RecordInfo = CurRecordInfo
                 });

@@ -216,7 +216,7 @@ namespace WELTEVIA.Controls.Video
 
 
                         // The returned handle is what progress callbacks use to find this item.
-                        item.ConvertHandle = DataEntry.Instance.MediaService.FilePlayer.ConvertRecord(item.RecordInfo, Fenrolia.FileExtensions.ff_avi, item.FileNameConverted);
+                        item.ConvertHandle = DataEntry.Instance.MediaService.FilePlayer.ConvertRecord(item.RecordInfo, Fenrolia.FileExtensions.AVI, item.FileNameConverted);
                     }
                 });
 
@@ -250,7 +250,7 @@ namespace WELTEVIA.Controls.Video
 
 
                 record.FileNameConverted = LocalParamManager.Config.Video.VideoConvertedPath.TrimEnd('\\') + "\\" + fileName;
-                var cvtHandle = DataEntry.Instance.MediaService.FilePlayer.ConvertRecord(record.RecordInfo, Fenrolia.FileExtensions.ff_avi, record.FileNameConverted);
+                var cvtHandle = DataEntry.Instance.MediaService.FilePlayer.ConvertRecord(record.RecordInfo, Fenrolia.FileExtensions.AVI, record.FileNameConverted);
 
                 record.ConvertHandle = cvtHandle;
 

@@ -188,7 +188,7 @@ namespace WELTEVIA.Controls.Video
                 if (e.PropertyName == "PlayMode")
                 {
                     CellEvent?.Invoke(this, new CellEventArgs() { Cell = this, EventType = CellEventType.PlayModeChanged });
-                    if (ViewModel.PlayMode == PlayMode.Playback || ViewModel.PlayMode == PlayMode.FilePlayback)
+                    if (ViewModel.PlayMode == PlayMode.PlaybackRemote || ViewModel.PlayMode == PlayMode.PlayLocalFile)
                     {
                         // Progress callbacks are attached only while playing recordings and
                         // detached for other modes. Removing a handler that was never attached
@@ -348,7 +348,7 @@ namespace WELTEVIA.Controls.Video
         {
             try
             {
-                if (ViewModel.PlayMode != PlayMode.FilePlayback)
+                if (ViewModel.PlayMode != PlayMode.PlayLocalFile)
                 {
                     return;
                 }
@@ -356,11 +356,11 @@ namespace WELTEVIA.Controls.Video
                 {
                     // Stepping back works only on a local file that is currently playing;
                     // otherwise nothing is sent.
-                    if (ViewModel.PlayMode != PlayMode.FilePlayback) return;
-                    if (ViewModel.PlayStatus != PlayStatus.Play) return;
+                    if (ViewModel.PlayMode != PlayMode.PlayLocalFile) return;
+                    if (ViewModel.PlayStatus != PlayStatus.Playing) return;
                     int curPos = 0;
-                    var ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.PlayBackPre, out curPos);
-                    if (ec == ErrorCodes._0)
+                    var ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.IFrameBack, out curPos);
+                    if (ec == ErrorCodes.Success)
                     {
                         ViewModel.PlayStatus = PlayStatus.IFrameForward;
                     }
@@ -382,23 +382,23 @@ namespace WELTEVIA.Controls.Video
         {
             try
             {
-                if (ViewModel.PlayMode != PlayMode.FilePlayback)
+                if (ViewModel.PlayMode != PlayMode.PlayLocalFile)
                 {
                     return;
                 }
                 try
                 {
-                    if (ViewModel.PlayMode != PlayMode.FilePlayback) return;
+                    if (ViewModel.PlayMode != PlayMode.PlayLocalFile) return;
                     // When the file is not in normal play, the first press resumes or normalises
                     // playback through OnPlay instead of stepping.
-                    if (ViewModel.PlayStatus != PlayStatus.Play)
+                    if (ViewModel.PlayStatus != PlayStatus.Playing)
                     {
                         OnPlay();
                         return;
                     }
                     int curPos;
-                    var ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.PlayBackNext, out curPos);
-                    if (ec == ErrorCodes._0)
+                    var ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.IFrameForward, out curPos);
+                    if (ec == ErrorCodes.Success)
                     {
                         ViewModel.PlayStatus = PlayStatus.IFrameForward;
                     }
@@ -479,62 +479,62 @@ namespace WELTEVIA.Controls.Video
             try
             {
                 int curPos = 0;
-                ErrorCodes ec = ErrorCodes._0;
+                ErrorCodes ec = ErrorCodes.Success;
                 // Acts as a toggle between Play and Pause. Every other mode (fast, slow, frame)
                 // returns to normal play with the rate reset, and the view model changes only when
                 // the SDK returns success.
                 switch (ViewModel.PlayStatus)
                 {
-                    case PlayStatus.None:
+                    case PlayStatus.Stop:
                         break;
                     case PlayStatus.Pause:
-                        ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.Play, out curPos);
-                        if (ec == ErrorCodes._0)
+                        ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.PauseResume, out curPos);
+                        if (ec == ErrorCodes.Success)
                         {
                             PlayRate = 0;
-                            ViewModel.PlayStatus = PlayStatus.Play;
+                            ViewModel.PlayStatus = PlayStatus.Playing;
                         }
                         break;
-                    case PlayStatus.Play:
+                    case PlayStatus.Playing:
                         ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.Pause, out curPos);
-                        if (ec == ErrorCodes._0)
+                        if (ec == ErrorCodes.Success)
                         {
                             PlayRate = 0;
                             ViewModel.PlayStatus = PlayStatus.Pause;
                         }
                         break;
-                    case PlayStatus.FastFarward:
+                    case PlayStatus.FastForward:
                     case PlayStatus.SlowForward:
                         // Argument 0 cancels frame-by-frame playback, which returns fast or slow
                         // play to normal speed.
-                        ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.PlayIFrameNext, out curPos, 0);
-                        if (ec == ErrorCodes._0)
+                        ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.CancelOneFrame, out curPos, 0);
+                        if (ec == ErrorCodes.Success)
                         {
                             PlayRate = 0;
                             ViewModel.PlayIFrame = false;
-                            ViewModel.PlayStatus = PlayStatus.Play;
+                            ViewModel.PlayStatus = PlayStatus.Playing;
                         }
                         break;
-                    case PlayStatus.PlayFast:
-                    case PlayStatus.PlaySlow:
-                        ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.PlayIFrameNext, out curPos, 0);
-                        if (ec == ErrorCodes._0)
+                    case PlayStatus.FrameForward:
+                    case PlayStatus.FrameBack:
+                        ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.CancelOneFrame, out curPos, 0);
+                        if (ec == ErrorCodes.Success)
                         {
                             PlayRate = 0;
                             ViewModel.PlayIFrame = false;
-                            ViewModel.PlayStatus = PlayStatus.Play;
+                            ViewModel.PlayStatus = PlayStatus.Playing;
                         }
                         break;
                     case PlayStatus.IFrameForward:
                     case PlayStatus.IFrameBack:
                         // Stepping modes leave frame playback through ActivateIFrame rather than
                         // PlayIFrameNext.
-                        ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.ActivateIFrame, out curPos, 0);
-                        if (ec == ErrorCodes._0)
+                        ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.IFrameCancel, out curPos, 0);
+                        if (ec == ErrorCodes.Success)
                         {
                             PlayRate = 0;
                             ViewModel.PlayIFrame = false;
-                            ViewModel.PlayStatus = PlayStatus.Play;
+                            ViewModel.PlayStatus = PlayStatus.Playing;
                         }
                         break;
                     default:
@@ -565,7 +565,7 @@ namespace WELTEVIA.Controls.Video
                         // The new sound state is kept only when the SDK accepts the change, and
                         // OpenSound is raised only when sound was turned on.
                         ec = _mediaService.LiveSoundControl(_playHandle, !ViewModel.Sounded);
-                        if (ec == ErrorCodes._0)
+                        if (ec == ErrorCodes.Success)
                         {
                             ViewModel.Sounded = !ViewModel.Sounded;
                             if (ViewModel.Sounded)
@@ -574,11 +574,11 @@ namespace WELTEVIA.Controls.Video
                             }
                         }
                         break;
-                    case PlayMode.Playback:
-                    case PlayMode.FilePlayback:
+                    case PlayMode.PlaybackRemote:
+                    case PlayMode.PlayLocalFile:
                         int curPos = -1;
-                        ec = _mediaService.PlayControl(_playHandle, ViewModel.PlayMode, ViewModel.Sounded ? PlayControlCmd.AudioOff : PlayControlCmd.AudioOn, out curPos);
-                        if (ec == ErrorCodes._0)
+                        ec = _mediaService.PlayControl(_playHandle, ViewModel.PlayMode, ViewModel.Sounded ? PlayControlCmd.CloseSound : PlayControlCmd.OpenSound, out curPos);
+                        if (ec == ErrorCodes.Success)
                         {
                             ViewModel.Sounded = !ViewModel.Sounded;
                             if (ViewModel.Sounded)
@@ -612,11 +612,11 @@ namespace WELTEVIA.Controls.Video
                     case PlayMode.Live:
                         fileName = string.Format("{0}-{1}-{2}.jpg", ViewModel.VideoChannel.DVR.Name, ViewModel.VideoChannel.Name, DateTime.Now.ToString("yyyyMMddHHmmss"));
                         break;
-                    case PlayMode.Playback:
+                    case PlayMode.PlaybackRemote:
                         // Channel numbers are shown one-based, so Number 0 gives "CH1".
                         fileName = string.Format("pb-{0}-{1}-{2}.jpg", ViewModel.DVR.Name, string.Concat("CH", (ViewModel.VideoChannel.Number + 1).ToString()), DateTime.Now.ToString("yyyyMMddHHmmss"));
                         break;
-                    case PlayMode.FilePlayback:
+                    case PlayMode.PlayLocalFile:
                         fileName = Path.GetFileNameWithoutExtension(LocalFile) + DateTime.Now.ToString("yyyyMMddHHmmss") + ".jpg";
                         break;
                     default:
@@ -627,7 +627,7 @@ namespace WELTEVIA.Controls.Video
                 // Always shows a result tip; PlayMode.None returned earlier, so some name has been
                 // built by this point.
                 var ec = _mediaService.Snap(_playHandle, ViewModel.PlayMode, fileName, ref tempPath);
-                if (ec != ErrorCodes._0)
+                if (ec != ErrorCodes.Success)
                 {
                     MessageTip.ShowTipCenter(this.GetLangText("msgOperationFaild"));
                 }
@@ -724,7 +724,7 @@ namespace WELTEVIA.Controls.Video
         {
             try
             {
-                SetStreamType(BitStreamTypes.Sub1);
+                SetStreamType(BitStreamTypes.Sub);
             }
             catch (Exception ex)
             {
@@ -738,7 +738,7 @@ namespace WELTEVIA.Controls.Video
         {
             try
             {
-                SetStreamMode(VideoStreamMode.NetWorkMode_2);
+                SetStreamMode(VideoStreamMode.Real);
             }
             catch (Exception ex)
             {
@@ -792,7 +792,7 @@ namespace WELTEVIA.Controls.Video
         {
             try
             {
-                SetStreamMode(VideoStreamMode.NetWorkMode_3);
+                SetStreamMode(VideoStreamMode.Smooth);
             }
             catch (Exception ex)
             {
@@ -812,7 +812,7 @@ namespace WELTEVIA.Controls.Video
                     case PlayMode.None:
                         break;
                     case PlayMode.Live:
-                    case PlayMode.FilePlayback:
+                    case PlayMode.PlayLocalFile:
                         int curPos = 0;
                         // Parsed through double so that slider values such as "35.6" become 35.
                         int vol = (int)double.Parse(volume.ToString());
@@ -828,14 +828,14 @@ namespace WELTEVIA.Controls.Video
                         }
                         if (vol > 0)
                         {
-                            var ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.Volume, out curPos, vol);
-                            if (ec == ErrorCodes._0)
+                            var ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.SetVolume, out curPos, vol);
+                            if (ec == ErrorCodes.Success)
                             {
                                 ViewModel.Volume = vol;
                             }
                         }
                         break;
-                    case PlayMode.Playback:
+                    case PlayMode.PlaybackRemote:
                         // Server playback has no volume level here; each call toggles sound and
                         // records 1 or 0.
                         if (!ViewModel.Sounded)
@@ -878,13 +878,13 @@ namespace WELTEVIA.Controls.Video
                     PlayRate++;
                 }
                 //回放的状态为慢放
-                if (ViewModel.PlayStatus == PlayStatus.PlaySlow ||
-                    ViewModel.PlayStatus == PlayStatus.PlayFast ||
+                if (ViewModel.PlayStatus == PlayStatus.FrameBack ||
+                    ViewModel.PlayStatus == PlayStatus.FrameForward ||
                     ViewModel.PlayStatus == PlayStatus.IFrameForward)
                 {
                     //取消ifame播放
-                    var ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.PlayIFrameNext, out curPos, 0);
-                    if (ec == ErrorCodes._0)
+                    var ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.CancelOneFrame, out curPos, 0);
+                    if (ec == ErrorCodes.Success)
                     {
                         ViewModel.PlayIFrame = false;
                     }
@@ -895,8 +895,8 @@ namespace WELTEVIA.Controls.Video
                 }
                 // A single Fast command carries both directions: a positive PlayRate speeds up and
                 // a negative one slows down, for example -2 means X1/4.
-                _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.Fast, out curPos, PlayRate);
-                ViewModel.PlayStatus = PlayStatus.FastFarward;
+                _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.SetPlayForwardSpeed, out curPos, PlayRate);
+                ViewModel.PlayStatus = PlayStatus.FastForward;
             }
             catch (Exception ex)
             {
@@ -927,11 +927,11 @@ namespace WELTEVIA.Controls.Video
                     PlayRate -= 1;
                 }
                 //回放的状态为快放
-                if (ViewModel.PlayStatus == PlayStatus.PlaySlow || ViewModel.PlayStatus == PlayStatus.PlayFast)
+                if (ViewModel.PlayStatus == PlayStatus.FrameBack || ViewModel.PlayStatus == PlayStatus.FrameForward)
                 {
                     //取消ifame播放
-                    var ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.PlayIFrameNext, out curPos, 0);
-                    if (ec == ErrorCodes._0)
+                    var ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.CancelOneFrame, out curPos, 0);
+                    if (ec == ErrorCodes.Success)
                     {
                     }
                     else
@@ -940,7 +940,7 @@ namespace WELTEVIA.Controls.Video
                     }
                 }
 
-                _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.Fast, out curPos, PlayRate);
+                _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.SetPlayForwardSpeed, out curPos, PlayRate);
                 ViewModel.PlayStatus = PlayStatus.SlowForward;
 
             }
@@ -959,10 +959,10 @@ namespace WELTEVIA.Controls.Video
                 if (ViewModel.PlayMode == PlayMode.None || ViewModel.PlayMode == PlayMode.Live) return;
                 int curPos = 0;
                 //回放的状态为慢放
-                if (ViewModel.PlayStatus == PlayStatus.PlaySlow || ViewModel.PlayStatus == PlayStatus.FastFarward)
+                if (ViewModel.PlayStatus == PlayStatus.FrameBack || ViewModel.PlayStatus == PlayStatus.FastForward)
                 {
-                    var ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.PlayIFrameNext, out curPos, 0);
-                    if (ec == ErrorCodes._0)
+                    var ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.CancelOneFrame, out curPos, 0);
+                    if (ec == ErrorCodes.Success)
                     {
                         PlayRate = 0;
                     }
@@ -975,8 +975,8 @@ namespace WELTEVIA.Controls.Video
                 // Passes 0 when I-frame-only playback is already on and 1 when it is off. Either
                 // way a success leaves PlayIFrame true and the status IFrameForward.
                 int curType = ViewModel.PlayIFrame ? 0 : 1;
-                var ec2 = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.SetPlayIFrame, out curPos, curType);
-                if (ec2 == ErrorCodes._0)
+                var ec2 = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.PlayIFrame, out curPos, curType);
+                if (ec2 == ErrorCodes.Success)
                 {
                     ViewModel.PlayStatus = PlayStatus.IFrameForward;
                     ViewModel.PlayIFrame = true;
@@ -996,12 +996,12 @@ namespace WELTEVIA.Controls.Video
         {
             try
             {
-                if (ViewModel.PlayMode != PlayMode.FilePlayback) return;
+                if (ViewModel.PlayMode != PlayMode.PlayLocalFile) return;
                 // Stepping is allowed only from Play, PlayFast or PlaySlow, so a paused or
                 // fast-playing file is left unchanged.
-                if (ViewModel.PlayStatus != PlayStatus.Play &&
-                    ViewModel.PlayStatus != PlayStatus.PlayFast &&
-                    ViewModel.PlayStatus != PlayStatus.PlaySlow)
+                if (ViewModel.PlayStatus != PlayStatus.Playing &&
+                    ViewModel.PlayStatus != PlayStatus.FrameForward &&
+                    ViewModel.PlayStatus != PlayStatus.FrameBack)
                 {
                     return;
                 }
@@ -1009,10 +1009,10 @@ namespace WELTEVIA.Controls.Video
                 // The direction and I-frame flags travel in the extra argument array. A successful
                 // forward step records PlayFast and a backward step PlaySlow, which OnPlay later
                 // treats as states to leave.
-                var ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, isForward ? PlayControlCmd.PlayOneFrameNext : PlayControlCmd.PlayOneFramePre, out curPos, 0, new object[] { isForward, isIFrame });
-                if (ec == ErrorCodes._0)
+                var ec = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, isForward ? PlayControlCmd.OneFrameForward : PlayControlCmd.OneFrameBack, out curPos, 0, new object[] { isForward, isIFrame });
+                if (ec == ErrorCodes.Success)
                 {
-                    ViewModel.PlayStatus = isForward ? PlayStatus.PlayFast : PlayStatus.PlaySlow;
+                    ViewModel.PlayStatus = isForward ? PlayStatus.FrameForward : PlayStatus.FrameBack;
                 }
             }
             catch (Exception ex)
@@ -1035,19 +1035,19 @@ namespace WELTEVIA.Controls.Video
                         if (ViewModel.Sounded)
                         {
                             var ec = _mediaService.LiveSoundControl(_playHandle, false);
-                            if (ec == ErrorCodes._0)
+                            if (ec == ErrorCodes.Success)
                             {
                                 ViewModel.Sounded = false;
                             }
                         }
                         break;
-                    case PlayMode.Playback:
-                    case PlayMode.FilePlayback:
+                    case PlayMode.PlaybackRemote:
+                    case PlayMode.PlayLocalFile:
                         if (ViewModel.Sounded)
                         {
                             int curPos = -1;
-                            var ec = _mediaService.PlayControl(_playHandle, ViewModel.PlayMode, PlayControlCmd.AudioOff, out curPos);
-                            if (ec == ErrorCodes._0)
+                            var ec = _mediaService.PlayControl(_playHandle, ViewModel.PlayMode, PlayControlCmd.CloseSound, out curPos);
+                            if (ec == ErrorCodes.Success)
                             {
                                 ViewModel.Sounded = false;
                             }
@@ -1071,7 +1071,7 @@ namespace WELTEVIA.Controls.Video
             if (dateTimeBegin > seekTime)
             {
                 int nSeekTime = (int)(dateTimeBegin - seekTime).TotalSeconds;
-                _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.Locate, out int curPos, nSeekTime, 0);
+                _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.Seek, out int curPos, nSeekTime, 0);
             }
         }
         private void UCVideoCell_MouseDoubleClick(object sender, MouseButtonEventArgs e)
@@ -1157,7 +1157,7 @@ namespace WELTEVIA.Controls.Video
                 DeviceTree.TreeNode node = e.Data.GetData(typeof(DeviceTree.TreeNode)) as DeviceTree.TreeNode;
                 if (node != null)
                 {
-                    if (node.ModelTypes == WELTEVIA.DataCore.ModelTypes.VideoChannel)
+                    if (node.ModelTypes == WELTEVIA.DataCore.ModelTypes.Camera)
                     {
                         // Assumes the node ID matches a loaded device and ChannelIndex lies within
                         // its Channels.
@@ -1339,7 +1339,7 @@ namespace WELTEVIA.Controls.Video
                             _menuiSubStream.Foreground = Application.Current.Resources["App.Hightlight"] as Brush;
                         }
 
-                        if (_streamMode == VideoStreamMode.NetWorkMode_3)
+                        if (_streamMode == VideoStreamMode.Smooth)
                         {
                             _menuiSmoothFirst.Foreground = Application.Current.Resources["App.Hightlight"] as Brush;
                             _menuiRealFirst.Foreground = Brushes.Black;
@@ -1351,7 +1351,7 @@ namespace WELTEVIA.Controls.Video
                         }
 
                         break;
-                    case PlayMode.Playback:     //录像
+                    case PlayMode.PlaybackRemote:     //录像
                         _menuiRecording.Visibility = Visibility.Visible;
                         _menuiRecordingStop.Visibility = Visibility.Visible;
                         if (IsRecording)
@@ -1364,7 +1364,7 @@ namespace WELTEVIA.Controls.Video
                             _menuiRecording.Foreground = Brushes.Black;
                         }
                         break;
-                    case PlayMode.FilePlayback: //录像文件
+                    case PlayMode.PlayLocalFile: //录像文件
                         break;
                     default:
                         break;
@@ -1558,10 +1558,10 @@ namespace WELTEVIA.Controls.Video
                         {
                             playMode = ViewModel.PlayMode;
                         });
-                        if (playMode == PlayMode.Playback || playMode == PlayMode.FilePlayback)
+                        if (playMode == PlayMode.PlaybackRemote || playMode == PlayMode.PlayLocalFile)
                         {
                             int curPos = 0;
-                            _mediaService.PlayControl(PlayHandle, playMode, PlayControlCmd.GetInfo, out curPos);
+                            _mediaService.PlayControl(PlayHandle, playMode, PlayControlCmd.GetTimePlayed, out curPos);
                             // curPos is the offset in seconds from the start of the last played
                             // record, for example 90 gives Begin plus 1:30.
                             DateTime curTime = this.RecordInfoLastPlay.Begin.AddSeconds(curPos);
@@ -1745,7 +1745,7 @@ namespace WELTEVIA.Controls.Video
         /// <param name="streamType">码流类型</param>
         /// <param name="streamMode">流类型</param>
         /// <returns></returns>
-        public void StartLiveView(VideoChannel camera, BitStreamTypes streamType = BitStreamTypes.None, VideoStreamMode streamMode = VideoStreamMode.NetWorkMode_NONE)
+        public void StartLiveView(VideoChannel camera, BitStreamTypes streamType = BitStreamTypes.None, VideoStreamMode streamMode = VideoStreamMode.None)
         {
             try
             {
@@ -1772,7 +1772,7 @@ namespace WELTEVIA.Controls.Video
                         {
                             // The state object is the array built below: [0] is the channel and
                             // [1] is the requested stream type.
-                            StartLiveView((e as object[])[0] as VideoChannel, (BitStreamTypes)(e as object[])[1], VideoStreamMode.NetWorkMode_NONE);
+                            StartLiveView((e as object[])[0] as VideoChannel, (BitStreamTypes)(e as object[])[1], VideoStreamMode.None);
                         });
                     }, new object[] { camera, streamType });
                 }
@@ -1799,7 +1799,7 @@ namespace WELTEVIA.Controls.Video
                         _streamType = LocalParamManager.Config.Video.DefaultStreamType;
                         if (_streamType == BitStreamTypes.None)
                         {
-                            _streamType = BitStreamTypes.Sub1;
+                            _streamType = BitStreamTypes.Sub;
                         }
                     }
                 }
@@ -1809,14 +1809,14 @@ namespace WELTEVIA.Controls.Video
                 }
                 // Stream mode uses the same fallback order, ending at NetWorkMode_3, which is the
                 // mode that OnSmoothStream selects.
-                if (streamMode == VideoStreamMode.NetWorkMode_NONE)
+                if (streamMode == VideoStreamMode.None)
                 {
-                    if (_streamMode == VideoStreamMode.NetWorkMode_NONE)
+                    if (_streamMode == VideoStreamMode.None)
                     {
                         _streamMode = LocalParamManager.Config.Video.DefaultStreamMode;
-                        if (_streamMode == VideoStreamMode.NetWorkMode_NONE)
+                        if (_streamMode == VideoStreamMode.None)
                         {
-                            _streamMode = VideoStreamMode.NetWorkMode_3;
+                            _streamMode = VideoStreamMode.Smooth;
                         }
                     }
                 }
@@ -1828,7 +1828,7 @@ namespace WELTEVIA.Controls.Video
                 // _playHandle is passed by ref, so on success it holds the new live handle that
                 // StopPlay, sound control and snapshots use.
                 var ec = _mediaService.StartLiveVideo(ref _playHandle, camera, videoHost.Handle, _streamMode, _streamType);
-                if (ec == ErrorCodes._0)
+                if (ec == ErrorCodes.Success)
                 {
                     camera.IsPlaying = true;
                     ViewModel.VideoChannel = camera;
@@ -1891,12 +1891,12 @@ namespace WELTEVIA.Controls.Video
                     var result = await _mediaService.PlayLocalFileAsync(recordInfo, dateTimeBegin, videoHost.Handle);
                     var ec = result.Item1;
                     int curPos = result.Item2;
-                    if (ec == ErrorCodes._0 && curPos > -1)
+                    if (ec == ErrorCodes.Success && curPos > -1)
                     {
                         _playbackBegin = dateTimeBegin;
-                        ViewModel.PlayMode = PlayMode.FilePlayback;
+                        ViewModel.PlayMode = PlayMode.PlayLocalFile;
                         _playHandle = curPos;
-                        ViewModel.PlayStatus = PlayStatus.Play;
+                        ViewModel.PlayStatus = PlayStatus.Playing;
                     }
                     else
                     {
@@ -1931,7 +1931,7 @@ namespace WELTEVIA.Controls.Video
                     ErrorCodes ec = _mediaService.StartPlaybackByFile(ref _playHandle, recordInfo, dateTimeBegin, recordInfo.LastEnd, videoHost.Handle);
                     VSBase.AppDispatcher.Invoke(() =>
                     {
-                        if (ec == ErrorCodes._0)
+                        if (ec == ErrorCodes.Success)
                         {
                             _playbackBegin = dateTimeBegin;
                             _playbackEnd = recordInfo.End;
@@ -1939,9 +1939,9 @@ namespace WELTEVIA.Controls.Video
                             {
                                 ViewModel.PlayTitle = string.Format("{0} - {1}", dvr.Name, "CH" + (recordInfo.ChannelNum + 1).ToString());
                             }
-                            ViewModel.PlayStatus = PlayStatus.Play;
+                            ViewModel.PlayStatus = PlayStatus.Playing;
                             _mediaService.VideoDecoding += MediaService_VideoDecoding;
-                            ViewModel.PlayMode = PlayMode.Playback;
+                            ViewModel.PlayMode = PlayMode.PlaybackRemote;
                             UpdateStateTip(Localization.GetLanguageText("msgBuffering"));
                         }
                         else
@@ -2005,7 +2005,7 @@ namespace WELTEVIA.Controls.Video
             {
                 if (ViewModel.PlayMode != PlayMode.Live)
                     ViewModel.PlayTitle = "";
-                ViewModel.PlayStatus = PlayStatus.None;
+                ViewModel.PlayStatus = PlayStatus.Stop;
                 ViewModel.Sounded = false;
                 switch (ViewModel.PlayMode)
                 {
@@ -2018,7 +2018,7 @@ namespace WELTEVIA.Controls.Video
                             RecordWhileBroadcasting(ViewModel.VideoChannel, "", false);
                         // For live playback, state is reset only when the SDK confirms the stop;
                         // on failure the mode and handle stay as they were.
-                        if (ec == ErrorCodes._0)
+                        if (ec == ErrorCodes.Success)
                         {
                             if (ViewModel.VideoChannel != null)
                                 ViewModel.VideoChannel.IsPlaying = false;
@@ -2035,16 +2035,16 @@ namespace WELTEVIA.Controls.Video
                             });
                         }
                         break;
-                    case PlayMode.Playback:
+                    case PlayMode.PlaybackRemote:
                         // For server playback the mode is cleared before the stop call, so the
                         // view leaves Playback even if the stop fails.
                         StopPlaybackProgressTimer();
-                        ViewModel.PlayStatus = PlayStatus.None;
+                        ViewModel.PlayStatus = PlayStatus.Stop;
                         ViewModel.PlayMode = PlayMode.None;
-                        var ec2 = _mediaService.StopPlay(_playHandle, PlayMode.Playback);
-                        if (ec2 == ErrorCodes._0)
+                        var ec2 = _mediaService.StopPlay(_playHandle, PlayMode.PlaybackRemote);
+                        if (ec2 == ErrorCodes.Success)
                         {
-                            ViewModel.PlayStatus = PlayStatus.None;
+                            ViewModel.PlayStatus = PlayStatus.Stop;
                             PlayRate = 0;
                             ViewModel.Progress = 0;
                             if (ViewModel.VideoChannel != null)
@@ -2058,13 +2058,13 @@ namespace WELTEVIA.Controls.Video
                             CellEvent?.Invoke(this, new CellEventArgs() { Cell = this, EventType = CellEventType.PlayStoped });
                         }
                         break;
-                    case PlayMode.FilePlayback:
+                    case PlayMode.PlayLocalFile:
                         if (PlayHandle >= 0)
                         {
-                            _mediaService.StopPlay(PlayHandle, PlayMode.FilePlayback);
+                            _mediaService.StopPlay(PlayHandle, PlayMode.PlayLocalFile);
                             ViewModel.PlayMode = PlayMode.None;
                             ViewModel.Progress = 0;
-                            ViewModel.PlayStatus = PlayStatus.None;
+                            ViewModel.PlayStatus = PlayStatus.Stop;
                             _playHandle = -1;
                             PlayRate = 0;
                             UpdateStateTip(null);
