@@ -41,7 +41,7 @@ namespace GISCore
             // Only the Microsoft and CefSharp types are handled; any other value returns null.
             switch (wb)
             {
-                case WebBrowserTypes.Microsoft:
+                case WebBrowserTypes.IEWPF:
                     return new IEWPF();
                 case WebBrowserTypes.CefSharp:
                     return new Browser.CefSharp();

@@ -242,6 +242,14 @@ namespace GISCore
         /// <summary>
         /// 保存电子围栏数据
         /// </summary>
-        SaveFencePath
+        SaveFencePath,
+        /// <summary>
+        /// 选中车辆 (the Bing map sends it once it has loaded)
+        /// </summary>
+        SelectedVehicle,
+        /// <summary>
+        /// 可视区域变化结束 (the Bing map sends it once it has loaded)
+        /// </summary>
+        SelectedAreaChangeEnd
     }
 }

@@ -5,6 +5,7 @@ using WebBrowserLib;
 using WELTEVIA.DataCore;
 using System.Windows;
 using VSBase;
+using Log = VSBase.Log;
 using System.Timers;
 using GISCore.Overlay;
 
@@ -28,7 +29,7 @@ namespace GISCore
         /// </summary>
         public IMap(WebBrowserTypes wb)
         {
-            _webBrowser = WebBrowserLib.Factory.GetWebBrowser(wb);
+            _webBrowser = Factory.GetWebBrowser(wb);
             _webBrowser.JavascriptCallback += _webBrowser_JavascriptCallback;
         }
         public string VehicleIDLocked { get; protected set; }
@@ -51,7 +52,7 @@ namespace GISCore
         /// </summary>
         protected virtual void _webBrowser_JavascriptCallback(object sender, WebBrowserLib.ScriptEventArgs e)
         {
-            if (e.Command == (int)JSCommand.PageLoaded)
+            if (e.Command == (int)ScriptCommands.OnPageLoaded)
             {
                 IsPageLoaded = true;
                 PageLoaded?.Invoke(this, null);
@@ -59,18 +60,18 @@ namespace GISCore
                 // drop the call if the flag were still false.
                 OnPageLoaded();
             }
-            else if(e.Command == (int)JSCommand.MapLoaded)
+            else if(e.Command == (int)ScriptCommands.OnMapLoaded)
             {
                 IsMapLoaded = true;
                 MapLoaded?.Invoke(this, null);
             }
-            else if(e.Command == (int)JSCommand.InfoWindowOpen)
+            else if(e.Command == (int)ScriptCommands.OnInfoWindowOpened)
             {
                 // This expects the first parameter to be the window id. A missing or null
                 // parameter throws here, before subscribers are notified.
                 InfoWindowIDOpened = (e.Params as object[])[0].ToString();
             }
-            else if(e.Command == (int)JSCommand.InfoWindowClose)
+            else if(e.Command == (int)ScriptCommands.OnInfoWindowClosed)
             {
                 InfoWindowIDOpened = null;
             }

@@ -1,14 +1,11 @@
 using GISCore;
 using GISCore.Browser;
-using GISCore.PinRender;
 using Microsoft.Maps.MapControl.WPF;
 using Newtonsoft.Json;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using VSBase.Crypt;
-using VSBase.Http;
 using VSBase.Log;
 using WebBrowserLib;
 
@@ -57,7 +54,7 @@ namespace GISCore.Browser {
             // PageLoadCompleted fires only for the OnPageLoaded command, and only when it has
             // subscribers.
             if (this.PageLoadCompleted != null) {
-                if (arg.Command == (int)JS_EVENT.OnPageLoaded) {
+                if (arg.Command == (int)ScriptCommands.OnPageLoaded) {
                     this.PageLoadCompleted(this, null);
                 }
             }
@@ -121,23 +118,23 @@ namespace GISCore.Browser {
         }
 
         public void OnPageLoaded() {
-            _cef.OnJSCallback(new ScriptEventArgs() { Command = (int)JS_EVENT.OnPageLoaded });
+            _cef.OnJSCallback(new ScriptEventArgs() { Command = (int)ScriptCommands.OnPageLoaded });
         }
 
         #region map event
 
         public void OnMapLoaded() {
-            this._cef.OnJSCallback(new ScriptEventArgs() { Command = (int)JS_EVENT.OnMapLoaded });
+            this._cef.OnJSCallback(new ScriptEventArgs() { Command = (int)ScriptCommands.OnMapLoaded });
         }
 
         public void OnMapClick(double lng, double lat) {
             // Params is left unset here, so handlers receive no coordinates for a left click.
-            this._cef.OnJSCallback(new ScriptEventArgs() { Command = (int)JS_EVENT.OnMapClick });
+            this._cef.OnJSCallback(new ScriptEventArgs() { Command = (int)ScriptCommands.OnMapClick });
         }
 
         public void OnMapRClick(double lng, double lat) {
             this._cef.OnJSCallback(new ScriptEventArgs() {
-                Command = (int)JS_EVENT.OnMapRClick,
+                Command = (int)ScriptCommands.OnMapRClick,
                 Params = new object[] { lng, lat }
             });
         }
@@ -158,7 +155,7 @@ namespace GISCore.Browser {
         public void OnCarControl(string carId, int cmd) {
             // Params order is carId, then cmd.
             this._cef.OnJSCallback(new ScriptEventArgs() {
-                Command = (int)JS_EVENT.CarControl,
+                Command = (int)ScriptCommands.OnCarControl,
                 Params = new object[]{
                         carId,
                         cmd
@@ -171,7 +168,7 @@ namespace GISCore.Browser {
         public void OnMarClick(string marId, string marType, double lng, double lat) {
             // Every marker event uses the Params order marId, marType, lng, lat.
             this._cef.OnJSCallback(new ScriptEventArgs() {
-                Command = (int)JS_EVENT.OnMarClick,
+                Command = (int)ScriptCommands.OnMarkerClick,
                 Params = new object[]{
                         marId,
                         marType,
@@ -183,7 +180,7 @@ namespace GISCore.Browser {
 
         public void OnMarDblClick(string marId, string marType, double lng, double lat) {
             this._cef.OnJSCallback(new ScriptEventArgs() {
-                Command = (int)JS_EVENT.OnMarDblClick,
+                Command = (int)ScriptCommands.OnMarkerDblClick,
                 Params = new object[]{
                         marId,
                         marType,
@@ -195,7 +192,7 @@ namespace GISCore.Browser {
 
         public void OnMarRClick(string marId, string marType, double lng, double lat) {
             this._cef.OnJSCallback(new ScriptEventArgs() {
-                Command = (int)JS_EVENT.OnMarRClick,
+                Command = (int)ScriptCommands.OnMarkerRightClick,
                 Params = new object[]{
                         marId,
                         marType,
@@ -207,7 +204,7 @@ namespace GISCore.Browser {
 
         public void OnMarDragend(string marId, string marType, double lng, double lat) {
             this._cef.OnJSCallback(new ScriptEventArgs() {
-                Command = (int)JS_EVENT.OnMarDragend,
+                Command = (int)ScriptCommands.OnMarkerMarkerDragend,
                 Params = new object[]{
                         marId,
                         marType,
@@ -223,7 +220,7 @@ namespace GISCore.Browser {
         /// </summary>
         public void OnInfoBoxPlay(string json_data) {
             this._cef.OnJSCallback(new ScriptEventArgs() {
-                Command = (int)JS_EVENT.OnInfoBoxPlay,
+                Command = (int)ScriptCommands.OnInfoBoxPlay,
                 Params = new object[] { json_data }
             });
         }
@@ -235,7 +232,7 @@ namespace GISCore.Browser {
         public void SaveFencePath(string json_data) {
             this._cef.OnJSCallback(new ScriptEventArgs()
             {
-                Command = (int)JS_EVENT.SaveFencePath,
+                Command = (int)ScriptCommands.SaveFencePath,
                 Params = new object[] { json_data }
             });
         }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using WebBrowserLib;
 using VSBase;
+using Log = VSBase.Log;
 using System.IO;
 using System.Net;
 using Newtonsoft.Json;

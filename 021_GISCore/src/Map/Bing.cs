@@ -18,6 +18,7 @@ using Microsoft.Maps.MapControl.WPF.Core;
 using System.Windows.Shapes;
 using Location = Microsoft.Maps.MapControl.WPF.Location;
 using VSBase;
+using Log = VSBase.Log;
 
 namespace GISCore.Map
 {
@@ -103,7 +104,7 @@ namespace GISCore.Map
 			{
 				// Any mouse-up on the map tells the host to clear its selection. Marker and
 				// alarm-point handlers mark their MouseDown as handled.
-				CommandFromMap?.Invoke(this, new WebBrowserLib.ScriptEventArgs() { Command = (int)CommandType.ClearMapObjSelectedState });
+				CommandFromMap?.Invoke(this, new WebBrowserLib.ScriptEventArgs() { Command = (int)ScriptCommands.OnMapClick });
 			}
 			catch (Exception ex)
 			{
@@ -130,8 +131,8 @@ namespace GISCore.Map
 					IsPageLoaded = true;
 					PageLoaded?.Invoke(this, e);
 					MapLoaded?.Invoke(this, e);
-					CommandFromMap?.Invoke(this, new WebBrowserLib.ScriptEventArgs() { Command = (int)CommandType.SelectedVehicle });
-					CommandFromMap?.Invoke(this, new WebBrowserLib.ScriptEventArgs() { Command = (int)CommandType.SelectedAreaChangeEnd });
+					CommandFromMap?.Invoke(this, new WebBrowserLib.ScriptEventArgs() { Command = (int)ScriptCommands.SelectedVehicle });
+					CommandFromMap?.Invoke(this, new WebBrowserLib.ScriptEventArgs() { Command = (int)ScriptCommands.SelectedAreaChangeEnd });
 				}
 			}
 			catch (Exception ex)
@@ -626,7 +627,7 @@ namespace GISCore.Map
 					var polyline = new MapPolyline();
 					polyline.Stroke = new SolidColorBrush((Color)ColorConverter.ConvertFromString(line.Color));
 					polyline.StrokeThickness = line.Width;
-					polyline.Opacity = line.Opacity / 100;
+					polyline.Opacity = line.Opacity / 100.0;
 					polyline.Locations = new LocationCollection();
 
 					_map.Children.Add(polyline);
@@ -795,7 +796,7 @@ namespace GISCore.Map
 						{
 							CommandFromMap?.Invoke(this, new WebBrowserLib.ScriptEventArgs()
 							{
-								Command = (int)CommandType.ClickMapObj,
+								Command = (int)ScriptCommands.OnMarkerClick,
 								Params = new object[]{
 									vehicle.GUID,
 									"vehicle",
@@ -808,7 +809,7 @@ namespace GISCore.Map
 						{
 							CommandFromMap?.Invoke(this, new WebBrowserLib.ScriptEventArgs()
 							{
-								Command = (int)CommandType.MapObjContextMenu,
+								Command = (int)ScriptCommands.OnMarkerRightClick,
 								Params = new object[]{
 									vehicle.GUID,
 									"vehicle",
@@ -1076,7 +1077,7 @@ namespace GISCore.Map
 						var itemId = (node as System.Windows.Controls.Image).Tag.ToString();
 						CommandFromMap?.Invoke(this, new WebBrowserLib.ScriptEventArgs()
 						{
-							Command = (int)CommandType.ClickMapObj,
+							Command = (int)ScriptCommands.OnMarkerClick,
 							Params = new object[]{
 									itemId,
 									"alarmNode",
@@ -1167,7 +1168,7 @@ namespace GISCore.Map
 						var itemId = (node as UCAlarmPoint).Tag.ToString();
 						CommandFromMap?.Invoke(this, new WebBrowserLib.ScriptEventArgs()
 						{
-							Command = (int)CommandType.ClickMapObj,
+							Command = (int)ScriptCommands.OnMarkerClick,
 							Params = new object[]{
 									itemId,
 									"eventSource",
@@ -1406,7 +1407,7 @@ namespace GISCore.Map
 			var param = new[] { VSBase.Helper.ToJson(point) };
 
 
-			CommandFromMap?.Invoke(this, new WebBrowserLib.ScriptEventArgs() { Command = (int)CommandType.MapElectronicFence, Params = param });
+			CommandFromMap?.Invoke(this, new WebBrowserLib.ScriptEventArgs() { Command = (int)ScriptCommands.SaveFencePath, Params = param });
 
 		}
 		/// <summary>
