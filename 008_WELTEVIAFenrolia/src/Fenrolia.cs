@@ -1903,6 +1903,8 @@ namespace WELTEVIA.Fenrolia
         GPS_DISK_TYPE_HDD = 2,              //机械硬盘
         [Description("diskType_ssd")]
         GPS_DISK_TYPE_SSD = 3,              //固态硬盘
+        RAID1,
+        RAID5,
     }
 
     /// <summary>

@@ -131,7 +131,9 @@ namespace GISCore
         /// Yandex 地图。The explicit numbers do not follow declaration order, so code that stores or
         /// exchanges providers must use the numeric values, not their position.
         /// </summary>
-        Yandex = 6
+        Yandex = 6,
+        Gaode = 7,
+        Transit = 8
     }
 
     /// <summary>

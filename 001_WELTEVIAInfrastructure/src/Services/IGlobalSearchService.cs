@@ -9,7 +9,9 @@ namespace WELTEVIA.Infrastructure.Services
     {
         Success,
         Searching,
-        Exception
+        Exception,
+        ManagersEmpty,
+        CommandNotRegisted
     }
 
     public delegate void GlobalSearchResultCallback(ModelTypes modelType, IEnumerable<object> result, bool finished);
