@@ -1681,6 +1681,7 @@ namespace WELTEVIA.Fenrolia
         WifiG = 5,
         G5 = 6,
         G2 = 7,
+        Inside,
     }
 
     /// <summary>

@@ -247,9 +247,9 @@ namespace WELTEVIA.Controls.DeviceTree
                 return;
             // A context menu is attached on demand only to nodes that are not Inside and have none
             // yet: Video nodes get ChannelContextMenu and Vehicle nodes get VehicleContextMenu.
-            if (i.ContextMenu == null && xx.NetTypes != NetTypeEnum.Inside && (( xx.ModelTypes) == ModelTypes.Camera))
+            if (i.ContextMenu == null && xx.NetTypes != NetTypes.Inside && (( xx.ModelTypes) == ModelTypes.Camera))
                 i.ContextMenu = ChannelContextMenu;
-            else if (i.ContextMenu == null && xx.NetTypes != NetTypeEnum.Inside && xx.ModelTypes == ModelTypes.Vehicle)
+            else if (i.ContextMenu == null && xx.NetTypes != NetTypes.Inside && xx.ModelTypes == ModelTypes.Vehicle)
                 i.ContextMenu = VehicleContextMenu;
             i.IsSelected = true;
             _startPoint = e.GetPosition(null);
