@@ -103,19 +103,19 @@ namespace WELTEVIAClient
         {
             switch (mt)
             {
-                  case ModuleTypes.ModuleLive: return "ModuleLive";
-                case ModuleTypes.ModulePlayback: return "ModulePlayback";
-                case ModuleTypes.ModuleReport: return "ModuleReport";
-                case ModuleTypes.ModuleConfig: return "ModuleConfig";
-                case ModuleTypes.ModulePlayer: return "ModulePlayer";
-                case ModuleTypes.ModuleDownload: return "ModuleDownload";
-                case ModuleTypes.ModuleDataConfig: return "ModuleDataConfig";
-                case ModuleTypes.ModuleAlarm: return "ModuleAlarm";
-                case ModuleTypes.ModuleFence: return "ModuleFence";
-                case ModuleTypes.ModuleEvidence: return "ModuleEvidence";
-                   case ModuleTypes.ModuleDashBoard: return "ModuleDashBoard";
+                  case ModuleTypes.Live: return "ModuleLive";
+                case ModuleTypes.Playback: return "ModulePlayback";
+                case ModuleTypes.Report: return "ModuleReport";
+                case ModuleTypes.Config: return "ModuleConfig";
+                case ModuleTypes.Player: return "ModulePlayer";
+                case ModuleTypes.Download: return "ModuleDownload";
+                case ModuleTypes.DataConfig: return "ModuleDataConfig";
+                case ModuleTypes.Alarm: return "ModuleAlarm";
+                case ModuleTypes.Fence: return "ModuleFence";
+                case ModuleTypes.Evidence: return "ModuleEvidence";
+                   case ModuleTypes.DashBoard: return "ModuleDashBoard";
               
-                case ModuleTypes.EMPTY:
+                case ModuleTypes.None:
                 default: return "";
             }
         }
@@ -127,16 +127,16 @@ namespace WELTEVIAClient
         {
             switch (mt)
             {
-                case ModuleTypes.ModuleLive: return this.GetLangText("strModuleLive");
-                case ModuleTypes.ModulePlayback: return this.GetLangText("strModulePlayback");
-                case ModuleTypes.ModuleReport: return this.GetLangText("strModuleReport");
-                case ModuleTypes.ModuleConfig: return this.GetLangText("strModuleConfig");
-                case ModuleTypes.ModuleDownload: return this.GetLangText("strModuleDownload");
-                case ModuleTypes.ModuleDataConfig: return this.GetLangText("strDataManagement");
-                case ModuleTypes.ModuleAlarm: return this.GetLangText("strAlarm");
-                case ModuleTypes.ModuleFence: return this.GetLangText( "EventType_H_ElectronicFence");
+                case ModuleTypes.Live: return this.GetLangText("strModuleLive");
+                case ModuleTypes.Playback: return this.GetLangText("strModulePlayback");
+                case ModuleTypes.Report: return this.GetLangText("strModuleReport");
+                case ModuleTypes.Config: return this.GetLangText("strModuleConfig");
+                case ModuleTypes.Download: return this.GetLangText("strModuleDownload");
+                case ModuleTypes.DataConfig: return this.GetLangText("strDataManagement");
+                case ModuleTypes.Alarm: return this.GetLangText("strAlarm");
+                case ModuleTypes.Fence: return this.GetLangText( "EventType_H_ElectronicFence");
 
-                case ModuleTypes.EMPTY:
+                case ModuleTypes.None:
                 default: return mt.ToString();
 
              
@@ -310,18 +310,18 @@ namespace WELTEVIAClient
             try
             {
                 if (_scrCfg == null)
-                    return ModuleTypes.EMPTY;
+                    return ModuleTypes.None;
 
                 var item = _scrCfg.Items.Find(c => c.ScreenIndex == screenIndex);
 
                 if (item == null)
-                    return ModuleTypes.EMPTY;
+                    return ModuleTypes.None;
                 else
                 {
                     if (item.ScreenIndex < 0 || item.ScreenIndex >= Screens.Count)
                     {
 
-                        return ModuleTypes.EMPTY;
+                        return ModuleTypes.None;
                     }
                     else
                         return item.ModuleType;
@@ -330,7 +330,7 @@ namespace WELTEVIAClient
             catch (Exception ex)
             {
                 Log.Logger.Exp(ex);
-                return ModuleTypes.EMPTY;
+                return ModuleTypes.None;
             }
         }
 
@@ -444,7 +444,7 @@ namespace WELTEVIAClient
         /// </summary>
         public bool LoadModuleToScreen(ModuleTypes mt, Screen screen)
         {
-            if (mt == ModuleTypes.EMPTY)
+            if (mt == ModuleTypes.None)
                 return false;
 
             var index = Screens.IndexOf(screen);

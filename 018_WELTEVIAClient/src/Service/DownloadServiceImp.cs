@@ -263,7 +263,7 @@ namespace WELTEVIAClient.Service
                     // Example name: device number, channel number counted from 1, begin and end as
                     // yyyyMMddHHmmss, and a GUID so repeated ranges never collide, for instance
                     // DEV01_CH1_20240101080000_20240101081000_<guid>.mp4.
-                    string fileName = $"{vehicle.Device.DeviceNo}_CH{task.RecordInfo.ChannelNum + 1}_{task.DownloadBegin.ToString("yyyyMMddHHmmss")}_{task.DownloadEnd.ToString("yyyyMMddHHmmss")}_{Guid.NewGuid().ToString("N")}.{(DataEntry.Instance.DataService.PluginBrand == DeviceBrands.WDVR ? "grec" : "mp4")}";
+                    string fileName = $"{vehicle.Device.DeviceNo}_CH{task.RecordInfo.ChannelNum + 1}_{task.DownloadBegin.ToString("yyyyMMddHHmmss")}_{task.DownloadEnd.ToString("yyyyMMddHHmmss")}_{Guid.NewGuid().ToString("N")}.{(DataEntry.Instance.DataService.PluginBrand == DeviceBrands.NORRIDOR ? "grec" : "mp4")}";
 
                     // Files whose record path ends in .hw keep their source file name with .mp4
                     // appended.
@@ -322,7 +322,7 @@ namespace WELTEVIAClient.Service
                 if (string.IsNullOrWhiteSpace(task.StoreFile))
                 {
                     var vehicle = DataEntry.Instance.GetModel<Vehicle>(v => v.Device != null && v.Device.DeviceNo == task.RecordInfo.DeviceNo);
-                    string fileName = $"{vehicle.Device.DeviceNo}_CH{task.RecordInfo.ChannelNum + 1}_{task.DownloadBegin.ToString("yyyyMMddHHmmss")}_{task.DownloadEnd.ToString("yyyyMMddHHmmss")}_{Guid.NewGuid().ToString("N")}.{(DataEntry.Instance.DataService.PluginBrand == DeviceBrands.WDVR ? "grec" : "mp4")}";
+                    string fileName = $"{vehicle.Device.DeviceNo}_CH{task.RecordInfo.ChannelNum + 1}_{task.DownloadBegin.ToString("yyyyMMddHHmmss")}_{task.DownloadEnd.ToString("yyyyMMddHHmmss")}_{Guid.NewGuid().ToString("N")}.{(DataEntry.Instance.DataService.PluginBrand == DeviceBrands.NORRIDOR ? "grec" : "mp4")}";
                     task.StoreFile = $@"{LocalParamManager.Config.Video.DownloadPath.TrimEnd('\\')}\{vehicle.Device.DeviceNo}\{fileName}";
                     task.RecordInfo.DeviceName = vehicle.Name;
                 }

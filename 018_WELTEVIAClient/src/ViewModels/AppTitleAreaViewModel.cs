@@ -768,7 +768,7 @@ namespace WELTEVIAClient.ViewModels
                     IconBrush = value.Primary ? Brushes.Orange : Application.Current.Resources["Button.Background"] as Brush;
                     // This must run after _screen is assigned, because the IconOpacity setter
                     // checks Screen.Primary to force 1.
-                    IconOpacity = ModuleType == ModuleTypes.Default ? 0.4 : 1;
+                    IconOpacity = ModuleType == ModuleTypes.None ? 0.4 : 1;
                     RefreshTooltip();
                 }
             }
@@ -781,7 +781,7 @@ namespace WELTEVIAClient.ViewModels
             {
                 _moduleType = value;
                 this.RaisePropertyChanged("ModuleType");
-                IconOpacity = value == ModuleTypes.Default ? 0.4 : 1;
+                IconOpacity = value == ModuleTypes.None ? 0.4 : 1;
                 RefreshTooltip();
             }
         }
@@ -833,7 +833,7 @@ namespace WELTEVIAClient.ViewModels
                 {
                     ToolTip = this.GetLangText("strPrimaryScreen");
                 }
-                else if (ModuleType == ModuleTypes.Default)
+                else if (ModuleType == ModuleTypes.None)
                 {
                     // The screen number is 1-based, found by looking up this screen in the module
                     // manager's list. For example, the second screen in that list shows as screen

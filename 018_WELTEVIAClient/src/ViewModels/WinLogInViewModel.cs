@@ -49,9 +49,9 @@ namespace WELTEVIAClient.ViewModels
             _langs = new ObservableCollection<LanaguageInfo>();
             _protocols = new ObservableCollection<PlateformProtocolItem>();
             Protocols.Clear();
-            Protocols.Add(new PlateformProtocolItem { Name = this.GetLangText("strIntelligent"), PlateformType = PlateformType.Intelligent });
-            Protocols.Add(new PlateformProtocolItem { Name = "H " + this.GetLangText("strProtocol"), PlateformType = PlateformType.H });
-            Protocols.Add(new PlateformProtocolItem { Name = "T " + this.GetLangText("strProtocol"), PlateformType = PlateformType.T });
+            Protocols.Add(new PlateformProtocolItem { Name = this.GetLangText("strIntelligent"), PlateformType = PlateformType.Unknown });
+            Protocols.Add(new PlateformProtocolItem { Name = "H " + this.GetLangText("strProtocol"), PlateformType = PlateformType.Selvero });
+            Protocols.Add(new PlateformProtocolItem { Name = "T " + this.GetLangText("strProtocol"), PlateformType = PlateformType.NORRIDOR });
             Runtime.EventAggregator?.GetEvent<CultureChangedEvent>()
                 .Subscribe(e =>
                 {
@@ -136,7 +136,7 @@ namespace WELTEVIAClient.ViewModels
                     LogIning(this, new LogInEventArgs { Step = LogInStep.LogInFaild, ErrorCode = ErrorCodes.UserOrPassWordError });
                     return;
                 }
-                DataEntry.Instance.Login("", 0, "", "", DeviceBrands.Universal, true, Cultures.简体中文);
+                DataEntry.Instance.Login("", 0, "", "", DeviceBrands.NORRIDOR, true, Cultures.zh_CN);
                 Runtime.IsPlayerMode = true;
                 Runtime.CurrentUser = new User { Account = local.UserName, Name = local.UserName, Password = Password, IsPlayerAccount = true };
                 LogIning?.Invoke(this, new LogInEventArgs { Step = LogInStep.LogInFinished });

@@ -75,7 +75,7 @@ namespace WELTEVIAClient.Views
             if (!Runtime.IsPlayerMode)
             {
                 // The VsPlatform brand has no report tab outside player mode.
-                if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.VsPlatform)
+                if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.NORRIDOR)
                 {
                     gridReport.Visibility = Visibility.Collapsed;
                 }
@@ -239,7 +239,7 @@ namespace WELTEVIAClient.Views
                     // Each allowed module takes the next index in the order the tabs appear.
                     // permissionIndex maps a module to its visible slot, and later code turns that
                     // slot into the mark offset. Skipped modules leave no gaps.
-                    permissionIndex.Add(ModuleTypes.Dashboard, index++);
+                    permissionIndex.Add(ModuleTypes.DashBoard, index++);
                 }
                 else
                 {
@@ -252,7 +252,7 @@ namespace WELTEVIAClient.Views
                     // With 0 as the offset the mark would be given 0, so it gets 1 instead. Every
                     // call that moves the mark onto the first tab does the same.
                     MoveModuleAcitveMark(index * _moduleWidth == 0 ? 1 : index * _moduleWidth, _moduleWidth);
-                    permissionIndex.Add(ModuleTypes.Playing, index++);
+                    permissionIndex.Add(ModuleTypes.Live, index++);
                     // Live video becomes the starting module when it is allowed. Its index comes
                     // before the increment.
                     _curModuleIndex = index - 1;
@@ -271,7 +271,7 @@ namespace WELTEVIAClient.Views
                 permission?.playback?.track == 1 ||
                 permission?.playback?.voice == 1)
                 {
-                    permissionIndex.Add(ModuleTypes.Searching, index++);
+                    permissionIndex.Add(ModuleTypes.Playback, index++);
                 }
                 else
                 {
@@ -287,7 +287,7 @@ namespace WELTEVIAClient.Views
                     // block hides it the same way as all flags being off.
                     if (permission.fence.add == 1 || permission.fence.delete == 1 || permission.fence.query == 1 || permission.fence.update == 1)
                     {
-                        permissionIndex.Add(ModuleTypes.Geofence, index++);
+                        permissionIndex.Add(ModuleTypes.Fence, index++);
                     }
                     else
                     {
@@ -362,7 +362,7 @@ namespace WELTEVIAClient.Views
                     permission?.informationManagement?.vehicleManagement?.query == 1 ||
                     permission?.informationManagement?.vehicleManagement?.update == 1)
                 {
-                    permissionIndex.Add(ModuleTypes.Management, index++);
+                    permissionIndex.Add(ModuleTypes.DataConfig, index++);
                 }
                 else
                 {
@@ -414,43 +414,43 @@ namespace WELTEVIAClient.Views
                 int tempIndex = 3;
                 switch (obj)
                 {
-                    case ModuleTypes.Dashboard:
+                    case ModuleTypes.DashBoard:
                         // Looking up a module that the permissions hid throws
                         // KeyNotFoundException. The catch below logs it, and the change is not
                         // published.
-                        if (_curModuleIndex == permissionIndex[ModuleTypes.Dashboard])
+                        if (_curModuleIndex == permissionIndex[ModuleTypes.DashBoard])
                         {
                             return;
                         }
                         borderCurModuleBg.Visibility = Visibility.Visible;
-                        _curModuleIndex = permissionIndex[ModuleTypes.Dashboard];
+                        _curModuleIndex = permissionIndex[ModuleTypes.DashBoard];
                         MoveModuleAcitveMark(_curModuleIndex * _moduleWidth == 0 ? 1 : _curModuleIndex * _moduleWidth, _moduleWidth);
                         break;
-                    case ModuleTypes.Playing:
-                        if (_curModuleIndex == permissionIndex[ModuleTypes.Playing])
+                    case ModuleTypes.Live:
+                        if (_curModuleIndex == permissionIndex[ModuleTypes.Live])
                         {
                             return;
                         }
                         borderCurModuleBg.Visibility = Visibility.Visible;
-                        _curModuleIndex = permissionIndex[ModuleTypes.Playing];
+                        _curModuleIndex = permissionIndex[ModuleTypes.Live];
                         MoveModuleAcitveMark(_curModuleIndex * _moduleWidth == 0 ? 1 : _curModuleIndex * _moduleWidth, _moduleWidth);
                         break;
-                    case ModuleTypes.Searching:
-                        if (_curModuleIndex == permissionIndex[ModuleTypes.Searching])
+                    case ModuleTypes.Playback:
+                        if (_curModuleIndex == permissionIndex[ModuleTypes.Playback])
                         {
                             return;
                         }
                         borderCurModuleBg.Visibility = Visibility.Visible;
-                        _curModuleIndex = permissionIndex[ModuleTypes.Searching];
+                        _curModuleIndex = permissionIndex[ModuleTypes.Playback];
                         MoveModuleAcitveMark(_curModuleIndex * _moduleWidth == 0 ? 1 : _curModuleIndex * _moduleWidth, _moduleWidth);
                         break;
-                    case ModuleTypes.Geofence:
-                        if (_curModuleIndex == permissionIndex[ModuleTypes.Geofence])
+                    case ModuleTypes.Fence:
+                        if (_curModuleIndex == permissionIndex[ModuleTypes.Fence])
                         {
                             return;
                         }
                         borderCurModuleBg.Visibility = Visibility.Visible;
-                        _curModuleIndex = permissionIndex[ModuleTypes.Geofence];
+                        _curModuleIndex = permissionIndex[ModuleTypes.Fence];
                         MoveModuleAcitveMark(_curModuleIndex * _moduleWidth == 0 ? 1 : _curModuleIndex * _moduleWidth, _moduleWidth);
                         break;
                     case ModuleTypes.Report:
@@ -471,8 +471,8 @@ namespace WELTEVIAClient.Views
                         _curModuleIndex = permissionIndex[ModuleTypes.Evidence];
                         MoveModuleAcitveMark(_curModuleIndex * _moduleWidth == 0 ? 1 : _curModuleIndex * _moduleWidth, _moduleWidth);
                         break;
-                    case ModuleTypes.Management:
-                        if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.VsPlatform)
+                    case ModuleTypes.DataConfig:
+                        if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.NORRIDOR)
                         {
                             tempIndex = 2;
                         }
@@ -480,16 +480,16 @@ namespace WELTEVIAClient.Views
                         {
                             tempIndex = 6;
                         }
-                        if (_curModuleIndex == permissionIndex[ModuleTypes.Management])
+                        if (_curModuleIndex == permissionIndex[ModuleTypes.DataConfig])
                         {
                             return;
                         }
                         borderCurModuleBg.Visibility = Visibility.Visible;
-                        _curModuleIndex = permissionIndex[ModuleTypes.Management];
+                        _curModuleIndex = permissionIndex[ModuleTypes.DataConfig];
                         MoveModuleAcitveMark(_curModuleIndex * _moduleWidth == 0 ? 1 : _curModuleIndex * _moduleWidth, _moduleWidth);
                         break;
-                    case ModuleTypes.Downloading:
-                        if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.VsPlatform)
+                    case ModuleTypes.Download:
+                        if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.NORRIDOR)
                         {
                             tempIndex = 3;
                         }
@@ -508,8 +508,8 @@ namespace WELTEVIAClient.Views
                         _curModuleIndex = permissionIndex.Last().Value + 1;
                         MoveModuleAcitveMark(_curModuleIndex * _moduleWidth == 0 ? 1 : _curModuleIndex * _moduleWidth, _moduleWidth);
                         break;
-                    case ModuleTypes.Setting:
-                        if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.VsPlatform)
+                    case ModuleTypes.Config:
+                        if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.NORRIDOR)
                         {
                             tempIndex = 4;
                         }
@@ -526,8 +526,8 @@ namespace WELTEVIAClient.Views
                         // moved.
                         borderCurModuleBg.Visibility = Visibility.Collapsed;
                         break;
-                    case ModuleTypes.AlarmPanel:
-                        if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.VsPlatform)
+                    case ModuleTypes.Alarm:
+                        if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.NORRIDOR)
                         {
                             tempIndex = 5;
                         }
@@ -551,8 +551,8 @@ namespace WELTEVIAClient.Views
                 Runtime.EventAggregator.GetEvent<ModuleChangeEvent>().Publish(new ModuleChangeEventArgs() { ModuleTypes = obj });
                 // Keeps the alarm and settings toggle buttons in step with the active module, so
                 // leaving either module clears its button.
-                btnAlarmPanel.IsChecked = (obj == ModuleTypes.AlarmPanel);
-                btnConfig.IsChecked = (obj == ModuleTypes.Setting);
+                btnAlarmPanel.IsChecked = (obj == ModuleTypes.Alarm);
+                btnConfig.IsChecked = (obj == ModuleTypes.Config);
             }
             catch (Exception ex)
             {
@@ -593,11 +593,11 @@ namespace WELTEVIAClient.Views
                     return;
                 }
                 // Does not navigate if the module is already on a screen.
-                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.Playing))
+                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.Live))
                 {
                     return;
                 }
-                _moduleMng.NavigateToModule(ModuleTypes.Playing);
+                _moduleMng.NavigateToModule(ModuleTypes.Live);
 
 
             }
@@ -615,7 +615,7 @@ namespace WELTEVIAClient.Views
                 {
                     return;
                 }
-                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.Searching))
+                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.Playback))
                 {
                     return;
                 }
@@ -623,12 +623,12 @@ namespace WELTEVIAClient.Views
                 {
                     // The device is used once. Clearing it means later clicks open playback
                     // without a preset device.
-                    _moduleMng.NavigateToModule(ModuleTypes.Searching, new PlaybackModuleNavigateArgs() { Device = _device, QueryType = PlaybackQueryType.Player });
+                    _moduleMng.NavigateToModule(ModuleTypes.Playback, new PlaybackModuleNavigateArgs() { Device = _device, QueryType = PlaybackQueryType.Player });
                     _device = null;
                 }
                 else
                 {
-                    _moduleMng.NavigateToModule(ModuleTypes.Searching);
+                    _moduleMng.NavigateToModule(ModuleTypes.Playback);
                 }
             }
             catch (Exception ex)
@@ -664,11 +664,11 @@ namespace WELTEVIAClient.Views
                 {
                     return;
                 }
-                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.Management))
+                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.DataConfig))
                 {
                     return;
                 }
-                _moduleMng.NavigateToModule(ModuleTypes.Management);
+                _moduleMng.NavigateToModule(ModuleTypes.DataConfig);
             }
             catch (Exception ex)
             {
@@ -683,11 +683,11 @@ namespace WELTEVIAClient.Views
                 {
                     return;
                 }
-                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.Downloading))
+                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.Download))
                 {
                     return;
                 }
-                _moduleMng.NavigateToModule(ModuleTypes.Downloading);
+                _moduleMng.NavigateToModule(ModuleTypes.Download);
             }
             catch (Exception ex)
             {
@@ -698,11 +698,11 @@ namespace WELTEVIAClient.Views
         {
             try
             {
-                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.AlarmPanel))
+                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.Alarm))
                 {
                     return;
                 }
-                _moduleMng.NavigateToModule(ModuleTypes.AlarmPanel);
+                _moduleMng.NavigateToModule(ModuleTypes.Alarm);
             }
             catch (Exception ex)
             {
@@ -714,11 +714,11 @@ namespace WELTEVIAClient.Views
         {
             try
             {
-                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.Setting))
+                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.Config))
                 {
                     return;
                 }
-                _moduleMng.NavigateToModule(ModuleTypes.Setting);
+                _moduleMng.NavigateToModule(ModuleTypes.Config);
             }
             catch (Exception ex)
             {
@@ -791,11 +791,11 @@ namespace WELTEVIAClient.Views
                 {
                     return;
                 }
-                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.Geofence))
+                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.Fence))
                 {
                     return;
                 }
-                _moduleMng.NavigateToModule(ModuleTypes.Geofence);
+                _moduleMng.NavigateToModule(ModuleTypes.Fence);
             }
             catch (Exception ex)
             {
@@ -831,11 +831,11 @@ namespace WELTEVIAClient.Views
                 {
                     return;
                 }
-                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.Dashboard))
+                if (_moduleMng.ScreenModules.ContainsValue(ModuleTypes.DashBoard))
                 {
                     return;
                 }
-                _moduleMng.NavigateToModule(ModuleTypes.Dashboard);
+                _moduleMng.NavigateToModule(ModuleTypes.DashBoard);
             }
             catch (Exception ex)
             {

@@ -1,5 +1,4 @@
 using WELTEVIA.DataCore;
-using WELTEVIA.Properties;
 
 namespace WELTEVIAClient.Views
 {

@@ -124,9 +124,9 @@ namespace WELTEVIAClient.Views
 
                     try
                     {
-                        if (Runtime.ModuleManager.LoadModuleToScreen(ModuleTypes.DataServer, _monitor.Screen))
+                        if (Runtime.ModuleManager.LoadModuleToScreen(ModuleTypes.DataConfig, _monitor.Screen))
                         {
-                            _monitor.ModuleType = ModuleTypes.DataServer;
+                            _monitor.ModuleType = ModuleTypes.DataConfig;
                             ClearMenuiChecked();
                             (s as MenuItem).IsChecked = true;
                         }
@@ -143,9 +143,9 @@ namespace WELTEVIAClient.Views
                 {
                     try
                     {
-                        if (Runtime.ModuleManager.LoadModuleToScreen(ModuleTypes.CachePlayback, _monitor.Screen))
+                        if (Runtime.ModuleManager.LoadModuleToScreen(ModuleTypes.Download, _monitor.Screen))
                         {
-                            _monitor.ModuleType = ModuleTypes.CachePlayback;
+                            _monitor.ModuleType = ModuleTypes.Download;
                             ClearMenuiChecked();
                             (s as MenuItem).IsChecked = true;
                         }
