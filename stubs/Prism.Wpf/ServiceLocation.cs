@@ -42,13 +42,13 @@ namespace Microsoft.Practices.ServiceLocation
         public virtual object GetInstance(Type serviceType, string key)
         {
             try { return DoGetInstance(serviceType, key); }
-            catch (Exception ex) { throw new ActivationException("Activation error: " + serviceType.Name + (key == null ? "" : " key " + key), ex); }
+            catch (Exception ex) when (!(ex is ActivationException)) { throw new ActivationException("Activation error: " + serviceType.Name + (key == null ? "" : " key " + key), ex); }
         }
 
         public virtual IEnumerable<object> GetAllInstances(Type serviceType)
         {
             try { return DoGetAllInstances(serviceType); }
-            catch (Exception ex) { throw new ActivationException("Activation error: all of " + serviceType.Name, ex); }
+            catch (Exception ex) when (!(ex is ActivationException)) { throw new ActivationException("Activation error: all of " + serviceType.Name, ex); }
         }
 
         public virtual TService GetInstance<TService>() => (TService)GetInstance(typeof(TService), null);
