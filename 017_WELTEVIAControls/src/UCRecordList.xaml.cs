@@ -14,6 +14,9 @@ using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.Events;
 using VSBase;
+using Log = VSBase.Log;
+using Localization = WELTEVIA.Infrastructure.Localization;
+using Helper = VSBase.Helper;
 
 namespace WELTEVIA.Controls
 {

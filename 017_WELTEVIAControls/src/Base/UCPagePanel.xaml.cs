@@ -6,6 +6,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using VSBase;
+using Log = VSBase.Log;
 
 namespace WELTEVIA.Controls.Base
 {

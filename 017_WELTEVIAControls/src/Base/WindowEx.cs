@@ -6,6 +6,7 @@ using System.Windows.Media;
 using System.Windows.Interop;
 using System.Runtime.InteropServices;
 using VSBase;
+using Log = VSBase.Log;
 
 namespace WELTEVIA.Controls.Base
 {

@@ -126,7 +126,7 @@ namespace WELTEVIA.Controls.Bussiness
 
             switch (dev.State)
             {
-                case WELTEVIA.Fenrolia.DeviceStates.Online:
+                case WELTEVIA.Fenrolia.DeviceStates.Unknown:
                     return normal;
                 case WELTEVIA.Fenrolia.DeviceStates.Online:
                     return online;

@@ -14,6 +14,7 @@ using WELTEVIA.Infrastructure;
 using WELTEVIA.Model;
 using System.Threading.Tasks;
 using WELTEVIA.Model.DevParam;
+using Localization = WELTEVIA.Infrastructure.Localization;
 
 namespace WELTEVIA.Controls.Bussiness
 {

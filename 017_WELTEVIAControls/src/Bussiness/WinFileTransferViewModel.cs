@@ -13,6 +13,8 @@ using WELTEVIA.Infrastructure;
 using WELTEVIA.Model;
 using VSBase;
 using VSBase.Log;
+using Localization = WELTEVIA.Infrastructure.Localization;
+using Helper = VSBase.Helper;
 
 namespace WELTEVIA.Controls.Bussiness
 {

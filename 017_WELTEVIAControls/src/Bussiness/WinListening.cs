@@ -9,6 +9,7 @@ using VSBase;
 using WELTEVIA.Controls.Base;
 using System.Windows.Controls;
 using System.ComponentModel;
+using Log = VSBase.Log;
 
 namespace WELTEVIA.Controls.Bussiness
 {

@@ -8,6 +8,7 @@ using WELTEVIA.Infrastructure.Services;
 using Microsoft.Practices.ServiceLocation;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Model;
+using Log = VSBase.Log;
 
 namespace WELTEVIA.Controls.Bussiness
 {

@@ -6,6 +6,7 @@ using WELTEVIA.Fenrolia;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Model;
 using VSBase;
+using Log = VSBase.Log;
 
 namespace WELTEVIA.Controls.Bussiness
 {

@@ -38,7 +38,7 @@ namespace WELTEVIA.Controls.Converters
         {
             switch (state)
             {
-                case DeviceStates.Online:
+                case DeviceStates.Unknown:
                     return normal;
                 case DeviceStates.Online:
                     return online;

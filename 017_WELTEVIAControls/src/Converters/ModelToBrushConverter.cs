@@ -49,7 +49,7 @@ namespace WELTEVIA.Controls.Converters
             if (dev == null) return offline;
             switch (dev.State)
             {
-                case DeviceStates.Online:
+                case DeviceStates.Unknown:
                     return normal;
                 case DeviceStates.Online:
                     return online;

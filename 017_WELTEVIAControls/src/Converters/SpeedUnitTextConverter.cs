@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Fenrolia;
+using Localization = WELTEVIA.Infrastructure.Localization;
 
 namespace WELTEVIA.Controls.Converters
 {

@@ -15,6 +15,7 @@ using WELTEVIA.Infrastructure.Services;
 using WELTEVIA.Model;
 using VSBase;
 using VSBase.Log;
+using Helper = VSBase.Helper;
 
 namespace WELTEVIA.Controls.DeviceTree
 {

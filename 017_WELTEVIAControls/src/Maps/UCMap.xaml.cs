@@ -21,7 +21,6 @@ using WELTEVIA.Fenrolia;
 using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.LocalParam;
-using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Infrastructure.Services;
 using WELTEVIA.Model;
 using VSBase;
@@ -31,6 +30,7 @@ using Logger = VSBase.Log.Logger;
 using Vehicle = WELTEVIA.Model.Vehicle;
 using Helper = WELTEVIA.Infrastructure.Helper;
 using CoordinateTypes = GISCore.CoordinateTypes;
+using LatLng = GISCore.LatLng;
 
 namespace WELTEVIA.Controls.Maps
 {
@@ -126,7 +126,7 @@ namespace WELTEVIA.Controls.Maps
                 _map.CommandFromMap += _map_CommandFromMap;
             }
 
-            EventAggregator.
+            Runtime.EventAggregator.
                 GetEvent<DeviceLocationChangedEvent>().
                 Subscribe(e =>
                 {
@@ -175,7 +175,7 @@ namespace WELTEVIA.Controls.Maps
                 });
 
             //事件状态更新
-            EventAggregator.
+            Runtime.EventAggregator.
                 GetEvent<DeviceStateInfoChangedEvent>().
                 Subscribe(e =>
                 {
@@ -215,7 +215,7 @@ namespace WELTEVIA.Controls.Maps
             }
 
             //聚焦车辆事件
-            EventAggregator.GetEvent<FocusVehicleEvent>().Subscribe(e =>
+            Runtime.EventAggregator.GetEvent<FocusVehicleEvent>().Subscribe(e =>
             {
                 try
                 {
@@ -962,7 +962,7 @@ namespace WELTEVIA.Controls.Maps
                         this._vehiclesOnMap.Add(vehicle);
                     }
                     // AddVehicleEvent is published only for vehicles that were actually drawn.
-                    EventAggregator.GetEvent<AddVehicleEvent>().Publish(new VehicleEventArgs() { Vehicle = vehicle });
+                    Runtime.EventAggregator.GetEvent<AddVehicleEvent>().Publish(new VehicleEventArgs() { Vehicle = vehicle });
                 }
             }
             catch (Exception ex)
@@ -996,7 +996,7 @@ namespace WELTEVIA.Controls.Maps
                 }
                 if (vehicle!= null)
                 {
-                    EventAggregator.GetEvent<RemoveVehicleEvent>().Publish(new VehicleEventArgs() { Vehicle = vehicle});
+                    Runtime.EventAggregator.GetEvent<RemoveVehicleEvent>().Publish(new VehicleEventArgs() { Vehicle = vehicle});
                 }
             }
             catch (Exception ex)

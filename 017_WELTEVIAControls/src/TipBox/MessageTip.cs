@@ -4,6 +4,7 @@ using WELTEVIA.Controls.Base;
 using static WELTEVIA.Infrastructure.Runtime;
 using VSBase;
 using VSBase.Log;
+using Log = VSBase.Log;
 
 namespace WELTEVIA.Controls.TipBox
 {

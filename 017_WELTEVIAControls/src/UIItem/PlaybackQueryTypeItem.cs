@@ -3,6 +3,7 @@ using Prism.Mvvm;
 using WELTEVIA.Fenrolia;
 using WELTEVIA.Infrastructure;
 using VSBase;
+using Helper = VSBase.Helper;
 
 namespace WELTEVIA.Controls.UIItem
 {

@@ -3,6 +3,7 @@ using WELTEVIA.Fenrolia;
 using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.Infrastructure;
 using VSBase;
+using Helper = VSBase.Helper;
 
 namespace WELTEVIA.Controls.UIItem
 {

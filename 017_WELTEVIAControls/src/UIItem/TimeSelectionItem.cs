@@ -1,6 +1,7 @@
 using System;
 using WELTEVIA.Infrastructure;
 using VSBase;
+using Helper = VSBase.Helper;
 
 namespace WELTEVIA.Controls.UIItem
 {

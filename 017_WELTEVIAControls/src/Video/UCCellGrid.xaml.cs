@@ -1,4 +1,3 @@
-using Base.DialogBase;
 using Prism.Events;
 using Prism.Regions;
 using System;
@@ -32,7 +31,7 @@ using WELTEVIA.Infrastructure.Services;
 using WELTEVIA.Model;
 using VSBase;
 using VSBase.Log;
-using static WELTEVIA.Controls._Window.UCSearchRecord;
+using Localization = WELTEVIA.Infrastructure.Localization;
 
 namespace WELTEVIA.Controls.Video
 {

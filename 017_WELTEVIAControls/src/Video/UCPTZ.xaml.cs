@@ -11,6 +11,7 @@ using Prism.Mvvm;
 using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.Model;
 using VSBase;
+using Log = VSBase.Log;
 
 namespace WELTEVIA.Controls.Video
 {

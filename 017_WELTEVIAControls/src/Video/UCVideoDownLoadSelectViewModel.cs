@@ -17,6 +17,7 @@ using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Infrastructure.Services;
 using WELTEVIA.Model;
 using VSBase.Log;
+using Localization = WELTEVIA.Infrastructure.Localization;
 
 namespace WELTEVIA.Controls.Video
 {

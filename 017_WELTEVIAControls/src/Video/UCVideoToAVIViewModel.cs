@@ -15,6 +15,8 @@ using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.LocalParam;
 using VSBase;
+using Log = VSBase.Log;
+using Helper = VSBase.Helper;
 
 namespace WELTEVIA.Controls.Video
 {

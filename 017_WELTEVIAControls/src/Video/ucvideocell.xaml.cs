@@ -22,6 +22,7 @@ using WELTEVIA.Controls.Events;
 using WELTEVIA.Infrastructure.LocalParam;
 using WELTEVIA.Controls.TipBox;
 using Timer = System.Timers.Timer;
+using Localization = WELTEVIA.Infrastructure.Localization;
 
 namespace WELTEVIA.Controls.Video
 {
