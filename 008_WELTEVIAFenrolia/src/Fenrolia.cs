@@ -2022,6 +2022,8 @@ namespace WELTEVIA.Fenrolia
         /// Server has no Description, unlike the other named types.
         /// </summary>
         Server = 1003,
+        COMMUN = 1004,
+        FinderVehicle = 1005,
     }
 
     public enum WirelessType
