@@ -93,7 +93,7 @@ namespace WELTEVIA.Infrastructure
                 if (withLabel)
                 {
                     // The label follows the configured target unit, not the input unit.
-                    label = Localization.GetLanguageText(LocalParam.LocalParamManager.Config.GIS.SpeedUnit.GetEnumDesc());
+                    label = Localization.GetLanguageText(VSBase.Helper.GetEnumDesc(LocalParam.LocalParamManager.Config.GIS.SpeedUnit));
                 }
 
                 switch (unit)
@@ -107,7 +107,7 @@ namespace WELTEVIA.Infrastructure
                             case SpeedUnit.Mile:
                                 double kmmrs = Math.Round(speed / 1.609344, 2);
                                 return kmmrs.ToString() + label;
-                            case SpeedUnit.Nautical:
+                            case SpeedUnit.NauticalMile:
                             case SpeedUnit.KNOT:
                                 double kmKNOTrs = Math.Round(speed / 1.852, 2);
                                 return kmKNOTrs.ToString() + label;
@@ -124,7 +124,7 @@ namespace WELTEVIA.Infrastructure
                             case SpeedUnit.Mile:
                                 double mirs = Math.Round(speed, 2);
                                 return mirs.ToString() + label;
-                            case SpeedUnit.Nautical:
+                            case SpeedUnit.NauticalMile:
                             case SpeedUnit.KNOT:
                                 // 1.1507794 miles per nautical mile; 50 mph gives 50 / 1.1507794 =
                                 // 43.45.
@@ -132,7 +132,7 @@ namespace WELTEVIA.Infrastructure
                                 return miNDrs.ToString() + label;
                         }
                         break;
-                    case SpeedUnit.Nautical:
+                    case SpeedUnit.NauticalMile:
                         switch (LocalParam.LocalParamManager.Config.GIS.SpeedUnit)
                         {
                             case SpeedUnit.KM:
@@ -141,7 +141,7 @@ namespace WELTEVIA.Infrastructure
                             case SpeedUnit.Mile:
                                 double NDmirs = Math.Round(speed * 1.1507794, 2);
                                 return NDmirs.ToString() + label;
-                            case SpeedUnit.Nautical:
+                            case SpeedUnit.NauticalMile:
                             case SpeedUnit.KNOT:
                                 double NDrs = Math.Round(speed, 2);
                                 return NDrs.ToString() + label;
@@ -168,7 +168,7 @@ namespace WELTEVIA.Infrastructure
                     return Localization.GetLanguageText("strSpeedUnitKM");
                 case SpeedUnit.Mile:
                     return Localization.GetLanguageText("strSpeedUnitMile");
-                case SpeedUnit.Nautical:
+                case SpeedUnit.NauticalMile:
                     return Localization.GetLanguageText("strSpeedUnitNauticalMile");
                 case SpeedUnit.KNOT:
                     return Localization.GetLanguageText("strKNOT");
@@ -189,7 +189,7 @@ namespace WELTEVIA.Infrastructure
                     return Localization.GetLanguageText("strKM");
                 case SpeedUnit.Mile:
                     return Localization.GetLanguageText("strMile");
-                case SpeedUnit.Nautical:
+                case SpeedUnit.NauticalMile:
                 case SpeedUnit.KNOT:
                     return Localization.GetLanguageText("strNauticalMile");
                 default:
@@ -265,17 +265,17 @@ namespace WELTEVIA.Infrastructure
             }
             if (vehicle.Status.ACCOpen.HasValue)
             {
-                txt.Append(vehicle.Status.ACCOpen.Value ? Localization.GetEnumText(EventType.AccOpen) : Localization.GetEnumText(EventType.AccClose));
+                txt.Append(vehicle.Status.ACCOpen.Value ? Localization.GetEnumText(EventType.AccOn) : Localization.GetEnumText(EventType.AccOff));
                 txt.Append(",");
             }
             if (vehicle.Status.Overspeed.HasValue && vehicle.Status.Overspeed.Value)
             {
-                txt.Append(Localization.GetEnumText(EventType.Overspeed));
+                txt.Append(Localization.GetEnumText(EventType.OverSpeed));
                 txt.Append(",");
             }
             if (vehicle.Status.GPSValid.HasValue && !vehicle.Status.GPSValid.Value)
             {
-                txt.Append(Localization.GetEnumText(EventType.GPSNotLocated));
+                txt.Append(Localization.GetEnumText(EventType.GPSInvalid));
                 txt.Append(",");
             }
 
@@ -421,7 +421,7 @@ namespace WELTEVIA.Infrastructure
                 {
                     Lat = dev.GPS.LatLng.Lat,
                     Lng = dev.GPS.LatLng.Lng,
-                    CoordinateType = dev.GPS.LatLng.Coor
+                    CoordinateType = (GISCore.CoordinateTypes)dev.GPS.LatLng.Coor
                 }, (rs, ud) =>
                 {
                     // The state array is packed below as {device, callback, userData} and must

@@ -25,7 +25,7 @@ namespace WELTEVIA.Infrastructure
                 {
                     return (ImageSource)Application.Current.Resources["image_chat"];
                 }
-                else if (objType == ModelTypes.VehicleGroup)
+                else if (objType == ModelTypes.Fleet)
                 {
                     return (ImageSource)Application.Current.Resources["image_chat"];
                 }
@@ -68,10 +68,10 @@ namespace WELTEVIA.Infrastructure
             VisualBrush icon = null;
             switch (objType)
             {
-                case ModelTypes.VideoChannel:
+                case ModelTypes.Camera:
                     icon = Application.Current.Resources["icon_camera"] as VisualBrush;
                     break;
-                case ModelTypes.VehicleGroup:
+                case ModelTypes.Fleet:
                     icon = Application.Current.Resources["icon_vehicles"] as VisualBrush;
                     break;
                 case ModelTypes.Vehicle:
@@ -83,7 +83,7 @@ namespace WELTEVIA.Infrastructure
                 case ModelTypes.FinderVehicle:
                     icon = Application.Current.Resources["icon_vehicle"] as VisualBrush;
                     break;
-                case ModelTypes.Alarm:
+                case ModelTypes.EventInfo:
                     icon = Application.Current.Resources["icon_alarm"] as VisualBrush;
                     break;
             }
@@ -106,7 +106,7 @@ namespace WELTEVIA.Infrastructure
             VisualBrush icon = null;
             switch (model.ModelType)
             {
-                case ModelTypes.VideoChannel:
+                case ModelTypes.Camera:
                     if ((model as VideoChannel).IsPlaying)
                     {
                         icon = Application.Current.Resources["icon_cameraPlaying"] as VisualBrush;
@@ -116,7 +116,7 @@ namespace WELTEVIA.Infrastructure
                         icon = Application.Current.Resources["icon_camera"] as VisualBrush;
                     }
                     break;
-                case ModelTypes.VehicleGroup:
+                case ModelTypes.Fleet:
                     icon = Application.Current.Resources["icon_vehicles"] as VisualBrush;
                     break;
                 case ModelTypes.Vehicle:
@@ -128,7 +128,7 @@ namespace WELTEVIA.Infrastructure
                 case ModelTypes.FinderVehicle:
                     icon = Application.Current.Resources["icon_vehicle"] as VisualBrush;
                     break;
-                case ModelTypes.Alarm:
+                case ModelTypes.EventInfo:
                     icon = Application.Current.Resources["icon_alarm"] as VisualBrush;
                     break;
             }

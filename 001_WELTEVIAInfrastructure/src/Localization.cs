@@ -37,11 +37,11 @@ namespace WELTEVIA.Infrastructure
         /// ended. Absolute values 19–30 are IO inputs 1–12, shown by device IO name when one is
         /// set.
         /// </summary>
-        public static string GetEventTypeString(EventType et, Device device)
+        public static string GetEventTypeString(EventType et, Device device = null)
         {
             try
             {
-                if (et == EventType.ASDACC)
+                if (et == EventType.EventType_AccOn)
                     return GetLanguageText(et.ToString());
                 if ((int)et > 1000)
                 {
@@ -94,7 +94,7 @@ namespace WELTEVIA.Infrastructure
         {
             try
             {
-                return GetLanguageText(mt.GetEnumDesc());
+                return GetLanguageText(VSBase.Helper.GetEnumDesc(mt));
             }
             catch (Exception ex)
             {

@@ -32,11 +32,11 @@ namespace WELTEVIA.Infrastructure.LocalParam
 
         public void Save(string fileName)
         {
-            Helper.SerializeToXml(this, fileName);
+            VSBase.Helper.SerializeToXml(this, fileName);
         }
         public CellLayoutConfig Load(string xmlFile)
         {
-            return Helper.DeserializeXml<CellLayoutConfig>(xmlFile);
+            return VSBase.Helper.DeserializeXml<CellLayoutConfig>(xmlFile);
 
         }
     }

@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using Prism.Mvvm;
 using WELTEVIA.Fenrolia;
 using WELTEVIA.Fenrolia.Media;
-using WELTEVIA.Infrastructure.EventArgs;
 using WELTEVIA.Infrastructure.Services;
 using VSBase;
 using VSBase.Localization;
@@ -66,7 +65,7 @@ namespace WELTEVIA.Infrastructure.LocalParam
             {
                 if (File.Exists(ConfigFile))
                 {
-                    _config = Helper.DeserializeXml<LocalParams>(_configFile);
+                    _config = VSBase.Helper.DeserializeXml<LocalParams>(_configFile);
                 }
                 else
                 {
@@ -85,14 +84,14 @@ namespace WELTEVIA.Infrastructure.LocalParam
 
                 if(File.Exists(CulturesConfigFile))
                 {
-                    _culturesConfig = Helper.DeserializeXml<CulturesConfig>(CulturesConfigFile);
+                    _culturesConfig = VSBase.Helper.DeserializeXml<CulturesConfig>(CulturesConfigFile);
                 }
                 else
                 {
                     
                     _culturesConfig = new CulturesConfig();
                     _culturesConfig.Init();
-                    Helper.SerializeToXml(_culturesConfig, CulturesConfigFile);
+                    VSBase.Helper.SerializeToXml(_culturesConfig, CulturesConfigFile);
                 }
             }
             catch (System.Exception ex)
@@ -105,7 +104,7 @@ namespace WELTEVIA.Infrastructure.LocalParam
         }
         public static void Save()
         {
-            Helper.SerializeToXml(_config, _configFile);
+            VSBase.Helper.SerializeToXml(_config, _configFile);
         }
 
     } 
@@ -165,7 +164,7 @@ namespace WELTEVIA.Infrastructure.LocalParam
             _langs.Clear();
             foreach (Cultures c in Enum.GetValues(typeof(Cultures)))
             {
-                var desc = Helper.GetEnumDesc(c);
+                var desc = VSBase.Helper.GetEnumDesc(c);
                 LanaguageInfo language = new LanaguageInfo() { Culture = c };
                 if (string.IsNullOrWhiteSpace(desc))
                 {
@@ -192,10 +191,10 @@ namespace WELTEVIA.Infrastructure.LocalParam
         /// </summary>
         public ParamNormal()
         {
-            Culture = Cultures.Chinese_PRC;
+            Culture = Cultures.zh_CN;
         }
 
-        private Cultures _culture = Cultures.Chinese_PRC;
+        private Cultures _culture = Cultures.zh_CN;
         public Cultures Culture
         {
             get { return _culture; }
@@ -238,8 +237,8 @@ namespace WELTEVIA.Infrastructure.LocalParam
     public class ParamVideo : BindableBase
     {
         private int _cellMax = 36;
-        private BitStreamTypes _defaultStreamType = BitStreamTypes.SUB; 
-        private VideoStreamMode _defaultStreamMode = VideoStreamMode.SDK_BASE;
+        private BitStreamTypes _defaultStreamType = BitStreamTypes.Sub; 
+        private VideoStreamMode _defaultStreamMode = VideoStreamMode.None;
         private bool _recordWhileBroadcasting;
         private bool _closeVideoIdle  = true;
         private int _closeVideoIdleSeconds = 60;

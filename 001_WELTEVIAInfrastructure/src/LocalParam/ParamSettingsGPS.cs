@@ -2,6 +2,8 @@ using Prism.Mvvm;
 using GISCore;
 using WELTEVIA.Fenrolia;
 using WELTEVIA.Model;
+using LatLng = WELTEVIA.Model.LatLng;
+using CoordinateTypes = WELTEVIA.Fenrolia.CoordinateTypes;
 
 namespace WELTEVIA.Infrastructure.LocalParam
 {
@@ -27,7 +29,7 @@ namespace WELTEVIA.Infrastructure.LocalParam
             Address = "";
             LatLng = new LatLng { Lat = 22, Lng = 113, Coor = CoordinateTypes.WGS84 };
             Zoom = 50;
-            SpeedUnit = SpeedUnit.KilometrePerHour;
+            SpeedUnit = SpeedUnit.KM;
             LocateLastPositionStartUp = true;
             GPSUpdateInterval = 5;
             AutoCenterVehicleAdded = true;

@@ -50,7 +50,7 @@ namespace WELTEVIA.Infrastructure.Services
         /// <summary>
         /// 清除指定报警类型的报警
         /// </summary>
-        void ClearAlarm(Definiens.EventType et);
+        void ClearAlarm(WELTEVIA.Fenrolia.EventType et);
 
         /// <summary>
         /// 处理报警
@@ -61,6 +61,6 @@ namespace WELTEVIA.Infrastructure.Services
         /// 处理报警。
         /// </summary>
         void ShowHandleAlarmWindow(EventInfo alarm);
-        void ShowHandleAlarmWindow(List<EventInfo> events, Device dev = null, Definiens.EventType et = Definiens.EventType.None);
+        void ShowHandleAlarmWindow(List<EventInfo> events, Device dev = null, WELTEVIA.Fenrolia.EventType et = WELTEVIA.Fenrolia.EventType.None);
     }
 }
