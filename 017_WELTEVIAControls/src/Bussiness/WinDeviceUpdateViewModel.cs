@@ -283,7 +283,7 @@ namespace WELTEVIA.Controls.Bussiness
                 // DeviceUpdate fills handle through ref. If the call fails, the handle is not
                 // stored.
                 var handle = -1;
-                var res = DataEntry.Instance.DataService.DeviceUpdate(ref handle, _device, UpdateFile, false);
+                var res = DataEntry.Instance.DataService.DeviceUpdate(out handle, _device, UpdateFile, false);
                 if (!res)
                 {
                     FileUploadProgressText = this.GetLangText("strUploadFailed");

@@ -233,7 +233,7 @@ namespace WELTEVIA.Controls.Bussiness
                 int handle = -1;
                 // The handle starts at -1 and is filled in by the call. It is stored only when the
                 // call succeeds, which keeps the upload filter keyed to this transfer.
-                bool fileTransferCmd = DataEntry.Instance.DataService.DeviceFileTransfer(ref handle, _device, UpdateFile, false);
+                bool fileTransferCmd = DataEntry.Instance.DataService.DeviceFileTransfer(out handle, _device, UpdateFile, false);
                 if (!fileTransferCmd)
                 {
                     FileUploadProgressText = this.GetLangText("strUploadFailed");

@@ -240,7 +240,7 @@ namespace WELTEVIA.Controls.DeviceTree
                     #region 事件处理
                     // Only connect, disconnect, alarm and alarm-cancel events change colours;
                     // every other event type is ignored.
-                    if ((args.Info.EventType == EventDefinition.EventTypes.Val_Event_Net_On || args.Info.EventType == EventDefinition.EventTypes.Val_Event_Net_Off || args.Info.IsAlarm) || args.Info.IsCancelAlarm)
+                    if ((args.Info.EventType == EventType.DeviceOnline || args.Info.EventType == EventType.DeviceOffline || args.Info.IsAlarm) || args.Info.IsCancelAlarm)
                     {
                         var node = FindResult.FirstOrDefault(d => d.ID == args.Info.Device.ID);
                         if (node == null) return;
@@ -260,7 +260,7 @@ namespace WELTEVIA.Controls.DeviceTree
                             // On disconnect every channel goes grey. Otherwise a channel is green
                             // unless its video is lost, indexed by position as in the state-change
                             // handler.
-                            if (args.Info.EventType == EventDefinition.EventTypes.Val_Event_Net_Off)
+                            if (args.Info.EventType == EventType.DeviceOffline)
                             {
                                 child.IconColor = "#afb5bc";
                             }

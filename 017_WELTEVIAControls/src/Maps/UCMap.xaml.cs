@@ -120,7 +120,7 @@ namespace WELTEVIA.Controls.Maps
                 VSBase.Log.Logger.Exp(ex);
             }
 
-            _map = GISCore.Factory.GetWebGIS(LocalParamManager.Config.GIS.MapProvider, WebBrowserTypes.WebBrowser, localName);
+            _map = GISCore.Factory.GetWebGIS(LocalParamManager.Config.GIS.MapProvider, WebBrowserTypes.IEWPF, localName);
             if (_map != null)
             {
                 _map.CommandFromMap += _map_CommandFromMap;
@@ -336,7 +336,7 @@ namespace WELTEVIA.Controls.Maps
             StringBuilder sb = new StringBuilder();
             sb.Append("<div class=\"Map-bubble-body\">");
             sb.Append($"        <p>{this.GetLangText("strTime")}：{data.Time.ToString("yyyy/MM/dd HH:mm:ss")}</p>");
-            sb.Append($"        <p>{this.GetLangText("strMileage")}：{Helper.ConvertSpeedToLocal(SpeedUnit.KM,data.Mileage)+Helper.GetMilageUnitText(LocalParamManager.Config.GIS.SpeedUnit)}</p>");
+            sb.Append($"        <p>{this.GetLangText("strMileage")}：{Helper.ConvertSpeedToLocal(SpeedUnit.KM,data.Mileage, false)+Helper.GetMilageUnitText(LocalParamManager.Config.GIS.SpeedUnit)}</p>");
             sb.Append("    </div>");
             sb.Append("    <div class=\"Map_bubble_footer\">");
             sb.Append("        <ul>");
@@ -386,7 +386,7 @@ namespace WELTEVIA.Controls.Maps
                 sb.Append($"        <p class=\"VehicleInfoWindow_InfoItem\">{this.GetLangText("strChannel")}：{Helper.GetChannelStatus(vehicle.Device)}</p>");
                 sb.Append($"        <p>{this.GetLangText("strTime")}：{vehicle.Device.GPS.Time.ToString("yyyy/MM/dd HH:mm:ss")}</p>");
                 sb.Append($"        <p class=\"VehicleInfoWindow_InfoItem\">{this.GetLangText("strLocation")}：{address}</p>");
-                sb.Append($"        <p>{this.GetLangText("strMileage")}：{Helper.ConvertSpeedToLocal(SpeedUnit.KM,vehicle.Device.GPS.Mileage)+Helper.GetMilageUnitText(LocalParamManager.Config.GIS.SpeedUnit)}</p>");
+                sb.Append($"        <p>{this.GetLangText("strMileage")}：{Helper.ConvertSpeedToLocal(SpeedUnit.KM,vehicle.Device.GPS.Mileage, false)+Helper.GetMilageUnitText(LocalParamManager.Config.GIS.SpeedUnit)}</p>");
                 sb.Append($"        <p class=\"VehicleInfoWindow_InfoItem\">{this.GetLangText("strDriverInfo")}：{this.GetLangText("strDriverQualificationCertNo")}({System.Net.WebUtility.HtmlEncode(vehicle.Driver?.QualificationCertificateCode)})</p>");
                 sb.Append($"        <p>{this.GetLangText("strDiskCapacity")}：{vehicle.Device.GetDiskDescription(this.GetLangText("strResourceLocationHD"), this.GetLangText("strTOTALSPACE"), this.GetLangText("strFREESPACE"))}</p>");
                 sb.Append("    </div>");
@@ -400,7 +400,7 @@ namespace WELTEVIA.Controls.Maps
                 sb.Append($"            <li><img src=\"/vss/js/webgis/baidu/images/listen.png\"  onclick=\"onCarControl(\\'{vehicle.ID}\\',{(int)CmdFromVehicleInfoBoard.Listen});\"  style=\"cursor: pointer; \" /></li>");
                 // Record and track playback buttons are added only when the playback permission
                 // equals 1.
-                if (DataEntry.Instance.GetPermission().playback == 1)
+                if (DataEntry.Instance.GetPermission().playback?.video == 1)
                 {
                     sb.Append($"            <li><img src=\"/vss/js/webgis/baidu/images/playback.png\"  onclick=\"onCarControl(\\'{vehicle.ID}\\',{(int)CmdFromVehicleInfoBoard.RecordPlayback});\"  style=\"cursor: pointer; \" /></li>");
                     sb.Append($"            <li><img src=\"/vss/js/webgis/baidu/images/track.png\"  onclick=\"onCarControl(\\'{vehicle.ID}\\',{(int)CmdFromVehicleInfoBoard.TrackPlayback});\"  style=\"cursor: pointer; \" /></li>");
@@ -485,7 +485,7 @@ namespace WELTEVIA.Controls.Maps
                     //初始化地图
                     _map.Init();
                     //加载地图
-                    _map.LoadMap(url, new GISCore.LatLng() { Lat = LocalParamManager.Config.GIS.LatLng.Lat, Lng = LocalParamManager.Config.GIS.LatLng.Lng, CoordinateType = LocalParamManager.Config.GIS.LatLng.Coor }, LocalParamManager.Config.GIS.Zoom);
+                    _map.LoadMap(url, new GISCore.LatLng() { Lat = LocalParamManager.Config.GIS.LatLng.Lat, Lng = LocalParamManager.Config.GIS.LatLng.Lng, CoordinateType = (CoordinateTypes)LocalParamManager.Config.GIS.LatLng.Coor }, LocalParamManager.Config.GIS.Zoom);
                     // Content is cleared first so that assigning the same map UI again still
                     // replaces the visual.
                     cc.Content = null;
@@ -520,7 +520,7 @@ namespace WELTEVIA.Controls.Maps
                 AppDispatcher.Invoke(() =>
                     {
                         //地图选项入场入场
-                        if (args.Command == (int)Map2WelteviaLib.MapCallback.Init)
+                        if (args.Command == (int)ScriptCommands.OnMapLoaded)
                         {
                             ucWaiting.Stop();
                             ucWaiting.Visibility = Visibility.Collapsed;
@@ -528,7 +528,7 @@ namespace WELTEVIA.Controls.Maps
                             if (sbShowOptions != null)
                                 sbShowOptions.Begin();
                         }
-                        else if (args.Command == (int)Map2WelteviaLib.MapCallback.VehicleClick)
+                        else if (args.Command == (int)ScriptCommands.OnMarkerClick)
                         {
                             // Params must be an object[] with at least four entries: id, object
                             // type, type id and type name. Only "vehicle" clicks are handled.
@@ -567,7 +567,7 @@ namespace WELTEVIA.Controls.Maps
                                         // the pop-up can show current data.
                                         DataEntry.Instance.DataService.UpdateDeviceStatusInfo(vehicle.Device);
 
-                                        this._map.MapShowInfoWindow(vehicle.ID, new LatLng() { CoordinateType = vehicle.Device.GPS.LatLng.Coor, Lat = vehicle.Device.GPS.LatLng.Lat, Lng = vehicle.Device.GPS.LatLng.Lng }, strInfo, vehicle.Name, this._ucInfoWindowBing);
+                                        this._map.MapShowInfoWindow(vehicle.ID, new LatLng() { CoordinateType = (CoordinateTypes)vehicle.Device.GPS.LatLng.Coor, Lat = vehicle.Device.GPS.LatLng.Lat, Lng = vehicle.Device.GPS.LatLng.Lng }, strInfo, vehicle.Name, this._ucInfoWindowBing);
                                         // The opened ID is recorded after the window is shown. The
                                         // location, state and alarm handlers compare against this
                                         // ID to decide whether to refresh the pop-up.
@@ -576,11 +576,11 @@ namespace WELTEVIA.Controls.Maps
                                 }
                             }
                         }
-                        else if (args.Command == (int)Map2WelteviaLib.MapCallback.VehicleSelect)
+                        else if (args.Command == (int)ScriptCommands.SelectedVehicle)
                         {
                             //车辆工具
                         }
-                        else if (args.Command == (int)Map2WelteviaLib.MapCallback.VehicleLocked)
+                        else if (args.Command == (int)ScriptCommands.OnCarControl)
                         {
                             //车辆操作：进入Mdvr回放页
                             string vehID = ((object[])args.Params)[0].ToString();
@@ -632,7 +632,7 @@ namespace WELTEVIA.Controls.Maps
                                 this.CmdFromVehicleInfoBoardOnMap?.Invoke(vehicle, cmdFromVehicleInfoBoard);
                             }
                         }
-                        else if (args.Command == (int)Map2WelteviaLib.MapCallback.PlayBack)
+                        else if (args.Command == (int)ScriptCommands.OnInfoBoxPlay)
                         {
                             //回放
                             DateTime dt = Convert.ToDateTime(((object[])args.Params)[0]);
@@ -1184,7 +1184,7 @@ namespace WELTEVIA.Controls.Maps
 
 
                 //移动中心点到当前车辆处
-                this._map.MapPanTo(new LatLng() { CoordinateType = vehicle.Device.GPS.LatLng.Coor, Lat = vehicle.Device.GPS.LatLng.Lat, Lng = vehicle.Device.GPS.LatLng.Lng }, 0);
+                this._map.MapPanTo(new LatLng() { CoordinateType = (CoordinateTypes)vehicle.Device.GPS.LatLng.Coor, Lat = vehicle.Device.GPS.LatLng.Lat, Lng = vehicle.Device.GPS.LatLng.Lng }, 0);
             }
             catch (Exception ex)
             {
@@ -1258,7 +1258,7 @@ namespace WELTEVIA.Controls.Maps
                 int i = 0;
                 foreach (var pt in points)
                 {
-                    Map.PolylineAddPoint(trackId, i.ToString(), new LatLng() { CoordinateType = pt.LatLng.Coor, Lat = pt.LatLng.Lat, Lng = pt.LatLng.Lng });
+                    Map.PolylineAddPoint(trackId, i.ToString(), new LatLng() { CoordinateType = (CoordinateTypes)pt.LatLng.Coor, Lat = pt.LatLng.Lat, Lng = pt.LatLng.Lng });
                     i++;
                 }
 
@@ -1417,7 +1417,7 @@ namespace WELTEVIA.Controls.Maps
                     content = sb.ToString();
                 }
                 //显示
-                _map.MapShowInfoWindow(mark, new LatLng() { CoordinateType = gps.LatLng.Coor, Lat = gps.LatLng.Lat, Lng = gps.LatLng.Lng }, content, device.Vehicle.Name, control);
+                _map.MapShowInfoWindow(mark, new LatLng() { CoordinateType = (CoordinateTypes)gps.LatLng.Coor, Lat = gps.LatLng.Lat, Lng = gps.LatLng.Lng }, content, device.Vehicle.Name, control);
             }
             catch (Exception ex)
             {

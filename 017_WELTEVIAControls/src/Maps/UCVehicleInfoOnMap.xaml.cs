@@ -53,7 +53,7 @@ namespace WELTEVIA.Controls.Maps
                 Permission permission = DataEntry.Instance.GetPermission();//获取登陆帐号权限信息
 
                 //回放设置
-                if (permission.playback == 1)
+                if (permission.playback?.video == 1)
                 {
                     btn_3.Visibility = Visibility.Visible; //显示
                     btn_4.Visibility = Visibility.Visible; //显示
@@ -78,7 +78,7 @@ namespace WELTEVIA.Controls.Maps
             ViewModel.Vehicle = new Vehicle() { ManufactureDate=gPSData.Time};
             // Unlike the live path, no unit text is appended, so the board shows a bare number in
             // playback mode.
-            ViewModel.Mileage = Helper.ConvertSpeedToLocal(Fenrolia.SpeedUnit.KM, gPSData.Mileage);
+            ViewModel.Mileage = Helper.ConvertSpeedToLocal(Fenrolia.SpeedUnit.KM, gPSData.Mileage, false);
             ViewModel.TimeDesc = gPSData.Time.ToString("yyyy/MM/dd HH:mm:ss");
 
             // This runs without the dispatcher, so callers must already be on the UI thread.
@@ -235,7 +235,7 @@ namespace WELTEVIA.Controls.Maps
                         DeviceDesc = string.Format("{0}({1})", value.Device.DeviceNo, value.Device.DeviceType.ToString());
                         // Mileage is converted from kilometres with the same helper that is used
                         // for speed, and the unit text comes from the configured GIS speed unit.
-                        Mileage = $"{Helper.ConvertSpeedToLocal(Fenrolia.SpeedUnit.KM, value.Device.GPS.Mileage)}{Helper.GetMilageUnitText(LocalParamManager.Config.GIS.SpeedUnit)}";
+                        Mileage = $"{Helper.ConvertSpeedToLocal(Fenrolia.SpeedUnit.KM, value.Device.GPS.Mileage, false)}{Helper.GetMilageUnitText(LocalParamManager.Config.GIS.SpeedUnit)}";
                         NetTypeDesc = this.GetLangText(VSBase.Helper.GetEnumDesc<Fenrolia.NetTypes>(value.Device.NetType));
                         AlarmDesc = Helper.GetVehicleAlarmDesc(value);
                         AlarmDesc = string.IsNullOrWhiteSpace(AlarmDesc) ? null : AlarmDesc;

@@ -627,7 +627,7 @@ namespace WELTEVIA.Controls.Video
                 fileName = Path.Combine(dir, fileName);
                 // Always shows a result tip; PlayMode.None returned earlier, so some name has been
                 // built by this point.
-                var ec = _mediaService.Snap(_playHandle, ViewModel.PlayMode, fileName, ref tempPath);
+                var ec = _mediaService.Snap(_playHandle, ViewModel.PlayMode, fileName, out tempPath);
                 if (ec != ErrorCodes.Success)
                 {
                     MessageTip.ShowTipCenter(this.GetLangText("msgOperationFaild"));
@@ -1158,7 +1158,7 @@ namespace WELTEVIA.Controls.Video
                 DeviceTree.TreeNode node = e.Data.GetData(typeof(DeviceTree.TreeNode)) as DeviceTree.TreeNode;
                 if (node != null)
                 {
-                    if (node.ModelTypes == WELTEVIA.DataCore.ModelTypes.Camera)
+                    if (node.ModelTypes == WELTEVIA.Fenrolia.ModelTypes.Camera)
                     {
                         // Assumes the node ID matches a loaded device and ChannelIndex lies within
                         // its Channels.
@@ -1677,7 +1677,7 @@ namespace WELTEVIA.Controls.Video
                         int rate = 0;
                         // No rate query is made while nothing is playing, when the handle is -1.
                         if (PlayHandle < 0) return;
-                        _mediaService.GetVideoFlowRate(ref rate, PlayHandle);
+                        _mediaService.GetVideoFlowRate(out rate, PlayHandle);
                         VSBase.AppDispatcher.Invoke(() =>
                         {
                             // Only live playback shows a flow rate; other modes clear the label.
@@ -1828,7 +1828,7 @@ namespace WELTEVIA.Controls.Video
 
                 // _playHandle is passed by ref, so on success it holds the new live handle that
                 // StopPlay, sound control and snapshots use.
-                var ec = _mediaService.StartLiveVideo(ref _playHandle, camera, videoHost.Handle, _streamMode, _streamType);
+                var ec = _mediaService.StartLiveVideo(out _playHandle, camera, videoHost.Handle, _streamMode, _streamType);
                 if (ec == ErrorCodes.Success)
                 {
                     camera.IsPlaying = true;
@@ -1929,7 +1929,7 @@ namespace WELTEVIA.Controls.Video
                             ViewModel.VideoChannel = dvr.Channels[recordInfo.ChannelNum];
                         }
                     });
-                    ErrorCodes ec = _mediaService.StartPlaybackByFile(ref _playHandle, recordInfo, dateTimeBegin, recordInfo.LastEnd, videoHost.Handle);
+                    ErrorCodes ec = _mediaService.StartPlaybackByFile(out _playHandle, recordInfo, dateTimeBegin, recordInfo.LastEnd, videoHost.Handle);
                     VSBase.AppDispatcher.Invoke(() =>
                     {
                         if (ec == ErrorCodes.Success)
@@ -1978,7 +1978,7 @@ namespace WELTEVIA.Controls.Video
             {
                 // The playback window is fixed at ten minutes from seekTime. The returned handle
                 // is whatever the SDK left in _playHandle.
-                _mediaService.StartPlaybackByFile(ref _playHandle, chs, deviceNo, seekTime, seekTime.AddMinutes(10), intPtrs, true);
+                _mediaService.StartPlaybackByFile(out _playHandle, chs, deviceNo, seekTime, seekTime.AddMinutes(10), intPtrs, true);
                 PlayHandle = _playHandle;
                 return PlayHandle;
             }
