@@ -876,14 +876,14 @@ namespace VSBase
             return JsonConvert.DeserializeObject<T>(jsonString);
         }
 
-        public static T ParseJson<T>(object jsonString)
+        public static T ParseJson<T>(this object jsonString)
         {
             if (jsonString == null)
                 return default(T);
             return JsonConvert.DeserializeObject<T>(jsonString.ToString());
         }
 
-        public static string ToJson(object jsonObj,string userName = null)
+        public static string ToJson(this object jsonObj,string userName = null)
         {
             var setting = new Newtonsoft.Json.JsonSerializerSettings() { NullValueHandling = NullValueHandling.Ignore };
             var json_result= JsonConvert.SerializeObject(jsonObj, Formatting.Indented, setting);
