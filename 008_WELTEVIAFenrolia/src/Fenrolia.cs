@@ -193,6 +193,10 @@ namespace WELTEVIA.Fenrolia
         /// 未知
         /// </summary>
         Unknown = 0,
+        /// <summary>
+        /// 道路车辆
+        /// </summary>
+        RoadCar,
     }
 
     /// <summary>
@@ -1620,6 +1624,10 @@ namespace WELTEVIA.Fenrolia
         /// Implicitly 4, following Mobile.
         /// </summary>
         PAD,
+        /// <summary>
+        /// Selvero(HW)平台设备
+        /// </summary>
+        SelveroPlat,
     }
 
     /// <summary>
@@ -1775,7 +1783,17 @@ namespace WELTEVIA.Fenrolia
         /// <summary>
         /// 加速度清零
         /// </summary>
-        Gsensor = 0x15
+        Gsensor = 0x15,
+        /// <summary>
+        /// 对讲开始/结束, 视频上传开始/结束, 通道切换, 音频监听, 位置跟踪 (Selvero平台)
+        /// </summary>
+        StartTalkBack,
+        StopTalkBack,
+        StartVideo,
+        StopVideo,
+        ChangeChannel,
+        AudioMonitor,
+        TrackingLocation
     }
 
     /// <summary>
@@ -1936,7 +1954,11 @@ namespace WELTEVIA.Fenrolia
 
     public enum VehiclePurposes
     {
-        Unknown = 0
+        Unknown = 0,
+        /// <summary>
+        /// 人车
+        /// </summary>
+        PassengerCar
     }
 
 
@@ -1969,6 +1991,14 @@ namespace WELTEVIA.Fenrolia
         RecordFileList,
         [Description("strAudio")]
         Audio,
+        /// <summary>
+        /// GPS下载列表
+        /// </summary>
+        TrackFileList,
+        /// <summary>
+        /// 下载
+        /// </summary>
+        Download,
     }
 
     /// <summary>

@@ -67,6 +67,18 @@ namespace WELTEVIA.Fenrolia.Media
         /// </summary>
         [Description("strResourceLocationVideoServer")]
         VideoServer = 6,
+        /// <summary>
+        /// 国标平台录像
+        /// </summary>
+        GBPlatformRecord = 7,
+        /// <summary>
+        /// 国标平台关键帧
+        /// </summary>
+        GBPlatformKeyFrame = 8,
+        /// <summary>
+        /// 其他域录像
+        /// </summary>
+        OtherDomainRecord = 9,
     }
     /// <summary>
     /// None is 0, so an unset or default field reads as no mode chosen rather than one of the three
@@ -240,6 +252,8 @@ namespace WELTEVIA.Fenrolia.Media
         /// Seek has the implicit value 19.
         /// </summary>
         Seek,
+        Refresh, // 刷新
+        SetWindowCount, // 设置窗口数
     }
     /// <summary>
     /// None is 0, so a default field means nothing is playing. The other modes are numbered
