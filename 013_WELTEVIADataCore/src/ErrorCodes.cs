@@ -55,5 +55,9 @@ namespace WELTEVIA.DataCore
         OverTime,
         [Description("strErrorCode_NetOrServerError")]
         NetOrServerError,
+        /// <summary>
+        /// 云台控制优先级过高
+        /// </summary>
+        PTZPriorityTooHigh,
     }
 }

@@ -47,6 +47,13 @@ namespace WELTEVIA.Model.DevParam
         AiAuth,
         DMS,
         ADAS,
-        GpsAngle
+        GpsAngle,
+        // Selvero settings groups sent under the TaiDLT key: IO开出, 外设接入, 定位器, 日志优化, 汇报, 人脸下发
+        IOOutput,
+        Peripheral,
+        Locator,
+        LogOptimize,
+        Report,
+        FaceIssue
     }
 }
