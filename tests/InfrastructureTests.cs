@@ -14,8 +14,10 @@ namespace WELTEVIA.Tests
     /// <summary>
     /// LocalParamManager keeps its settings in static fields, so every test that reads them is in
     /// this one class (xunit runs a class's tests one after another). Each test points the manager
-    /// at files in its own temporary folder, as the client does at start-up.
+    /// at files in its own temporary folder, as the client does at start-up. Other tests that use
+    /// LocalParamManager can join the collection "LocalParamManager" so as not to run alongside.
     /// </summary>
+    [Collection("LocalParamManager")]
     public class LocalParamManagerTests : IDisposable
     {
         private readonly string _dir;
