@@ -14,11 +14,11 @@ namespace Platform.HW
             switch (nt)
             {
                 case SDKImport.DevNetType.Offline:
-                    return NetTypes.None;
+                    return NetTypes.Unknown;
                 case SDKImport.DevNetType.None:
-                    return NetTypes.None;
+                    return NetTypes.Unknown;
                 case SDKImport.DevNetType.Cable:
-                    return NetTypes.Cable;
+                    return NetTypes.Wire;
                 case SDKImport.DevNetType.Wifi:
                     return NetTypes.Wifi;
                 case SDKImport.DevNetType.G2:
@@ -35,7 +35,7 @@ namespace Platform.HW
                     return NetTypes.WifiG;
                 // Any SDK value not listed also maps to None.
                 default:
-                    return NetTypes.None;
+                    return NetTypes.Unknown;
             }
         }
 
@@ -44,20 +44,20 @@ namespace Platform.HW
             switch (serType)
             {
                 case SDKImport.ServerType.Media:
-                    return ServerType.MS;
+                    return ServerType.MediaStream;
                 case SDKImport.ServerType.Store:
-                    return ServerType.SS;
+                    return ServerType.Store;
                 case SDKImport.ServerType.Gateway:
-                    return ServerType.GA;
+                    return ServerType.Gateway;
                 case SDKImport.ServerType.Manager:
-                    return ServerType.MU;
+                    return ServerType.Manager;
                 case SDKImport.ServerType.DownLoad:
-                    return ServerType.DL;
+                    return ServerType.Download;
                 case SDKImport.ServerType.FileServer:
-                    return ServerType.FS;
+                    return ServerType.File;
                 // Unlisted SDK server types map to ServerType.None.
                 default:
-                    return ServerType.None;
+                    return ServerType.Unknown;
             }
         }
 

@@ -24,15 +24,13 @@ using System.Threading.Tasks;
 using WELTEVIA.DataCore;
 using WELTEVIA.DataCore.Alarm;
 using WELTEVIA.DataCore.Config;
-using WELTEVIA.DataCore.DevParam;
 using WELTEVIA.DataCore.Events;
 using WELTEVIA.DataCore.GPS;
 using WELTEVIA.DataCore.Services;
 using WELTEVIA.Fenrolia;
-using WELTEVIA.HW;
-using WELTEVIA.Infrastructure.Config;
+using CoordinateTypes = WELTEVIA.Fenrolia.CoordinateTypes;
+using LatLng = WELTEVIA.Model.LatLng;
 using WELTEVIA.Infrastructure.LocalParam;
-using WELTEVIA.Infrastructure.Messages;
 using WELTEVIA.Infrastructure.Services;
 using WELTEVIA.Model;
 using WELTEVIA.Model.DataEx;
@@ -42,11 +40,10 @@ using VSBase;
 using VSBase.Localization;
 using VSBase.Log;
 using GISCore;
-using WELTEVIA.Fenrolia.DataCenter;
 
 namespace Platform.HW
 {
-    [DataServerProvider(Provider = DeviceBrands.HW, Version = DeviceVersions.V1)]
+    [DataServerProvider(Provider = DeviceBrands.Selvero, Version = DeviceVersions.Selvero)]
     [PartCreationPolicy(CreationPolicy.Shared)]
     class DataService : IDataServer, IHeartBeat
     {
@@ -91,12 +88,12 @@ namespace Platform.HW
         #region IDeviceDataProvider implment
         public DeviceBrands PluginBrand
         {
-            get { return DeviceBrands.HW; }
+            get { return DeviceBrands.Selvero; }
         }
 
         public DeviceVersions PluginVersion
         {
-            get { return DeviceVersions.V1; }
+            get { return DeviceVersions.Selvero; }
         }
 
         public string Address { get; set; }
@@ -135,13 +132,13 @@ namespace Platform.HW
                 queryDic.Add("lang", Culture.ToString());
                 string rsJson = null;
 
-                int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+                int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
 
                 if (result == 0)
                 {
                     resultCallback(rsJson);
 
-                    IDBaseList rsObj = Helper.ParseJson<IDBaseList>(rsJson);
+                    IDBaseList rsObj = VSBase.Helper.ParseJson<IDBaseList>(rsJson);
                     int totalCount = rsObj.data.totalNum;
                 }
             }
@@ -197,7 +194,7 @@ namespace Platform.HW
                         {
                             try
                             {
-                                IDDeviceList deviceDates = Helper.ParseJson<IDDeviceList>(rsJson);
+                                IDDeviceList deviceDates = VSBase.Helper.ParseJson<IDDeviceList>(rsJson);
 
                                 if (deviceDates != null)
                                 {
@@ -217,7 +214,7 @@ namespace Platform.HW
                                             dev.Disks = new System.Collections.ObjectModel.ObservableCollection<DiskInfo>();
                                             dev.Fleet = GetModel<Fleet>(item.fleetid);
                                             dev.GPS = new GPSData();
-                                            dev.GPS.LatLng = new LatLng() { Lat = item.latitude, Lng = item.longitude, Coor = CoordinateTypes.GCJ };
+                                            dev.GPS.LatLng = new LatLng() { Lat = item.latitude, Lng = item.longitude, Coor = CoordinateTypes.Google };
                                             DateTime tmp;
                                             DateTime.TryParse(item.dtu, out tmp);
                                             dev.GPS.Time = tmp; //!!后期字段不确定性
@@ -240,7 +237,7 @@ namespace Platform.HW
                                                 dev.State = DeviceStates.Offline;
 
                                             dev.Vehicle = null;               //该字段无用（无需代表设备实现）
-                                            dev.WirelessType = WirelessType.None;
+                                            dev.WirelessType = WirelessType.Unknown;
                                             dev.IOName = item.ioName;
                                             dev.Icon = item.icon;
                                             dev.MediaSer = _servers.Find(s => s.ID == item.streamserverid);
@@ -297,10 +294,10 @@ namespace Platform.HW
                                             vehicle.ManufactureDate = DateTime.MinValue;
                                             vehicle.Name = item.devicename;
                                             vehicle.PlateNum = item.plateno;
-                                            vehicle.Purpose = VehiclePurposes.人车; //?
+                                            vehicle.Purpose = VehiclePurposes.PassengerCar; //?
                                             vehicle.SeatCount = 0;
                                             vehicle.Status = new VehicleStatus();
-                                            vehicle.VehicleType = VehicleTypes.ROAD_CAR; //?
+                                            vehicle.VehicleType = VehicleTypes.RoadCar; //?
                                             _vehicles.Add(vehicle);
 
                                             dev.Vehicle = vehicle;
@@ -331,7 +328,7 @@ namespace Platform.HW
                         string url = $"http://{Address}:{Port}/vss/fleet/findAll.action";
                         GetPageData(url, (rsJson) =>
                         {
-                            IDFleetList fleetDates = Helper.ParseJson<IDFleetList>(rsJson);
+                            IDFleetList fleetDates = VSBase.Helper.ParseJson<IDFleetList>(rsJson);
 
                             if (fleetDates != null)
                             {
@@ -365,7 +362,7 @@ namespace Platform.HW
                         GetPageData(url, (rsJson) =>
                         {
 
-                            IDServerList fleetDates = Helper.ParseJson<IDServerList>(rsJson);
+                            IDServerList fleetDates = VSBase.Helper.ParseJson<IDServerList>(rsJson);
 
                             if (fleetDates != null && fleetDates.data != null)
                             {
@@ -379,7 +376,7 @@ namespace Platform.HW
                                     int port = 0;
                                     int.TryParse(item.addressinternet == null ? "0" : item.addressinternet.Split(':').Length == 2 ? item.addressinternet.Split(':')[1] : "0", out port);
                                     serv.Port = port;
-                                    serv.SerType = ConvertHW.ToSerTypeWELTEVIA((ServerType)item.servertype);
+                                    serv.SerType = ConvertHW.ToSerTypeWELTEVIA((SDKImport.ServerType)item.servertype);
                                     _servers.Add(serv);
                                 }
                             }
@@ -503,7 +500,7 @@ namespace Platform.HW
 
             ErrorCodes e = MediaService.StartBussiness(all);
 
-            if (e != ErrorCodes.SUCCESS)
+            if (e != ErrorCodes.Success)
             {
                 return false;
             }
@@ -538,7 +535,7 @@ namespace Platform.HW
 
         public ServerVersions GetServerVersion()
         {
-            return ServerVersions.HW;
+            return ServerVersions.Selvero;
         }
 
         public string GetDataConfigUrl(Cultures culture)
@@ -617,7 +614,7 @@ namespace Platform.HW
                     mapKey = DataEntry.Instance.DataService.Config.AppSettings.Settings["bingkey"].Value;
                     maptype = 2;
                     break;
-                case MapProviders.Google_Unauthorized:
+                case MapProviders.GoogleUnauthorized:
                     mapKey = DataEntry.Instance.DataService.Config.AppSettings.Settings["googleUnauthorizedkey"].Value;
                     maptype = 5;
                     break;
@@ -651,7 +648,7 @@ namespace Platform.HW
 
                 var url = $"http://{Address}:{Port}/vss/alarm/disposeAlarmInfo.action";
                 string rsJson;
-                int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+                int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
 
                 if ((Newtonsoft.Json.JsonConvert.DeserializeObject(rsJson) as Newtonsoft.Json.Linq.JObject)["status"].ToString() == "10000")
                     return true;
@@ -718,18 +715,18 @@ namespace Platform.HW
                 queryDic.Add("terminal", "1");
                 queryDic.Add("lang", Culture.ToString());
 
-                int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+                int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
 
                 if (result == 0)
                 {
                     Logger.APILog(TraceEventType.Verbose, "登录", "登录成功");
 
-                    IDLoginResult rsObj = Helper.ParseJson<IDLoginResult>(rsJson);
+                    IDLoginResult rsObj = VSBase.Helper.ParseJson<IDLoginResult>(rsJson);
 
 
                     if (rsObj.status == 10000)
                     {
-                        this.Permission = Helper.ParseJson<Permission>(rsObj.data.permission);
+                        this.Permission = VSBase.Helper.ParseJson<Permission>(rsObj.data.permission);
                         this.Logo = rsObj.data.logo;
                         _idLoginRs = rsObj;
                         _logined = true;
@@ -742,25 +739,25 @@ namespace Platform.HW
 
                         });
 
-                        return Tuple.Create(ErrorCodes.SUCCESS, "");
+                        return Tuple.Create(ErrorCodes.Success, "");
                     }
                     else
                     {
-                        return Tuple.Create(ErrorCodes.APP_AUTH_FAILE, rsObj.msg);
+                        return Tuple.Create(ErrorCodes.LogInFaild, rsObj.msg);
                     }
                 }
                 else
                 {
                     Logger.APILog(TraceEventType.Error, "登录", "登录失败：" + result.ToString());
                     if (result == -1)
-                        return (new Tuple<ErrorCodes, string>(ErrorCodes.APP_SERVER_NOTFOUND, ""));
-                    return (new Tuple<ErrorCodes, string>(ErrorCodes.PTZ_PRIORITY_TO_HIGH, ""));
+                        return (new Tuple<ErrorCodes, string>(ErrorCodes.NetOrServerError, ""));
+                    return (new Tuple<ErrorCodes, string>(ErrorCodes.PTZPriorityTooHigh, ""));
                 }
             }
             catch (Exception exc)
             {
                 Logger.Exp(exc);
-                return (new Tuple<ErrorCodes, string>(ErrorCodes.APP_AUTH_FAILE, ""));
+                return (new Tuple<ErrorCodes, string>(ErrorCodes.LogInFaild, ""));
             }
         }
 
@@ -777,7 +774,7 @@ namespace Platform.HW
                 queryDic.Add("token", _idLoginRs.data.token);
                 queryDic.Add("lang", Culture.ToString());
 
-                int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+                int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
             }
             catch (Exception exc)
             {
@@ -853,18 +850,18 @@ namespace Platform.HW
                     queryDic.Add("lang", getCulureStr());
                     string rsJson = null;
 
-                    int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+                    int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
 
                     if (result == 0)
                     {
-                        IDBase rsObj_base = Helper.ParseJson<IDBase>(rsJson);
+                        IDBase rsObj_base = VSBase.Helper.ParseJson<IDBase>(rsJson);
                         if (rsObj_base.status == 10000)//如果相应成功则将返回到历史轨迹数据
                         {
-                            IDGPSTrackResult rsObj = Helper.ParseJson<IDGPSTrackResult>(rsJson);
+                            IDGPSTrackResult rsObj = VSBase.Helper.ParseJson<IDGPSTrackResult>(rsJson);
                             if (rsObj == null || rsObj.data == null)
                             {
                                 if (cb != null)
-                                    cb.Invoke(dev, null, TrackQueryCallbackEventType.Ended);
+                                    cb.Invoke(dev, null, TrackQueryCallbackEventType.Finished);
                             }
                             else
                             {
@@ -894,7 +891,7 @@ namespace Platform.HW
                                     {
                                         Logger.Error("轨迹数据异常：gps时间格式错误(" + rsJson + ")");
                                         if (cb != null)
-                                            cb.Invoke(dev, null, TrackQueryCallbackEventType.Error);
+                                            cb.Invoke(dev, null, TrackQueryCallbackEventType.Failed);
                                         break;
                                     }
 
@@ -903,34 +900,34 @@ namespace Platform.HW
                                     if (double.TryParse(i.location.latitude, out tempDouble1) &&
                                        double.TryParse(i.location.longitude, out tempDouble2))
                                     {
-                                        gps.LatLng = new LatLng() { Lat = tempDouble1, Lng = tempDouble2, Coor = CoordinateTypes.GCJ };
+                                        gps.LatLng = new LatLng() { Lat = tempDouble1, Lng = tempDouble2, Coor = CoordinateTypes.Google };
                                     }
                                     else
                                     {
                                         Logger.Error("轨迹数据异常：经纬度数据格式错误(" + rsJson + ")");
                                         if (cb != null)
-                                            cb.Invoke(dev, null, TrackQueryCallbackEventType.Error);
+                                            cb.Invoke(dev, null, TrackQueryCallbackEventType.Failed);
                                         break;
                                     }
 
                                     if (cb != null)
-                                        cb.Invoke(dev, gps, TrackQueryCallbackEventType.Changed);
+                                        cb.Invoke(dev, gps, TrackQueryCallbackEventType.Transfering);
                                 }
                                 if (cb != null)
-                                    cb.Invoke(dev, null, TrackQueryCallbackEventType.Ended);
+                                    cb.Invoke(dev, null, TrackQueryCallbackEventType.Finished);
                             }
                         }
                         else
                         {
                             if (cb != null)
-                                cb.Invoke(dev, null, TrackQueryCallbackEventType.Error);
+                                cb.Invoke(dev, null, TrackQueryCallbackEventType.Failed);
                         }
                     }
                     else
                     {
                         //登录服务器失败(请求出错)
                         if (cb != null)
-                            cb.Invoke(dev, null, TrackQueryCallbackEventType.Error);
+                            cb.Invoke(dev, null, TrackQueryCallbackEventType.Failed);
                     }
                 }
                 catch (Exception ex)
@@ -938,7 +935,7 @@ namespace Platform.HW
                     Logger.Exp(ex);
 
                     if (cb != null)
-                        cb.Invoke(dev, null, TrackQueryCallbackEventType.Error);
+                        cb.Invoke(dev, null, TrackQueryCallbackEventType.Failed);
                 }
 
                 return;
@@ -1023,10 +1020,10 @@ namespace Platform.HW
                 queryDic.Add("description", description);
                 queryDic.Add("areaInfo", areaInfo);
 
-                int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+                int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
                 if (result == 0)
                 {
-                    IDBase rsObj = Helper.ParseJson<IDBase>(rsJson);
+                    IDBase rsObj = VSBase.Helper.ParseJson<IDBase>(rsJson);
 
                     if (rsObj.status == 10000)
                         return true;
@@ -1062,11 +1059,11 @@ namespace Platform.HW
                 queryDic.Add("username", "");
                 queryDic.Add("lang", lang);
 
-                int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+                int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
 
                 if (result == 0)
                 {
-                    IDBase rsObj = Helper.ParseJson<IDBase>(rsJson);
+                    IDBase rsObj = VSBase.Helper.ParseJson<IDBase>(rsJson);
                     if(rsObj.status == 10000)
                         return ;
                     else
@@ -1123,7 +1120,7 @@ namespace Platform.HW
                     mapKey = DataEntry.Instance.DataService.Config.AppSettings.Settings["bingkey"].Value;
                     maptype = 2;
                     break;
-	            case MapProviders.Google_Unauthorized:
+	            case MapProviders.GoogleUnauthorized:
                     mapKey = DataEntry.Instance.DataService.Config.AppSettings.Settings["googleUnauthorizedkey"].Value;
 		            maptype = 5;
 		            break;
@@ -1137,7 +1134,7 @@ namespace Platform.HW
             }
 
             var uri = new Uri(
-                $"http://{Address}:{Port}/vss/selvero_fence.html?u={(int)LocalParamManager.Config.GIS.SpeedUnit + 1}&pwd={GetPwdBase64()}&username={User}&token={this._idLoginRs.data.token}&pid={_idLoginRs.data.pid}&lang={cultureStr}&tag=fence" + $"&maptype={maptype}&mapkey={mapKey}");
+                $"http://{Address}:{Port}/vss/selvero_fence.html?u={(int)LocalParamManager.Config.GIS.SpeedUnit + 1}&pwd={GetPwdBase64()}&username={User}&token={_idLoginRs.data.token}&pid={_idLoginRs.data.pid}&lang={cultureStr}&tag=fence" + $"&maptype={maptype}&mapkey={mapKey}");
 
 
             return uri.AbsoluteUri;
@@ -1196,39 +1193,39 @@ namespace Platform.HW
                 queryDic.Add("token", _idLoginRs.data.token);
                 queryDic.Add("lang", Culture.ToString());
                 
-                int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+                int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
 
                 if (result == 0)
                 {
-                    IDBase rsObj_base = Helper.ParseJson<IDBase>(rsJson);
+                    IDBase rsObj_base = VSBase.Helper.ParseJson<IDBase>(rsJson);
                     if (rsObj_base.status == 10000)//如果相应成功则将返回到历史轨迹数据
                     {
-                        IDPicResult rsObj = Helper.ParseJson<IDPicResult>(rsJson);
+                        IDPicResult rsObj = VSBase.Helper.ParseJson<IDPicResult>(rsJson);
                         if (rsObj == null || rsObj.data == null)
                         {
                             if (action != null)
-                                action.Invoke(null, TrackQueryCallbackEventType.Error);
+                                action.Invoke(null, TrackQueryCallbackEventType.Failed);
                         }
                         else
                         {
                             if (action != null)
-                                action.Invoke(rsObj.data, TrackQueryCallbackEventType.Ended);
+                                action.Invoke(rsObj.data, TrackQueryCallbackEventType.Finished);
                         }
                     }else if (rsObj_base.status == 10025)
                     {
                         if (action != null)
-                            action.Invoke(null, TrackQueryCallbackEventType.Ended);
+                            action.Invoke(null, TrackQueryCallbackEventType.Finished);
                     }
                     else
                     {
                         if (action != null)
-                            action.Invoke(null, TrackQueryCallbackEventType.Error);
+                            action.Invoke(null, TrackQueryCallbackEventType.Failed);
                     }
                 }
                 else
                 {
                     if (action != null)
-                        action.Invoke(null, TrackQueryCallbackEventType.Error);
+                        action.Invoke(null, TrackQueryCallbackEventType.Failed);
                 }
             }
             catch (Exception ex)
@@ -1236,7 +1233,7 @@ namespace Platform.HW
                 Logger.Exp(ex);
 
                 if (action != null)
-                    action.Invoke(null, TrackQueryCallbackEventType.Error);
+                    action.Invoke(null, TrackQueryCallbackEventType.Failed);
             }
 
             return true;
@@ -1244,7 +1241,7 @@ namespace Platform.HW
 
         public string DownLoadImage(string path,string deviceID,string fileSize,string fileType)
         {
-            return $"http://{Address}:{Port}/vss/record/showImage.action?token={this._idLoginRs.data.token}&fileName={path}&deviceID={deviceID}&fileSize="+ fileSize
+            return $"http://{Address}:{Port}/vss/record/showImage.action?token={_idLoginRs.data.token}&fileName={path}&deviceID={deviceID}&fileSize="+ fileSize
                 +"&fileType="+ fileType;                  
         }
 
@@ -1309,7 +1306,7 @@ namespace Platform.HW
             try
             {
                 string rsJson = null;
-                int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+                int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
 
 
                 JToken response = JObject.Parse(rsJson);
@@ -1344,13 +1341,13 @@ namespace Platform.HW
             try
             {
                 string rsJson = null;
-                int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+                int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
                 if (result == 0)
                 {
-                    var t = Helper.ParseJson<IDBase>(rsJson);
+                    var t = VSBase.Helper.ParseJson<IDBase>(rsJson);
                     if (t?.status == 10000)
                     {
-                        IDMapKeyResult rsObj = Helper.ParseJson<IDMapKeyResult>(rsJson);
+                        IDMapKeyResult rsObj = VSBase.Helper.ParseJson<IDMapKeyResult>(rsJson);
                         Configuration dataConfig =
                             System.Configuration.ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel
                                 .None);
@@ -1444,36 +1441,36 @@ namespace Platform.HW
                 queryDic.Add("token", _idLoginRs.data.token);
                 queryDic.Add("lang", Culture.ToString());
 
-                int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+                int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
 
                 if (result == 0)
                 {
-                    IDBase rsObj_base = Helper.ParseJson<IDBase>(rsJson);
+                    IDBase rsObj_base = VSBase.Helper.ParseJson<IDBase>(rsJson);
                     if (rsObj_base.status == 10000)//如果相应成功则将返回到历史轨迹数据
                     {
-                        IDPicResult rsObj = Helper.ParseJson<IDPicResult>(rsJson);
+                        IDPicResult rsObj = VSBase.Helper.ParseJson<IDPicResult>(rsJson);
                         if (rsObj == null || rsObj.data == null)
                         {
                             if (action != null)
-                                action.Invoke(null, TrackQueryCallbackEventType.Error);
+                                action.Invoke(null, TrackQueryCallbackEventType.Failed);
                         }
                         else
                         {
                             if (action != null)
-                                action.Invoke(rsObj.data, TrackQueryCallbackEventType.Ended);
+                                action.Invoke(rsObj.data, TrackQueryCallbackEventType.Finished);
                         }
                     }
                     else
                     {
                         if (action != null)
-                            action.Invoke(null, TrackQueryCallbackEventType.Error);
+                            action.Invoke(null, TrackQueryCallbackEventType.Failed);
                     }
 
                 }
                 else
                 {
                     if (action != null)
-                        action.Invoke(null, TrackQueryCallbackEventType.Error);
+                        action.Invoke(null, TrackQueryCallbackEventType.Failed);
                 }
             }
             catch (Exception ex)
@@ -1481,7 +1478,7 @@ namespace Platform.HW
                 Logger.Exp(ex);
 
                 if (action != null)
-                    action.Invoke(null, TrackQueryCallbackEventType.Error);
+                    action.Invoke(null, TrackQueryCallbackEventType.Failed);
             }
 
             return true;
@@ -1524,7 +1521,7 @@ namespace Platform.HW
                     mapKey = DataEntry.Instance.DataService.Config.AppSettings.Settings["bingkey"].Value;
                     maptype = 2;
                     break;
-                case MapProviders.Google_Unauthorized:
+                case MapProviders.GoogleUnauthorized:
                     mapKey = DataEntry.Instance.DataService.Config.AppSettings.Settings["googleUnauthorizedkey"].Value;
                     maptype = 5;
                     break;
@@ -1537,7 +1534,7 @@ namespace Platform.HW
                     break;
             }
             var uri = new Uri(
-                $"http://{Address}:{Port}/vss/selvero_evidence.html?p=pc&u={(int)LocalParamManager.Config.GIS.SpeedUnit + 1}&pwd={GetPwdBase64()}&username={User}&token={this._idLoginRs.data.token}&pid={_idLoginRs.data.pid}&lang={cultureStr}&tag=fence" + $"&maptype={maptype}&mapkey={mapKey}");
+                $"http://{Address}:{Port}/vss/selvero_evidence.html?p=pc&u={(int)LocalParamManager.Config.GIS.SpeedUnit + 1}&pwd={GetPwdBase64()}&username={User}&token={_idLoginRs.data.token}&pid={_idLoginRs.data.pid}&lang={cultureStr}&tag=fence" + $"&maptype={maptype}&mapkey={mapKey}");
 
 
             return uri.AbsoluteUri;
@@ -1558,10 +1555,10 @@ namespace Platform.HW
             queryDic.Add("token", _idLoginRs.data.token);
             queryDic.Add("lang", Culture.ToString());
 
-            int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+            int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
             if (result == 0)
             {
-                IDBase rsObj = Helper.ParseJson<IDBase>(rsJson);
+                IDBase rsObj = VSBase.Helper.ParseJson<IDBase>(rsJson);
 
                 if (rsObj.status == 10000)
                     return true;
@@ -1594,7 +1591,7 @@ namespace Platform.HW
 
 
             var uri = new Uri(
-                $"http://{Address}:{Port}/vss/selvero_dashboard.html?u={(int)LocalParamManager.Config.GIS.SpeedUnit + 1}&pwd={GetPwdBase64()}&username={User}&token={this._idLoginRs.data.token}&pid={_idLoginRs.data.pid}&lang={cultureStr}&tag=dashboard");
+                $"http://{Address}:{Port}/vss/selvero_dashboard.html?u={(int)LocalParamManager.Config.GIS.SpeedUnit + 1}&pwd={GetPwdBase64()}&username={User}&token={_idLoginRs.data.token}&pid={_idLoginRs.data.pid}&lang={cultureStr}&tag=dashboard");
 
 
             return uri.AbsoluteUri;
@@ -1621,7 +1618,7 @@ namespace Platform.HW
             }
 
             var uri = new Uri(
-                $"http://{Address}:{Port}/vss/device-parameter.html?u={(int)LocalParamManager.Config.GIS.SpeedUnit + 1}&pwd={GetPwdBase64()}&deviceID={deviceNo}&username={User}&token={this._idLoginRs.data.token}&pid={_idLoginRs.data.pid}&lang={cultureStr}&tag=device-parameter");
+                $"http://{Address}:{Port}/vss/device-parameter.html?u={(int)LocalParamManager.Config.GIS.SpeedUnit + 1}&pwd={GetPwdBase64()}&deviceID={deviceNo}&username={User}&token={_idLoginRs.data.token}&pid={_idLoginRs.data.pid}&lang={cultureStr}&tag=device-parameter");
 
 
             return uri.AbsoluteUri;
@@ -1649,7 +1646,7 @@ namespace Platform.HW
 
 
             var uri = new Uri(
-                $"http://{Address}:{Port}/vss/selvero_message.html?u={(int)LocalParamManager.Config.GIS.SpeedUnit + 1}&pwd={GetPwdBase64()}&username={User}&token={this._idLoginRs.data.token}&pid={_idLoginRs.data.pid}&lang={cultureStr}&tag=message");
+                $"http://{Address}:{Port}/vss/selvero_message.html?u={(int)LocalParamManager.Config.GIS.SpeedUnit + 1}&pwd={GetPwdBase64()}&username={User}&token={_idLoginRs.data.token}&pid={_idLoginRs.data.pid}&lang={cultureStr}&tag=message");
 
 
             return uri.AbsoluteUri;
@@ -1669,10 +1666,10 @@ namespace Platform.HW
             queryDic.Add("lang", Culture.ToString());
             string rsJson = null;
 
-            int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+            int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
             if (result == 0)
             {
-                var t = Helper.ParseJson<IDBase>(rsJson);
+                var t = VSBase.Helper.ParseJson<IDBase>(rsJson);
                 if (t!=null && t.status == 10000)
                     return rsJson.IndexOf("guid");
                 else
@@ -1700,10 +1697,10 @@ namespace Platform.HW
             queryDic.Add("lang", Culture.ToString());
             string rsJson = null;
 
-            int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+            int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
             if (result == 0)
             {
-                var t = Helper.ParseJson<WELTEVIA.Model.Dto.LocationDto>(rsJson);
+                var t = VSBase.Helper.ParseJson<WELTEVIA.Model.Dto.LocationDto>(rsJson);
                 if (t?.status == 10000)
                 {
                     return t.data.dataList;
@@ -1725,10 +1722,10 @@ namespace Platform.HW
             queryDic.Add("lang", Culture.ToString());
             string rsJson = null;
 
-            int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+            int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
             if (result == 0)
             {
-                var t = Helper.ParseJson<WELTEVIA.Model.Dto.DefaultMapDto.DefaultMapDto>(rsJson);
+                var t = VSBase.Helper.ParseJson<WELTEVIA.Model.Dto.DefaultMapDto.DefaultMapDto>(rsJson);
                 if (t?.status == 10000)
                 {
                     return t.data.list;
@@ -1750,10 +1747,10 @@ namespace Platform.HW
             queryDic.Add("lang", Culture.ToString());
             string rsJson = null;
 
-            int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+            int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
             if (result == 0)
             {
-                var t = Helper.ParseJson<WELTEVIA.Model.Dto.DefaultMapDto.DefaultLocation>(rsJson);
+                var t = VSBase.Helper.ParseJson<WELTEVIA.Model.Dto.DefaultMapDto.DefaultLocation>(rsJson);
                 if (t?.status == 10000)
                 {
                     var gps  = t.data.ConfigJsonLocationData.gps?.Split(',');
@@ -1786,7 +1783,7 @@ namespace Platform.HW
                     queryDic.Add("token", _idLoginRs.data.token);
                     queryDic.Add("lang", Culture.ToString());
                     string rsJson = null;
-                    Helper.HttpRQ(out rsJson, url, queryDic, true);
+                    VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
                     Thread.Sleep(60 * 1000);//60s
                 }
                
@@ -1811,10 +1808,10 @@ namespace Platform.HW
             queryDic.Add("lang", Culture.ToString());
             string rsJson = null;
             string cver = "1.8.6.230814".Replace(".", "");
-            int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+            int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
             if (result == 0)
             {//成功
-                var t = Helper.ParseJson<WELTEVIA.Model.VersionCheck>(rsJson);
+                var t = VSBase.Helper.ParseJson<WELTEVIA.Model.VersionCheck>(rsJson);
                 if (t?.status == 10000)
                 {
                     int sver = 0;
@@ -1858,7 +1855,7 @@ namespace Platform.HW
             }
 
             var uri = new Uri(
-                $"http://{Address}:{Port}/vss/selvero-send-txt.html?u={(int)LocalParamManager.Config.GIS.SpeedUnit + 1}&pwd={GetPwdBase64()}&deviceID={deviceNo}&username={User}&token={this._idLoginRs.data.token}&pid={_idLoginRs.data.pid}&lang={cultureStr}&tag=device-parameter");
+                $"http://{Address}:{Port}/vss/selvero-send-txt.html?u={(int)LocalParamManager.Config.GIS.SpeedUnit + 1}&pwd={GetPwdBase64()}&deviceID={deviceNo}&username={User}&token={_idLoginRs.data.token}&pid={_idLoginRs.data.pid}&lang={cultureStr}&tag=device-parameter");
 
 
             return uri.AbsoluteUri;
@@ -1948,8 +1945,8 @@ namespace Platform.HW
                                     _eventAggregator?.GetEvent<WELTEVIA.DataCore.Events.DownloadMsgEvent>().Publish(new WELTEVIA.DataCore.Events.DownloadMsgEventArgs
                                     {
                                         DownloadHandle = (task as DownloadTask).DownloadHandle,
-                                        DownloadType = PlaybackQueryType.Doload,
-                                        MsgType = MsgType.DownloadProcess,
+                                        DownloadType = PlaybackQueryType.Download,
+                                        MsgType = MsgType.Completed,
                                         ErrorMsg = ""
                                     });
                                 }
@@ -1967,7 +1964,7 @@ namespace Platform.HW
                 Logger.Error("下载自定义声音失败 ");
             }
 
-            return ErrorCodes.SUCCESS;
+            return ErrorCodes.Success;
         }
 
 
@@ -2034,15 +2031,15 @@ namespace Platform.HW
             queryDic.Add("lang", Culture.ToString());
 
             string rsJson = null;
-            int result = Helper.HttpRQ(out rsJson, url, queryDic, true);
+            int result = VSBase.Helper.HttpRQ(out rsJson, url, queryDic, true);
             if (result == 0)
             {
-                var obj = Helper.ParseJson<WELTEVIA.Model.Dto.DefaultMapDto.CustomAlarmDto>(rsJson);
+                var obj = VSBase.Helper.ParseJson<WELTEVIA.Model.Dto.DefaultMapDto.CustomAlarmDto>(rsJson);
                 if (obj?.status == 10000)
                 {
                     if (string.IsNullOrWhiteSpace(obj.data.configJson)) return null;
 
-                    var temp = Helper.ParseJson<Dictionary<int, string>>(obj.data.configJson);
+                    var temp = VSBase.Helper.ParseJson<Dictionary<int, string>>(obj.data.configJson);
                     Task.Factory.StartNew(() =>
                     {
                         foreach (var item in temp.Keys)
@@ -2074,10 +2071,10 @@ namespace Platform.HW
             try
             {
                 string rsJson = null;
-                int result = Helper.HttpPost(ref rsJson, url, parm);
+                int result = VSBase.Helper.HttpPost(out rsJson, url, parm);
                 if (result == 0)
                 {
-                    var obj = Helper.ParseJson<WELTEVIA.Model.Dto.OilSensorDto>(rsJson);
+                    var obj = VSBase.Helper.ParseJson<WELTEVIA.Model.Dto.OilSensorDto>(rsJson);
                     if(obj?.status == 10000)
                     {
                         return obj.data?.list;
@@ -2133,7 +2130,7 @@ namespace Platform.HW
                     mapKey = DataEntry.Instance.DataService.Config.AppSettings.Settings["bingkey"].Value;
                     maptype = 2;
                     break;
-                case MapProviders.Google_Unauthorized:
+                case MapProviders.GoogleUnauthorized:
                     mapKey = DataEntry.Instance.DataService.Config.AppSettings.Settings["googleUnauthorizedkey"].Value;
                     maptype = 5;
                     break;
@@ -2146,7 +2143,7 @@ namespace Platform.HW
                     break;
             }
             var uri = new Uri(
-                $"http://{Address}:{Port}/vss/selvero_evidence_detail_iframe.html?u={(int)LocalParamManager.Config.GIS.SpeedUnit + 1}&storageserverid={storageserverId}&id={alarmId}&pwd={GetPwdBase64()}&deviceno={deviceNo}&deviceID={deviceNo}&username={User}&token={this._idLoginRs.data.token}&pid={_idLoginRs.data.pid}" +
+                $"http://{Address}:{Port}/vss/selvero_evidence_detail_iframe.html?u={(int)LocalParamManager.Config.GIS.SpeedUnit + 1}&storageserverid={storageserverId}&id={alarmId}&pwd={GetPwdBase64()}&deviceno={deviceNo}&deviceID={deviceNo}&username={User}&token={_idLoginRs.data.token}&pid={_idLoginRs.data.pid}" +
                 $"&lang={cultureStr}&tag=evidence" + $"&maptype={maptype}");
 
             return uri.AbsoluteUri;
@@ -2167,10 +2164,10 @@ namespace Platform.HW
             try
             {
                 string rsJson = null;
-                int result = Helper.HttpPost(ref rsJson, url, parm);
+                int result = VSBase.Helper.HttpPost(out rsJson, url, parm);
                 if (result == 0)
                 {
-                    var obj = Helper.ParseJson<WELTEVIA.Model.Dto.DefaultDriverDto>(rsJson);
+                    var obj = VSBase.Helper.ParseJson<WELTEVIA.Model.Dto.DefaultDriverDto>(rsJson);
                     if (obj?.status == 10000)
                     {
                         List<WELTEVIA.Model.Dto.DriverInfo> infoes = new List<WELTEVIA.Model.Dto.DriverInfo>();

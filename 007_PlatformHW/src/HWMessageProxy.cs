@@ -13,6 +13,7 @@ using WELTEVIA.Model.DataEx;
 using VSBase;
 using VSBase.Log;
 using WebSocketSharp;
+using Logger = VSBase.Log.Logger;
 
 namespace Platform.HW
 {
@@ -101,11 +102,11 @@ namespace Platform.HW
                         if (DateTime.TryParse(loc.dtu, out DateTime tempDtu))
                             dev.GPS.Time = tempDtu;
                         dev.GPS.Speed = double.Parse(loc.speed);
-                        dev.GPS.SpeedUnit = SpeedUnit.Kmh;
+                        dev.GPS.SpeedUnit = SpeedUnit.KM;
                         dev.GPS.Direction = int.Parse(loc.direct);
                         dev.GPS.SatelliteNum = int.Parse(loc.satellites);
                         dev.State = DeviceStates.Online;
-                        dev.NetType = NetTypes.WIFI;
+                        dev.NetType = NetTypes.Wifi;
                     }
                     catch (Exception ex)
                     {
@@ -150,7 +151,7 @@ namespace Platform.HW
                         if (DateTime.TryParse(loc.dtu, out DateTime tempDtu))
                             gpsData.Time = tempDtu;
                         gpsData.Speed = double.Parse(loc.speed);
-                        gpsData.SpeedUnit = SpeedUnit.Kmh;
+                        gpsData.SpeedUnit = SpeedUnit.KM;
                         gpsData.Direction = int.Parse(loc.direct);
                         gpsData.SatelliteNum = int.Parse(loc.satellites);
                     }
@@ -187,7 +188,7 @@ namespace Platform.HW
                         dev.Disks[index].Capacity = double.Parse(data.payload.storage[i].total) / 1024.0;
                         dev.Disks[index].SpaceUsed = dev.Disks[index].Capacity - (double.Parse(data.payload.storage[i].free) / 1024.0);
                         dev.Disks[index].Free = double.Parse(data.payload.storage[i].free) / 1024.0;
-                        dev.Disks[index].Type = DiskType.Disk;
+                        dev.Disks[index].Type = DiskType.GPS_DISK_TYPE_HDD;
                         dev.Disks[index].Status = int.TryParse(data.payload.storage[i].status, out int isParse) ? isParse : isParse;
                         if (index == 0)
                             diskStatus0 = dev.Disks[index].Status == 1;
@@ -292,7 +293,7 @@ namespace Platform.HW
                     dev.Vehicle.Driver = new Person();
                 dev.Vehicle.Driver.IDCard = data.payload.driver?.id;
                 dev.Vehicle.Driver.Name = data.payload.driver?.name;
-                dev.Vehicle.Driver.Phone = DataEntry.Instance.DataService.DriverInfos.FirstOrDefault(d => d.Cardno == data.payload.driver?.id)?.Tel;
+                dev.Vehicle.Driver.Phone = (DataEntry.Instance.DataService as DataService).DriverInfos.FirstOrDefault(d => d.Cardno == data.payload.driver?.id)?.Tel;
                 ProcessLocation(dev, data.payload.location);
             }
             catch (Exception ex)
@@ -337,64 +338,64 @@ namespace Platform.HW
                     switch (data.payload.payload.det.ch)
                     {
                         case "1":
-                            et = EventType.IOAlarmInCh1;
+                            et = EventType.IO1;
                             break;
                         case "2":
-                            et = EventType.IOAlarmInCh2;
+                            et = EventType.IO2;
                             break;
                         case "3":
-                            et = EventType.IOAlarmInCh3;
+                            et = EventType.IO3;
                             break;
                         case "4":
-                            et = EventType.IOAlarmInCh4;
+                            et = EventType.IO4;
                             break;
                         case "5":
-                            et = EventType.IOAlarmInCh5;
+                            et = EventType.IO5;
                             break;
                         case "6":
-                            et = EventType.IOAlarmInCh6;
+                            et = EventType.IO6;
                             break;
                         case "7":
-                            et = EventType.IOAlarmInCh7;
+                            et = EventType.IO7;
                             break;
                         case "8":
-                            et = EventType.IOAlarmInCh8;
+                            et = EventType.IO8;
                             break;
                         case "9":
-                            et = EventType.IOAlarmInCh9;
+                            et = EventType.IO9;
                             break;
                         case "10":
-                            et = EventType.IOAlarmInCh10;
+                            et = EventType.IO10;
                             break;
                         case "11":
-                            et = EventType.IOAlarmInCh11;
+                            et = EventType.IO11;
                             break;
                         case "12":
-                            et = EventType.IOAlarmInCh12;
+                            et = EventType.IO12;
                             break;
                         case "13":
-                            et = EventType.IOAlarmInCh13;
+                            et = EventType.IO13;
                             break;
                         case "14":
-                            et = EventType.IOAlarmInCh14;
+                            et = EventType.IO14;
                             break;
                         case "15":
-                            et = EventType.IOAlarmInCh15;
+                            et = EventType.IO15;
                             break;
                         case "16":
-                            et = EventType.IOAlarmInCh16;
+                            et = EventType.IO16;
                             break;
                         case "17":
-                            et = EventType.IOAlarmInCh17;
+                            et = EventType.IO17;
                             break;
                         case "18":
-                            et = EventType.IOAlarmInCh18;
+                            et = EventType.IO18;
                             break;
                         case "19":
-                            et = EventType.IOAlarmInCh19;
+                            et = EventType.IO19;
                             break;
                         case "20":
-                            et = EventType.IOAlarmInCh20;
+                            et = EventType.IO20;
                             break;
                     }
                 }
@@ -469,7 +470,7 @@ namespace Platform.HW
                     return;
                 EventType et = EventType.None;
                 var dev_net_type = (DevNetType)rs.payload.accessMode;
-                if (dev_net_type == DevNetType.NONE || dev_net_type == DevNetType.Offline)
+                if (dev_net_type == DevNetType.None || dev_net_type == DevNetType.Offline)
                 {
                     et = EventType.DeviceOffline;
                 }
@@ -484,7 +485,7 @@ namespace Platform.HW
                 if (et == EventType.DeviceOnline)
                 {
                     dev.State = DeviceStates.Online;
-                    dev.NetType = NetTypes.WIFI;//使webserver 返回的地图gps能够正确显示
+                    dev.NetType = NetTypes.Wifi;//使webserver 返回的地图gps能够正确显示
                     DataService._eventAggregator.GetEvent<WELTEVIA.DataCore.Events.DevStateChangedEvent>().Publish(new WELTEVIA.DataCore.Events.DevStateChangedEventArg
                     {
                         Dev = dev
@@ -497,7 +498,7 @@ namespace Platform.HW
                 else if (et == EventType.DeviceOffline)
                 {
                     dev.State = DeviceStates.Offline;
-                    dev.NetType = NetTypes.None;
+                    dev.NetType = NetTypes.Unknown;
                     DataService._eventAggregator.GetEvent<WELTEVIA.DataCore.Events.DevStateChangedEvent>().Publish(new WELTEVIA.DataCore.Events.DevStateChangedEventArg
                     {
                         Dev = dev

@@ -16,7 +16,8 @@ using WELTEVIA.Fenrolia;
 using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.FilePlayer;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.Log;
+using VSBase.Log;
+using Log = VSBase.Log;
 using WELTEVIA.Model;
 using WELTEVIA.Model.DevParam;
 using VSBase;
@@ -31,7 +32,7 @@ namespace Platform.HW
     /// one instance per container. The callbacks and the instance task tables therefore belong to
     /// that single object.
     /// </summary>
-    [MediaServiceProvider(Provider = WELTEVIA.Fenrolia.DeviceBrands.海康威视, Version = WELTEVIA.Fenrolia.DeviceVersions.海康威视_标准版)]
+    [MediaServiceProvider(Provider = WELTEVIA.Fenrolia.DeviceBrands.Selvero, Version = WELTEVIA.Fenrolia.DeviceVersions.Selvero)]
     [PartCreationPolicy(CreationPolicy.Shared)]
     class MediaService : IMediaService
     {
@@ -142,7 +143,7 @@ namespace Platform.HW
                 Log.Logger.Verbose(_jsonData);
                 Log.Logger.Verbose(" ------------Oncallback_common_respond--End------------------");
 
-                var msg = Helper.ParseJson<M_CommonCallback>(_jsonData);
+                var msg = VSBase.Helper.ParseJson<M_CommonCallback>(_jsonData);
                 // Action 4000 carries query results for sessions registered by MediaQuery.
                 if (msg.action == "4000")
                 {
@@ -153,14 +154,14 @@ namespace Platform.HW
 
                     var task = _tasksVideoQuery[_sessionID];
 
-                    var r = Helper.ParseJson<M_CommonCallbackVideoQuery>(_jsonData);
+                    var r = VSBase.Helper.ParseJson<M_CommonCallbackVideoQuery>(_jsonData);
                     if (r.error == "0")
                     {
                         // An empty or missing file list produces a single 未找到数据 callback and no
                         // final 成功.
                         if (r.payload.files == null || r.payload.files.Count == 0)
                         {
-                            task.callback(task.dev.ID, null, task.queryType, ErrorCodes.未找到数据);
+                            task.callback(task.dev.ID, null, task.queryType, ErrorCodes.NoRecord);
                         }
                         else
                         {
@@ -180,8 +181,8 @@ namespace Platform.HW
                                         End = DateTime.Parse(file.stop),
                                         DeviceNo = file.deviceID,
                                         Type = file.type,
-                                        RecordType = (file.type == "1") ? WELTEVIA.Fenrolia.Media.RecordType.设备录像 : RecordType.设备告警,
-                                        ChannelNum = task.queryType == PlaybackQueryType.录像下载列表 ? int.Parse(file.channel) : int.Parse(file.channel) - 1,
+                                        RecordType = (file.type == "1") ? WELTEVIA.Fenrolia.Media.RecordType.Normal : RecordType.Alarm,
+                                        ChannelNum = task.queryType == PlaybackQueryType.RecordFileList ? int.Parse(file.channel) : int.Parse(file.channel) - 1,
                                         FilePath = file.path,
                                         FileLenght = long.Parse(file.size),
                                         LastEnd = DateTime.Parse(r.payload.files[r.payload.files.Count - 1].stop),
@@ -189,21 +190,21 @@ namespace Platform.HW
                                         QueryType = task.queryType,
                                     };
 
-                                    task.callback(task.dev.Channels[ri.ChannelNum].ID, ri, task.queryType, ErrorCodes.查询成功);
+                                    task.callback(task.dev.Channels[ri.ChannelNum].ID, ri, task.queryType, ErrorCodes.Success);
                                 }
                                 catch (Exception ex)
                                 {
                                 }
                             }
 
-                            task.callback(task.dev.ID, null, task.queryType, ErrorCodes.成功);
+                            task.callback(task.dev.ID, null, task.queryType, ErrorCodes.Success);
                         }
                     }
                     else
                     {
                         // Error "6" is reported as 没有匹配数据. Every other non-zero error is reported
                         // as 失败.
-                        task.callback(task.dev.ID, null, task.queryType, r.error == "6" ? ErrorCodes.没有匹配数据 : ErrorCodes.失败);
+                        task.callback(task.dev.ID, null, task.queryType, r.error == "6" ? ErrorCodes.NoRecord : ErrorCodes.Failed);
                     }
                 }
                 else if (msg.action == "50001")
@@ -219,7 +220,7 @@ namespace Platform.HW
                     // RecordVideoPlay takes an int handle.
                     if (int.TryParse(_sessionID, out handle))
                     {
-                        var r = Helper.ParseJson<M_MsgPlaybackProgress>(_jsonData);
+                        var r = VSBase.Helper.ParseJson<M_MsgPlaybackProgress>(_jsonData);
                         // DateTime.Parse uses the current culture, so the SDK's time strings must
                         // be in a format that culture accepts.
                         DateTime p = DateTime.Parse(r.payload.currentTime);
@@ -243,7 +244,7 @@ namespace Platform.HW
 
                     // Action 4001 on a playback session carries GPS data, which is republished as
                     // a PlaybackGPSCallbackEvent.
-                    var gps = Helper.ParseJson<WSDevStatus>(_jsonData);
+                    var gps = VSBase.Helper.ParseJson<WSDevStatus>(_jsonData);
                     if (gps == null)
                     {
                         Log.Logger.Error("回放附加数据解析出错");
@@ -265,7 +266,7 @@ namespace Platform.HW
 
                             IsValid = true,
                             Speed = double.Parse(gps.payload.location?.speed ?? "0"),
-                            SpeedUnit = SpeedUnit.km_h,
+                            SpeedUnit = SpeedUnit.KM,
                             Direction = int.Parse(gps.payload.location?.direct ?? "0"),
                             Time = DateTime.Parse(gps.payload.location?.dtu ?? "0"),
                             DeviceID = task.device.ID,
@@ -278,7 +279,7 @@ namespace Platform.HW
                     {
                         return;
                     }
-                    M_CodeRateData flowRateMsgModel = Helper.ParseJson<M_CodeRateData>(_jsonData);
+                    M_CodeRateData flowRateMsgModel = VSBase.Helper.ParseJson<M_CodeRateData>(_jsonData);
                     // The latest bitrate overwrites the previous one. GetVideoFlowRate reads this
                     // value, truncated to an int.
                     _tasksLiveVideo[_sessionID].bps = double.Parse(flowRateMsgModel.payload.bps);
@@ -290,7 +291,7 @@ namespace Platform.HW
                         return;
                     }
 
-                    var r = Helper.ParseJson<M_CommonCallbackFileTransfer>(_jsonData);
+                    var r = VSBase.Helper.ParseJson<M_CommonCallbackFileTransfer>(_jsonData);
                     if (r.error == "0")
                     {
                         // percent is a fraction from 0 to 1. For example, 512 of 2048 bytes gives
@@ -313,7 +314,7 @@ namespace Platform.HW
                         {
                             Progress = (int)(percent * 100),
                             Handle = int.Parse(_sessionID),
-                            UpdateState = status == 1 ? DeviceUpgradeProcess.进度 : DeviceUpgradeProcess.完成,
+                            UpdateState = status == 1 ? DeviceUpgradeProcess.FileUploading : DeviceUpgradeProcess.FileUploadSuccess,
                             Device = _tasksFileTransmission[_sessionID].dev
                         });
                     }
@@ -332,7 +333,7 @@ namespace Platform.HW
                         {
                             Progress = 0,
                             Handle = int.Parse(_sessionID),
-                            UpdateState = DeviceUpgradeProcess.失败,
+                            UpdateState = DeviceUpgradeProcess.FileUploadFailed,
                             Device = _tasksFileTransmission[_sessionID].dev,
                             ErrorInfo = r.error
                         });
@@ -347,7 +348,7 @@ namespace Platform.HW
                         Log.Logger.Error("设备参数获取/设置结果回调处理出错：找不到sessionId对应的任务");
                         return;
                     }
-                    var r = Helper.ParseJson<M_DP_GetResult>(_jsonData);
+                    var r = VSBase.Helper.ParseJson<M_DP_GetResult>(_jsonData);
                     var task = _tasksDevParams[_sessionID];
                     // Only tasks marked isGet invoke the callback and are removed. Tasks not
                     // marked isGet stay in the table.
@@ -364,7 +365,7 @@ namespace Platform.HW
                             ConfigRoot config = new ConfigRoot();
                             // The payload string is parsed again as SettingBase<ConfigRoot>. If
                             // that parse yields null, the callback receives null.
-                            config = Helper.ParseJson<SettingBase<ConfigRoot>>(r.payload)?.setting;
+                            config = VSBase.Helper.ParseJson<SettingBase<ConfigRoot>>(r.payload)?.setting;
                             task.callback(task.dev, config);
                         }
                         _tasksDevParams.Remove(_sessionID);
@@ -381,7 +382,7 @@ namespace Platform.HW
                     // 保存录像
                     if (msg.action == "50003")
                     {
-                        var r = Helper.ParseJson<M_MsgVideoDownloadProgress>(_jsonData);
+                        var r = VSBase.Helper.ParseJson<M_MsgVideoDownloadProgress>(_jsonData);
                         double p;
                         if(double.TryParse(r.payload.percent, out p))
                         {
@@ -394,8 +395,8 @@ namespace Platform.HW
                                 DataService._eventAggregator?.GetEvent<DownloadMsgEvent>().Publish(new DownloadMsgEventArgs
                                 {
                                     DownloadHandle = Int32.Parse(_sessionID),
-                                    DownloadType = PlaybackQueryType.录像查询,
-                                    MsgType = WELTEVIA.DataCore.Events.MsgType.通知,
+                                    DownloadType = PlaybackQueryType.Record,
+                                    MsgType = WELTEVIA.DataCore.Events.MsgType.Completed,
                                 });
                             }
                         }
@@ -404,7 +405,7 @@ namespace Platform.HW
                     // 保存GPS
                     if (msg.action == "4002")
                     {
-                        var r = Helper.ParseJson<M_CommonCallbackFileTransfer>(_jsonData);
+                        var r = VSBase.Helper.ParseJson<M_CommonCallbackFileTransfer>(_jsonData);
                         // Byte counts are scaled to 0–100 here, unlike the 0–1 fraction in the
                         // file-transmission branch. For example, 1024 of 2048 gives 50.
                         double p = (double.Parse(r.payload.currentBytes) / double.Parse(r.payload.totalBytes)) * 100;
@@ -414,8 +415,8 @@ namespace Platform.HW
                             DataService._eventAggregator.GetEvent<DownloadMsgEvent>().Publish(new DownloadMsgEventArgs
                             {
                                 DownloadHandle = Int32.Parse(_sessionID),
-                                DownloadType = PlaybackQueryType.图像查询,
-                                MsgType = WELTEVIA.DataCore.Events.MsgType.通知,
+                                DownloadType = PlaybackQueryType.Image,
+                                MsgType = WELTEVIA.DataCore.Events.MsgType.Completed,
                             });
                         }
                     }
@@ -427,15 +428,15 @@ namespace Platform.HW
                         return;
                     }
                     var t = _tasksVideoDownload[_sessionID];
-                    var r = Helper.ParseJson<M_MsgVideoDownloadProgress>(_jsonData);
-                    string errorMsg = WELTEVIA.Infrastructure.Localization.GetLanguageText(Helper.GetEnumDesc<Models.ErrorCode>(r.error));
+                    var r = VSBase.Helper.ParseJson<M_MsgVideoDownloadProgress>(_jsonData);
+                    string errorMsg = WELTEVIA.Infrastructure.Localization.GetLanguageText(VSBase.Helper.GetEnumDesc<Models.ErrorCode>(r.error));
 
                     // 失败回调
                     DataService._eventAggregator?.GetEvent<DownloadMsgEvent>().Publish(new DownloadMsgEventArgs
                     {
                         DownloadHandle = Int32.Parse(_sessionID),
-                        DownloadType = PlaybackQueryType.录像查询,
-                        MsgType = WELTEVIA.DataCore.Events.MsgType.错误,
+                        DownloadType = PlaybackQueryType.Record,
+                        MsgType = WELTEVIA.DataCore.Events.MsgType.Failed,
                         ErrorMsg = errorMsg,
                     });
                 }
@@ -459,12 +460,12 @@ namespace Platform.HW
 
         public DeviceBrands PluginBrand
         {
-            get => DeviceBrands.海康威视;
+            get => DeviceBrands.Selvero;
         }
 
         public DeviceVersions PluginVersion
         {
-            get => DeviceVersions.海康威视_标准版;
+            get => DeviceVersions.Selvero;
         }
 
         public event VideoDecodingCallback VideoDecoding;
@@ -479,7 +480,7 @@ namespace Platform.HW
                 {
                     // Created lazily on first access and then shared across instances through the
                     // static field.
-                    RecordFilePlayer = WELTEVIA.FilePlayer.Factory.GetPlayer(Provider.VideoSDK);
+                    RecordFilePlayer = WELTEVIA.FilePlayer.Factory.GetPlayer(Provider.Selvero);
                 }
                 return RecordFilePlayer;
             }
@@ -492,7 +493,7 @@ namespace Platform.HW
                 // A second call after a successful initialize does not register the callbacks
                 // again.
                 if (Inited)
-                    return ErrorCodes.成功;
+                    return ErrorCodes.Success;
 
                 s_work_parameter sWorkParameter = new s_work_parameter();
                 sWorkParameter.callbackCommon = _callback_common_respond;
@@ -514,23 +515,23 @@ namespace Platform.HW
                 Marshal.FreeHGlobal(inPtr);
                 // Inited stays false when the native initialize fails, so every later call returns
                 // 未初始化. The method itself still returns 成功 in that case.
-                if (nRet == ErrorCode.e_error_code_no_error)
+                if (nRet == ErrorCode.e_error_code_succeed)
                     Inited = true;
 
-                return ErrorCodes.成功;
+                return ErrorCodes.Success;
             }
             catch (Exception ex)
             {
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
         public ErrorCodes UnInit()
         {
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
-            return ErrorCodes.成功;
+            return ErrorCodes.Success;
         }
 
         public ErrorCodes ConvertRecord(out int handle, RecordInfo recordFile, FileExtensions extension, string storeFile)
@@ -538,17 +539,17 @@ namespace Platform.HW
             handle = -1;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
                 Logger.APILog(System.Diagnostics.TraceEventType.Error, "录像格式转换", "未实现");
-                return ErrorCodes.接口未实现;
+                return ErrorCodes.UnSupport;
             }
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -566,11 +567,11 @@ namespace Platform.HW
             realStoreFileName = null;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             if (string.IsNullOrWhiteSpace(storeFileName))
             {
-                return ErrorCodes.参数非法;
+                return ErrorCodes.ParamError;
             }
 
             try
@@ -580,7 +581,7 @@ namespace Platform.HW
                 if (dev == null)
                 {
                     Logger.Error("录像下载失败：设备号无效" + recordInfo.DeviceNo);
-                    return ErrorCodes.参数非法;
+                    return ErrorCodes.ParamError;
                 }
                 // Throws, and the catch reports 接口调用出错, when ChannelNum is outside the device's
                 // channel list.
@@ -590,7 +591,7 @@ namespace Platform.HW
                 {
                     network = new M_NetWork()
                     {
-                        host = recordInfo.UserQueryLocation == ResourceLocation.设备 ? $"{dev.MediaSer.Addr}:{dev.MediaSer.Port}" : $"{dev.StoreSer.Addr}:{dev.StoreSer.Port}",
+                        host = recordInfo.UserQueryLocation == ResourceLocation.Terminal ? $"{dev.MediaSer.Addr}:{dev.MediaSer.Port}" : $"{dev.StoreSer.Addr}:{dev.StoreSer.Port}",
                         retryCount = "-1",
                     },
                     request = new M_RQFileTransfer_request
@@ -600,7 +601,7 @@ namespace Platform.HW
                             fileName = recordInfo.FilePath,
                             deviceID = dev.DeviceNo,
                             sessionID = handle.ToString(),
-                            fileType = recordInfo.QueryType == PlaybackQueryType.图像查询 ? "3" : "6",
+                            fileType = recordInfo.QueryType == PlaybackQueryType.Image ? "3" : "6",
                             action = "0",
                             fileSize = recordInfo.FileLenght.ToString()
                         }
@@ -612,7 +613,7 @@ namespace Platform.HW
                 ErrorCodes ec = StartBussiness(model);
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "下载文件[按文件]", $"接口返回结果{ec.ToString()}");
 
-                if (ec == ErrorCodes.成功)
+                if (ec == ErrorCodes.Success)
                 {
                     downloadHandle = handle;
                     realStoreFileName = storeFileName;
@@ -623,7 +624,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -643,11 +644,11 @@ namespace Platform.HW
             realStoreFileName = null;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             if (string.IsNullOrWhiteSpace(storeFileName))
             {
-                return ErrorCodes.参数非法;
+                return ErrorCodes.ParamError;
             }
 
             try
@@ -657,7 +658,7 @@ namespace Platform.HW
                 if (dev == null)
                 {
                     Logger.Error("录像下载失败：设备号无效" + recordInfo.DeviceNo);
-                    return ErrorCodes.参数非法;
+                    return ErrorCodes.ParamError;
                 }
                 // The task is added before the request is sent, so a progress reply can be matched
                 // even if it arrives immediately. A failed request leaves the entry in the table.
@@ -671,7 +672,7 @@ namespace Platform.HW
                 {
                     network = new M_NetWork()
                     {
-                        host = recordInfo.UserQueryLocation == ResourceLocation.设备 ? $"{dev.MediaSer.Addr}:{dev.MediaSer.Port}" : $"{dev.StoreSer.Addr}:{dev.StoreSer.Port}",
+                        host = recordInfo.UserQueryLocation == ResourceLocation.Terminal ? $"{dev.MediaSer.Addr}:{dev.MediaSer.Port}" : $"{dev.StoreSer.Addr}:{dev.StoreSer.Port}",
                         retryCount = "0",
                     },
 
@@ -695,7 +696,7 @@ namespace Platform.HW
                 ErrorCodes ec = StartBussiness(model);
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "下载录像[按时间]", $"接口返回结果{ec.ToString()}");
 
-                if (ec == ErrorCodes.成功)
+                if (ec == ErrorCodes.Success)
                 {
                     downloadHandle = handle;
                     realStoreFileName = storeFileName;
@@ -706,7 +707,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -723,7 +724,7 @@ namespace Platform.HW
             if (!Inited)
             {
                 Logger.APILog(System.Diagnostics.TraceEventType.Error, "获取下载进度", "未初始化");
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
             }
 
             try
@@ -732,14 +733,14 @@ namespace Platform.HW
                 {
                     // Progress is truncated to an int percentage in the range 0–100.
                     progress = (int)_tasksVideoDownload[downloadHandle.ToString()].Progress;
-                    return ErrorCodes.成功;
+                    return ErrorCodes.Success;
                 }
-                return ErrorCodes.操作无效;
+                return ErrorCodes.InvalidHandle;
             }
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -754,28 +755,28 @@ namespace Platform.HW
             flowRate = -1;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
                 if (_tasksLiveVideo.ContainsKey(realHandle.ToString()))
                 {
                     flowRate = (int)_tasksLiveVideo[realHandle.ToString()].bps;
-                    return ErrorCodes.成功;
+                    return ErrorCodes.Success;
                 }
-                return ErrorCodes.操作无效;
+                return ErrorCodes.InvalidHandle;
             }
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
         public ErrorCodes LiveSoundControl(int realHandle, bool open)
         {
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
@@ -793,7 +794,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -802,10 +803,10 @@ namespace Platform.HW
             handle = -1;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             if (callback == null)
-                return ErrorCodes.参数非法;
+                return ErrorCodes.ParamError;
 
             try
             {
@@ -832,10 +833,10 @@ namespace Platform.HW
                 // reply can find it. GPS查询 falls through to 接口未实现.
                 switch (qt)
                 {
-                    case PlaybackQueryType.录像查询:
+                    case PlaybackQueryType.Record:
                         {
                             if (!Inited)
-                                return ErrorCodes.未初始化;
+                                return ErrorCodes.UnInit;
 
                             try
                             {
@@ -855,27 +856,27 @@ namespace Platform.HW
                                 // Only record queries may target the two 国标 locations, and both
                                 // use the download server. The other query types accept only 设备 or
                                 // 存储服务器.
-                                if (location == ResourceLocation.设备)
+                                if (location == ResourceLocation.Terminal)
                                 {
                                     host = dev.MediaSer.Addr;
                                     port = dev.MediaSer.Port;
                                 }
-                                else if (location == ResourceLocation.存储服务器)
+                                else if (location == ResourceLocation.FTP)
                                 {
                                     host = dev.StoreSer.Addr;
                                     port = dev.StoreSer.Port;
                                 }
-                                else if (location == ResourceLocation.国标平台关键帧)
+                                else if (location == ResourceLocation.GBPlatformKeyFrame)
                                 {
                                     host = dev.DoloadSer.Addr;
                                     port = dev.DoloadSer.Port;
                                 }
-                                else if (location == ResourceLocation.国标平台录像)
+                                else if (location == ResourceLocation.GBPlatformRecord)
                                 {
                                     host = dev.DoloadSer.Addr;
                                     port = dev.DoloadSer.Port;
                                 }
-                                else return ErrorCodes.接口未实现;
+                                else return ErrorCodes.UnSupport;
                                 _rQmodel.network = new M_NetWork
                                 {
                                     host = $"{host}:{port}",
@@ -892,13 +893,13 @@ namespace Platform.HW
                                         sessionID = h.ToString(),
                                         startTime = begin.ToString("yyyy-MM-dd HH:mm:ss"),
                                         stopTime = end.ToString("yyyy-MM-dd HH:mm:ss"),
-                                        fileType = recordType == WELTEVIA.Fenrolia.Media.RecordType.设备告警 ? "2" : "1",
+                                        fileType = recordType == WELTEVIA.Fenrolia.Media.RecordType.Alarm ? "2" : "1",
                                     },
                                 };
 
                                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "录像查询", "调用开始-----");
                                 ErrorCodes r = StartBussiness(_rQmodel);
-                                if (r == ErrorCodes.成功)
+                                if (r == ErrorCodes.Success)
                                 {
                                     handle = h;
                                 }
@@ -908,18 +909,18 @@ namespace Platform.HW
                             catch (Exception ex)
                             {
                                 Logger.Exp(ex);
-                                return ErrorCodes.接口调用出错;
+                                return ErrorCodes.Exp;
                             }
                         }
-                    case PlaybackQueryType.GPS查询:
+                    case PlaybackQueryType.Track:
                         {
                             Logger.APILog(System.Diagnostics.TraceEventType.Error, "轨迹查询", "未实现");
                             break;
                         }
-                    case PlaybackQueryType.图像查询:
+                    case PlaybackQueryType.Image:
                         {
                             if (!Inited)
-                                return ErrorCodes.未初始化;
+                                return ErrorCodes.UnInit;
 
                             try
                             {
@@ -935,17 +936,17 @@ namespace Platform.HW
                                 M_RQVideoQuery model = new M_RQVideoQuery();
                                 string host;
                                 int port;
-                                if (location == ResourceLocation.设备)
+                                if (location == ResourceLocation.Terminal)
                                 {
                                     host = dev.MediaSer.Addr;
                                     port = dev.MediaSer.Port;
                                 }
-                                else if (location == ResourceLocation.存储服务器)
+                                else if (location == ResourceLocation.FTP)
                                 {
                                     host = dev.StoreSer.Addr;
                                     port = dev.StoreSer.Port;
                                 }
-                                else return ErrorCodes.接口未实现;
+                                else return ErrorCodes.UnSupport;
 
                                 model.network = new M_NetWork
                                 {
@@ -963,13 +964,13 @@ namespace Platform.HW
                                         sessionID = h.ToString(),
                                         startTime = begin.ToString("yyyy-MM-dd HH:mm:ss"),
                                         stopTime = end.ToString("yyyy-MM-dd HH:mm:ss"),
-                                        fileType = recordType == WELTEVIA.Fenrolia.Media.RecordType.设备告警 ? "4" : "3",
+                                        fileType = recordType == WELTEVIA.Fenrolia.Media.RecordType.Alarm ? "4" : "3",
                                     },
                                 };
 
                                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "图像查询", "调用开始-----");
                                 ErrorCodes r = StartBussiness(model);
-                                if (r == ErrorCodes.成功)
+                                if (r == ErrorCodes.Success)
                                 {
                                     handle = h;
                                 }
@@ -979,14 +980,14 @@ namespace Platform.HW
                             catch (Exception ex)
                             {
                                 Logger.Exp(ex);
-                                return ErrorCodes.接口调用出错;
+                                return ErrorCodes.Exp;
                             }
                         }
 
-                    case PlaybackQueryType.GPS下载列表:
+                    case PlaybackQueryType.TrackFileList:
                         {
                             if (!Inited)
-                                return ErrorCodes.未初始化;
+                                return ErrorCodes.UnInit;
 
                             try
                             {
@@ -1003,17 +1004,17 @@ namespace Platform.HW
                                 string host;
                                 int port;
 
-                                if (location == ResourceLocation.设备)
+                                if (location == ResourceLocation.Terminal)
                                 {
                                     host = dev.MediaSer.Addr;
                                     port = dev.MediaSer.Port;
                                 }
-                                else if (location == ResourceLocation.存储服务器)
+                                else if (location == ResourceLocation.FTP)
                                 {
                                     host = dev.StoreSer.Addr;
                                     port = dev.StoreSer.Port;
                                 }
-                                else return ErrorCodes.接口未实现;
+                                else return ErrorCodes.UnSupport;
 
                                 model.network = new M_NetWork
                                 {
@@ -1031,13 +1032,13 @@ namespace Platform.HW
                                         sessionID = h.ToString(),
                                         startTime = begin.ToString("yyyy-MM-dd HH:mm:ss"),
                                         stopTime = end.ToString("yyyy-MM-dd HH:mm:ss"),
-                                        fileType = recordType == WELTEVIA.Fenrolia.Media.RecordType.设备告警 ? "254" : "253",
+                                        fileType = recordType == WELTEVIA.Fenrolia.Media.RecordType.Alarm ? "254" : "253",
                                     },
                                 };
 
                                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "录像查询", "调用开始-----");
                                 ErrorCodes r = StartBussiness(model);
-                                if (r == ErrorCodes.成功)
+                                if (r == ErrorCodes.Success)
                                 {
                                     handle = h;
                                 }
@@ -1047,14 +1048,14 @@ namespace Platform.HW
                             catch (Exception ex)
                             {
                                 Logger.Exp(ex);
-                                return ErrorCodes.接口调用出错;
+                                return ErrorCodes.Exp;
                             }
                         }
 
-                    case PlaybackQueryType.录像下载列表:
+                    case PlaybackQueryType.RecordFileList:
                         {
                             if (!Inited)
-                                return ErrorCodes.未初始化;
+                                return ErrorCodes.UnInit;
 
                             try
                             {
@@ -1071,17 +1072,17 @@ namespace Platform.HW
                                 string host;
                                 int port;
 
-                                if (location == ResourceLocation.设备)
+                                if (location == ResourceLocation.Terminal)
                                 {
                                     host = dev.MediaSer.Addr;
                                     port = dev.MediaSer.Port;
                                 }
-                                else if (location == ResourceLocation.存储服务器)
+                                else if (location == ResourceLocation.FTP)
                                 {
                                     host = dev.StoreSer.Addr;
                                     port = dev.StoreSer.Port;
                                 }
-                                else return ErrorCodes.接口未实现;
+                                else return ErrorCodes.UnSupport;
 
                                 model.network = new M_NetWork
                                 {
@@ -1105,7 +1106,7 @@ namespace Platform.HW
 
                                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "录像查询", "调用开始-----");
                                 ErrorCodes r = StartBussiness(model);
-                                if (r == ErrorCodes.成功)
+                                if (r == ErrorCodes.Success)
                                 {
                                     handle = h;
                                 }
@@ -1115,16 +1116,16 @@ namespace Platform.HW
                             catch (Exception ex)
                             {
                                 Logger.Exp(ex);
-                                return ErrorCodes.接口调用出错;
+                                return ErrorCodes.Exp;
                             }
                         }
                 }
-                return ErrorCodes.接口未实现;
+                return ErrorCodes.UnSupport;
             }
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
         public ErrorCodes PlayControl(int playHandle, PlayMode vs, PlayControlCmd cmd, out int paramOut, int paramIn = -1, object argEx = null)
@@ -1132,12 +1133,12 @@ namespace Platform.HW
             paramOut = -1;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             // Only sessions started by StartPlaybackByFile with one channel, or by
             // StartPlaybackByTime, are in _tasksPlayback. Other handles are rejected with 操作无效.
             if (!_tasksPlayback.ContainsKey(playHandle.ToString()))
-                return ErrorCodes.操作无效;
+                return ErrorCodes.InvalidHandle;
 
             PlaybackHandle task = _tasksPlayback[playHandle.ToString()];
 
@@ -1146,19 +1147,19 @@ namespace Platform.HW
                 M_RQPlaybackControl sss = null;
                 switch (cmd)
                 {
-                    case PlayControlCmd.打开声音:
+                    case PlayControlCmd.OpenSound:
                         // Sound control reuses the live-stream control request with the playback
                         // handle as the session.
                         return LiveSoundControl(playHandle, true);
-                    case PlayControlCmd.关闭声音:
+                    case PlayControlCmd.CloseSound:
                         return LiveSoundControl(playHandle, false);
-                    case PlayControlCmd.设置音量:
+                    case PlayControlCmd.SetVolume:
                         Logger.APILog(System.Diagnostics.TraceEventType.Error, "设置音量", "未实现");
                         break;
-                    case PlayControlCmd.获取音量:
+                    case PlayControlCmd.GetVolume:
                         Logger.APILog(System.Diagnostics.TraceEventType.Error, "获取音量", "未实现");
                         break;
-                    case PlayControlCmd.开始:
+                    case PlayControlCmd.PauseResume:
                         {
                             sss = new M_RQPlaybackControl
                             {
@@ -1173,10 +1174,10 @@ namespace Platform.HW
                             };
                         }
                         break;
-                    case PlayControlCmd.停止:
+                    case PlayControlCmd.Stop:
                         Logger.APILog(System.Diagnostics.TraceEventType.Error, "停止", "未实现");
                         break;
-                    case PlayControlCmd.暂停:
+                    case PlayControlCmd.Pause:
                         {
                             sss = new M_RQPlaybackControl
                             {
@@ -1192,7 +1193,7 @@ namespace Platform.HW
                             };
                         }
                         break;
-                    case PlayControlCmd.快进:
+                    case PlayControlCmd.SetPlayForwardSpeed:
                         {
                             sss = new M_RQPlaybackControl
                             {
@@ -1209,10 +1210,10 @@ namespace Platform.HW
                             };
                         }
                         break;
-                    case PlayControlCmd.慢放:
+                    case PlayControlCmd.SetPlayBackSpeed:
                         Logger.APILog(System.Diagnostics.TraceEventType.Error, "慢放", "未实现");
                         break;
-                    case PlayControlCmd.跳转时间:
+                    case PlayControlCmd.SetTimePlayed:
                         {
                             sss = new M_RQPlaybackControl
                             {
@@ -1227,7 +1228,7 @@ namespace Platform.HW
                             };
                         }
                         break;
-                    case PlayControlCmd.跳转到_秒:
+                    case PlayControlCmd.Seek:
                         {
                             sss = new M_RQPlaybackControl
                             {
@@ -1244,11 +1245,11 @@ namespace Platform.HW
                             };
                         }
                         break;
-                    case PlayControlCmd.获取进度:
+                    case PlayControlCmd.GetTimePlayed:
                         {
                             if (!_tasksPlayback.ContainsKey(playHandle.ToString()))
                             {
-                                return ErrorCodes.操作无效;
+                                return ErrorCodes.InvalidHandle;
                             }
                             PlaybackHandle t = _tasksPlayback[playHandle.ToString()];
                             // 0 is returned until the first progress reply arrives. After that the
@@ -1262,12 +1263,12 @@ namespace Platform.HW
                             {
                                 paramOut = (int)(t.progressTime - t.begin).TotalSeconds;
                             }
-                            return ErrorCodes.成功;
+                            return ErrorCodes.Success;
                         }
-                    case PlayControlCmd.获取时间戳:
+                    case PlayControlCmd.GetPlayStamp:
                         Logger.APILog(System.Diagnostics.TraceEventType.Error, "获取时间戳", "未实现");
                         break;
-                    case PlayControlCmd.跳转到_帧:
+                    case PlayControlCmd.PlayIFrame:
                         {
                             sss = new M_RQPlaybackControl
                             {
@@ -1284,13 +1285,13 @@ namespace Platform.HW
                             };
                         }
                         break;
-                    case PlayControlCmd.帧进:
+                    case PlayControlCmd.OneFrameForward:
                         Logger.APILog(System.Diagnostics.TraceEventType.Error, "帧进", "未实现");
                         break;
-                    case PlayControlCmd.帧退:
+                    case PlayControlCmd.OneFrameBack:
                         Logger.APILog(System.Diagnostics.TraceEventType.Error, "帧退", "未实现");
                         break;
-                    case PlayControlCmd.刷新:
+                    case PlayControlCmd.Refresh:
                         {
                             sss = new M_RQPlaybackControl
                             {
@@ -1307,7 +1308,7 @@ namespace Platform.HW
                             };
                         }
                         break;
-                    case PlayControlCmd.设置窗口数:
+                    case PlayControlCmd.SetWindowCount:
                         {
                             sss = new M_RQPlaybackControl
                             {
@@ -1337,12 +1338,12 @@ namespace Platform.HW
                     Logger.APILog(System.Diagnostics.TraceEventType.Verbose, cmd.ToString(), $"调用结束：{ec.ToString()}");
                     return ec;
                 }
-                return ErrorCodes.接口未实现;
+                return ErrorCodes.UnSupport;
             }
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -1359,17 +1360,17 @@ namespace Platform.HW
             playHandle = -1;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
                 Logger.APILog(System.Diagnostics.TraceEventType.Error, "播放本地文件", "未实现");
-                return ErrorCodes.接口未实现;
+                return ErrorCodes.UnSupport;
             }
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -1387,7 +1388,7 @@ namespace Platform.HW
         public ErrorCodes PlayLocalFiles(out int playHandle, List<RecordInfo> files, DateTime playBegin, List<IntPtr> ctrlHandle)
         {
             playHandle = -1;
-            return ErrorCodes.接口未实现;
+            return ErrorCodes.UnSupport;
         }
 
         /// <summary>
@@ -1396,7 +1397,7 @@ namespace Platform.HW
         public ErrorCodes PTZControl(int realHandle, PTZCommand cmd, string speed, string preset, string channel, Device dev)
         {
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
@@ -1440,7 +1441,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -1457,7 +1458,7 @@ namespace Platform.HW
         public ErrorCodes SearchDirectory(string path, Action<RecordInfo, bool> callback, WELTEVIA.Fenrolia.Media.RecordType recordType = default(WELTEVIA.Fenrolia.Media.RecordType))
         {
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
@@ -1465,29 +1466,29 @@ namespace Platform.HW
                 // The callback is invoked once with the end flag set, so callers waiting for
                 // completion are released.
                 callback?.Invoke(null, true);
-                return ErrorCodes.接口未实现;
+                return ErrorCodes.UnSupport;
             }
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
         public ErrorCodes SetLiveStreamMode(int realHandle, VideoStreamMode mode)
         {
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "设置流畅度", "未实现");
-                return ErrorCodes.接口未实现;
+                return ErrorCodes.UnSupport;
             }
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -1496,7 +1497,7 @@ namespace Platform.HW
             snapFile = null;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
@@ -1508,7 +1509,7 @@ namespace Platform.HW
 
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "抓拍", "调用开始----");
                 ErrorCodes r = StartBussiness(model);
-                if (r == ErrorCodes.成功)
+                if (r == ErrorCodes.Success)
                 {
                     snapFile = storeFile;
                 }
@@ -1518,7 +1519,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -1534,11 +1535,11 @@ namespace Platform.HW
             try
             {
                 if (!Inited)
-                    return ErrorCodes.未初始化;
+                    return ErrorCodes.UnInit;
 
                 if (string.IsNullOrWhiteSpace(path))
                 {
-                    return ErrorCodes.参数非法;
+                    return ErrorCodes.ParamError;
                 }
 
                 // Recording always writes an .mp4 file, and realPath returns the adjusted name.
@@ -1563,7 +1564,7 @@ namespace Platform.HW
 
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "本地录像", "调用开始----");
                 ErrorCodes r = StartBussiness(model);
-                if (r == ErrorCodes.成功)
+                if (r == ErrorCodes.Success)
                 {
                     realPath = path;
                 }
@@ -1573,7 +1574,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -1587,7 +1588,7 @@ namespace Platform.HW
             try
             {
                 if (!Inited)
-                    return ErrorCodes.未初始化;
+                    return ErrorCodes.UnInit;
 
                 var model = new M_RQStreamControl()
                 {
@@ -1614,24 +1615,24 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
         public ErrorCodes SnapDevice(VideoChannel camera, object userParam)
         {
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
                 Logger.APILog(System.Diagnostics.TraceEventType.Error, "设备抓拍", "未实现");
-                return ErrorCodes.接口未实现;
+                return ErrorCodes.UnSupport;
             }
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -1640,7 +1641,7 @@ namespace Platform.HW
             listenHandle = -1;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
@@ -1667,7 +1668,7 @@ namespace Platform.HW
 
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "监听", "调用开始----");
                 ErrorCodes r = StartBussiness(model);
-                if (r == ErrorCodes.成功)
+                if (r == ErrorCodes.Success)
                 {
                     listenHandle = handle;
                 }
@@ -1677,7 +1678,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -1694,10 +1695,10 @@ namespace Platform.HW
             broHandle = -1;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             if (devs == null || devs.Count == 0)
-                return ErrorCodes.参数非法;
+                return ErrorCodes.ParamError;
 
             try
             {
@@ -1725,7 +1726,7 @@ namespace Platform.HW
 
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "广播", "调用开始----");
                 ErrorCodes r = StartBussiness(model);
-                if (r == ErrorCodes.成功)
+                if (r == ErrorCodes.Success)
                 {
                     broHandle = handle;
                 }
@@ -1735,7 +1736,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -1747,22 +1748,22 @@ namespace Platform.HW
         /// <param name="ctrlHandle"></param>
         /// <param name="streamType"></param>
         /// <returns></returns>
-        public ErrorCodes StartLiveVideo(out int playHandle, VideoChannel cam, IntPtr ctrlHandle, WELTEVIA.Fenrolia.Media.BitStreamTypes streamType = WELTEVIA.Fenrolia.Media.BitStreamTypes.辅码流)
+        public ErrorCodes StartLiveVideo(out int playHandle, VideoChannel cam, IntPtr ctrlHandle, WELTEVIA.Fenrolia.Media.BitStreamTypes streamType = WELTEVIA.Fenrolia.Media.BitStreamTypes.Sub)
         {
             playHandle = -1;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
                 // This overload always plays in 实时流畅 mode.
-                return StartLiveVideo(out playHandle, cam, ctrlHandle, VideoStreamMode.实时流畅, streamType);
+                return StartLiveVideo(out playHandle, cam, ctrlHandle, VideoStreamMode.Smooth, streamType);
             }
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -1770,7 +1771,7 @@ namespace Platform.HW
         public ErrorCodes RecordWhileBroadcasting(VideoChannel cam, string sessionID, string path, bool isEnable = true)
         {
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
@@ -1805,16 +1806,16 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
-        public ErrorCodes StartLiveVideo(out int playHandle, VideoChannel cam, IntPtr ctrlHandle, VideoStreamMode streamMode, WELTEVIA.Fenrolia.Media.BitStreamTypes streamType = BitStreamTypes.辅码流)
+        public ErrorCodes StartLiveVideo(out int playHandle, VideoChannel cam, IntPtr ctrlHandle, VideoStreamMode streamMode, WELTEVIA.Fenrolia.Media.BitStreamTypes streamType = BitStreamTypes.Sub)
         {
             playHandle = -1;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
@@ -1838,15 +1839,15 @@ namespace Platform.HW
                         channel = (cam.Number + 1).ToString(),
                         deviceID = cam.DVR.DeviceNo,
                         sessionID = handle.ToString(),
-                        stream = streamType == BitStreamTypes.辅码流 ? "0" : "1",
-                        bufferTimeMs = streamMode == VideoStreamMode.实时流畅 ? "3000" : "500",
+                        stream = streamType == BitStreamTypes.Sub ? "0" : "1",
+                        bufferTimeMs = streamMode == VideoStreamMode.Smooth ? "3000" : "500",
                     },
                 };
 
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "实时视频", "调用开始----");
                 ErrorCodes r = StartBussiness(model);
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "实时视频", "调用结束：" + r.ToString());
-                if (r == ErrorCodes.成功)
+                if (r == ErrorCodes.Success)
                 {
                     playHandle = handle;
 
@@ -1865,7 +1866,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -1883,7 +1884,7 @@ namespace Platform.HW
             playHandle = -1;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
@@ -1898,15 +1899,15 @@ namespace Platform.HW
                 string host = "";
                 switch (file.UserQueryLocation)
                 {
-                    case ResourceLocation.存储服务器:
-                    case ResourceLocation.国标平台录像:
-                    case ResourceLocation.其他域录像:
+                    case ResourceLocation.FTP:
+                    case ResourceLocation.GBPlatformRecord:
+                    case ResourceLocation.OtherDomainRecord:
                         host = $"{dev.StoreSer.Addr}:{dev.StoreSer.Port}";
                         break;
-                    case ResourceLocation.国标平台关键帧:
+                    case ResourceLocation.GBPlatformKeyFrame:
                         host = $"{dev.DoloadSer.Addr}:{dev.DoloadSer.Port}";
                         break;
-                    case ResourceLocation.设备:
+                    case ResourceLocation.Terminal:
                         host = $"{dev.MediaSer.Addr}:{dev.MediaSer.Port}";
                         break;
                     // An unlisted location leaves host empty.
@@ -1915,7 +1916,7 @@ namespace Platform.HW
                 }
                 // Playback from the device sends no file name and a 2500 ms buffer. Other
                 // locations send the stored file path and an empty buffer value.
-                string fpath = file.UserQueryLocation == ResourceLocation.设备 ? "" : file.FilePath;
+                string fpath = file.UserQueryLocation == ResourceLocation.Terminal ? "" : file.FilePath;
                 model.network = new M_NetWork
                 {
                     host = host,
@@ -1933,7 +1934,7 @@ namespace Platform.HW
                         startTime = begin.ToString("yyyy-MM-dd HH:mm:ss"),
                         stopTime = end.ToString("yyyy-MM-dd HH:mm:ss"),
                         fileName = fpath,
-                        bufferTimeMs = file.UserQueryLocation == ResourceLocation.设备 ? "2500" : "",
+                        bufferTimeMs = file.UserQueryLocation == ResourceLocation.Terminal ? "2500" : "",
                         actionType = "1",
                     }
                 };
@@ -1941,7 +1942,7 @@ namespace Platform.HW
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "远程录像回放", "调用开始----");
                 ErrorCodes r = StartBussiness(model);
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "远程录像回放", "调用结束：" + r.ToString());
-                if (r == ErrorCodes.成功)
+                if (r == ErrorCodes.Success)
                 {
                     playHandle = handle;
                     _tasksPlayback.Add(handle.ToString(), new PlaybackHandle()
@@ -1957,7 +1958,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -1977,7 +1978,7 @@ namespace Platform.HW
             playHandle = -1;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
@@ -2019,7 +2020,7 @@ namespace Platform.HW
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "远程录像回放", "调用结束：" + r.ToString());
                 // This multi-channel playback is not added to _tasksPlayback, so PlayControl
                 // rejects its handle.
-                if (r == ErrorCodes.成功)
+                if (r == ErrorCodes.Success)
                 {
                     playHandle = handle;
                 }
@@ -2028,7 +2029,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -2047,7 +2048,7 @@ namespace Platform.HW
             playhandle = -1;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
@@ -2080,7 +2081,7 @@ namespace Platform.HW
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "远程录像回放", "调用开始----");
                 ErrorCodes r = StartBussiness(model);
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "远程录像回放", "调用结束：" + r.ToString());
-                if (r == ErrorCodes.成功)
+                if (r == ErrorCodes.Success)
                 {
                     playhandle = handle;
                     _tasksPlayback.Add(handle.ToString(), new PlaybackHandle()
@@ -2096,7 +2097,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -2111,7 +2112,7 @@ namespace Platform.HW
             talkHandle = -1;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
@@ -2139,7 +2140,7 @@ namespace Platform.HW
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "对讲", "调用开始----");
                 ErrorCodes r = StartBussiness(model);
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "对讲", "调用结束：" + r.ToString());
-                if (r == ErrorCodes.成功)
+                if (r == ErrorCodes.Success)
                 {
                     talkHandle = handle;
                 }
@@ -2148,7 +2149,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -2168,7 +2169,7 @@ namespace Platform.HW
         public ErrorCodes StopBroadcast(int broHandle)
         {
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
@@ -2180,7 +2181,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -2192,7 +2193,7 @@ namespace Platform.HW
         public ErrorCodes StopDownloadRecordFile(int downloadHandle)
         {
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
@@ -2204,7 +2205,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -2234,11 +2235,11 @@ namespace Platform.HW
         internal static ErrorCodes StartBussiness(M_RQ rq)
         {
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
-                string builder = Helper.ToJson(rq, Runtime.CurrentUser.Name);
+                string builder = VSBase.Helper.ToJson(rq, Runtime.CurrentUser.Name);
                 // The text replace covers the whole serialized request, not one property. Every
                 // occurrence of "VERSIONINFO" in the JSON becomes "VERSION". That includes the
                 // setting key produced by the 版本号 catalog.
@@ -2249,59 +2250,59 @@ namespace Platform.HW
                 // The JSON is passed to the SDK through Helper.ToBase64Str. Only the SDK's own
                 // return code decides success here. Results that arrive later come through
                 // Oncallback_common_respond.
-                ErrorCode nRet = HMediaClient_Network_ExecuteBusiness(Helper.ToBase64Str(builder, true, true));
+                ErrorCode nRet = HMediaClient_Network_ExecuteBusiness(VSBase.Helper.ToBase64Str(builder, true, true));
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "执行业务", $"执行结果：{nRet.ToString()}");
                 Log.Logger.Verbose("***执行业务--end---HMediaClient_Network_ExecuteBusiness******* 执行结果：" + nRet.ToString());
-                if (nRet == ErrorCode.e_error_code_no_error)
+                if (nRet == ErrorCode.e_error_code_succeed)
                 {
-                    return ErrorCodes.成功;
+                    return ErrorCodes.Success;
                 }
                 else
                 {
-                    return ErrorCodes.失败;
+                    return ErrorCodes.Failed;
                 }
             }
             catch (Exception ex)
             {
-                Log.Logger.Verbose("***错误业务----HMediaClient_Network_ExecuteBusiness******* 执行：" + Helper.ToJson(rq, Runtime.CurrentUser.Name) + "." + ex.Message);
+                Log.Logger.Verbose("***错误业务----HMediaClient_Network_ExecuteBusiness******* 执行：" + VSBase.Helper.ToJson(rq, Runtime.CurrentUser.Name) + "." + ex.Message);
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
         internal static ErrorCodes StartBussiness(string json)
         {
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
                 Log.Logger.Verbose("***执行业务--begin---HMediaClient_Network_ExecuteBusiness******** 参数：\r\n" + json);
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "执行业务", "调用开始---- 参数：\r\n" + json);
-                ErrorCode nRet = HMediaClient_Network_ExecuteBusiness(Helper.ToBase64Str(json, true, true));
+                ErrorCode nRet = HMediaClient_Network_ExecuteBusiness(VSBase.Helper.ToBase64Str(json, true, true));
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "执行业务", $"执行结果：{nRet.ToString()}");
                 Log.Logger.Verbose("***执行业务--end---HMediaClient_Network_ExecuteBusiness******* 执行结果：" + nRet.ToString());
-                if (nRet == ErrorCode.e_error_code_no_error)
+                if (nRet == ErrorCode.e_error_code_succeed)
                 {
-                    return ErrorCodes.成功;
+                    return ErrorCodes.Success;
                 }
                 else
                 {
-                    return ErrorCodes.失败;
+                    return ErrorCodes.Failed;
                 }
             }
             catch (Exception ex)
             {
                 Log.Logger.Verbose("***错误业务----HMediaClient_Network_ExecuteBusiness******* 执行：\r\n" + json + "." + ex.Message);
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
         internal static ErrorCodes StopBussiness(string session)
         {
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             try
             {
@@ -2310,17 +2311,17 @@ namespace Platform.HW
                 Log.Logger.Verbose("***结束业务--end---HMediaClient_Network_StopBusiness******* 执行结果：" + nRet.ToString());
                 // A session the SDK no longer knows counts as stopped. Stopping twice, or stopping
                 // after the SDK has ended the session, therefore returns 成功.
-                if (nRet == ErrorCode.e_error_code_no_error || nRet == ErrorCode.e_error_code_not_exist_session_id)
+                if (nRet == ErrorCode.e_error_code_succeed || nRet == ErrorCode.e_error_code_not_exist_session_id)
                 {
-                    return ErrorCodes.成功;
+                    return ErrorCodes.Success;
                 }
-                return ErrorCodes.失败;
+                return ErrorCodes.Failed;
             }
             catch (Exception ex)
             {
                 Logger.Exp(ex);
                 Log.Logger.Verbose("***错误业务----HMediaClient_Network_StopBusiness******* 执行：" + session + "." + ex.Message);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 
@@ -2367,7 +2368,7 @@ namespace Platform.HW
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "设备文件传输", "调用开始-----");
                 ErrorCodes r = StartBussiness(model);
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "设备文件传输", "执行结果：" + r.ToString());
-                if (r == ErrorCodes.成功)
+                if (r == ErrorCodes.Success)
                 {
                     handle = h;
 
@@ -2434,7 +2435,7 @@ namespace Platform.HW
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "设备升级", "调用开始-----");
                 ErrorCodes r = StartBussiness(model);
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "设备升级", "执行结果：" + r.ToString());
-                if (r == ErrorCodes.成功)
+                if (r == ErrorCodes.Success)
                 {
                     handle = h;
 
@@ -2483,85 +2484,85 @@ namespace Platform.HW
 
                 switch (catalog)
                 {
-                    case ConfigCatalog.全部:
+                    case ConfigCatalog.All:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_all_setting>();
                         break;
-                    case ConfigCatalog.校时:
+                    case ConfigCatalog.Clock:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_clock_setting>();
                         break;
-                    case ConfigCatalog.硬盘异常:
+                    case ConfigCatalog.DiskAlarm:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_diskAbnormal_setting>();
                         break;
-                    case ConfigCatalog.显示:
+                    case ConfigCatalog.Display:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_display_setting>();
                         break;
                     case ConfigCatalog.GSensor:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_gsensor_setting>();
                         break;
-                    case ConfigCatalog.IO设置:
+                    case ConfigCatalog.IOSet:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_ioSet_setting>();
                         break;
-                    case ConfigCatalog.交通部系列:
+                    case ConfigCatalog.Base:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_jtBase_setting>();
                         break;
-                    case ConfigCatalog.拨号服务器信息:
+                    case ConfigCatalog.DialUp:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_dialup_setting>();
                         break;
-                    case ConfigCatalog.本地服务器信息:
+                    case ConfigCatalog.NetLocal:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_local_setting>();
                         break;
-                    case ConfigCatalog.视频移动检测:
+                    case ConfigCatalog.MotionDetect:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_motionDetect_setting>();
                         break;
                     case ConfigCatalog.OSD:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_osd_setting>();
                         break;
-                    case ConfigCatalog.电源:
+                    case ConfigCatalog.Power:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_power_setting>();
                         break;
-                    case ConfigCatalog.云台属性:
+                    case ConfigCatalog.PTZ:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_ptz_setting>();
                         break;
-                    case ConfigCatalog.录像参数:
+                    case ConfigCatalog.Record:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_record_setting>();
                         break;
-                    case ConfigCatalog.基本通讯参数:
+                    case ConfigCatalog.RsBase:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_rsbase_setting>();
                         break;
-                    case ConfigCatalog.服务器:
+                    case ConfigCatalog.Server:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_server_setting>();
                         break;
-                    case ConfigCatalog.速度:
+                    case ConfigCatalog.Speed:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_speed_setting>();
                         break;
-                    case ConfigCatalog.存储:
+                    case ConfigCatalog.Store:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_store_setting>();
                         break;
-                    case ConfigCatalog.温度:
+                    case ConfigCatalog.Temp:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_temp_setting>();
                         break;
-                    case ConfigCatalog.终端升级配置:
+                    case ConfigCatalog.Upgrade:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_upgrade_setting>();
                         break;
-                    case ConfigCatalog.视频丢失告警配置:
+                    case ConfigCatalog.VideoLost:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_videoLost_setting>();
                         break;
-                    case ConfigCatalog.视频通道输出配置:
+                    case ConfigCatalog.VideoOut:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_videoOut_setting>();
                         break;
-                    case ConfigCatalog.输入电压告警阈值:
+                    case ConfigCatalog.Voltage:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_voltage_setting>();
                         break;
-                    case ConfigCatalog.WIFI:
+                    case ConfigCatalog.Wifi:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_wifi_setting>();
                         break;
-                    case ConfigCatalog.版本号:
+                    case ConfigCatalog.VersionInfo:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_VERSIONINFO_setting>();
                         break;
-                    case ConfigCatalog.自定义上显:
+                    case ConfigCatalog.UserDefineSelvero:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_UserDefineSelvero_setting>();
                         break;
-                    case ConfigCatalog.AI鉴权:
+                    case ConfigCatalog.AiAuth:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_AIAuth_setting>();
                         break;
                     case ConfigCatalog.DMS:
@@ -2570,22 +2571,22 @@ namespace Platform.HW
                     case ConfigCatalog.ADAS:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_ADAS_setting>();
                         break;
-                    case ConfigCatalog.GPS与陀螺仪安装角度:
+                    case ConfigCatalog.GpsAngle:
                         model.request.payload = new M_RQDP_get_all_payload<M_RQDP_get_GpsAngle_setting>();
                         break;
 
                     // These six catalogs all request the TaiDLT setting payload.
-                    case ConfigCatalog.IO开出:
-                    case ConfigCatalog.外设接入:
-                    case ConfigCatalog.定位器:
-                    case ConfigCatalog.日志优化:
-                    case ConfigCatalog.汇报:
-                    case ConfigCatalog.人脸下发:
+                    case ConfigCatalog.IOOutput:
+                    case ConfigCatalog.Peripheral:
+                    case ConfigCatalog.Locator:
+                    case ConfigCatalog.LogOptimize:
+                    case ConfigCatalog.Report:
+                    case ConfigCatalog.FaceIssue:
                         model.request.payload = new M_RQDP_get_all_payload<TaiDLT_setting>();
                         break;
                     // 空 and any unlisted catalog send nothing and return false, so no callback is
                     // ever registered for them.
-                    case ConfigCatalog.空:
+                    case ConfigCatalog.None:
                     default:
                         Log.Logger.Verbose("设置设备参数", "未实现[" + catalog.ToString() + "]");
                         return false;
@@ -2601,13 +2602,13 @@ namespace Platform.HW
                     return false;
 
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "获取设备参数", "调用开始-----");
-                ErrorCodes r = ErrorCodes.成功;
+                ErrorCodes r = ErrorCodes.Success;
                 // 自定义上显 is sent as a hand-built anonymous object with a paging filter: offset 1,
                 // count 300, and an empty timeInterval. Every other catalog serializes the typed
                 // model.
-                if (catalog == ConfigCatalog.自定义上显)
+                if (catalog == ConfigCatalog.UserDefineSelvero)
                 {
-                    r = StartBussiness(Helper.ToJson(new
+                    r = StartBussiness(VSBase.Helper.ToJson(new
                     {
                         network = model.network,
                         request = new
@@ -2635,7 +2636,7 @@ namespace Platform.HW
                     r = StartBussiness(model);
                 }
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "获取设备参数", "调用结束：" + r.ToString());
-                if (r == ErrorCodes.成功)
+                if (r == ErrorCodes.Success)
                 {
                     // The task is registered only after the SDK accepts the request. A reply that
                     // arrives before this Add finds no task and is logged as an error in the
@@ -2692,79 +2693,79 @@ namespace Platform.HW
             // it share the TaiDLT key.
             switch (config.Catalog)
             {
-                case ConfigCatalog.校时:
+                case ConfigCatalog.Clock:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_clock_setting>() { setting = { CLOCK = "_value_" } };
                     break;
-                case ConfigCatalog.硬盘异常:
+                case ConfigCatalog.DiskAlarm:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_diskAbnormal_setting>() { setting = { DiskAbnormal = "_value_" } };
                     break;
-                case ConfigCatalog.显示:
+                case ConfigCatalog.Display:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_display_setting>() { setting = { DISPLAY = "_value_" } };
                     break;
                 case ConfigCatalog.GSensor:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_gsensor_setting>() { setting = { GSENSOR = "_value_" } };
                     break;
-                case ConfigCatalog.IO设置:
+                case ConfigCatalog.IOSet:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_ioSet_setting>() { setting = { IOSET = "_value_" } };
                     break;
-                case ConfigCatalog.交通部系列:
+                case ConfigCatalog.Base:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_jtBase_setting>() { setting = { JTBASE = "_value_" } };
                     break;
-                case ConfigCatalog.拨号服务器信息:
+                case ConfigCatalog.DialUp:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_dialup_setting>() { setting = { DIALUP = "_value_" } };
                     break;
-                case ConfigCatalog.本地服务器信息:
+                case ConfigCatalog.NetLocal:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_local_setting>() { setting = { LOCAL = "_value_" } };
                     break;
-                case ConfigCatalog.视频移动检测:
+                case ConfigCatalog.MotionDetect:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_motionDetect_setting>() { setting = { MOTIONDETECT = "_value_" } };
                     break;
                 case ConfigCatalog.OSD:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_osd_setting>() { setting = { OSD = "_value_" } };
                     break;
-                case ConfigCatalog.电源:
+                case ConfigCatalog.Power:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_power_setting>() { setting = { POWER = "_value_" } };
                     break;
-                case ConfigCatalog.云台属性:
+                case ConfigCatalog.PTZ:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_ptz_setting>() { setting = { PTZ = "_value_" } };
                     break;
-                case ConfigCatalog.录像参数:
+                case ConfigCatalog.Record:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_record_setting>() { setting = { RECORD = "_value_" } };
                     break;
-                case ConfigCatalog.基本通讯参数:
+                case ConfigCatalog.RsBase:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_rsbase_setting>() { setting = { RSBASE = "_value_" } };
                     break;
-                case ConfigCatalog.服务器:
+                case ConfigCatalog.Server:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_server_setting>() { setting = { SERVER = "_value_" } };
                     break;
-                case ConfigCatalog.速度:
+                case ConfigCatalog.Speed:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_speed_setting>() { setting = { SPEED = "_value_" } };
                     break;
-                case ConfigCatalog.存储:
+                case ConfigCatalog.Store:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_store_setting>() { setting = { STORE = "_value_" } };
                     break;
-                case ConfigCatalog.温度:
+                case ConfigCatalog.Temp:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_temp_setting>() { setting = { TEMP = "_value_" } };
                     break;
-                case ConfigCatalog.终端升级配置:
+                case ConfigCatalog.Upgrade:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_upgrade_setting>() { setting = { UPGRADE = "_value_" } };
                     break;
-                case ConfigCatalog.视频丢失告警配置:
+                case ConfigCatalog.VideoLost:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_videoLost_setting>() { setting = { VideoLostAlm = "_value_" } };
                     break;
-                case ConfigCatalog.视频通道输出配置:
+                case ConfigCatalog.VideoOut:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_videoOut_setting>() { setting = { VIDEOOUT = "_value_" } };
                     break;
-                case ConfigCatalog.输入电压告警阈值:
+                case ConfigCatalog.Voltage:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_voltage_setting>() { setting = { VOLTAGE = "_value_" } };
                     break;
-                case ConfigCatalog.WIFI:
+                case ConfigCatalog.Wifi:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_wifi_setting>() { setting = { WIFI = "_value_" } };
                     break;
-                case ConfigCatalog.版本号:
+                case ConfigCatalog.VersionInfo:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_VERSIONINFO_setting>() { setting = { VERSIONINFO = "_value_" } };
                     break;
-                case ConfigCatalog.自定义上显:
+                case ConfigCatalog.UserDefineSelvero:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_UserDefineSelvero_setting>() { setting = { USERDEFINEHOWEN = "_value_" } };
                     break;
 
@@ -2774,21 +2775,21 @@ namespace Platform.HW
                 case ConfigCatalog.DMS:
                     pp = new M_RQDP_get_all_payload<M_RQDP_get_DMS_setting>() { setting = { sc = { DMS = "_value_" } } };
                     break;
-                case ConfigCatalog.GPS与陀螺仪安装角度:
+                case ConfigCatalog.GpsAngle:
                     pp = new M_RQDP_get_all_payload<GpsAngle_setting>() { setting = { gpsAngleConfig = "_value_" } };
                     break;
 
-                case ConfigCatalog.全部:
-                case ConfigCatalog.IO开出:
-                case ConfigCatalog.外设接入:
-                case ConfigCatalog.定位器:
-                case ConfigCatalog.日志优化:
-                case ConfigCatalog.汇报:
-                case ConfigCatalog.人脸下发:
+                case ConfigCatalog.All:
+                case ConfigCatalog.IOOutput:
+                case ConfigCatalog.Peripheral:
+                case ConfigCatalog.Locator:
+                case ConfigCatalog.LogOptimize:
+                case ConfigCatalog.Report:
+                case ConfigCatalog.FaceIssue:
                     pp = new M_RQDP_get_all_payload<TaiDLT_setting>() { setting = { TaiDLT = "_value_" } };
                     break;
 
-                case ConfigCatalog.空:
+                case ConfigCatalog.None:
                 default:
                     Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "设置设备参数", "未实现[" + config.Catalog.ToString() + "]");
                     return false;
@@ -2812,15 +2813,15 @@ namespace Platform.HW
             // placeholder is then swapped for the config's own JSON, so the setting is sent as a
             // JSON object, not as an escaped string. For example, "CLOCK":"_value_" becomes
             // "CLOCK":{...config fields...}.
-            string json = Helper.ToJson(config, Runtime.CurrentUser.Name);
+            string json = VSBase.Helper.ToJson(config, Runtime.CurrentUser.Name);
             // The replace matches the quoted "_value_" text wherever it occurs. Any other field
             // whose serialized value is exactly "_value_" would be replaced as well.
-            string json2 = Helper.ToJson(model, Runtime.CurrentUser.Name).Replace("\"_value_\"", json);
+            string json2 = VSBase.Helper.ToJson(model, Runtime.CurrentUser.Name).Replace("\"_value_\"", json);
 
             Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "设置设备参数", "调用开始-----");
             ErrorCodes r = StartBussiness(json2);
             Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "设置设备参数", "调用结束：" + r.ToString());
-            if (r == ErrorCodes.成功)
+            if (r == ErrorCodes.Success)
             {
                 if (!_tasksDevParams.ContainsKey(sessionId))
                 {
@@ -2850,11 +2851,11 @@ namespace Platform.HW
             realStoreFileName = null;
 
             if (!Inited)
-                return ErrorCodes.未初始化;
+                return ErrorCodes.UnInit;
 
             if (string.IsNullOrWhiteSpace(storeFileName))
             {
-                return ErrorCodes.参数非法;
+                return ErrorCodes.ParamError;
             }
 
             try
@@ -2896,7 +2897,7 @@ namespace Platform.HW
                 ErrorCodes ec = StartBussiness(model);
                 Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "下载录像[按时间]", $"接口返回结果{ec.ToString()}");
 
-                if (ec == ErrorCodes.成功)
+                if (ec == ErrorCodes.Success)
                 {
                     downloadHandle = handle;
                     realStoreFileName = storeFileName;
@@ -2907,7 +2908,7 @@ namespace Platform.HW
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ErrorCodes.接口调用出错;
+                return ErrorCodes.Exp;
             }
         }
 

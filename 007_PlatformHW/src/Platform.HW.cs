@@ -4,13 +4,10 @@ using System.Net.WebSockets;
 using System.Runtime.Serialization.Json;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
-using MO.MapModule;
-using Utility;
 using Newtonsoft.Json;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Security.Cryptography;
-using WELTEVIA.Common.Helper;
 
 namespace Platform.HW {
     namespace SDKImport {
@@ -1140,7 +1137,8 @@ namespace Platform.HW {
             PreAlarmHighSpeed,
             VoltageAlarm,
             PeopleCounting,
-            ActiveSafetyAlarm
+            ActiveSafetyAlarm,
+            AreaWarning
         }
 
         /// <summary>

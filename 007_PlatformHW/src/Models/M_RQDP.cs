@@ -5,38 +5,6 @@ using System.Runtime.Serialization;
 namespace Platform.HW.Models
 {
     /// <summary>
-    /// Holds every settings group at once, under the same JSON keys the single-group setting
-    /// classes use. Newtonsoft writes public fields under their names exactly as written, so
-    /// renaming or recasing any field here changes the key sent.
-    /// </summary>
-    public class M_RQDP_set_all_setting
-    {
-        public dp_Clock CLOCK;
-        public dp_dailup DIALUP;
-        public dp_diskExpAlarm DiskAbnormal;
-        public dp_live DISPLAY;
-        public dp_gsensor GSENSOR;
-        public dp_IO IOSET;
-        public dp_baseSetting JTBASE;
-        public dp_wire LOCAL;
-        public dp_motion MOTIONDETECT;
-        public dp_OSD OSD;
-        public dp_power POWER;
-        public dp_ptz PTZ;
-        public dp_record RECORD;
-        public dp_com RSBASE;
-        public dp_server SERVER;
-        public dp_speed SPEED;
-        public dp_store STORE;
-        public dp_temp TEMP;
-        public dp_devUpgrade UPGRADE;
-        public dp_videoLost VideoLostAlm;
-        public dp_videoDisplay VIDEOOUT;
-        public dp_vol VOLTAGE;
-        public dp_wifi WIFI;
-    }
-
-    /// <summary>
     /// One request type per settings group, all with the same shape: the M_RQ type holds network
     /// and request, request holds payload and action, and payload holds deviceID, sessionID and
     /// setting. Only the one field inside setting tells the groups apart on the wire.
