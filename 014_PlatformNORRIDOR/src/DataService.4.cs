@@ -32,7 +32,7 @@ namespace Platform.NORRIDOR
                     Logger.Verbose("norridor login --- begin");
 
                     if (!_inited)
-                        return ErrorCodes.NoEnoughResource;
+                        return ErrorCodes.UnInit;
 
                     Logger.Verbose("NetClientAPI.NETCLIENT_RegLoginMsg");
                     var rs = NetClientAPI.NETCLIENT_RegLoginMsg(IntPtr.Zero, _fUNLoginMsgCB);
@@ -59,39 +59,39 @@ namespace Platform.NORRIDOR
                             _password = pwd;
                             break;
                         case LoginErrorCode.GPS_LOGIN_FAILED:
-                            return ErrorCodes.ConnectServerFailed;
+                            return ErrorCodes.Disconnect;
                         case LoginErrorCode.GPS_LOGIN_DISCNT:
-                            return ErrorCodes.Interrupt;
+                            return ErrorCodes.Disconnect;
                         case LoginErrorCode.GPS_LOGIN_NAME_ERR:
-                            return ErrorCodes.UserNameOrPasswordError;
+                            return ErrorCodes.AccountNotExists;
                         case LoginErrorCode.GPS_LOGIN_PWD_ERR:
                             return ErrorCodes.PasswordError;
                         case LoginErrorCode.GPS_LOGIN_FULL_ERR:
-                            return ErrorCodes.ServerNumberUpToMaximum;
+                            return ErrorCodes.UserCountLimit;
                         case LoginErrorCode.GPS_LOGIN_VER_ERR:
-                            return ErrorCodes.InterfaceVersionIncompatible;
+                            return ErrorCodes.ServerVerError;
                         case LoginErrorCode.GPS_LOGIN_USR_CHANGE:
-                            return ErrorCodes.UserNameOrPasswordError;
+                            return ErrorCodes.AccountNotExists;
                         case LoginErrorCode.GPS_LOGIN_USR_DEL:
-                            return ErrorCodes.UserNameOrPasswordError;
+                            return ErrorCodes.AccountNotExists;
                         case LoginErrorCode.GPS_LOGIN_EXPIRED:
-                            return ErrorCodes.UserExpired;
+                            return ErrorCodes.AccountExpired;
                         case LoginErrorCode.GPS_LOGIN_SERVER_EMPTY:
-                            return ErrorCodes.ConnectServerFailed;
+                            return ErrorCodes.Disconnect;
                         case LoginErrorCode.GPS_LOGIN_PRIVILEGE_CHANGE:
-                            return ErrorCodes.ConnectServerFailed;
+                            return ErrorCodes.Disconnect;
                         case LoginErrorCode.GPS_LOGIN_SVR_CONFIG_CHANGE:
-                            return ErrorCodes.ConnectServerFailed;
+                            return ErrorCodes.Disconnect;
                         default:
-                            return ErrorCodes.Unknown;
+                            return ErrorCodes.LogInFaild;
                     }
                     Logger.Verbose("norridor login --- end");
-                    return ErrorCodes.NoError;
+                    return ErrorCodes.Success;
                 }
                 catch (Exception ex)
                 {
                     Logger.Exp(ex);
-                    return ErrorCodes.InitialFailed;
+                    return ErrorCodes.Exp;
                 }
             });
         }

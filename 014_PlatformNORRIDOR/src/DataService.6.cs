@@ -20,8 +20,6 @@ using WELTEVIA.Model.Dto;
 using WELTEVIA.Model.DevParam;
 using VSBase.Localization;
 using VSBase.Log;
-using VSBase.Net;
-using VSBase.Security;
 
 namespace Platform.NORRIDOR
 {

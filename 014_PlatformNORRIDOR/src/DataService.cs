@@ -4,36 +4,20 @@ namespace Platform.NORRIDOR
     using System.Collections.Generic;
     using System.ComponentModel.Composition;
     using System.Threading;
-    using Definiens.NORRIDOR;
     using Platform.NORRIDOR.SDKImport;
     using Prism.Events;
-    using WELTEVIA.CompositePresentation.CommonMsg;
     using WELTEVIA.DataCore.Alarm;
-    using WELTEVIA.DataCore.Communicate;
-    using WELTEVIA.DataCore.Core;
-    using WELTEVIA.DataCore.Helpers;
-    using WELTEVIA.DataCore.Message;
-    using WELTEVIA.DataCore.Model;
-    using WELTEVIA.DataCore.Parser;
-    using WELTEVIA.DataCore.PostData;
-    using WELTEVIA.DataCore.PostData.DataInfoStruct;
-    using WELTEVIA.DataCore.PostData.EnumDefine;
-    using WELTEVIA.DataCore.PostData.GPSDevConfig;
-    using WELTEVIA.DataCore.PostData.Setting;
-    using WELTEVIA.DataCore.Request;
     using WELTEVIA.DataCore.Services;
     using WELTEVIA.Fenrolia;
     using WELTEVIA.Model;
     using VSBase;
-    using BlackBox = WELTEVIA.CompositePresentation.CommonMsg.BlackBox;
-    using DormantSampleCfg = WELTEVIA.DataCore.Model.DormantSampleCfg;
     using Log = VSBase.Log;
     using WELTEVIA.FilePlayer;
 
     /// <summary>
     /// 设备数据服务
     /// </summary>
-    [DataServerProvider(Provider = DeviceBrands.NORRIDOR, Version = DeviceVersions.NORRIDOR_V2)]
+    [DataServerProvider(Provider = DeviceBrands.NORRIDOR, Version = DeviceVersions.NORRIDOR)]
     [PartCreationPolicy(CreationPolicy.Shared)]
     internal partial class DataService : IDataServer, IHeartBeat
     {

@@ -19,9 +19,9 @@ using WELTEVIA.Model;
 
 namespace Platform.NORRIDOR
 {
-  [MediaServiceProvider(Provider = DeviceBrands.Standard, Version = DeviceVersions.V14)]
+  [MediaServiceProvider(Provider = DeviceBrands.NORRIDOR, Version = DeviceVersions.NORRIDOR)]
   [PartCreationPolicy(CreationPolicy.Shared)]
-  class MediaService : IMediaService
+  partial class MediaService : IMediaService
   {
     static IPlayer RecordFilePlayer;
 
@@ -106,12 +106,12 @@ namespace Platform.NORRIDOR
 
     public DeviceBrands PluginBrand
     {
-      get { return DeviceBrands.Standard; }
+      get { return DeviceBrands.NORRIDOR; }
     }
 
     public DeviceVersions PluginVersion
     {
-      get { return DeviceVersions.V14; }
+      get { return DeviceVersions.NORRIDOR; }
     }
 
     public event VideoDecodingCallback VideoDecoding;
@@ -134,12 +134,12 @@ namespace Platform.NORRIDOR
     #region 实时视频
     public ErrorCodes Init()
     {
-      return ErrorCodes.SUCCESS;
+      return ErrorCodes.Success;
     }
 
     public ErrorCodes UnInit()
     {
-      return ErrorCodes.SUCCESS;
+      return ErrorCodes.Success;
     }
 
     public ErrorCodes StopPlay(int playHandle, PlayMode pm)
@@ -154,23 +154,23 @@ namespace Platform.NORRIDOR
             return StopPlayback(playHandle);
           case PlayMode.Local:
             if (FilePlayer != null) FilePlayer.Stop(playHandle);
-            return ErrorCodes.SUCCESS;
+            return ErrorCodes.Success;
         }
-        return ErrorCodes.FAILURED;
+        return ErrorCodes.Failed;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
-    public ErrorCodes StartLiveVideo(out int playHandle, VideoChannel cam, IntPtr ctrlHandle, BitStreamTypes streamType = BitStreamTypes.SubStream)
+    public ErrorCodes StartLiveVideo(out int playHandle, VideoChannel cam, IntPtr ctrlHandle, BitStreamTypes streamType = BitStreamTypes.Sub)
     {
       return StartLiveVideo(out playHandle, cam, ctrlHandle, VideoStreamMode.Smoothy, streamType);
     }
 
-    public ErrorCodes StartLiveVideo(out int playHandle, VideoChannel cam, IntPtr ctrlHandle, VideoStreamMode streamMode, BitStreamTypes streamType = BitStreamTypes.SubStream)
+    public ErrorCodes StartLiveVideo(out int playHandle, VideoChannel cam, IntPtr ctrlHandle, VideoStreamMode streamMode, BitStreamTypes streamType = BitStreamTypes.Sub)
     {
       playHandle = -1;
 
@@ -231,15 +231,15 @@ namespace Platform.NORRIDOR
           // look up by PlayHandle, so an equal number from the two SDK families would collide.
           this._tasks.Add(new MediaHandle { PlayHandle = playhandel, Camera = cam });
 
-          return ErrorCodes.SUCCESS;
+          return ErrorCodes.Success;
         }
 
-        return ErrorCodes.FAILURED;
+        return ErrorCodes.Failed;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -257,15 +257,15 @@ namespace Platform.NORRIDOR
           if (ret == 0)
           {
             this._tasks.Remove(item);
-            return ErrorCodes.SUCCESS;
+            return ErrorCodes.Success;
           }
         }
-        return ErrorCodes.FAILURED;
+        return ErrorCodes.Failed;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -281,15 +281,15 @@ namespace Platform.NORRIDOR
           if (ret == 0)
           {
 
-            return ErrorCodes.SUCCESS;
+            return ErrorCodes.Success;
           }
         }
-        return ErrorCodes.FAILURED;
+        return ErrorCodes.Failed;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -315,7 +315,7 @@ namespace Platform.NORRIDOR
         }
 
         int ret = SDKImport.NetMediaAPI.NETMEDIA_SetStreamMode(realHandle, smode);
-        return ret == 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+        return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
       }
       catch (Exception ex)
       {
@@ -335,7 +335,7 @@ namespace Platform.NORRIDOR
       try
       {
         if (camera == null || camera.DVR == null)
-          return ErrorCodes.INVALIDPARAM;
+          return ErrorCodes.ParamError;
 
         int ret = SDKImport.NetMediaAPI.NETMEDIA_TBOpenTalkback(camera.DVR.DeviceNo, camera.Number, 1, out talkHandle);
         if (ret == 0)
@@ -350,16 +350,16 @@ namespace Platform.NORRIDOR
           {
             SDKImport.NetMediaAPI.NETMEDIA_TBCloseTalkback(talkHandle);
 
-            return ErrorCodes.FAILURED;
+            return ErrorCodes.Failed;
           }
           else
           {
-            return ErrorCodes.SUCCESS;
+            return ErrorCodes.Success;
           }
         }
         else
         {
-          return ErrorCodes.FAILURED;
+          return ErrorCodes.Failed;
         }
       }
       catch (Exception ex)
@@ -375,7 +375,7 @@ namespace Platform.NORRIDOR
       {
         if (talkHandle <= 0)
         {
-          return ErrorCodes.INVALIDPARAM;
+          return ErrorCodes.ParamError;
         }
 
         // Stop and close run on a worker task so the caller is not blocked by the SDK; SUCCESS is
@@ -388,12 +388,12 @@ namespace Platform.NORRIDOR
           },
           talkHandle);
 
-        return ErrorCodes.SUCCESS;
+        return ErrorCodes.Success;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 #endregion
@@ -407,7 +407,7 @@ namespace Platform.NORRIDOR
       {
         if (camera == null || camera.DVR == null)
         {
-          return ErrorCodes.INVALIDPARAM;
+          return ErrorCodes.ParamError;
         }
 
         int ret = SDKImport.NetMediaAPI.NETMEDIA_RAOpenRealAudio(camera.DVR.DeviceNo, camera.Number, 0, 0, true, out listenHandle);
@@ -425,14 +425,14 @@ namespace Platform.NORRIDOR
             SDKImport.NetMediaAPI.NETMEDIA_RACloseRealAudio(listenHandle);
           }
 
-          return ErrorCodes.SUCCESS;
+          return ErrorCodes.Success;
         }
-        return ErrorCodes.FAILURED;
+        return ErrorCodes.Failed;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -442,7 +442,7 @@ namespace Platform.NORRIDOR
       {
         if (listenHandle <= 0)
         {
-          return ErrorCodes.INVALIDPARAM;
+          return ErrorCodes.ParamError;
         }
 
         Task.Factory.StartNew((hd) =>
@@ -453,12 +453,12 @@ namespace Platform.NORRIDOR
         },
         listenHandle);
 
-        return ErrorCodes.SUCCESS;
+        return ErrorCodes.Success;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 #endregion
@@ -470,7 +470,7 @@ namespace Platform.NORRIDOR
       try
       {
         if (devs == null || devs.Count == 0)
-          return ErrorCodes.INVALIDPARAM;
+          return ErrorCodes.ParamError;
 
         // The open result is not checked; a failed open leaves broHandle as the SDK wrote it, and
         // only the start call's result is tested.
@@ -488,15 +488,15 @@ namespace Platform.NORRIDOR
         if (ret != 0)
         {
           SDKImport.NetMediaAPI.NETMEDIA_BCCloseBroadcast(broHandle);
-          return ErrorCodes.FAILURED;
+          return ErrorCodes.Failed;
         }
 
-        return ErrorCodes.SUCCESS;
+        return ErrorCodes.Success;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -506,7 +506,7 @@ namespace Platform.NORRIDOR
       {
         if (broHandle <= 0)
         {
-          return ErrorCodes.INVALIDPARAM;
+          return ErrorCodes.ParamError;
         }
 
         Task.Factory.StartNew((hd) =>
@@ -516,12 +516,12 @@ namespace Platform.NORRIDOR
         },
         broHandle);
 
-        return ErrorCodes.SUCCESS;
+        return ErrorCodes.Success;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 #endregion
@@ -540,12 +540,12 @@ namespace Platform.NORRIDOR
 
       try
       {
-        return ErrorCodes.NOT_IMPLEMENT;
+        return ErrorCodes.UnSupport;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -553,12 +553,12 @@ namespace Platform.NORRIDOR
     {
       try
       {
-        return ErrorCodes.NOT_IMPLEMENT;
+        return ErrorCodes.UnSupport;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -570,7 +570,7 @@ namespace Platform.NORRIDOR
       {
         if (callback == null)
         {
-          return ErrorCodes.INVALIDPARAM;
+          return ErrorCodes.ParamError;
         }
 
         SDKImport.GPS_FILE_LOCATION location2 = SDKImport.GPS_FILE_LOCATION.GPS_FILE_LOCATION_STOSVR;
@@ -672,11 +672,11 @@ namespace Platform.NORRIDOR
 
         // Query types other than Image and Record (e.g. Log) stay FAILURED whatever the SDK
         // returns, and their task is removed below.
-        ErrorCodes rvalue = ErrorCodes.FAILURED;
+        ErrorCodes rvalue = ErrorCodes.Failed;
 
         if (qt == PlaybackQueryType.Image)
         {
-          rvalue = ret == 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+          rvalue = ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
         }
         else if (qt == PlaybackQueryType.Record)
         {
@@ -684,15 +684,15 @@ namespace Platform.NORRIDOR
           {
             // For device-side record searches the SDK signals success with 1 rather than 0; the
             // other locations use 0.
-            rvalue = ret == 1 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+            rvalue = ret == 1 ? ErrorCodes.Success : ErrorCodes.Failed;
           }
           else if (location == ResourceLocation.CenterStorage)
           {
-            rvalue = ret == 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+            rvalue = ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
           }
           else
           {
-            rvalue = ret == 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+            rvalue = ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
           }
         }
 
@@ -700,10 +700,10 @@ namespace Platform.NORRIDOR
         // result above.
         if (ret == 65)
         {
-          rvalue = ErrorCodes.DEVICE_DISCONNECT;
+          rvalue = ErrorCodes.DeviceOffline;
         }
 
-        if (rvalue != ErrorCodes.SUCCESS)
+        if (rvalue != ErrorCodes.Success)
         {
           this._queryTasks.Remove(handle);
         }
@@ -713,7 +713,7 @@ namespace Platform.NORRIDOR
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -729,7 +729,7 @@ namespace Platform.NORRIDOR
         // Zero is allowed here, unlike the other stop methods, which reject handles <= 0.
         if (handle < 0)
         {
-          return ErrorCodes.INVALIDPARAM;
+          return ErrorCodes.ParamError;
         }
 
         Task.Factory.StartNew((hd) =>
@@ -739,7 +739,7 @@ namespace Platform.NORRIDOR
         },
         handle);
 
-        return ErrorCodes.SUCCESS;
+        return ErrorCodes.Success;
       }
       catch (Exception ex)
       {
@@ -816,15 +816,15 @@ namespace Platform.NORRIDOR
 
           playHandle = h;
 
-          return ErrorCodes.SUCCESS;
+          return ErrorCodes.Success;
         }
 
-        return ErrorCodes.FAILURED;
+        return ErrorCodes.Failed;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -835,12 +835,12 @@ namespace Platform.NORRIDOR
 
       try
       {
-        return ErrorCodes.FAILURED;
+        return ErrorCodes.Failed;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -871,15 +871,15 @@ namespace Platform.NORRIDOR
         else
         {
           VSBase.Log.Logger.Error("停止回放出错：播放句柄无效" + playHandle);
-          return ErrorCodes.INVALID_HANDLE;
+          return ErrorCodes.InvalidHandle;
         }
         
-        return ErrorCodes.SUCCESS;
+        return ErrorCodes.Success;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -888,12 +888,12 @@ namespace Platform.NORRIDOR
       try
       {
         this.FilePlayer.SearchDirectory(path, callback);
-        return ErrorCodes.SUCCESS;
+        return ErrorCodes.Success;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -904,16 +904,16 @@ namespace Platform.NORRIDOR
       try
       {
         if (file == null || string.IsNullOrWhiteSpace(file.FilePath))
-          return ErrorCodes.INVALIDPARAM;
+          return ErrorCodes.ParamError;
 
         playHandle = this.FilePlayer.PlayFile(file, playBegin, ctrlHandle);
         // The file player signals failure with a negative handle; 0 is a valid handle.
-        return playHandle >= 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+        return playHandle >= 0 ? ErrorCodes.Success : ErrorCodes.Failed;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -935,17 +935,17 @@ namespace Platform.NORRIDOR
       try
       {
         if (files == null || files.Count == 0)
-          return ErrorCodes.INVALIDPARAM;
+          return ErrorCodes.ParamError;
 
         // The returned handle is not checked, so SUCCESS is reported even if the player fails.
         playHandle = this.FilePlayer.PlayFileList(files, playBegin, ctrlHandle);
 
-        return ErrorCodes.SUCCESS;
+        return ErrorCodes.Success;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -958,13 +958,13 @@ namespace Platform.NORRIDOR
 
         handle = ret;
 
-        return ret >= 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+        return ret >= 0 ? ErrorCodes.Success : ErrorCodes.Failed;
       }
       catch (Exception ex)
       {
         handle = -1;
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 #endregion
@@ -997,7 +997,7 @@ namespace Platform.NORRIDOR
                 ret = 0;
               }
 
-              return ret == 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+              return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
             }
 
           case PlayControlCmd.UnPlaySound:
@@ -1017,7 +1017,7 @@ namespace Platform.NORRIDOR
                 ret = 0;
               }
 
-              return ret == 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+              return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
             }
 
           case PlayControlCmd.Volume:
@@ -1041,7 +1041,7 @@ namespace Platform.NORRIDOR
                 this.FilePlayer?.SetVolume(playHandle, paramIn);
               }
 
-              return ret == 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+              return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
             }
 
           // UnMute pauses playback and UnStop resumes it; these command names act as pause and
@@ -1144,7 +1144,7 @@ namespace Platform.NORRIDOR
                 this.FilePlayer?.SetTimePlayed(playHandle, paramIn * 1000);
               }
 
-              return ret == 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+              return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
             }
 
           case PlayControlCmd.GetTimePlayed:
@@ -1171,7 +1171,7 @@ namespace Platform.NORRIDOR
                   // with paramOut below zero.
                   if (paramOut < 0)
                   {
-                    return ErrorCodes.SUCCESS;
+                    return ErrorCodes.Success;
                   }
                 }
               }
@@ -1182,7 +1182,7 @@ namespace Platform.NORRIDOR
                 paramOut = pos / 1000;
               }
 
-              return ret == 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+              return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
             }
 
           case PlayControlCmd.GetDownloadSize:
@@ -1192,7 +1192,7 @@ namespace Platform.NORRIDOR
               //暂时不好实现
               maxlength = 0;
 
-              return ErrorCodes.FAILURED;
+              return ErrorCodes.Failed;
             }
 
           case PlayControlCmd.SetPlayMode:
@@ -1210,7 +1210,7 @@ namespace Platform.NORRIDOR
                 //不支持此功能
               }
 
-              return ret == 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+              return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
             }
 
           case PlayControlCmd.IFrameBackward:
@@ -1276,12 +1276,12 @@ namespace Platform.NORRIDOR
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
 
       // Commands that break out of the switch, including unknown ones, report SUCCESS whatever the
       // SDK did.
-      return ErrorCodes.SUCCESS;
+      return ErrorCodes.Success;
     }
 #endregion
 
@@ -1399,19 +1399,19 @@ namespace Platform.NORRIDOR
         {
           SDKImport.NetMediaAPI.NETMEDIA_PBClosePlayback(h);
 
-          return ErrorCodes.FAILURED;
+          return ErrorCodes.Failed;
         }
 
         hdUser = _downloadHandleUser;
         this._tasks.Add(new MediaHandle { DownloadHandle = h, DownloadHandleUser = hdUser, RecordFile = file });
 
-        return ErrorCodes.SUCCESS;
+        return ErrorCodes.Success;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
         realStoreFileName = null;
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -1430,9 +1430,9 @@ namespace Platform.NORRIDOR
         switch (file.QueryType)
         {
           case PlaybackQueryType.Record:
-            return ErrorCodes.NOT_IMPLEMENT;
+            return ErrorCodes.UnSupport;
           case PlaybackQueryType.Dokedex:
-            return ErrorCodes.NOT_IMPLEMENT;
+            return ErrorCodes.UnSupport;
           case PlaybackQueryType.Image:
             gpsType = SDKImport.GPS_File_Attribute.GPS_FILE_ATTRIBUTE_JPEG;
             break;
@@ -1478,7 +1478,7 @@ namespace Platform.NORRIDOR
         {
           SDKImport.NetMediaAPI.NETMEDIA_DFCloseDownFile(h);
 
-          return ErrorCodes.FAILURED;
+          return ErrorCodes.Failed;
         }
 
         file.FileNameLocal = realStoreFileName;
@@ -1487,12 +1487,12 @@ namespace Platform.NORRIDOR
         // GetDownloadProgress; DownloadHandle is the SDK handle.
         this._tasks.Add(new MediaHandle { DownloadHandle = h, DownloadHandleUser = _downloadHandleUser, RecordFile = file });
 
-        return ErrorCodes.SUCCESS;
+        return ErrorCodes.Success;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -1532,12 +1532,12 @@ namespace Platform.NORRIDOR
 
         }
 
-        return ErrorCodes.SUCCESS;
+        return ErrorCodes.Success;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -1549,7 +1549,7 @@ namespace Platform.NORRIDOR
         item = _tasks.Find((t) => t.DownloadHandleUser == hdUser);
         if (item == null)
         {
-          return ErrorCodes.INVALID_HANDLE;
+          return ErrorCodes.InvalidHandle;
         }
 
         if (item != null)
@@ -1566,12 +1566,12 @@ namespace Platform.NORRIDOR
 
         _tasks.Remove(item);
 
-        return ErrorCodes.SUCCESS;
+        return ErrorCodes.Success;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 #endregion
@@ -1584,7 +1584,7 @@ namespace Platform.NORRIDOR
       try
       {
         if (string.IsNullOrWhiteSpace(storeFile))
-          return ErrorCodes.INVALIDPARAM;
+          return ErrorCodes.ParamError;
 
         int ret = -1;
         if (vs == PlayMode.Live)
@@ -1613,12 +1613,12 @@ namespace Platform.NORRIDOR
           ret = string.IsNullOrWhiteSpace(sfile) ? -1 : 0;
         }
 
-        return ret == 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+        return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -1629,7 +1629,7 @@ namespace Platform.NORRIDOR
       try
       {
         if (channel == null || channel.DVR == null)
-          return ErrorCodes.INVALIDPARAM;
+          return ErrorCodes.ParamError;
 
         // The before-snapshot event is published even if the open below fails.
         this._eventAggregator?.GetEvent<BeforeDeviceSnapEvent>().Publish(new BeforeDeviceSnapEventArg() { Device = channel.DVR });
@@ -1645,12 +1645,12 @@ namespace Platform.NORRIDOR
 
         int ret = SDKImport.NetMediaAPI.NETMEDIA_SNStartSnapshot(handle);
 
-        return ret == 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+        return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -1742,16 +1742,16 @@ namespace Platform.NORRIDOR
             cmd2 = SDKImport.PTZCMD.GPS_PTZ_PRESET_DEL;
             break;
           default:
-            return ErrorCodes.NOT_IMPLEMENT;
+            return ErrorCodes.UnSupport;
         }
 
         int result = SDKImport.NetMediaAPI.NETMEDIA_PtzCtrl(realHandle, (int)cmd2, val, preset);
-        return result == 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+        return result == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -1768,12 +1768,12 @@ namespace Platform.NORRIDOR
       {
         int ret = SDKImport.NetMediaAPI.NETMEDIA_GetFlowRate(realHandle, out flowRate);
 
-        return ret == 0 ? ErrorCodes.SUCCESS : ErrorCodes.FAILURED;
+        return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
       }
       catch (Exception ex)
       {
         VSBase.Log.Logger.Exp(ex);
-        return ErrorCodes.UNKNOWN;
+        return ErrorCodes.Exp;
       }
     }
 
@@ -1827,7 +1827,7 @@ namespace Platform.NORRIDOR
           handle);
 
           //此次搜索结束 
-          task.Callback(task.Device.ID, null, task.QueryType, ErrorCodes.SUCCESS);
+          task.Callback(task.Device.ID, null, task.QueryType, ErrorCodes.Success);
         }
         else if (msg2 == SDKImport.GPS_Download_MSG.GPS_DOWNLOAD_MSG_FAILED)
         {
@@ -1840,7 +1840,7 @@ namespace Platform.NORRIDOR
           handle);
 
           //查询结束
-          task.Callback(task.Device.ID, null, task.QueryType, ErrorCodes.FAILURED);
+          task.Callback(task.Device.ID, null, task.QueryType, ErrorCodes.Failed);
         }
 
       }
@@ -1849,7 +1849,7 @@ namespace Platform.NORRIDOR
         VSBase.Log.Logger.Exp(ex);
 
         //查询结束
-        task?.Callback?.Invoke(task.Device.ID, null, task.QueryType, ErrorCodes.UNKNOWN);
+        task?.Callback?.Invoke(task.Device.ID, null, task.QueryType, ErrorCodes.Exp);
       }
     }
 
@@ -1895,7 +1895,7 @@ namespace Platform.NORRIDOR
                 uiBegintime = filestruct.uiBegintime,
                 uiEndtime = filestruct.uiEndtime
               }
-            }, task.QueryType, ErrorCodes.RECEIVE_RECORDINFO);
+            }, task.QueryType, ErrorCodes.Success);
       }
       catch (Exception ex)
       {

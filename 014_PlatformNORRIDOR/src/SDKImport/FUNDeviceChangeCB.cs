@@ -1,0 +1,10 @@
+using System;
+
+namespace Platform.NORRIDOR.SDKImport
+{
+    /// <summary>
+    /// A change of the device list on the server; pData points at the record of type nType. Native code keeps only a pointer to the delegate, so the caller keeps it referenced
+    /// while it is registered.
+    /// </summary>
+    internal delegate void FUNDeviceChangeCB(int nType, IntPtr pData, IntPtr pUsr);
+}
