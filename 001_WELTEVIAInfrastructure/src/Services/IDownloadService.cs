@@ -24,7 +24,11 @@ namespace WELTEVIA.Infrastructure.Services
         /// <summary>
         /// 下载停止
         /// </summary>
-        DownloadStoped
+        DownloadStoped,
+        /// <summary>
+        /// 移除任务
+        /// </summary>
+        Remove
     }
 
     public interface IDownloadService

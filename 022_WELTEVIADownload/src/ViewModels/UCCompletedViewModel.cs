@@ -16,9 +16,10 @@ using WELTEVIA.DbContext;
 using WELTEVIA.Download.Model;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.LocalParam;
-using WELTEVIA.Infrastructure.Runtime;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Infrastructure.Services;
 using VSBase;
+using Helper = VSBase.Helper;
 using VSBase.Log;
 
 namespace WELTEVIA.Download.ViewModels
@@ -56,7 +57,7 @@ namespace WELTEVIA.Download.ViewModels
                 //不知道事件从哪个线程传过来，使用UI线程调用更新
                 AppDispatcher.Invoke(() =>
                 {
-                    if (arg2 == TaskState.Completed)
+                    if (arg2 == TaskState.Finished)
                     {
                         // Marks the task as finished in the database before RefreshItems reloads
                         // finished tasks from it.

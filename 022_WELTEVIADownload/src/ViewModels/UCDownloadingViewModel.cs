@@ -17,6 +17,8 @@ using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.LocalParam;
 using WELTEVIA.Infrastructure.Services;
 using VSBase;
+using Helper = VSBase.Helper;
+using Log = VSBase.Log;
 
 namespace WELTEVIA.Download.ViewModels
 {
@@ -149,7 +151,7 @@ namespace WELTEVIA.Download.ViewModels
                 {
                     // CSV tasks and tasks whose record file ends in .hw cannot be stopped; each
                     // gets its own tip and the loop moves on to the rest.
-                    if (selectedItems[i].Task.DownloadTaskType == DownloadTaskType.CSV)
+                    if (selectedItems[i].Task.DownloadTaskType == DownloadTaskType.RecordGps)
                     {
                         MessageTip.ShowTipCenter(string.Format(this.GetLangText("strCSVNotsupport"), selectedItems[i].Task.FileName));
                         continue;

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Input;
 using WELTEVIA.Download.Views.Server;
 using VSBase;
+using Log = VSBase.Log;
 
 namespace WELTEVIA.Download.ViewModels
 {

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using VSBase;
+using Log = VSBase.Log;
 using WELTEVIA.Controls.Animations;
 using WELTEVIA.Controls.Base;
 using WELTEVIA.Download.ViewModels;

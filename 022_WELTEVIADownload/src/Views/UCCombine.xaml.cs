@@ -12,6 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Markup;
 using VSBase;
+using Log = VSBase.Log;
 
 namespace WELTEVIA.Download.Views
 {
