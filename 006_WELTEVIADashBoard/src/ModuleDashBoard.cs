@@ -3,7 +3,6 @@ using Prism.Modularity;
 using System.ComponentModel.Composition;
 using WELTEVIA.DataCore;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.BaseAttribute;
 
 namespace WELTEVIA.DashBoard
 {

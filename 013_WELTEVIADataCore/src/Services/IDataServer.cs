@@ -149,6 +149,10 @@ namespace WELTEVIA.DataCore.Services
         /// </summary>
         string GetDeviceSendTxtUrl(Cultures culture, string deviceNo);
         /// <summary>
+        /// 获取设备证据（报警附件）页面的URL
+        /// </summary>
+        string GetDeviceEvidenceUrl(Cultures culture, string deviceNo, string storageserverId, string alarmId);
+        /// <summary>
         /// 获取消息未读信息
         /// </summary>
         /// <returns></returns>
