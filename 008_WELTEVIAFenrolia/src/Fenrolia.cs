@@ -220,6 +220,7 @@ namespace WELTEVIA.Fenrolia
         /// 报警
         /// </summary>
         Alarm,
+        Network,
     }
 
     /// <summary>
@@ -2144,6 +2145,8 @@ namespace WELTEVIA.Fenrolia
         Polygon = 1,
         [Description("strCircle")]
         Circle,
+        Rectangle,
+        None = 0,
     }
 
     #endregion

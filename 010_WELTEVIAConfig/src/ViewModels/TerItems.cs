@@ -74,7 +74,7 @@ namespace WELTEVIA.Config.ViewModels
     /// </summary>
     class StreamModeItem : BindableBase
     {
-        private VideoStreamMode _streamMode = VideoStreamMode.Master;
+        private VideoStreamMode _streamMode = VideoStreamMode.Quality;
         /// <summary>
         /// 码流模式
         /// </summary>

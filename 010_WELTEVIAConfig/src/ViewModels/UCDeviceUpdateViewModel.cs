@@ -16,6 +16,7 @@ using WELTEVIA.DataCore;
 using WELTEVIA.DataCore.Events;
 using WELTEVIA.Fenrolia;
 using WELTEVIA.Infrastructure;
+using Helper = VSBase.Helper;
 using WELTEVIA.Model.DevParam;
 using VSBase;
 using VSBase.Log;
@@ -92,12 +93,12 @@ namespace WELTEVIA.Config.ViewModels
                             return;
                         }
 
-                        if (e.UpdateState == DeviceUpgradeProcess.DEVICE_UPGRADE_SUCCESS)
+                        if (e.UpdateState == DeviceUpgradeProcess.UpgradeSuccess)
                         {
                             item.Progress = 100;
                             return;
                         }
-                        if (e.UpdateState == DeviceUpgradeProcess.DEVICE_UPGRADE_FAILED)
+                        if (e.UpdateState == DeviceUpgradeProcess.UpgradeFailed)
                         {
                             item.IsFailed = true;
                             return;
@@ -237,7 +238,7 @@ namespace WELTEVIA.Config.ViewModels
                 if (i != null)
                 {
                     int handle = -1;
-                    if (DataEntry.Instance.DataService.DeviceUpdate(ref handle, i.Device, _deviceUpgradeFile, false))
+                    if (DataEntry.Instance.DataService.DeviceUpdate(out handle, i.Device, _deviceUpgradeFile, false))
                     {
                         i.Handle = handle;
                         i.IsUpgrating = true;
@@ -306,7 +307,7 @@ namespace WELTEVIA.Config.ViewModels
 
                             Task.Factory.StartNew(() =>
                             {
-                                DataEntry.Instance.DataService.GetDeviceConfigAsync(d, ConfigCatalog.DEV_CONFIG_VERSION_INFO, (dev, cfg) =>
+                                DataEntry.Instance.DataService.GetDeviceConfigAsync(d, ConfigCatalog.VersionInfo, (dev, cfg) =>
                                 {
                                     MessageTip.CloseWorkingTip();
 
@@ -355,7 +356,7 @@ namespace WELTEVIA.Config.ViewModels
             foreach (var d in devs)
             {
                 int handle = -1;
-                if (DataEntry.Instance.DataService.DeviceUpdate(ref handle, d.Device, _deviceUpgradeFile, false))
+                if (DataEntry.Instance.DataService.DeviceUpdate(out handle, d.Device, _deviceUpgradeFile, false))
                 {
                     d.Handle = handle;
                     d.IsUpgrating = true;

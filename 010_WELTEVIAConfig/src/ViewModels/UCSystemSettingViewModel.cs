@@ -17,7 +17,7 @@ using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.Events;
 using WELTEVIA.Infrastructure.LocalParam;
-using WELTEVIA.Infrastructure.Runtime;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Model.Dto;
 using VSBase;
 using VSBase.Localization;
@@ -662,7 +662,7 @@ namespace WELTEVIA.Config.ViewModels
                         new MapTypeItem
                         {
                             Text = "OpenStreetMap",
-                            MapType = GISCore.MapProviders.OpenStreetMap
+                            MapType = GISCore.MapProviders.OSM
                         });
                     }
                     if (d.value == 5)
@@ -671,7 +671,7 @@ namespace WELTEVIA.Config.ViewModels
                         new MapTypeItem
                         {
                             Text = "OpenStreetMap".GetLangText("strGoogleUnauthorized"),
-                            MapType = GISCore.MapProviders.OpenStreetMap_GoogleUnauthorized
+                            MapType = GISCore.MapProviders.GoogleUnauthorized
                         });
                     }
                     if (d.value == 6)
@@ -770,13 +770,13 @@ namespace WELTEVIA.Config.ViewModels
 
                 switch (ParamGIS.SpeedUnit)
                 {
-                    case SpeedUnit.KMH:
+                    case SpeedUnit.KM:
                         KMH = true;
                         break;
-                    case SpeedUnit.MileH:
+                    case SpeedUnit.Mile:
                         MileH = true;
                         break;
-                    case SpeedUnit.NMileH:
+                    case SpeedUnit.NauticalMile:
                         NMileH = true;
                         break;
                     case SpeedUnit.KNOT:
@@ -904,15 +904,15 @@ namespace WELTEVIA.Config.ViewModels
                 // and the first true one wins. If none is true, the stored unit is kept.
                 if (KMH == true)
                 {
-                    LocalParamManager.Config.GIS.SpeedUnit = SpeedUnit.KMH;
+                    LocalParamManager.Config.GIS.SpeedUnit = SpeedUnit.KM;
                 }
                 else if (MileH == true)
                 {
-                    LocalParamManager.Config.GIS.SpeedUnit = SpeedUnit.MileH;
+                    LocalParamManager.Config.GIS.SpeedUnit = SpeedUnit.Mile;
                 }
                 else if (NMileH == true)
                 {
-                    LocalParamManager.Config.GIS.SpeedUnit = SpeedUnit.NMileH;
+                    LocalParamManager.Config.GIS.SpeedUnit = SpeedUnit.NauticalMile;
                 }
                 else if (KNOT == true)
                 {

@@ -73,7 +73,7 @@ namespace WELTEVIA.Config.Views
         /// <param name="to"></param>
         private void MoveModuleAcitveMark(int to)
         {
-            bgItemSelectedBackground.SetTranslateY(to);
+            AnimationsHelper.SetTranslateY(bgItemSelectedBackground, to);
         }
 
         /// <summary>

@@ -15,6 +15,7 @@ using WELTEVIA.Controls.TipBox;
 using WELTEVIA.DataCore;
 using WELTEVIA.Fenrolia;
 using WELTEVIA.Infrastructure;
+using Localization = WELTEVIA.Infrastructure.Localization;
 using WELTEVIA.Model;
 using VSBase;
 using VSBase.Log;

@@ -11,6 +11,7 @@ using GISCore;
 using WebBrowserLib;
 using WELTEVIA.Infrastructure.LocalParam;
 using WELTEVIA.Infrastructure;
+using Localization = WELTEVIA.Infrastructure.Localization;
 using WELTEVIA.DataCore;
 using VSBase;
 using VSBase.Log;

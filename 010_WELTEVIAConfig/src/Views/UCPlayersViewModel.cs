@@ -3,7 +3,7 @@ using Prism.Mvvm;
 using Prism.Commands;
 using Prism.Regions;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.Runtime;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Infrastructure.Services;
 
 namespace WELTEVIA.Config.Views

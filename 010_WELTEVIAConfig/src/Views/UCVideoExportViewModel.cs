@@ -7,33 +7,18 @@ using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using WELTEVIA.Config.Events;
 using WELTEVIA.Config.ViewModels;
-using WELTEVIA.Config.Views.DeviceParams.DMs;
 using WELTEVIA.Controls;
 using WELTEVIA.Controls.TipBox;
 using WELTEVIA.Controls.UIItem;
 using WELTEVIA.DataCore;
 using WELTEVIA.Fenrolia;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.Communal;
-using WELTEVIA.Infrastructure.Global;
-using WELTEVIA.Infrastructure.Messages;
-using WELTEVIA.Infrastructure.Runtime;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Infrastructure.LocalParam;
 using WELTEVIA.Infrastructure.Services;
-using WELTEVIA.Model.CommandObject;
-using WELTEVIA.Model.CommandObject.Params;
-using WELTEVIA.Model.CommandObject.RecordAnalyze;
 using WELTEVIA.Model.DevParam;
-using WELTEVIA.Model.Entrys;
-using WELTEVIA.Model.Entrys.RecordAnalyze;
-using WELTEVIA.Model.Enums;
-using VSBase.Json;
 using VSBase.Log;
-using VSBase.WCF;
 using VSBase;
-using WELTEVIA.Infrastructure.Factorys;
-using WELTEVIA.Config.Views.ServerMng;
-using WELTEVIA.Config.Views.UISystemSetting.MsgCenter;
 
 namespace WELTEVIA.Config.Views
 {

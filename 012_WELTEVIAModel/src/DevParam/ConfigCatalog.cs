@@ -54,6 +54,8 @@ namespace WELTEVIA.Model.DevParam
         Locator,
         LogOptimize,
         Report,
-        FaceIssue
+        FaceIssue,
+        jtStatus,
+        jtStatusEx
     }
 }

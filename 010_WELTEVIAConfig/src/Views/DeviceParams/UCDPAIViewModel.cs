@@ -14,7 +14,7 @@ using WELTEVIA.Controls.Base;
 using WELTEVIA.Controls.TipBox;
 using WELTEVIA.DataCore;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.Runtime;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Model;
 using WELTEVIA.Model.DevParam;
 using VSBase;
@@ -37,7 +37,7 @@ namespace WELTEVIA.Config.Views.DeviceParams
         public UCDPAIViewModel()
         {
             //订阅配置信息更新事件
-            LocalRuntime.EventAggregator.GetEvent<DeviceConfigResultEvent>().Subscribe(e =>
+            Runtime.EventAggregator.GetEvent<DeviceConfigResultEvent>().Subscribe(e =>
             {
                 try
                 {
@@ -174,9 +174,9 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 Task.Factory.StartNew(() =>
                 {
                     var configlist = new List<ConfigCatalog>();
-                    configlist.Add(ConfigCatalog.MASTER_AI_SETTING);
-                    configlist.Add(ConfigCatalog.MasterAiADAS);
-                    configlist.Add(ConfigCatalog.MasterAiDMS);
+                    configlist.Add(ConfigCatalog.AiAuth);
+                    configlist.Add(ConfigCatalog.ADAS);
+                    configlist.Add(ConfigCatalog.DMS);
                     foreach (var config in configlist)
                     {
                         // One group per request, in list order, each merged into DevConfig before

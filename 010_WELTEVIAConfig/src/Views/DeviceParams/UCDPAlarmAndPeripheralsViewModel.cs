@@ -839,9 +839,9 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 List<ConfigCatalog> cmds = new List<ConfigCatalog>();
                 
                 cmds.Add(ConfigCatalog.IOSet);
-                cmds.Add(ConfigCatalog.RSBase);
+                cmds.Add(ConfigCatalog.RsBase);
                 cmds.Add(ConfigCatalog.Speed);
-                cmds.Add(ConfigCatalog.SelveroLogbuild);
+                cmds.Add(ConfigCatalog.TaiDLT);
                 cmds.Add(ConfigCatalog.Voltage);
                 cmds.Add(ConfigCatalog.MotionDetect);
                 cmds.Add(ConfigCatalog.GSensor);

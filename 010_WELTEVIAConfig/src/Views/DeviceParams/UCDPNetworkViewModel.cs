@@ -14,8 +14,7 @@ using WELTEVIA.Controls.TipBox;
 using WELTEVIA.DataCore;
 using WELTEVIA.DataCore.Services;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.Runtime;
-using WELTEVIA.Infrastructure.Ultility;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Model;
 using WELTEVIA.Model.DevParam;
 using VSBase;
@@ -64,7 +63,7 @@ namespace WELTEVIA.Config.Views.DeviceParams
         {
             // Config results published by any sender refresh the sections here, marshalled to the
             // UI thread so the bindings update safely.
-            EventAggregator.GetEvent<DeviceConfigResultEvent>().Subscribe(evtArg =>
+            Runtime.EventAggregator.GetEvent<DeviceConfigResultEvent>().Subscribe(evtArg =>
             {
                 try
                 {
@@ -182,11 +181,11 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 Task.Factory.StartNew(() =>
                 {
                     List<ConfigCatalog> reads = new List<ConfigCatalog>() {
-                        ConfigCatalog.NetServer,
+                        ConfigCatalog.Server,
                         ConfigCatalog.NetLocal,
                         ConfigCatalog.Wifi,
-                        ConfigCatalog.NetDialup,
-                        ConfigCatalog.SystemUpgrade
+                        ConfigCatalog.DialUp,
+                        ConfigCatalog.Upgrade
                     };
 
                     foreach (var item in reads)

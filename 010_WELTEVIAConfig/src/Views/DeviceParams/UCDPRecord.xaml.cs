@@ -15,7 +15,7 @@ using WELTEVIA.Controls.Base;
 using WELTEVIA.Controls.TipBox;
 using WELTEVIA.DataCore;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.Runtime;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Model;
 using WELTEVIA.Model.DevParam;
 using VSBase;
@@ -49,7 +49,7 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 // The panel comes from the ListBox ItemsPanelTemplate, so it can only be found
                 // after the template is applied, which is why this runs in Loaded and not in the
                 // constructor.
-                _pnl = listBox.GetChildObject<SmoothScrollStackPanel>("pnl");
+                _pnl = VSBase.Helper.GetChildObject<SmoothScrollStackPanel>(listBox, "pnl");
                 _eg.GetEvent<ScrollToConfigItemEvent>().Subscribe(arg =>
                 {
                     // Every instance sees every ScrollToConfigItemEvent; only events naming this
@@ -113,7 +113,7 @@ namespace WELTEVIA.Config.Views.DeviceParams
         public UCDPRecordViewModel()
         {
             //订阅配置信息更新事件
-            LocalRuntime.EventAggregator.GetEvent<DeviceConfigResultEvent>().Subscribe(e =>
+            Runtime.EventAggregator.GetEvent<DeviceConfigResultEvent>().Subscribe(e =>
             {
                 try
                 {
@@ -264,8 +264,8 @@ namespace WELTEVIA.Config.Views.DeviceParams
                     var configlist= new List<ConfigCatalog>();
                     configlist.Add(ConfigCatalog.Display);//显示配置
                     configlist.Add(ConfigCatalog.Store);//存储配置
-                    configlist.Add(ConfigCatalog.PC_OSD);//OSD配置
-                    configlist.Add(ConfigCatalog.AdvanceRecord);//录制配置
+                    configlist.Add(ConfigCatalog.OSD);//OSD配置
+                    configlist.Add(ConfigCatalog.Record);//录制配置
                    foreach (var config in configlist)
                    {
                         // Waits for the previous group's callback before asking for the next, so

@@ -5,12 +5,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using WELTEVIA.Config.Events;
-using WELTEVIA.Config.Properties;
 using WELTEVIA.Controls.Base;
 using WELTEVIA.Controls.TipBox;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.Runtime;
-using WELTEVIA.Infrastructure.Ultility;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Model.DevParam;
 using VSBase;
 using VSBase.Log;
@@ -42,7 +40,7 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 _inited = true;
                 // The items panel is found only after the first load, once the template has been
                 // applied; if it is missing, scroll requests are ignored.
-                _pnl = this.listBox.GetChildObject<SmoothScrollStackPanel>("pnl");
+                _pnl = VSBase.Helper.GetChildObject<SmoothScrollStackPanel>(this.listBox, "pnl");
                 _eg.GetEvent<ScrollToConfigItemEvent>().Subscribe(arg =>
                 {
                     // Only requests addressed to this view are handled, since every view on the

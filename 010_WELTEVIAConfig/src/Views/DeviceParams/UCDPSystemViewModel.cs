@@ -803,9 +803,9 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 Task.Factory.StartNew(() =>
                 {
                     List<ConfigCatalog> configType = new List<ConfigCatalog>();
-                    configType.Add(ConfigCatalog.norridor850);
+                    configType.Add(ConfigCatalog.NORRIDOR);
                     configType.Add(ConfigCatalog.jtStatus);
-                    configType.Add(ConfigCatalog.jtbase);
+                    configType.Add(ConfigCatalog.Base);
                     configType.Add(ConfigCatalog.jtStatusEx);
                     foreach (var ct in configType)
                     {

@@ -3,12 +3,10 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;
 using WELTEVIA.Config.Events;
-using WELTEVIA.Config.Properties;
 using WELTEVIA.Controls.Base;
 using WELTEVIA.Controls.TipBox;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.Runtime;
-using WELTEVIA.Infrastructure.Ultility;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Model.DevParam;
 using VSBase;
 

@@ -12,8 +12,7 @@ using WELTEVIA.Controls.TipBox;
 using WELTEVIA.DataCore;
 using WELTEVIA.DataCore.Services;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.Runtime;
-using WELTEVIA.Infrastructure.Ultility;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Model;
 using WELTEVIA.Model.DevParam;
 using VSBase;
@@ -41,7 +40,7 @@ namespace WELTEVIA.Config.Views.DeviceParams
         {
             // A config result from any sender refreshes the angle on the UI thread, but only when
             // that result contains an angle section.
-            EventAggregator.GetEvent<DeviceConfigResultEvent>().Subscribe(evtArg =>
+            Runtime.EventAggregator.GetEvent<DeviceConfigResultEvent>().Subscribe(evtArg =>
             {
                 try
                 {

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using WELTEVIA.Infrastructure;
+using Localization = WELTEVIA.Infrastructure.Localization;
 using WELTEVIA.Controls.TipBox;
 using WELTEVIA.DataCore;
 using System;
