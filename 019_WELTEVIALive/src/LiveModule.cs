@@ -6,7 +6,6 @@ using Prism.Mef.Modularity;
 using Prism.Modularity;
 using Prism.Regions;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.Utilities;
 using WELTEVIA.Live.Views;
 
 #endregion

@@ -109,7 +109,7 @@ namespace WELTEVIA.Live.ViewModels
                     Device = ai.Device.DeviceNo,
                     AlarmType = Localization.GetEventTypeString(ai.EventType,ai.Device),
                     Location = ai.Device.GPS?.Address,
-                    Speed = Infrastructure.Helper.ConvertSpeedToLocal(SpeedUnit.公里每小时, ai.Device.GPS.Speed, true),
+                    Speed = Infrastructure.Helper.ConvertSpeedToLocal(SpeedUnit.KM, ai.Device.GPS.Speed, true),
                     AlarmTime = ai.EventTime.ToString(),
                     Description = ai.Description,
                 };

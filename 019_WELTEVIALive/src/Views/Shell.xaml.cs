@@ -27,7 +27,6 @@ using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.Events;
 using WELTEVIA.Infrastructure.LocalParam;
 using WELTEVIA.Infrastructure.Services;
-using WELTEVIA.Infrastructure.ViewModel;
 using WELTEVIA.Live.Events;
 using WELTEVIA.Live.ViewModels;
 using WELTEVIA.Model;
@@ -78,7 +77,7 @@ namespace WELTEVIA.Live.Views
         /// <summary>
         /// 当前视图模式。
         /// </summary>
-        ViewModes _curViewMode = ViewModes.Both;
+        ViewModes _curViewMode = ViewModes.VideoMap;
 
         #endregion
 
@@ -189,12 +188,12 @@ namespace WELTEVIA.Live.Views
                     _ucMap.IsMapScence = false;
                     switch (e.ViewMode)
                     {
-                        case ViewModes.MonitorOnly:
+                        case ViewModes.Video:
                             ccMainContainer.Child = _ucVideo;
                             //地图隐藏。
                             colSub.Width = new GridLength(0, GridUnitType.Pixel);
                             break;
-                        case ViewModes.MapOnly:
+                        case ViewModes.Map:
                             // A WPF element can have only one parent. The map is taken out of the
                             // side container, and the main container is emptied, before the map is
                             // placed in the main container.
@@ -206,7 +205,7 @@ namespace WELTEVIA.Live.Views
                             colSub.Width = new GridLength(0, GridUnitType.Pixel);
                             _ucMap.IsMapScence = true;
                             break;
-                        case ViewModes.Both:
+                        case ViewModes.VideoMap:
                             if (ccMainContainer.Child != _ucVideo)
                                 ccMainContainer.Child = _ucVideo;
                             // The content is set to null before the map is assigned, so the map is
@@ -525,7 +524,7 @@ namespace WELTEVIA.Live.Views
                 }
 
                 // Brand-specific items are added without checking any permission.
-                if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.智为)
+                if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.NORRIDOR)
                 {
                     menuItem = new MenuItem()
                     {
@@ -669,7 +668,7 @@ namespace WELTEVIA.Live.Views
                     _contextMenuVehicleTreeNode.Items.Add(menuItem);
                 }
 
-                if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.智为)
+                if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.NORRIDOR)
                 {
                     menuItem = new MenuItem()
                     {
@@ -784,7 +783,7 @@ namespace WELTEVIA.Live.Views
                     menuItem.Click += menuiCHListen_Click;
                     _contextMenuChannelTreeNode.Items.Add(menuItem);
                 }
-                if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.智为)
+                if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.NORRIDOR)
                 {
                     menuItem = new MenuItem()
                     {
@@ -940,13 +939,13 @@ namespace WELTEVIA.Live.Views
         {
             try
             {
-                if (e.EventType == CellEventType.LiveIn)
+                if (e.EventType == CellEventType.PlayModeChanged)
                 {
                     if (e.Cell != null)
                     {
                         // A cell going live while the screen is map-only asks for the Both mode,
                         // so the new video can be seen.
-                        if (e.Cell.ViewModel.PlayMode != PlayMode.None && _curViewMode == ViewModes.MapOnly)
+                        if (e.Cell.ViewModel.PlayMode != PlayMode.None && _curViewMode == ViewModes.Map)
                         {
                             EnsureVideoVisible();
                         }
@@ -967,7 +966,7 @@ namespace WELTEVIA.Live.Views
                     return;
                 switch (arg2)
                 {
-                    case WELTEVIA.Controls.Maps.CmdFromVehicleInfoBoard.Live:
+                    case WELTEVIA.Controls.Maps.CmdFromVehicleInfoBoard.OpenVideo:
                         _ucDeviceTree.FocusVehicle(arg1);
                         // Map "Live" focuses the vehicle in the tree and then starts every
                         // channel, including channels flagged VideoLost.
@@ -988,7 +987,7 @@ namespace WELTEVIA.Live.Views
                         // channel.
                         foreach (var ch in arg1.Device.Channels)
                         {
-                            DataEntry.Instance.MediaService.SnapDevice(ch);
+                            DataEntry.Instance.MediaService.SnapDevice(ch, null);
                         }
                         break;
                     default:
@@ -1005,9 +1004,9 @@ namespace WELTEVIA.Live.Views
         {
             try
             {
-                switch ((MapCommands)args.Command)
+                switch ((ScriptCommands)args.Command)
                 {
-                    case MapCommands.MapDblclkIcon:
+                    case ScriptCommands.OnMarkerDblClick:
                         {
                             // Params holds, in order: id, type, longitude, latitude. Only the id
                             // and type are used here.
@@ -1033,7 +1032,7 @@ namespace WELTEVIA.Live.Views
                             }
                         }
                         break;
-                    case MapCommands.ToggleMenuMap2monitor:
+                    case ScriptCommands.OnMarkerRightClick:
                         {
                             string id = ((object[])args.Params)[0].ToString();
                             string type = ((object[])args.Params)[1].ToString();
@@ -1079,7 +1078,7 @@ namespace WELTEVIA.Live.Views
                 {
                     dev = device;
                 }
-                else if (node.ModelTypes == ModelTypes.Channel)
+                else if (node.ModelTypes == ModelTypes.Camera)
                 {
                     // ChannelIndex is used as a direct index into the device's Channels list.
                     ch = device.Channels[node.ChannelIndex];
@@ -1116,7 +1115,7 @@ namespace WELTEVIA.Live.Views
                 {
                     dev = device;
                 }
-                else if (node.ModelTypes == ModelTypes.Channel)
+                else if (node.ModelTypes == ModelTypes.Camera)
                 {
                     ch = device.Channels[node.ChannelIndex];
                 }
@@ -1190,7 +1189,7 @@ namespace WELTEVIA.Live.Views
                     _moduleMng?.NavigateToModule(ModuleTypes.Playback, new PlaybackModuleNavigateArgs()
                     {
                         Device = dev,
-                        QueryType = PlaybackQueryType.Video
+                        QueryType = PlaybackQueryType.Record
                     });
                 }
             }
@@ -1212,7 +1211,7 @@ namespace WELTEVIA.Live.Views
                 // succeeds. The header text of the clicked item goes into the prompt title.
                 if (dev != null && PasswordCheck(dev.Name + "  " + (sender as MenuItem).Header.ToString()))
                 {
-                    if (DataEntry.Instance.DataService.DeviceControl(dev, DeviceControlCommand.Restart, null))
+                    if (DataEntry.Instance.DataService.DeviceControl(dev, DeviceControlCommand.Reboot, null))
                     {
                         MessageTip.ShowTipCenter(this.GetLangText("msgOperationSuccess"));
                     }
@@ -1408,7 +1407,7 @@ namespace WELTEVIA.Live.Views
                 if (node.ModelTypes == ModelTypes.Vehicle)
                 {
                     if (PasswordCheck(dev.Name + "  " + (sender as MenuItem).Header.ToString()))
-                        if (DataEntry.Instance.DataService.DeviceControl(dev, DeviceControlCommand.PowerOff, null))
+                        if (DataEntry.Instance.DataService.DeviceControl(dev, DeviceControlCommand.ElecStop, null))
                         {
                             MessageTip.ShowTipCenter(this.GetLangText("msgOperationSuccess"));
                         }
@@ -1435,7 +1434,7 @@ namespace WELTEVIA.Live.Views
                 Device dev = (from d in DataEntry.Instance.GetAll<Device>() where d.ID == node.ID select d).FirstOrDefault();
                 if (node.ModelTypes == ModelTypes.Vehicle)
                 {
-                    if (DataEntry.Instance.DataService.DeviceControl(dev, DeviceControlCommand.GsensorAdjust, null))
+                    if (DataEntry.Instance.DataService.DeviceControl(dev, DeviceControlCommand.Gsensor, null))
                     {
                         MessageTip.ShowTipCenter(this.GetLangText("msgOperationSuccess"));
                     }
@@ -1463,7 +1462,7 @@ namespace WELTEVIA.Live.Views
                 if (node.ModelTypes == ModelTypes.Vehicle)
                 {
                     if (PasswordCheck(dev.Name + "  " + (sender as MenuItem).Header.ToString()))
-                        if (DataEntry.Instance.DataService.DeviceControl(dev, DeviceControlCommand.PowerOn, null))
+                        if (DataEntry.Instance.DataService.DeviceControl(dev, DeviceControlCommand.ElecRestore, null))
                         {
                             MessageTip.ShowTipCenter(this.GetLangText("msgOperationSuccess"));
                         }
@@ -1540,7 +1539,7 @@ namespace WELTEVIA.Live.Views
                 if (node.ModelTypes == ModelTypes.Vehicle)
                 {
                     if(PasswordCheck(dev.Name + "  " + (sender as MenuItem).Header.ToString()))
-                    if (DataEntry.Instance.DataService.DeviceControl(dev, DeviceControlCommand.OilSensorOff, null))
+                    if (DataEntry.Instance.DataService.DeviceControl(dev, DeviceControlCommand.OilStop, null))
                     {
                         MessageTip.ShowTipCenter(this.GetLangText("msgOperationSuccess"));
                     }
@@ -1568,7 +1567,7 @@ namespace WELTEVIA.Live.Views
                 if (node.ModelTypes == ModelTypes.Vehicle)
                 {
                     if (PasswordCheck(dev.Name + "  " + (sender as MenuItem).Header.ToString()))
-                        if (DataEntry.Instance.DataService.DeviceControl(dev, DeviceControlCommand.OilSensorOn, null))
+                        if (DataEntry.Instance.DataService.DeviceControl(dev, DeviceControlCommand.OilRestore, null))
                         {
                             MessageTip.ShowTipCenter(this.GetLangText("msgOperationSuccess"));
                         }
@@ -1677,7 +1676,7 @@ namespace WELTEVIA.Live.Views
                 // and reset right after it. Only this start sees recording enabled, and the global
                 // setting goes back to off for every later start.
                 LocalParamManager.Config.Video.RecordWhileBroadcasting = true;
-                if (node.ModelTypes == ModelTypes.Channel)
+                if (node.ModelTypes == ModelTypes.Camera)
                 {
                     _ucVideo.StartLiveView(dev.Channels[node.ChannelIndex]);
                 }
@@ -1696,7 +1695,7 @@ namespace WELTEVIA.Live.Views
                 if (node == null)
                     return;
                 Device dev = (from d in DataEntry.Instance.GetAll<Device>() where d.ID == node.ID select d).FirstOrDefault();
-                if (node.ModelTypes == ModelTypes.Channel)
+                if (node.ModelTypes == ModelTypes.Camera)
                 {
                     _ucVideo.StartLiveView(dev.Channels[node.ChannelIndex]);
                 }
@@ -1715,12 +1714,12 @@ namespace WELTEVIA.Live.Views
                 if (node == null)
                     return;
                 Device dev = (from d in DataEntry.Instance.GetAll<Device>() where d.ID == node.ID select d).FirstOrDefault();
-                if (node.ModelTypes == ModelTypes.Channel)
+                if (node.ModelTypes == ModelTypes.Camera)
                 {
                     _moduleMng?.NavigateToModule(ModuleTypes.Playback, new PlaybackModuleNavigateArgs()
                     {
                         Channel = dev.Channels[node.ChannelIndex],
-                        QueryType = PlaybackQueryType.Video
+                        QueryType = PlaybackQueryType.Record
                     });
                 }
             }
@@ -1741,7 +1740,7 @@ namespace WELTEVIA.Live.Views
                 if (ch != null)
                 {
                     // The channel is passed by its Number, not by its list index.
-                    if (DataEntry.Instance.DataService.DeviceControl(ch.DVR, DeviceControlCommand.SnapPhoto, new DeviceControlArgs() { Channel = ch.Number }))
+                    if (DataEntry.Instance.DataService.DeviceControl(ch.DVR, DeviceControlCommand.Snap, new DeviceControlArgs() { Channel = ch.Number }))
                     {
                         MessageTip.ShowTipCenter(this.GetLangText("msgOperationSuccess"));
                     }
@@ -1776,7 +1775,7 @@ namespace WELTEVIA.Live.Views
                 {
                     dev = device;
                 }
-                else if (node.ModelTypes == ModelTypes.Channel)
+                else if (node.ModelTypes == ModelTypes.Camera)
                 {
                     ch = device.Channels[node.ChannelIndex];
                 }
@@ -1814,7 +1813,7 @@ namespace WELTEVIA.Live.Views
                 {
                     dev = device;
                 }
-                else if (node.ModelTypes == ModelTypes.Channel)
+                else if (node.ModelTypes == ModelTypes.Camera)
                 {
                     ch = device.Channels[node.ChannelIndex];
                 }
@@ -1845,7 +1844,7 @@ namespace WELTEVIA.Live.Views
                 if (node == null)
                     return;
                 var ch = (from d in DataEntry.Instance.GetAll<Device>() where d.ID == node.ID select d).FirstOrDefault().Channels[node.ChannelIndex];
-                DataEntry.Instance.DataService.DeviceControl(ch.DVR, DeviceControlCommand.RecordBegin, new DeviceControlArgs() { Channel = ch.Number });
+                DataEntry.Instance.DataService.DeviceControl(ch.DVR, DeviceControlCommand.StartRecord, new DeviceControlArgs() { Channel = ch.Number });
             }
             catch (Exception ex)
             {
@@ -1860,7 +1859,7 @@ namespace WELTEVIA.Live.Views
                 if (node == null)
                     return;
                 var ch = (from d in DataEntry.Instance.GetAll<Device>() where d.ID == node.ID select d).FirstOrDefault().Channels[node.ChannelIndex];
-                DataEntry.Instance.DataService.DeviceControl(ch.DVR, DeviceControlCommand.RecordEnd, new DeviceControlArgs() { Channel = ch.Number });
+                DataEntry.Instance.DataService.DeviceControl(ch.DVR, DeviceControlCommand.StopRecord, new DeviceControlArgs() { Channel = ch.Number });
             }
             catch (Exception ex)
             {
@@ -2045,7 +2044,7 @@ namespace WELTEVIA.Live.Views
                     // nodes. Any existing entry with the same ID is removed before the node is
                     // added, so the list holds one entry per ID, and that entry is the latest node
                     // object.
-                    if (e.ModelTypes != ModelTypes.Channel)//只存储设备节点
+                    if (e.ModelTypes != ModelTypes.Camera)//只存储设备节点
                     {
                         if (nodeExisly != null)
                             RuntimeLive.TreeNodesChecked.Remove(nodeExisly);
@@ -2084,7 +2083,7 @@ namespace WELTEVIA.Live.Views
                             }
                         }
                         break;
-                    case ModelTypes.Channel:
+                    case ModelTypes.Camera:
                         {
                             channel = dev.Channels[e.ChannelIndex];
                         }
@@ -2132,7 +2131,7 @@ namespace WELTEVIA.Live.Views
                     {
                         _contextMenuVehicleTreeNode.Tag = node;
                     }
-                    else if (node.ModelTypes == ModelTypes.Channel)
+                    else if (node.ModelTypes == ModelTypes.Camera)
                     {
                         _contextMenuChannelTreeNode.Tag = node;
                     }
@@ -2159,7 +2158,7 @@ namespace WELTEVIA.Live.Views
                         });
                         _ucMap?.FollowVehicle(dev.Vehicle);
                     }
-                    else if (node.ModelTypes == ModelTypes.Channel)
+                    else if (node.ModelTypes == ModelTypes.Camera)
                     {
                         Infrastructure.Runtime.EventAggregator.GetEvent<DeviceNodeSelectedEvent>().Publish(new WELTEVIA.Live.Events.DeviceNodeSelectedEventArgs()
                         {
@@ -2205,14 +2204,14 @@ namespace WELTEVIA.Live.Views
                 if (e == null)
                     return;
                 // Nodes whose NetTypes is None are skipped for both channels and vehicles.
-                if (e.ModelTypes == ModelTypes.Channel && e.NetTypes == NetTypes.None)
+                if (e.ModelTypes == ModelTypes.Camera && e.NetTypes == NetTypes.Unknown)
                     return;
-                if (e.ModelTypes == ModelTypes.Vehicle && e.NetTypes == NetTypes.None)
+                if (e.ModelTypes == ModelTypes.Vehicle && e.NetTypes == NetTypes.Unknown)
                     return;
                 // Video starts only through the UCFlow dialog callback.
                 UCFlow.OpenDialog(dev, new Action(() =>
                 {
-                    if (e.ModelTypes == ModelTypes.Channel)
+                    if (e.ModelTypes == ModelTypes.Camera)
                     {
                         _ucVideo?.StartLiveView(dev.Channels[e.ChannelIndex]);
                     }
@@ -2239,10 +2238,10 @@ namespace WELTEVIA.Live.Views
         {
             // This changes nothing itself. It publishes a request, and the view-mode change
             // arrives back through ViewModeChangingEvent.
-            if (_curViewMode == ViewModes.MapOnly)
+            if (_curViewMode == ViewModes.Map)
                 Infrastructure.Runtime.EventAggregator.GetEvent<RequestChangeViewModelEvent>().Publish(new RequestChangeViewModelEventArgs()
                 {
-                    ViewMode = ViewModes.Both
+                    ViewMode = ViewModes.VideoMap
                 });
         }
         private void tabCtrlLeftBottom_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -6,7 +6,6 @@ using WELTEVIA.DataCore.Events;
 using WELTEVIA.Model;
 using GISCore;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.Models;
 using Prism.Mvvm;
 using VSBase;
 using VSBase.Log;
@@ -15,6 +14,7 @@ using VSBase.Localization;
 using WELTEVIA.Infrastructure.LocalParam;
 using System.Globalization;
 using WELTEVIA.Fenrolia;
+using Localization = WELTEVIA.Infrastructure.Localization;
 
 namespace WELTEVIA.Live.Views
 {
@@ -149,7 +149,7 @@ namespace WELTEVIA.Live.Views
                             DeviceInfo.Speed = WELTEVIA.Infrastructure.Helper.ConvertSpeedToLocal(device.GPS.SpeedUnit, device.GPS.Speed, true);
                             // Mileage is always passed in kph, and the unit text comes from the
                             // configured GIS speed unit.
-                            DeviceInfo.Mileage = WELTEVIA.Infrastructure.Helper.ConvertSpeedToLocal(WELTEVIA.Fenrolia.SpeedUnit.Kph, device.GPS.Mileage, false) + WELTEVIA.Infrastructure.Helper.GetMilageUnitText(LocalParamManager.Config.GIS.SpeedUnit);
+                            DeviceInfo.Mileage = WELTEVIA.Infrastructure.Helper.ConvertSpeedToLocal(WELTEVIA.Fenrolia.SpeedUnit.KM, device.GPS.Mileage, false) + WELTEVIA.Infrastructure.Helper.GetMilageUnitText(LocalParamManager.Config.GIS.SpeedUnit);
                             DeviceInfo.Group = vehicle.Fleet == null ? "" : vehicle.Fleet.Name;
                             DeviceInfo.SIM = this.GetLangText(VSBase.Helper.GetEnumDesc<SIMState>(device.SIMState));
                             DeviceInfo.DeviceNo = device.DeviceNo;
@@ -224,7 +224,7 @@ namespace WELTEVIA.Live.Views
             {
                 WELTEVIA.Infrastructure.Runtime.Map.ReverseGeocodingAsync(new GISCore.LatLng()
                 {
-                    CoordinateType = gps.LatLng.Coor,
+                    CoordinateType = (GISCore.CoordinateTypes)gps.LatLng.Coor,
                     Lat = gps.LatLng.Lat,
                     Lng = gps.LatLng.Lng
                 }, (result, userData) =>

@@ -105,7 +105,7 @@ namespace WELTEVIA.Live.Views
         {
             // Opens track playback with default, empty navigation arguments.
             ServiceLocator.Current.GetInstance<IModuleManager>()
-               ?.NavigateToModule(ModuleTypes.Play, new PlaybackModuleNavigateArgs());
+               ?.NavigateToModule(ModuleTypes.Playback, new PlaybackModuleNavigateArgs());
         }
     }
 }
