@@ -782,7 +782,7 @@ namespace Platform.NORRIDOR
                             var type = Funs.ParseEventType((GPS_EventType)alarmInfoNORRIDOR.Alarm.AlarmType);
 
                             //报警事件类型转换
-                            if (type == EventType.DoorOpen)
+                            if (type == EventType.DoorOpenIllegal)
                             {
                                 if (alarmInfoNORRIDOR.Alarm.AlarmInfo == 2)
                                 {
@@ -797,7 +797,7 @@ namespace Platform.NORRIDOR
                                     type = EventType.RearDoorOpen;
                                 }
                             }
-                            else if ((int)type == -(int)EventType.DoorOpen)
+                            else if ((int)type == -(int)EventType.DoorOpenIllegal)
                             {
                                 if (alarmInfoNORRIDOR.Alarm.AlarmInfo == 2)
                                 {
@@ -826,7 +826,7 @@ namespace Platform.NORRIDOR
                             }
                             // Negative cancellation values are also below MaxAlarmNum, so they are
                             // pushed to the device as well.
-                            if ((int)type < (int)EventType.MaxAlarmNum)
+                            if ((int)type < (int)EventType.Park)
                             {
                                 devAlarm.PushAlarm(type, true);
                             }
@@ -858,7 +858,7 @@ namespace Platform.NORRIDOR
                             AlarmEventArgs alarmArgs = new AlarmEventArgs { EventType = type };
                             EventInfo eventInfo = null;
                             //附件上传完成
-                            if (type == EventType.FileUpload)
+                            if (type == EventType.FileUploadStart)
                             {
                                 eventInfo = new EventInfoFileUpload
                                 {
@@ -869,7 +869,7 @@ namespace Platform.NORRIDOR
                                     CHNum = alarmInfoNORRIDOR.Alarm.Param[3]
                                 };
                             }
-                            else if (type == EventType.DisKFault)
+                            else if (type == EventType.DiskError)
                             {
                                 eventInfo = new EventInfoFileUpload
                                 {
@@ -888,12 +888,12 @@ namespace Platform.NORRIDOR
                                 };
                             }
                             //剧烈碰撞
-                            else if (type == EventType.CollisionRollover)
+                            else if (type == EventType.Collision)
                             {
                                 // A collision is reported as a GSensor alarm. AlarmInfo is read as
                                 // a bit field, one bit per flag. For example, AlarmInfo 0x48 (bits
                                 // 3 and 6) sets Collision and CollisionHead.
-                                type = EventType.GsensorAlarm;//转换成GSENSOR报警
+                                type = EventType.GSensor;//转换成GSENSOR报警
                                 uint alarmValue = (uint)alarmInfoNORRIDOR.Alarm.AlarmInfo;
                                 eventInfo = new EventInfoGSensor
                                 {
@@ -913,12 +913,12 @@ namespace Platform.NORRIDOR
                                 };
 
                             }
-                            else if ((int)type == -(int)EventType.CollisionRollover)
+                            else if ((int)type == -(int)EventType.Collision)
                             {
-                                type = (EventType)(-(int)EventType.GsensorAlarm);
+                                type = (EventType)(-(int)EventType.GSensor);
                             }
                             //驾驶员登录退出
-                            else if (type == EventType.DriverALogIn)
+                            else if (type == EventType.DriverInfo)
                             {
                                 // Split always returns at least one element, so the last element
                                 // is the whole description when it contains no ';'.
@@ -941,7 +941,7 @@ namespace Platform.NORRIDOR
                                 eventInfo = driverInfo;
                             }
                             //数据文件
-                            else if (type == EventType.DataTransmission)
+                            else if (type == EventType.TransparentTransmission)
                             {
                                 //设备数据报警事件处理
                                 int size2 = Marshal.SizeOf(typeof(Platform.NORRIDOR.SDKImport.GPSAlarmTPD_S));
@@ -997,7 +997,7 @@ namespace Platform.NORRIDOR
                             // Bit 0 of cHandleStatus is the handled flag; the other bits are
                             // ignored.
                             eventInfo.Handled = ((alarmInfoNORRIDOR.Alarm.cHandleStatus & 0x1) == 1);
-                            eventInfo.IsAlarm = (int)type < (int)EventType.MaxAlarmNum;
+                            eventInfo.IsAlarm = (int)type < (int)EventType.Park;
                             // A negative type is reported as a cancellation, and it also counts as
                             // an alarm because it is below MaxAlarmNum.
                             eventInfo.IsCancelAlarm = (int)type < 0;

@@ -169,22 +169,22 @@ namespace Platform.NORRIDOR
                 }
                 if (status.Lowspeed.HasValue && status.Lowspeed.Value)
                 {
-                    gpsloc.Statuses.Add(EventType.StopOvertime);
+                    gpsloc.Statuses.Add(EventType.ParkTooLong);
                     gpsloc.IsAlarm = true;
                 }
                 if ((status.IOAlarm & 0x1) == 1)
                 {
-                    gpsloc.Statuses.Add(EventType.DismantleOrSlide);
+                    gpsloc.Statuses.Add(EventType.BoardOpened);
                     gpsloc.IsAlarm = true;
                 }
                 if ((status.IOAlarm & 0x2) == 0x2)
                 {
-                    gpsloc.Statuses.Add(EventType.OutageAlarm);
+                    gpsloc.Statuses.Add(EventType.PowerOffExp);
                     gpsloc.IsAlarm = true;
                 }
                 if ((status.IOAlarm & 0x4) == 0x4)
                 {
-                    gpsloc.Statuses.Add(EventType.LowVoltage);
+                    gpsloc.Statuses.Add(EventType.VoltageLow);
                     gpsloc.IsAlarm = true;
                 }
                 if ((status.IOAlarm & 0x8) == 0x8)
@@ -194,22 +194,22 @@ namespace Platform.NORRIDOR
                 }
                 if ((status.IOAlarm & 0x10) == 0x10)
                 {
-                    gpsloc.Statuses.Add(EventType.EmergencyAlarm);
+                    gpsloc.Statuses.Add(EventType.EmergencyButton);
                     gpsloc.IsAlarm = true;
                 }
                 if ((status.IOAlarm & 0x20) == 0x20)
                 {
-                    gpsloc.Statuses.Add(EventType.CollisionAlarm);
+                    gpsloc.Statuses.Add(EventType.H_ALARM_EC_GSENSOR_IMPACT);
                     gpsloc.IsAlarm = true;
                 }
                 if ((status.IOAlarm & 0x40) == 0x40)
                 {
-                    gpsloc.Statuses.Add(EventType.RollOverAlarm);
+                    gpsloc.Statuses.Add(EventType.H_ALARM_EC_GSENSOR_ROLLER);
                     gpsloc.IsAlarm = true;
                 }
                 if ((status.IOAlarm & 0x80) == 0x80)
                 {
-                    gpsloc.Statuses.Add(EventType.Nolense);
+                    gpsloc.Statuses.Add(EventType.CameraError);
                     gpsloc.IsAlarm = true;
                 }
                 // Any set bit in the channel-masked video-lost value raises a single VideoLost

@@ -481,11 +481,11 @@ namespace Platform.NORRIDOR
                             dvr.State = DeviceStates.Online;
                             _eventAggregator?.GetEvent<AlarmEvent>().Publish(new AlarmEventArgs
                             {
-                                EventType = WELTEVIA.Fenrolia.EventType.OnlineNotification,
+                                EventType = WELTEVIA.Fenrolia.EventType.DeviceOnline,
                                 Info = new EventInfo
                                 {
                                     Device = dvr,
-                                    EventType = WELTEVIA.Fenrolia.EventType.OnlineNotification,
+                                    EventType = WELTEVIA.Fenrolia.EventType.DeviceOnline,
                                     GPS = dvr.GPS
                                 }
                             });
@@ -495,11 +495,11 @@ namespace Platform.NORRIDOR
                             dvr.State = DeviceStates.Offline;
                             _eventAggregator?.GetEvent<AlarmEvent>().Publish(new AlarmEventArgs
                             {
-                                EventType = WELTEVIA.Fenrolia.EventType.OfflineNotification,
+                                EventType = WELTEVIA.Fenrolia.EventType.DeviceOffline,
                                 Info = new EventInfo
                                 {
                                     Device = dvr,
-                                    EventType = WELTEVIA.Fenrolia.EventType.OfflineNotification,
+                                    EventType = WELTEVIA.Fenrolia.EventType.DeviceOffline,
                                     GPS = dvr.GPS
                                 }
                             });

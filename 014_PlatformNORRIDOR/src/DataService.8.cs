@@ -86,28 +86,28 @@ namespace Platform.NORRIDOR
                         EventType et = Funs.ParseEventType((GPS_EventType)alarmInfoNORRIDOR.Alarm.AlarmType);
                         #region 特殊报警处理
                         //疲劳驾驶取消
-                        if (et == EventType.FatigueDriving)
+                        if (et == EventType.DriveTired)
                         {
                             // For fatigue events AlarmInfo acts as a sub-type: 1 means on duty, 2
                             // means attention and 3 means a phone call. Any other value keeps the
                             // fatigue event type.
                             if (alarmInfoNORRIDOR.Alarm.AlarmInfo == 2)
-                                et = EventType.DriveAttention;
+                                et = EventType.FaceWarning;
                             else if (alarmInfoNORRIDOR.Alarm.AlarmInfo == 3)
-                                et = EventType.DriveCall;
+                                et = EventType.PhoneWarning;
                             else if (alarmInfoNORRIDOR.Alarm.AlarmInfo == 1)
-                                et = EventType.OnDuty;
+                                et = EventType.H_ALARM_EC_DMS_DRIVER_RETURN;
                         }
-                        else if (et == EventType.CancelFatigueDriving)
+                        else if (et == EventType.DriveTired_R)
                         {
                             // The cancel events use the same AlarmInfo sub-types as the fatigue
                             // events above.
                             if (alarmInfoNORRIDOR.Alarm.AlarmInfo == 2)
-                                et = EventType.CancelDriveAttention;
+                                et = EventType.FaceWarning_R;
                             else if (alarmInfoNORRIDOR.Alarm.AlarmInfo == 3)
-                                et = EventType.CancelDriveCall;
+                                et = EventType.PhoneWarning_R;
                             else if (alarmInfoNORRIDOR.Alarm.AlarmInfo == 1)
-                                et = EventType.OffDuty;
+                                et = EventType.H_ALARM_EC_DMS_NO_DRIVER;
                         }
                         #endregion
                         // An alarm type that ParseEventType maps to None is logged and dropped.
@@ -131,7 +131,7 @@ namespace Platform.NORRIDOR
                         
                         
                         //更新设备状态
-                        if (et == EventType.Connented)
+                        if (et == EventType.ClientReconnectOk)
                         {
                             // Connect and disconnect events are what change the device online
                             // state. Both state-change events are published before the alarm
@@ -140,7 +140,7 @@ namespace Platform.NORRIDOR
                             _eventAggregator.GetEvent<DevStateChangedEvent>().Publish(new DevStateChangedEventArg() { Dev = devAlarm });
                             _eventAggregator.GetEvent<DeviceStateInfoChangedEvent>().Publish(new DeviceStateInfoChangedEventArgs { Device = devAlarm });
                         }
-                        else if (et == EventType.Disconnect)
+                        else if (et == EventType.DisConnect)
                         {
                             devAlarm.State = DeviceStates.Offline;
                             _eventAggregator.GetEvent<DevStateChangedEvent>().Publish(new DevStateChangedEventArg() { Dev = devAlarm });
@@ -151,7 +151,7 @@ namespace Platform.NORRIDOR
                         AlarmEventArgs ptAlarm = new AlarmEventArgs() { EventType = et };
 
                         #region 更新特殊报警事件详细信息
-                        if (et == EventType.FilesUploadCompleted)//文件上传完成
+                        if (et == EventType.VideoFileUplaodFinished)//文件上传完成
                         {
                             ptAlarm.Info = new EventInfoFileUpload
                             {
@@ -162,7 +162,7 @@ namespace Platform.NORRIDOR
                                 CHNum = alarmInfoNORRIDOR.Alarm.Param[3]
                             };
                         }
-                        else if (et == EventType.FilesUpload)//本地启动抓拍消息
+                        else if (et == EventType.FileUploadStart)//本地启动抓拍消息
                         {
                             ptAlarm.Info = new EventInfoFileUpload
                             {
@@ -173,7 +173,7 @@ namespace Platform.NORRIDOR
                                 CHNum = alarmInfoNORRIDOR.Alarm.Param[0]
                             };
                         }
-                        else if (et == EventType.GPS_EV_GALMCAP_FINISHED)//终端启动抓拍消息
+                        else if (et == EventType.ServerSnapFinished)//终端启动抓拍消息
                         {
                             ptAlarm.Info = new EventInfoServerSnapFinished
                             {
@@ -187,7 +187,7 @@ namespace Platform.NORRIDOR
                             // the X, Y and Z axes; 3 and 6 to 9 are collision and its direction; 4
                             // and 5 are rollover; 10 to 12 are rapid acceleration, rapid
                             // deceleration and rapid turn.
-                            et = EventType.GSensor_real;//实时转换为历史
+                            et = EventType.GSensor;//实时转换为历史
                             uint bit = (uint)alarmInfoNORRIDOR.Alarm.AlarmInfo;
                             ptAlarm.Info = new EventInfoGSensor()
                             {
@@ -208,12 +208,12 @@ namespace Platform.NORRIDOR
                                 RolloverSide = Funs.GetData(bit, 4, 4) == 1
                             };
                         }
-                        else if (et == EventType.GSensor_Real_Cancel)//终端gsensor报警取消
+                        else if (et == EventType.GSensor_R)//终端gsensor报警取消
                         {
                             // A GSensor cancel is published under the GSensor_Cancel_his type.
-                            et = EventType.GSensor_Cancel_his;
+                            et = EventType.GSensor_R;
                         }
-                        else if (et == EventType.LoginLogout)//登录/注销
+                        else if (et == EventType.DriverInfo)//登录/注销
                         {
                             // The last ';'-separated field of szDesc is taken as the qualification
                             // number. Split always returns at least one element, so a szDesc with
@@ -236,7 +236,7 @@ namespace Platform.NORRIDOR
 
                             ptAlarm.Info = tModel;
                         }
-                        else if (et == EventType.Interactive_Data_Source)//终端透传数据源上传数据
+                        else if (et == EventType.TransparentTransmission)//终端透传数据源上传数据
                         {
                             // The buffer is read a second time as the larger GPSAlarmTPD_S, but
                             // only when nLength covers it. A shorter buffer leaves Info null, and
@@ -302,7 +302,7 @@ namespace Platform.NORRIDOR
                         ptAlarm.Info.TTXguid = alarmInfoNORRIDOR.Alarm.guid;
                         ptAlarm.Info.NORRIDORSrcAlarmType = alarmInfoNORRIDOR.Alarm.srcAlarmType;
 
-                        if (et == EventType.Connented)
+                        if (et == EventType.ClientReconnectOk)
                             ptAlarm.Info.Description = "";
                         else
                             ptAlarm.Info.Description = alarmInfoNORRIDOR.Alarm.szDesc;
