@@ -932,6 +932,7 @@ namespace WELTEVIA.Fenrolia
         /// 2H文件，碰撞侧翻报警恢复
         /// </summary>
         Collision_R = -516,
+        DoorOpenDriverSeat = 600, DoorOpenDeputyDriverSeat = 601, RearDoorOpen = 602, DiskFormatted = 603, AlarmRecord = 5100, SendLiveVideoStop = 5101, GPS_EV_UPDATECANAWAITING = 5102, // NORRIDOR 平台事件
         /// <summary>
 		/// 2H文件，停车
 		/// </summary>
