@@ -12,7 +12,18 @@ namespace VSBase
     {
         private static Dispatcher UIDispatcher
         {
-            get { return Application.Current?.Dispatcher; }
+            get
+            {
+                // Without WPF (the tests under Mono) there is no program either: run directly.
+                try { return ApplicationDispatcher(); }
+                catch (System.IO.FileNotFoundException) { return null; }
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static Dispatcher ApplicationDispatcher()
+        {
+            return Application.Current?.Dispatcher;
         }
 
         private static bool Direct(Dispatcher d)
@@ -27,7 +38,7 @@ namespace VSBase
         {
             var d = UIDispatcher;
             if (Direct(d)) action();
-            else d.Invoke(action);
+            else d.Invoke((Delegate)action);
         }
 
         /// <summary>
