@@ -31,5 +31,6 @@ namespace GISCore.Overlay
         public string DvrType { get; set; }
         public string DvrNo { get; set; }
         public string GPSTime { get; set; }
+        public string Icon { get; set; }
     }
 }

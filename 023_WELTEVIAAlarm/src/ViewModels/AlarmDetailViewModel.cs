@@ -1,6 +1,5 @@
 using System;
 using WELTEVIA.Model;
-using static WELTEVIA.Fenrolia.Helper;
 using static WELTEVIA.Infrastructure.Helper;
 using Prism.Mvvm;
 using Prism.Regions;
@@ -138,14 +137,14 @@ namespace WELTEVIA.Alarm.ViewModels
         public void SetAbnormal()
         {
             string alr = "";
-            if (EventInfo != null && EventInfo.EventType == EventType.IOAlarm)
+            if (EventInfo != null && EventInfo.EventType == EventType.H_IOAlarm)
             {
                 // If VoltageNum is not numeric, iAlarmNumber stays 0, so the description of enum
                 // value 0 is looked up.
                 int.TryParse(EventInfo.VoltageNum, out int iAlarmNumber);
                 alr = Localization.GetLanguageText(GetEnumDesc((H_IOAlarmNumber) iAlarmNumber));
             }
-            else if (EventInfo != null && EventInfo.EventType == EventType.StorageAlarm)
+            else if (EventInfo != null && EventInfo.EventType == EventType.H_StorageException)
             {
                 // Any StorageError other than "0", including null, is shown as HighPressure.
                 alr = EventInfo.StorageError == "0" ? Localization.GetLanguageText("LowPressure") : Localization.GetLanguageText("HighPressure");
@@ -277,7 +276,7 @@ namespace WELTEVIA.Alarm.ViewModels
                 // Events from DoorOpen through SwitchSysModeFront, plus IO alarms, are labelled by
                 // IO input. This relies on the enum order. For example, channel 3 gives "io3"
                 // instead of "ch3", and channel 0 gives an empty label.
-                if ((eventvideoInfo.EventType >= EventType.DoorOpen && eventvideoInfo.EventType <= EventType.SwitchSysModeFront) || eventvideoInfo.EventType == EventType.IOAlarm)
+                if ((eventvideoInfo.EventType >= EventType.IO1 && eventvideoInfo.EventType <= EventType.IO20) || eventvideoInfo.EventType == EventType.H_IOAlarm)
                 {
                     prefixDevRecording = "io";
                 }
@@ -294,7 +293,7 @@ namespace WELTEVIA.Alarm.ViewModels
                 {
                     // The coordinates are tagged BD_09. The callback may run off the UI thread, so
                     // Location is set through AppDispatcher.
-                    Runtime.Map.ReverseGeocodingAsync(new GISCore.LatLng { CoordinateType = GISCore.CoordinateTypes.BD_09, Lat = eventInfo.GPS.LatLng.Lat, Lng = eventInfo.GPS.LatLng.Lng },
+                    Runtime.Map.ReverseGeocodingAsync(new GISCore.LatLng { CoordinateType = GISCore.CoordinateTypes.Baidu, Lat = eventInfo.GPS.LatLng.Lat, Lng = eventInfo.GPS.LatLng.Lng },
                         (addr, u) =>
                         {
                             AppDispatcher.Invoke(() =>

@@ -25,6 +25,8 @@ using WELTEVIA.Infrastructure.Services;
 using WELTEVIA.Model;
 using VSBase;
 using VSBase.Log;
+using Localization = WELTEVIA.Infrastructure.Localization;
+using Helper = WELTEVIA.Infrastructure.Helper;
 
 namespace WELTEVIA.Alarm.ViewModels
 {
@@ -427,7 +429,7 @@ namespace WELTEVIA.Alarm.ViewModels
                 Device dev = ei.Device;
                 DateTime begin = ei.EventTime.AddSeconds(-30);
                 DateTime end = ei.EventTime.AddSeconds(30);
-                ResourceLocation rl = ResourceLocation.LocalServer | ResourceLocation.ServerStorage;
+                ResourceLocation rl = ResourceLocation.DownloadServer | ResourceLocation.VideoServer;
                 // Only channels the operator has ticked are queried; IsChecked is nullable, and
                 // null counts as not ticked.
                 var chs = ChannelsForPlay.ToList().FindAll((c) => { return c.IsChecked != null && ((bool)c.IsChecked); });
@@ -454,21 +456,21 @@ namespace WELTEVIA.Alarm.ViewModels
                 Runtime.EventAggregator.GetEvent<RecordQueryEvent>().Publish(
                     new RecordQueryEventArgs()
                     {
-                        Process = ErrorCodes.START,
+                        Process = ErrorCodes.BeforeQuerying,
                         Record = null,
-                        QueryType = PlaybackQueryType.Event,
+                        QueryType = PlaybackQueryType.Record,
                         RecordOperationType = _recordOperationType,
                         Device = dev
                     });
                 // Query window is the event time minus 30 s to plus 30 s; an event at 10:00:00
                 // searches 09:59:30 through 10:00:30. Records arrive one by one with INFO and are
                 // gathered into RecordList; SUCCESS, FAIL or NO_RECORD end the query.
-                ErrorCodes result = DataEntry.Instance.MediaService.MediaQuery(ref _queryHandle, dev, channels, begin, end, rl, RecordType.All, EventType.None, PlaybackQueryType.Event, (id, rd, qt, ec) =>
+                ErrorCodes result = DataEntry.Instance.MediaService.MediaQuery(out _queryHandle, dev, channels, begin, end, rl, RecordType.All, EventType.None, PlaybackQueryType.Record, (id, rd, qt, ec) =>
                  {
                      // On SUCCESS the working tip is closed first, and the gathered records are
                      // then either queued for download or shown on the video control, depending on
                      // the operation type chosen by the command that started the query.
-                     if (ec == ErrorCodes.SUCCESS)
+                     if (ec == ErrorCodes.Success)
                      {
                          MessageTip.CloseWorkingTip();
                          if (RecordList.Count > 0)
@@ -512,17 +514,17 @@ namespace WELTEVIA.Alarm.ViewModels
                              MessageTip.ShowTipCenter(Localization.GetLanguageText("msgNoRecord"), null);
                          }
                      }
-                     else if (ec == ErrorCodes.FAIL)
+                     else if (ec == ErrorCodes.Failed)
                      {
                          MessageTip.CloseWorkingTip();
                          MessageTip.ShowTipCenter(Localization.GetLanguageText("msgQueryFaild"), null);
                      }
-                     else if (ec == ErrorCodes.NO_RECORD)
+                     else if (ec == ErrorCodes.NoRecord)
                      {
                          MessageTip.CloseWorkingTip();
                          MessageTip.ShowTipCenter(Localization.GetLanguageText("msgNoRecord"), null);
                      }
-                     else if (ec == ErrorCodes.INFO)
+                     else if (ec == ErrorCodes.Transferring)
                      {
                          if (rd != null)
                          {
@@ -544,12 +546,12 @@ namespace WELTEVIA.Alarm.ViewModels
                  });
                 // The return value covers failures reported before any callback runs; the working
                 // tip must also be closed here, or it would stay open.
-                if (result == ErrorCodes.NO_RECORD)
+                if (result == ErrorCodes.NoRecord)
                 {
                     MessageTip.CloseWorkingTip();
                     MessageTip.ShowTipCenter(Localization.GetLanguageText("msgNoRecord"), null);
                 }
-                else if (result != ErrorCodes.SUCCESS)
+                else if (result != ErrorCodes.Success)
                 {
                     MessageTip.CloseWorkingTip();
                     MessageTip.ShowTipCenter(Localization.GetLanguageText("msgQueryFaild"), null);
@@ -651,16 +653,16 @@ namespace WELTEVIA.Alarm.ViewModels
                         }
                         // These types carry a channel, shown as [CHn] using obj.Channel as stored,
                         // with no plus one here.
-                        if (obj.EventType == EventType.SOS || obj.EventType == EventType.SpeedOut ||
-                            obj.EventType == EventType.Offline || 
-                            obj.EventType == EventType.VideoLossAlarm ||
-                            obj.EventType == EventType.DiskLossAlarm||
-                             obj.EventType == EventType.VideoMD||
-                            obj.EventType == EventType.ShelterAlarm )
+                        if (obj.EventType == EventType.EmergencyButton || obj.EventType == EventType.OverSpeed ||
+                            obj.EventType == EventType.DeviceOffline || 
+                            obj.EventType == EventType.VideoLost ||
+                            obj.EventType == EventType.Disk1NotExist||
+                             obj.EventType == EventType.VideoMotion||
+                            obj.EventType == EventType.VideoMask )
                         {
                             mn.Text = $"{Localization.GetEventTypeString(obj.EventType, obj.Device)}[CH{obj.Channel}]";
                         }
-                        else if (obj.EventType == EventType.VehicleCrash)
+                        else if (obj.EventType == EventType.GSensor)
                         {
                             // A VehicleCrash event is expected to be an EventInfoGSensor. The
                             // triggered axes and flags are joined with commas and the trailing

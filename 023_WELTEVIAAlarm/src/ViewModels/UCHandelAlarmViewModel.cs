@@ -14,5 +14,6 @@ namespace WELTEVIA.Alarm.ViewModels
         Query,
         QueryAndPlay,
         QueryAndDownload,
+        None,
     }
 }

@@ -128,7 +128,7 @@ namespace WELTEVIA.Alarm.Views
             // adding a vehicle needs the map ready.
             AppDispatcher.BeginInvoke(() =>
             {
-                _ucMap.Map.MapPanTo(new GISCore.LatLng { CoordinateType = GISCore.CoordinateTypes.BD_09, Lat = ViewModel.Lat, Lng = ViewModel.Lng }, 70);
+                _ucMap.Map.MapPanTo(new GISCore.LatLng { CoordinateType = GISCore.CoordinateTypes.Baidu, Lat = ViewModel.Lat, Lng = ViewModel.Lng }, 70);
 
 
                 // Any icon code other than these two keeps the default VehicleType.
@@ -143,8 +143,8 @@ namespace WELTEVIA.Alarm.Views
                 _ucMap.Map.VehicleAdd(new GISCore.Overlay.Vehicle
                 {
                     GUID = Guid.NewGuid().ToString(),
-                    Location = new GISCore.LatLng { CoordinateType = GISCore.CoordinateTypes.BD_09, Lat = ViewModel.Lat, Lng = ViewModel.Lng },
-                    State = VehicleState.OffLine,
+                    Location = new GISCore.LatLng { CoordinateType = GISCore.CoordinateTypes.Baidu, Lat = ViewModel.Lat, Lng = ViewModel.Lng },
+                    State = VehicleState.Offline,
                     VehicleType = vehicleType,
                     Name = ViewModel.DriverName,
                     Icon = ViewModel.DVR.Icon,

@@ -15,8 +15,8 @@ using WELTEVIA.Fenrolia;
 using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Model;
-using WELTEVIA.Model.Database;
-using WELTEVIA.Model.Database.Tables;
+using LatLng = GISCore.LatLng;
+using CoordinateTypes = GISCore.CoordinateTypes;
 
 namespace WELTEVIA.Alarm.Views
 {
@@ -63,18 +63,18 @@ namespace WELTEVIA.Alarm.Views
             {
                 try
                 {
-                    if (e.Process == ErrorCodes.DevQueryFinish)
+                    if (e.Process == ErrorCodes.Transferring)
                     {
                         _recordInfosQuery.Add(e.Record);
                     }
-                    else if (e.Process == ErrorCodes.PreJudgingResults)
+                    else if (e.Process == ErrorCodes.BeforeQuerying)
                     {
                         // The list is shared across steps, so it must be emptied here, or records
                         // from the previous query would be shown with the new ones.
                         _recordInfosQuery.Clear();
                         _ucVideo.ClearRecordInfo();
                     }
-                    else if (e.Process == ErrorCodes.GB_OK)
+                    else if (e.Process == ErrorCodes.Success)
                     {
                         if (e.Device != null)
                         {
@@ -269,16 +269,16 @@ namespace WELTEVIA.Alarm.Views
                             Lng = messageNode.EventInfo.GPS.LatLng.Lng,
                         }, 70);
                         // RV is used for any icon code other than the two matched below.
-                        GISCore.Overlay.VehicleType vehicleType = GISCore.Overlay.VehicleType.RV;
+                        GISCore.Overlay.VehicleType vehicleType = GISCore.Overlay.VehicleType.Car;
                         if (messageNode.EventInfo.Device.Icon == "xe6a0")
                         {
                             //轿车 
-                            vehicleType = GISCore.Overlay.VehicleType.SaloonCar;
+                            vehicleType = GISCore.Overlay.VehicleType.Car;
                         }
                         else if (messageNode.EventInfo.Device.Icon == "xe688")
                         {
                             //SUV
-                            vehicleType = GISCore.Overlay.VehicleType.SUVCAR;
+                            vehicleType = GISCore.Overlay.VehicleType.Truck;
                         }
                         _ucMap.Map.VehicleAdd(new GISCore.Overlay.Vehicle
                         {
