@@ -83,6 +83,7 @@ namespace WELTEVIA.Fenrolia
 		///  四格信号
 		/// </summary>
         SignalGreat = 5,
+        Undefined = 6, SIMNotInstall = 7, SIMError = 8, G3ModuleError = 9, // NORRIDOR 3G模块状态
     }
 
     /// <summary>
@@ -1795,7 +1796,8 @@ namespace WELTEVIA.Fenrolia
         StopVideo,
         ChangeChannel,
         AudioMonitor,
-        TrackingLocation
+        TrackingLocation,
+        InfoDemand, // NORRIDOR 信息点播
     }
 
     /// <summary>
@@ -1869,6 +1871,7 @@ namespace WELTEVIA.Fenrolia
         /// </summary>
         [Description("strKNOT")]
         KNOT,
+        MetersPerSecond, // 米/秒 (NORRIDOR)
     }
 
     /// <summary>
@@ -2001,6 +2004,7 @@ namespace WELTEVIA.Fenrolia
         /// 下载
         /// </summary>
         Download,
+        Custom, RecordAlarm, // Playback: 轨迹+录像自定义查询, 报警录像查询
     }
 
     /// <summary>

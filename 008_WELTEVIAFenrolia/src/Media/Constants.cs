@@ -79,6 +79,7 @@ namespace WELTEVIA.Fenrolia.Media
         /// 其他域录像
         /// </summary>
         OtherDomainRecord = 9,
+        All = 10, // Playback: 全部位置
     }
     /// <summary>
     /// None is 0, so an unset or default field reads as no mode chosen rather than one of the three
@@ -254,6 +255,7 @@ namespace WELTEVIA.Fenrolia.Media
         Seek,
         Refresh, // 刷新
         SetWindowCount, // 设置窗口数
+        GetDownloadSize, // 下载大小
     }
     /// <summary>
     /// None is 0, so a default field means nothing is playing. The other modes are numbered
