@@ -203,7 +203,7 @@ namespace Platform.NORRIDOR
                             switch (item.nDevType)
                             {
                                 case Platform.NORRIDOR.SDKImport.GPS_DEV_TYPE.GPS_DEV_TYPE_MDVR:
-                                    dvr.DeviceType = DeviceTypes.VehicleDVR;
+                                    dvr.DeviceType = DeviceTypes.MDVR;
                                     break;
                                 case Platform.NORRIDOR.SDKImport.GPS_DEV_TYPE.GPS_DEV_TYPE_DVR:
                                     dvr.DeviceType = DeviceTypes.DVR;
@@ -418,7 +418,7 @@ namespace Platform.NORRIDOR
                                                 _eventAggregator.GetEvent<DeviceUpdateProgressEvent>().Publish(new DeviceUpdateProgressEventArgs()
                                                 {
                                                     Device = curTask.Device,
-                                                    UpdateState = DeviceUpgradeProcess.Error,
+                                                    UpdateState = DeviceUpgradeProcess.UpgradeFailed,
                                                     ErrorInfo = ((ErrorCodeNORRIDOR)ret).ToString(),
                                                     Handle = curTask.UploadFileHandle
                                                 });
@@ -435,7 +435,7 @@ namespace Platform.NORRIDOR
                                         {
                                             Handle = 0,
                                             Device = uploadTask.Device,
-                                            UpdateState = DeviceUpgradeProcess.Error,
+                                            UpdateState = DeviceUpgradeProcess.UpgradeFailed,
                                             ErrorInfo = "File name from server is empty."
                                         });
                                     }
@@ -496,7 +496,7 @@ namespace Platform.NORRIDOR
                             {
                                 Handle = hdValue,
                                 Device = task.Device,
-                                UpdateState = DeviceUpgradeProcess.Error,
+                                UpdateState = DeviceUpgradeProcess.UpgradeFailed,
                                 ErrorInfo = errCode.ToString()
                             });
                         }
@@ -517,7 +517,7 @@ namespace Platform.NORRIDOR
                             {
                                 Handle = hdValue,
                                 Device = task.Device,
-                                UpdateState = DeviceUpgradeProcess.Idle,
+                                UpdateState = DeviceUpgradeProcess.UpgradeSuccess,
                                 Progress = 100
                             });
                         }
@@ -969,11 +969,11 @@ namespace Platform.NORRIDOR
                                     // default DataType.
                                     if (dataType == 146)
                                     {
-                                        dataInfo.DataType = DeviceDataTransmissionType.Type146;
+                                        dataInfo.DataType = DeviceDataTransmissionType.DriverSwapeCard;
                                     }
                                     else if (dataType == 2)
                                     {
-                                        dataInfo.DataType = DeviceDataTransmissionType.Type2;
+                                        dataInfo.DataType = DeviceDataTransmissionType.PeopleCounting;
                                     }
                                     eventInfo = dataInfo;
                                 }
@@ -1074,7 +1074,7 @@ namespace Platform.NORRIDOR
                         }, task);
                         //调用回调函数
                         if (task.Callback != null)
-                            task.Callback(task.Dev, null, TrackQueryCallbackEventType.QueryFinished);
+                            task.Callback(task.Dev, null, TrackQueryCallbackEventType.Finished);
                     }
                     else if (msgtype == Platform.NORRIDOR.SDKImport.GPS_Download_MSG.GPS_DOWNLOAD_MSG_FAILED)
                     {
@@ -1087,7 +1087,7 @@ namespace Platform.NORRIDOR
                         }, task);
                         //调用回调函数
                         if (task.Callback != null)
-                            task.Callback(task.Dev, null, TrackQueryCallbackEventType.QueryFailed);
+                            task.Callback(task.Dev, null, TrackQueryCallbackEventType.Failed);
                     }
                 }
                 catch (Exception ex)

@@ -34,7 +34,7 @@ namespace Platform.NORRIDOR
 
         public DeviceBrands PluginBrand => DeviceBrands.NORRIDOR;
 
-        public DeviceVersions PluginVersion => DeviceVersions.T3;
+        public DeviceVersions PluginVersion => DeviceVersions.NORRIDOR;
 
         internal static int HandleGlobal
         {
@@ -395,7 +395,7 @@ namespace Platform.NORRIDOR
             if (g3 == 0)
                 info.G3ModuleStatus = G3ModuleState.Undefined;
             else if (g3 == 1)
-                info.G3ModuleStatus = G3ModuleState.ModuleNotInstall;
+                info.G3ModuleStatus = G3ModuleState.NotExists;
             else if (g3 == 2)
                 info.G3ModuleStatus = G3ModuleState.SIMNotInstall;
             else if (g3 == 3)
@@ -403,7 +403,7 @@ namespace Platform.NORRIDOR
             else if (g3 == 4)
                 info.G3ModuleStatus = G3ModuleState.G3ModuleError;
             else if (g3 == 5)
-                info.G3ModuleStatus = G3ModuleState.Normal;
+                info.G3ModuleStatus = G3ModuleState.SignalNormal;
 
             info.Static = Funs.GetData(st, 13, 13) == 1;
             info.Overspeed = Funs.GetData(st, 14, 14) == 1;
@@ -485,15 +485,15 @@ namespace Platform.NORRIDOR
             // beats Error, and Error beats Undefined.
             if (Funs.GetData(uiStatus[3], 7, 7) == 1)
             {
-                info.GNSS = GNSSStatus.Undefined;
+                info.GNSS = GNSSStatus.ModuleBroken;
             }
             if (Funs.GetData(uiStatus[3], 8, 8) == 1)
             {
-                info.GNSS = GNSSStatus.Error;
+                info.GNSS = GNSSStatus.NoSignalLine;
             }
             if (Funs.GetData(uiStatus[3], 9, 9) == 1)
             {
-                info.GNSS = GNSSStatus.Open;
+                info.GNSS = GNSSStatus.SignalLineShortcut;
             }
             return info;
         }

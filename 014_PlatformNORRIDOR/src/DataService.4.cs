@@ -232,13 +232,13 @@ namespace Platform.NORRIDOR
                 var sdkRs = (GPS_SVR_VERSION)NetClientAPI.NETCLIENT_GetSvrVersion();
                 // Only a JT808 server maps to Ver2013. Every other SDK value is treated as
                 // Ver2011.
-                if (sdkRs == GPS_SVR_VERSION.GPS_SVR_VERSION_JT808) return ServerVersions.Ver2013;
-                return ServerVersions.Ver2011;
+                if (sdkRs == GPS_SVR_VERSION.GPS_SVR_VERSION_JT808) return ServerVersions.NORRIDOR_V7;
+                return ServerVersions.NORRIDOR_V6;
             }
             catch (Exception ex)
             {
                 Logger.Exp(ex);
-                return ServerVersions.None;
+                return ServerVersions.Unknown;
             }
         }
 
@@ -252,13 +252,13 @@ namespace Platform.NORRIDOR
                 // The page path depends on the server version. The lang value is "zh" when the
                 // culture name contains "zh", otherwise "en". A version that is neither gives
                 // null, while an exception gives an empty string.
-                if (serverVersion == ServerVersions.Ver2011)
+                if (serverVersion == ServerVersions.NORRIDOR_V6)
                 {
                     var url = string.Format("http://{0}:{1}/login.html?userSession={2}&ctype=1&lang={3}",
                         appInfo.szWebApp, appInfo.nWebPort, session, culture.ToString().ToLower().Contains("zh") ? "zh" : "en");
                     return url;
                 }
-                else if (serverVersion == ServerVersions.Ver2013)
+                else if (serverVersion == ServerVersions.NORRIDOR_V7)
                 {
                     var url = string.Format("http://{0}:{1}/808gps/index.html?userSession={2}&ctype=1&lang={3}",
                         appInfo.szWebApp, appInfo.nWebPort, session, culture.ToString().ToLower().Contains("zh") ? "zh" : "en");
@@ -620,9 +620,9 @@ namespace Platform.NORRIDOR
                 }
 
                 var controlType = (int)dcType;
-                if (cmd == DeviceControlCommand.CutOffElectric ||
-                    cmd == DeviceControlCommand.ConnectElectric ||
-                    cmd == DeviceControlCommand.TakePicture ||
+                if (cmd == DeviceControlCommand.ElecStop ||
+                    cmd == DeviceControlCommand.ElecRestore ||
+                    cmd == DeviceControlCommand.Snap ||
                     cmd == DeviceControlCommand.InfoDemand)
                 {
                     if (args == null)
@@ -642,7 +642,7 @@ namespace Platform.NORRIDOR
                         controlType = controlType + (args.Channel << 16);
                     }
                 }
-                else if (cmd == DeviceControlCommand.Call)
+                else if (cmd == DeviceControlCommand.FormatDisk)
                 {
                     // Call puts the disk number into bits 16 and up in the same way, so args must
                     // be supplied for this command too.

@@ -143,7 +143,7 @@ namespace Platform.NORRIDOR
                                 case SDKImport.GPS_DEV_TYPE.GPS_DEV_TYPE_MDVR: dvr.DeviceType = DeviceTypes.MDVR; break;
                                 case SDKImport.GPS_DEV_TYPE.GPS_DEV_TYPE_DVR: dvr.DeviceType = DeviceTypes.DVR; break;
                                 case SDKImport.GPS_DEV_TYPE.GPS_DEV_TYPE_MOBILE: dvr.DeviceType = DeviceTypes.DVR; break;
-                                case SDKImport.GPS_DEV_TYPE.GPS_DEV_TYPE_PAD: dvr.DeviceType = DeviceTypes.Pad; break;
+                                case SDKImport.GPS_DEV_TYPE.GPS_DEV_TYPE_PAD: dvr.DeviceType = DeviceTypes.PAD; break;
                                 default:
                                     break;
                             }
@@ -334,7 +334,7 @@ namespace Platform.NORRIDOR
                                         _eventAggregator?.GetEvent<DeviceUpdateProgressEvent>().Publish(new DeviceUpdateProgressEventArgs
                                         {
                                             Device = task.Device,
-                                            UpdateState = DeviceUpgradeProcess.OTApkUpgradeRunning,
+                                            UpdateState = DeviceUpgradeProcess.Upgrading,
                                             ErrorInfo = "",
                                             Handle = task.UploadFileHandle
                                         });
@@ -344,7 +344,7 @@ namespace Platform.NORRIDOR
                                         _eventAggregator?.GetEvent<DeviceUpdateProgressEvent>().Publish(new DeviceUpdateProgressEventArgs
                                         {
                                             Device = task.Device,
-                                            UpdateState = DeviceUpgradeProcess.OTApkUpgradeFailed,
+                                            UpdateState = DeviceUpgradeProcess.UpgradeFailed,
                                             ErrorInfo = ((SDKImport.ErrorCodeNORRIDOR)rsNetClient).ToString(),
                                             Handle = task.UploadFileHandle
                                         });
@@ -357,7 +357,7 @@ namespace Platform.NORRIDOR
                                 {
                                     Handle = 0,
                                     Device = uploadTask.Device,
-                                    UpdateState = DeviceUpgradeProcess.OTApkUpgradeFailed,
+                                    UpdateState = DeviceUpgradeProcess.UpgradeFailed,
                                     ErrorInfo = "File name from server is empty."
                                 });
                             }
@@ -416,7 +416,7 @@ namespace Platform.NORRIDOR
                     {
                         Handle = uploadHandle,
                         Device = task.Device,
-                        UpdateState = DeviceUpgradeProcess.OTApkUpgradeFailed,
+                        UpdateState = DeviceUpgradeProcess.UpgradeFailed,
                         ErrorInfo = error.ToString()
                     });
                 }
@@ -435,7 +435,7 @@ namespace Platform.NORRIDOR
                     {
                         Handle = uploadHandle,
                         Device = task.Device,
-                        UpdateState = DeviceUpgradeProcess.OTApkUpgradeSuccess,
+                        UpdateState = DeviceUpgradeProcess.UpgradeSuccess,
                         Progress = 100
                     });
                 }
@@ -444,7 +444,7 @@ namespace Platform.NORRIDOR
                     _eventAggregator?.GetEvent<DeviceUpdateProgressEvent>().Publish(new DeviceUpdateProgressEventArgs
                     {
                         Device = task.Device,
-                        UpdateState = DeviceUpgradeProcess.OTApkUpgradeRunning,
+                        UpdateState = DeviceUpgradeProcess.Upgrading,
                         Progress = nParam,
                         Handle = uploadHandle
                     });

@@ -71,7 +71,7 @@ namespace Platform.NORRIDOR
                 //有ES34报警推送没有设备，不处理
                 //GPS_DEVINFO_CHANGED
                 //ES34心跳消息处理
-                if (alarmInfoNORRIDOR.Alarm.AlarmType == (int)GPS_EventType.GPS_DEVINFO_CHANGED)
+                if (alarmInfoNORRIDOR.Alarm.AlarmType == (int)GPS_EventType.GPS_ALARM_TYPE_DEVICE_INFO_CHANGE)
                 {
                     //最新状态报警
                     GPSDEVDevInfo_S devChanged = Funs.PtrToStruct<GPSDEVDevInfo_S>((IntPtr)((int)pAlarm + structSize));
@@ -260,13 +260,13 @@ namespace Platform.NORRIDOR
                                 model.Data = data;
                                 // The data type is set only for WG and Infrared. Any other nType
                                 // keeps the default DataType of the model.
-                                if (dataType == (int)DeviceDataTransmissionType.WG)
+                                if (dataType == (int)DeviceDataTransmissionType.DriverSwapeCard)
                                 {
-                                    model.DataType = DeviceDataTransmissionType.WG;
+                                    model.DataType = DeviceDataTransmissionType.DriverSwapeCard;
                                 }
-                                else if (dataType == (int)DeviceDataTransmissionType.Infrared)
+                                else if (dataType == (int)DeviceDataTransmissionType.PeopleCounting)
                                 {
-                                    model.DataType = DeviceDataTransmissionType.Infrared;
+                                    model.DataType = DeviceDataTransmissionType.PeopleCounting;
                                 }
 
                                 ptAlarm.Info = model;
@@ -404,7 +404,7 @@ namespace Platform.NORRIDOR
                         NetClientAPI.NETCLIENT_VTCloseVehiTrack(((GPSTrackQueryTask)obj).SDKHandle);
                     }, task);
 
-                    task.Callback?.Invoke(task.Dev, null, TrackQueryCallbackEventType.Error);
+                    task.Callback?.Invoke(task.Dev, null, TrackQueryCallbackEventType.Failed);
                 }
             }
             catch (Exception ex)
@@ -438,7 +438,7 @@ namespace Platform.NORRIDOR
                 // is tied to that device.
                 gpsData.DeviceID = task.Dev.ID;
 
-                task.Callback?.Invoke(task.Dev, gpsData, TrackQueryCallbackEventType.Datas);
+                task.Callback?.Invoke(task.Dev, gpsData, TrackQueryCallbackEventType.Transfering);
             }
             catch (Exception ex)
             {

@@ -151,7 +151,7 @@ namespace Platform.NORRIDOR
         /// </summary>
         public bool ServerVersionCheck()
         {
-            return GetServerVersion() != ServerVersions.None;
+            return GetServerVersion() != ServerVersions.Unknown;
         }
 
         public List<WELTEVIA.Model.Dto.DefaultMapDto.ListItem> getSeletctMapKey()

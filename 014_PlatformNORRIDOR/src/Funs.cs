@@ -894,6 +894,32 @@ namespace Platform.NORRIDOR
         }
 
         /// <summary>
+        /// 从配置文件反序列化对象：版本信息和IO设置先去掉会打断反序列化的行(见LoadVersionInfo、LoadIOSet)，
+        /// 其余按类型自己的XmlRoot读取。文件缺失或内容无效时返回null。
+        /// </summary>
+        /// <typeparam name="T">配置对象类型</typeparam>
+        /// <param name="fileFullName">文件系统路径</param>
+        public static T LoadFromXml<T>(string fileFullName) where T : ConfigItem
+        {
+            if (typeof(T) == typeof(DPItemVersionInfo))
+                return LoadVersionInfo(fileFullName) as T;
+            if (typeof(T) == typeof(DPItemIOSet))
+                return LoadIOSet(fileFullName) as T;
+            try
+            {
+                using (FileStream fs = new FileStream(fileFullName, FileMode.Open, FileAccess.Read))
+                {
+                    XmlSerializer serializer = new XmlSerializer(typeof(T));
+                    return serializer.Deserialize(fs) as T;
+                }
+            }
+            catch (Exception ex)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
         /// 加载设备版本信息
         /// </summary>
         private static DPItemVersionInfo LoadVersionInfo(string file)

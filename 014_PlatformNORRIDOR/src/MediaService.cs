@@ -123,7 +123,7 @@ namespace Platform.NORRIDOR
       {
         if (RecordFilePlayer == null)
         {
-          RecordFilePlayer = Factory.GetPlayer(WELTEVIA.FilePlayer.Provider.ManagerVideoPlayer);
+          RecordFilePlayer = Factory.GetPlayer(WELTEVIA.FilePlayer.Provider.NORRIDOR);
         }
 
         return RecordFilePlayer;
@@ -150,9 +150,9 @@ namespace Platform.NORRIDOR
         {
           case PlayMode.Live:
             return StopLiveVideo(playHandle);
-          case PlayMode.Playback:
+          case PlayMode.PlaybackRemote:
             return StopPlayback(playHandle);
-          case PlayMode.Local:
+          case PlayMode.PlayLocalFile:
             if (FilePlayer != null) FilePlayer.Stop(playHandle);
             return ErrorCodes.Success;
         }
@@ -167,7 +167,7 @@ namespace Platform.NORRIDOR
 
     public ErrorCodes StartLiveVideo(out int playHandle, VideoChannel cam, IntPtr ctrlHandle, BitStreamTypes streamType = BitStreamTypes.Sub)
     {
-      return StartLiveVideo(out playHandle, cam, ctrlHandle, VideoStreamMode.Smoothy, streamType);
+      return StartLiveVideo(out playHandle, cam, ctrlHandle, VideoStreamMode.Smooth, streamType);
     }
 
     public ErrorCodes StartLiveVideo(out int playHandle, VideoChannel cam, IntPtr ctrlHandle, VideoStreamMode streamMode, BitStreamTypes streamType = BitStreamTypes.Sub)
@@ -208,13 +208,13 @@ namespace Platform.NORRIDOR
         SDKImport.StreamMode mode = SDKImport.StreamMode.AVDEC_STREAM_MODE_SMOOTH;
         switch (streamMode)
         {
-          case VideoStreamMode.Definition:
+          case VideoStreamMode.Quality:
             mode = SDKImport.StreamMode.AVDEC_STREAM_MODE_FILE;
             break;
-          case VideoStreamMode.Realtime:
+          case VideoStreamMode.Real:
             mode = SDKImport.StreamMode.AVDEC_STREAM_MODE_REAL;
             break;
-          case VideoStreamMode.Smoothy:
+          case VideoStreamMode.Smooth:
           default:
             mode = SDKImport.StreamMode.AVDEC_STREAM_MODE_SMOOTH;
             break;
@@ -303,13 +303,13 @@ namespace Platform.NORRIDOR
 
         switch (mode)
         {
-          case VideoStreamMode.Definition:
+          case VideoStreamMode.Quality:
             smode = SDKImport.StreamMode.AVDEC_STREAM_MODE_FILE;
             break;
-          case VideoStreamMode.Realtime:
+          case VideoStreamMode.Real:
             smode = SDKImport.StreamMode.AVDEC_STREAM_MODE_REAL;
             break;
-          case VideoStreamMode.Smoothy:
+          case VideoStreamMode.Smooth:
             smode = SDKImport.StreamMode.AVDEC_STREAM_MODE_SMOOTH;
             break;
         }
@@ -576,13 +576,13 @@ namespace Platform.NORRIDOR
         SDKImport.GPS_FILE_LOCATION location2 = SDKImport.GPS_FILE_LOCATION.GPS_FILE_LOCATION_STOSVR;
         switch (location)
         {
-          case ResourceLocation.CenterStorage:
+          case ResourceLocation.StoreServer:
             location2 = SDKImport.GPS_FILE_LOCATION.GPS_FILE_LOCATION_STOSVR;
             break;
-          case ResourceLocation.CenterDownload:
+          case ResourceLocation.DownloadServer:
             location2 = SDKImport.GPS_FILE_LOCATION.GPS_FILE_LOCATION_DOWNSVR;
             break;
-          case ResourceLocation.Device:
+          case ResourceLocation.Terminal:
             location2 = SDKImport.GPS_FILE_LOCATION.GPS_FILE_LOCATION_DEVICE;
             break;
           case ResourceLocation.Local:
@@ -612,7 +612,7 @@ namespace Platform.NORRIDOR
           case PlaybackQueryType.Image:
             ftype = SDKImport.GPS_FILE_ATTRIBUTE.GPS_FILE_ATTRIBUTE_JPEG;
             break;
-          case PlaybackQueryType.Log:
+          case PlaybackQueryType.DeviceLog:
             ftype = SDKImport.GPS_FILE_ATTRIBUTE.GPS_FILE_ATTRIBUTE_LOG;
             break;
         }
@@ -621,7 +621,7 @@ namespace Platform.NORRIDOR
         // Centre-side recordings are indexed by plate number rather than device number, so the
         // search key changes with location only for record queries. Dev.Vehicle must then be
         // non-null.
-        if (ftype == SDKImport.GPS_FILE_ATTRIBUTE.GPS_FILE_ATTRIBUTE_RECORD && (location == ResourceLocation.CenterStorage || location == ResourceLocation.CenterDownload))
+        if (ftype == SDKImport.GPS_FILE_ATTRIBUTE.GPS_FILE_ATTRIBUTE_RECORD && (location == ResourceLocation.StoreServer || location == ResourceLocation.DownloadServer))
         {
           deviceNo = dev.Vehicle.PlateNum;
         }
@@ -680,13 +680,13 @@ namespace Platform.NORRIDOR
         }
         else if (qt == PlaybackQueryType.Record)
         {
-          if (location == ResourceLocation.Device)
+          if (location == ResourceLocation.Terminal)
           {
             // For device-side record searches the SDK signals success with 1 rather than 0; the
             // other locations use 0.
             rvalue = ret == 1 ? ErrorCodes.Success : ErrorCodes.Failed;
           }
-          else if (location == ResourceLocation.CenterStorage)
+          else if (location == ResourceLocation.StoreServer)
           {
             rvalue = ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
           }
@@ -980,17 +980,17 @@ namespace Platform.NORRIDOR
       {
         switch (cmd)
         {
-          case PlayControlCmd.PlaySound:
+          case PlayControlCmd.OpenSound:
             {
               if (playMode == PlayMode.Live)
               {
                 ret = SDKImport.NetMediaAPI.NETMEDIA_PlaySound(playHandle, 1);
               }
-              else if (playMode == PlayMode.Playback)
+              else if (playMode == PlayMode.PlaybackRemote)
               {
                 ret = SDKImport.NetMediaAPI.NETMEDIA_PBPlaySound(playHandle, 1);
               }
-              else if (playMode == PlayMode.Local)
+              else if (playMode == PlayMode.PlayLocalFile)
               {
                 this.FilePlayer.SoundControl(playHandle, true);
 
@@ -1000,17 +1000,17 @@ namespace Platform.NORRIDOR
               return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
             }
 
-          case PlayControlCmd.UnPlaySound:
+          case PlayControlCmd.CloseSound:
             {
               if (playMode == PlayMode.Live)
               {
                 ret = SDKImport.NetMediaAPI.NETMEDIA_PlaySound(playHandle, 0);
               }
-              else if (playMode == PlayMode.Playback)
+              else if (playMode == PlayMode.PlaybackRemote)
               {
                 ret = SDKImport.NetMediaAPI.NETMEDIA_PBPlaySound(playHandle, 0);
               }
-              else if (playMode == PlayMode.Local)
+              else if (playMode == PlayMode.PlayLocalFile)
               {
                 this.FilePlayer.SoundControl(playHandle, false);
 
@@ -1020,7 +1020,7 @@ namespace Platform.NORRIDOR
               return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
             }
 
-          case PlayControlCmd.Volume:
+          case PlayControlCmd.SetVolume:
             {
               // Volume is rescaled from percent to 0..255, e.g. 50 becomes 127; the local player
               // gets the raw percent instead.
@@ -1030,11 +1030,11 @@ namespace Platform.NORRIDOR
               {
                 ret = SDKImport.NetMediaAPI.NETMEDIA_SetVolume(playHandle, val);
               }
-              else if (playMode == PlayMode.Playback)
+              else if (playMode == PlayMode.PlaybackRemote)
               {
                 ret = SDKImport.NetMediaAPI.NETMEDIA_PBSetVolume(playHandle, val);
               }
-              else if (playMode == PlayMode.Local)
+              else if (playMode == PlayMode.PlayLocalFile)
               {
                 // For local mode ret stays -1, so FAILURED is returned even when the volume was
                 // set.
@@ -1046,16 +1046,16 @@ namespace Platform.NORRIDOR
 
           // UnMute pauses playback and UnStop resumes it; these command names act as pause and
           // resume in this plugin.
-          case PlayControlCmd.UnMute:
+          case PlayControlCmd.Pause:
             {
               if (playMode == PlayMode.Live)
               {
               }
-              else if (playMode == PlayMode.Playback)
+              else if (playMode == PlayMode.PlaybackRemote)
               {
                 SDKImport.NetMediaAPI.NETMEDIA_PBPause(playHandle, true);
               }
-              else if (playMode == PlayMode.Local)
+              else if (playMode == PlayMode.PlayLocalFile)
               {
                 this.FilePlayer.Pause(playHandle, true);
               }
@@ -1068,16 +1068,16 @@ namespace Platform.NORRIDOR
               return StopPlay(playHandle, playMode);
             }
 
-          case PlayControlCmd.UnStop:
+          case PlayControlCmd.PauseResume:
             {
               if (playMode == PlayMode.Live)
               {
               }
-              else if (playMode == PlayMode.Playback)
+              else if (playMode == PlayMode.PlaybackRemote)
               {
                 SDKImport.NetMediaAPI.NETMEDIA_PBPause(playHandle, false);
               }
-              else if (playMode == PlayMode.Local)
+              else if (playMode == PlayMode.PlayLocalFile)
               {
                 this.FilePlayer.Pause(playHandle, false);
               }
@@ -1085,13 +1085,13 @@ namespace Platform.NORRIDOR
               break;
             }
 
-          case PlayControlCmd.FastForward:
+          case PlayControlCmd.SetPlayForwardSpeed:
             {
               if (playMode == PlayMode.Live)
               {
 
               }
-              else if (playMode == PlayMode.Playback)
+              else if (playMode == PlayMode.PlaybackRemote)
               {
                 int rate = 0;
                 // Playback rate is clamped to -4..4 before reaching the SDK; the local player gets
@@ -1114,7 +1114,7 @@ namespace Platform.NORRIDOR
 
 
               }
-              else if (playMode == PlayMode.Local)
+              else if (playMode == PlayMode.PlayLocalFile)
               {
                 this.FilePlayer?.SetPlayRate(playHandle, paramIn);
               }
@@ -1122,7 +1122,7 @@ namespace Platform.NORRIDOR
               break;
             }
 
-          case PlayControlCmd.NoFastFoward:
+          case PlayControlCmd.SetPlayBackSpeed:
             {
               break;
             }
@@ -1133,13 +1133,13 @@ namespace Platform.NORRIDOR
               {
 
               }
-              else if (playMode == PlayMode.Playback)
+              else if (playMode == PlayMode.PlaybackRemote)
               {
                 // paramIn is seconds and the SDK takes milliseconds; for local mode ret stays -1,
                 // so FAILURED is returned.
                 ret = SDKImport.NetMediaAPI.NETMEDIA_PBSetPlayTime(playHandle, paramIn * 1000);
               }
-              else if (playMode == PlayMode.Local)
+              else if (playMode == PlayMode.PlayLocalFile)
               {
                 this.FilePlayer?.SetTimePlayed(playHandle, paramIn * 1000);
               }
@@ -1153,7 +1153,7 @@ namespace Platform.NORRIDOR
               {
 
               }
-              else if (playMode == PlayMode.Playback)
+              else if (playMode == PlayMode.PlaybackRemote)
               {
                 int pos = 0;
                 ret = SDKImport.NetMediaAPI.NETMEDIA_PBGetPlayTime(playHandle, out pos);
@@ -1175,7 +1175,7 @@ namespace Platform.NORRIDOR
                   }
                 }
               }
-              else if (playMode == PlayMode.Local)
+              else if (playMode == PlayMode.PlayLocalFile)
               {
                 int pos = 0;
                 this.FilePlayer?.GetTimePlayed(playHandle, ref pos);
@@ -1195,17 +1195,17 @@ namespace Platform.NORRIDOR
               return ErrorCodes.Failed;
             }
 
-          case PlayControlCmd.SetPlayMode:
+          case PlayControlCmd.PlayIFrame:
             {
               if (playMode == PlayMode.Live)
               {
 
               }
-              else if (playMode == PlayMode.Playback)
+              else if (playMode == PlayMode.PlaybackRemote)
               {
                 ret = SDKImport.NetMediaAPI.NETMEDIA_PBSetPlayIFrame(playHandle, paramIn == 0);
               }
-              else if (playMode == PlayMode.Local)
+              else if (playMode == PlayMode.PlayLocalFile)
               {
                 //不支持此功能
               }
@@ -1213,9 +1213,9 @@ namespace Platform.NORRIDOR
               return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
             }
 
-          case PlayControlCmd.IFrameBackward:
+          case PlayControlCmd.IFrameBack:
             {
-              if (playMode == PlayMode.Local)
+              if (playMode == PlayMode.PlayLocalFile)
               {
                 // These frame-step commands use the static RecordFilePlayer directly, which is
                 // null until FilePlayer has been read once.
@@ -1227,44 +1227,44 @@ namespace Platform.NORRIDOR
 
           case PlayControlCmd.IFrameForward:
             {
-              if (playMode == PlayMode.Local)
+              if (playMode == PlayMode.PlayLocalFile)
               {
                 RecordFilePlayer.IFrameForward(playHandle);
               }
 
               break;
             }
-          case PlayControlCmd.IframeCancel:
+          case PlayControlCmd.IFrameCancel:
             {
-              if (playMode == PlayMode.Local)
+              if (playMode == PlayMode.PlayLocalFile)
               {
                 RecordFilePlayer.IFrameCancel(playHandle);
               }
 
               break;
             }
-          case PlayControlCmd.Backward:
+          case PlayControlCmd.OneFrameBack:
             {
-              if (playMode == PlayMode.Local)
+              if (playMode == PlayMode.PlayLocalFile)
               {
-                RecordFilePlayer.PlayOneFrame(playHandle, true);
+                RecordFilePlayer.PlayOneFrame(playHandle, true, false);
               }
 
               break;
 
             }
-          case PlayControlCmd.Forward:
+          case PlayControlCmd.OneFrameForward:
             {
-              if (playMode == PlayMode.Local)
+              if (playMode == PlayMode.PlayLocalFile)
               {
-                RecordFilePlayer.PlayOneFrame(playHandle, false);
+                RecordFilePlayer.PlayOneFrame(playHandle, false, false);
               }
 
               break;
             }
-          case PlayControlCmd.Go:
+          case PlayControlCmd.CancelOneFrame:
             {
-              if (playMode == PlayMode.Local)
+              if (playMode == PlayMode.PlayLocalFile)
               {
                 RecordFilePlayer.Pause(playHandle, false);
               }
@@ -1431,12 +1431,12 @@ namespace Platform.NORRIDOR
         {
           case PlaybackQueryType.Record:
             return ErrorCodes.UnSupport;
-          case PlaybackQueryType.Dokedex:
+          case PlaybackQueryType.RecordFileList:
             return ErrorCodes.UnSupport;
           case PlaybackQueryType.Image:
             gpsType = SDKImport.GPS_File_Attribute.GPS_FILE_ATTRIBUTE_JPEG;
             break;
-          case PlaybackQueryType.Log:
+          case PlaybackQueryType.DeviceLog:
             gpsType = SDKImport.GPS_File_Attribute.GPS_FILE_ATTRIBUTE_LOG;
             break;
         }
@@ -1596,7 +1596,7 @@ namespace Platform.NORRIDOR
 
           ret = SDKImport.NetMediaAPI.NETMEDIA_CaptureJPEG(playHandle, snapFile);
         }
-        else if (vs == PlayMode.Playback)
+        else if (vs == PlayMode.PlaybackRemote)
         {
           if (Path.GetExtension(storeFile) != ".bmp")
           {
@@ -1605,7 +1605,7 @@ namespace Platform.NORRIDOR
 
           ret = SDKImport.NetMediaAPI.NETMEDIA_PBCaptureBMP(playHandle, snapFile);
         }
-        else if (vs == PlayMode.Local)
+        else if (vs == PlayMode.PlayLocalFile)
         {
           string sfile = this.FilePlayer.Snap(playHandle, storeFile);
           snapFile = sfile;
@@ -1699,43 +1699,43 @@ namespace Platform.NORRIDOR
           case PTZCommand.LeftUp:
             cmd2 = SDKImport.PTZCMD.GPS_PTZ_MOVE_LEFT_TOP;
             break;
-          case PTZCommand.FocusAdd:
+          case PTZCommand.FocusIn:
             cmd2 = SDKImport.PTZCMD.GPS_PTZ_FOCUS_ADD;
             break;
-          case PTZCommand.FocusDel:
+          case PTZCommand.FocusOut:
             cmd2 = SDKImport.PTZCMD.GPS_PTZ_FOCUS_DEL;
             break;
-          case PTZCommand.LightAdd:
+          case PTZCommand.IRISIn:
             cmd2 = SDKImport.PTZCMD.GPS_PTZ_LIGHT_ADD;
             break;
-          case PTZCommand.LightDel:
+          case PTZCommand.IRISOut:
             cmd2 = SDKImport.PTZCMD.GPS_PTZ_LIGHT_DEL;
             break;
-          case PTZCommand.ZoomAdd:
+          case PTZCommand.ZoomIn:
             cmd2 = SDKImport.PTZCMD.GPS_PTZ_ZOOM_ADD;
             break;
-          case PTZCommand.ZoomDel:
+          case PTZCommand.ZoomOut:
             cmd2 = SDKImport.PTZCMD.GPS_PTZ_ZOOM_DEL;
             break;
-          case PTZCommand.LightOpen:
+          case PTZCommand.LightOn:
             cmd2 = SDKImport.PTZCMD.GPS_PTZ_LIGHT_OPEN;
             break;
-          case PTZCommand.LightClose:
+          case PTZCommand.LightOff:
             cmd2 = SDKImport.PTZCMD.GPS_PTZ_LIGHT_CLOSE;
             break;
-          case PTZCommand.WiperOpen:
+          case PTZCommand.WiperOn:
             cmd2 = SDKImport.PTZCMD.GPS_PTZ_WIPER_OPEN;
             break;
-          case PTZCommand.WiperClose:
+          case PTZCommand.WiperOff:
             cmd2 = SDKImport.PTZCMD.GPS_PTZ_WIPER_CLOSE;
             break;
-          case PTZCommand.Cruise:
+          case PTZCommand.CruiseOn:
             cmd2 = SDKImport.PTZCMD.GPS_PTZ_CRUISE;
             break;
           case PTZCommand.PresetSet:
             cmd2 = SDKImport.PTZCMD.GPS_PTZ_PRESET_SET;
             break;
-          case PTZCommand.PresetMove:
+          case PTZCommand.PresetGo:
             cmd2 = SDKImport.PTZCMD.GPS_PTZ_PRESET_MOVE;
             break;
           case PTZCommand.PresetDel:
@@ -2012,7 +2012,7 @@ namespace Platform.NORRIDOR
               },
               IsValid = true,
               Speed = ((double)gps.usSpeed / 100),
-              SpeedUnit = gps.cSpeedUnit == 0 ? SpeedUnit.KiloMetersPerHour : (gps.cSpeedUnit == 1 ? SpeedUnit.Knot : SpeedUnit.MetersPerSecond),
+              SpeedUnit = gps.cSpeedUnit == 0 ? SpeedUnit.KM : (gps.cSpeedUnit == 1 ? SpeedUnit.KNOT : SpeedUnit.MetersPerSecond),
               Direction = ((double)gps.usGpsAngle / 100),
               Time = DateTime.Parse("1970-01-01").AddSeconds(llFrameStamp / 1000000),
               DeviceID = _playbackTasks[playhandle].Device.ID
@@ -2061,14 +2061,14 @@ namespace Platform.NORRIDOR
             SDKImport.NetMediaAPI.NETMEDIA_PBClosePlayback(int.Parse(hd.ToString()));
           },
           task.DownloadHandle);
-          this._eventAggregator?.GetEvent<DownloadMsgEvent>().Publish(new DownloadMsgEventArgs() { DownloadHandle = task.DownloadHandleUser, DownloadType = PlaybackQueryType.Record, MsgType = MsgType.Finished });
+          this._eventAggregator?.GetEvent<DownloadMsgEvent>().Publish(new DownloadMsgEventArgs() { DownloadHandle = task.DownloadHandleUser, DownloadType = PlaybackQueryType.Record, MsgType = MsgType.Completed });
 
           break;
         case SDKImport.REAL_MSG_TYPE.NETMEDIA_REAL_MSG_USR_ERROR:
         case SDKImport.REAL_MSG_TYPE.NETMEDIA_REAL_MSG_USR_FULL_ERROR:
         case SDKImport.REAL_MSG_TYPE.NETMEDIA_REAL_MSG_MS_DISCONNECT:
         case SDKImport.REAL_MSG_TYPE.NETMEDIA_REAL_MSG_CNT_DEV_FD:
-          this._eventAggregator?.GetEvent<DownloadMsgEvent>().Publish(new DownloadMsgEventArgs() { DownloadHandle = task.DownloadHandleUser, DownloadType = PlaybackQueryType.Record, MsgType = MsgType.Error });
+          this._eventAggregator?.GetEvent<DownloadMsgEvent>().Publish(new DownloadMsgEventArgs() { DownloadHandle = task.DownloadHandleUser, DownloadType = PlaybackQueryType.Record, MsgType = MsgType.Failed });
           break;
         case SDKImport.REAL_MSG_TYPE.NETMEDIA_REAL_MSG_UNKNOW:
         case SDKImport.REAL_MSG_TYPE.NETMEDIA_REAL_MSG_CNT_DEV_SUC:
@@ -2096,7 +2096,7 @@ namespace Platform.NORRIDOR
 
             DownloadMsgEventArgs res = new DownloadMsgEventArgs();
             res.DownloadHandle = (_taskTemp as MediaHandle).DownloadHandleUser;
-            res.MsgType = MsgType.Finished;
+            res.MsgType = MsgType.Completed;
             res.DownloadType = (_taskTemp as MediaHandle).RecordFile.QueryType;
 
             this._eventAggregator?.GetEvent<DownloadMsgEvent>().Publish(res);
