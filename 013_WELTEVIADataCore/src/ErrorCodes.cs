@@ -59,5 +59,6 @@ namespace WELTEVIA.DataCore
         /// 云台控制优先级过高
         /// </summary>
         PTZPriorityTooHigh,
+        ReQuryToContinue, // Playback: 重新查询以继续
     }
 }

@@ -21,7 +21,6 @@ using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.Services;
 using WELTEVIA.Model;
-using WELTEVIA.Playback.Controls;
 using WELTEVIA.Playback.Events;
 using WELTEVIA.Playback.Views;
 using VSBase;
@@ -183,7 +182,7 @@ namespace WELTEVIA.Playback.ViewModels
                     ?.GetEvent<QueryTypeSelectedChangedEvent>()
                     .Publish(new QueryTypeSelectedChangedEventArg() { QueryType = value.QueryType });
                     IsTrackQuery = value.QueryType == PlaybackQueryType.Track;
-                    IsAlarmQuery = value.QueryType != PlaybackQueryType.Picture && value.QueryType != PlaybackQueryType.Video;
+                    IsAlarmQuery = value.QueryType != PlaybackQueryType.Image && value.QueryType != PlaybackQueryType.Record;
                     IsSync = false;
                 }   
             }
@@ -256,7 +255,7 @@ namespace WELTEVIA.Playback.ViewModels
                             DateTimeBegin = DateTime.Now.Date.AddDays(-3);
                             DateTimeEnd = DateTime.Now;
                             break;
-                        case TimeSection.LastWeek:
+                        case TimeSection.Weekly:
                             DateTimeBegin = DateTime.Now.Date.AddDays(-7);
                             DateTimeEnd = DateTime.Now;
                             break;
@@ -264,7 +263,7 @@ namespace WELTEVIA.Playback.ViewModels
                             DateTimeBegin = DateTime.Now.Date.AddMonths(-1);
                             DateTimeEnd = DateTime.Now;
                             break;
-                        case TimeSection.Today:
+                        case TimeSection.Daily:
                              DateTimeBegin = DateTime.Now.Date.AddMonths(-3);
                             DateTimeEnd = DateTime.Now;
                             break;
@@ -398,9 +397,9 @@ namespace WELTEVIA.Playback.ViewModels
             #region 默认时间项
             _timeItems.Add(new TimeSelectionItem { Section = TimeSection.LastHour });
             _timeItems.Add(new TimeSelectionItem { Section = TimeSection.LastThreeDays });
-            _timeItems.Add(new TimeSelectionItem { Section = TimeSection.LastWeek });
+            _timeItems.Add(new TimeSelectionItem { Section = TimeSection.Weekly });
             _timeItems.Add(new TimeSelectionItem { Section = TimeSection.LastMonth });
-            _timeItems.Add(new TimeSelectionItem { Section = TimeSection.Today });
+            _timeItems.Add(new TimeSelectionItem { Section = TimeSection.Daily });
             _timeItems.Add(new TimeSelectionItem { Section = TimeSection.Custom });
             TimeItemSelected = _timeItems[4];
 
@@ -409,15 +408,15 @@ namespace WELTEVIA.Playback.ViewModels
             #endregion
 
             #region 查询源
-            _queryTargetItems.Add(new ResourceLocationItem() { Target = ResourceLocation.Ftp });
+            _queryTargetItems.Add(new ResourceLocationItem() { Target = ResourceLocation.FTP });
             _queryTargetItems.Add(new ResourceLocationItem() { Target = ResourceLocation.All });
-            _queryTargetItems.Add(new ResourceLocationItem() { Target = ResourceLocation.Device });
-            _queryTargetItems.Add(new ResourceLocationItem() { Target = ResourceLocation.D2007});
+            _queryTargetItems.Add(new ResourceLocationItem() { Target = ResourceLocation.Terminal });
+            _queryTargetItems.Add(new ResourceLocationItem() { Target = ResourceLocation.DownloadServer});
             QueryTargetItemSelected = _queryTargetItems[2];
             #endregion
 
             #region 录像记录状态类型
-            _dataStateItems.Add(new RecordTypeItem() { State = RecordType.Video });
+            _dataStateItems.Add(new RecordTypeItem() { State = RecordType.Normal });
             _dataStateItems.Add(new RecordTypeItem() { State = RecordType.Alarm });
             DataStateItemSelected = _dataStateItems[0];
             #endregion
@@ -426,7 +425,7 @@ namespace WELTEVIA.Playback.ViewModels
             WELTEVIA.Model.Permission resource = DataEntry.Instance.GetPermission();
             if (resource.playback?.video == 1)
             {
-                QueryTypes.Add(new PlaybackQueryTypeItem() { QueryType = PlaybackQueryType.Video });
+                QueryTypes.Add(new PlaybackQueryTypeItem() { QueryType = PlaybackQueryType.Record });
                 
             }
             if (resource.playback?.track == 1)
@@ -435,11 +434,11 @@ namespace WELTEVIA.Playback.ViewModels
             }
             if (resource.playback?.picture == 1)
             {
-                QueryTypes.Add(new PlaybackQueryTypeItem() { QueryType = PlaybackQueryType.Picture });
+                QueryTypes.Add(new PlaybackQueryTypeItem() { QueryType = PlaybackQueryType.Image });
             }
             if (resource.playback?.voice == 1)
             {
-                QueryTypes.Add(new PlaybackQueryTypeItem() { QueryType = PlaybackQueryType.Voice });
+                QueryTypes.Add(new PlaybackQueryTypeItem() { QueryType = PlaybackQueryType.Audio });
             }
             // Custom is offered only when at least one real query type is allowed.
             if (QueryTypes.Count > 0)
@@ -500,7 +499,7 @@ namespace WELTEVIA.Playback.ViewModels
                 // An offline device is refused only when searching the device itself for non-track
                 // data; track queries and the other storage sources still run against an offline
                 // device.
-                if (DVRSelected.State == DeviceStates.OffLine && QueryTargetItemSelected.Target == ResourceLocation.Device 
+                if (DVRSelected.State == DeviceStates.Offline && QueryTargetItemSelected.Target == ResourceLocation.Terminal 
                     &&QueryTypeItemSelected.QueryType!=PlaybackQueryType.Track)
                 {
                     MessageTip.ShowTipCenter(Localization.GetLanguageText("msgDeviceOffline"));
@@ -526,7 +525,7 @@ namespace WELTEVIA.Playback.ViewModels
                 Runtime
                     .EventAggregator
                     .GetEvent<RecordQueryEvent>()
-                    .Publish(new RecordQueryEventArgs { Process = ErrorCodes.QueryStart , QueryType = QueryTypeItemSelected.QueryType});
+                    .Publish(new RecordQueryEventArgs { Process = ErrorCodes.RecordQuerying , QueryType = QueryTypeItemSelected.QueryType});
 
                 // Custom runs the GPS track search first and then falls through to the media
                 // search below, so one Custom query produces both track and record events; Track
@@ -542,7 +541,7 @@ namespace WELTEVIA.Playback.ViewModels
                         return;
                 }
 
-                if (QueryTypeItemSelected.QueryType == PlaybackQueryType.Picture)
+                if (QueryTypeItemSelected.QueryType == PlaybackQueryType.Image)
                 {
                     QueryPic();
                     return;
@@ -554,10 +553,10 @@ namespace WELTEVIA.Playback.ViewModels
 
                 ResourceLocation loc = QueryTargetItemSelected.Target;
                 RecordType rt = DataStateItemSelected.State;
-                EventType eventType = EventType.Standard;
+                EventType eventType = EventType.None;
 
                 // The event filter is taken from the selected state item only for alarm records;
-                // plain video searches always use EventType.Standard.
+                // plain video searches always use EventType.None.
                 if (rt == RecordType.Alarm)
                 {
                     eventType = DataStateItemSelected.EventType;
@@ -577,7 +576,7 @@ namespace WELTEVIA.Playback.ViewModels
                 // FTP and D2007 sources are searched through the data service on a worker task and
                 // return at once; the working tip is closed from that task after QueryFtpFile
                 // finishes.
-                if (loc == ResourceLocation.Ftp||loc==ResourceLocation.D2007)
+                if (loc == ResourceLocation.FTP||loc==ResourceLocation.DownloadServer)
                 {
                     MessageTip.ShowWorkingTip(Localization.GetLanguageText("msgQuerying"));
                     Task.Factory.StartNew(() =>
@@ -591,7 +590,7 @@ namespace WELTEVIA.Playback.ViewModels
                 // Only the device and All sources get a cancelable working tip; cancelling calls
                 // RecordQueryCancel with the current handle and then clears it to zero so a later
                 // cancel does not reuse it.
-                MessageTip.ShowWorkingTip(Localization.GetLanguageText("msgQuerying"), cancelable: true,cancelAction:()=>
+                MessageTip.ShowWorkingTip(Localization.GetLanguageText("msgQuerying"), null, canClose: true,cancelAction:()=>
                 {
                     try
                     {
@@ -606,12 +605,12 @@ namespace WELTEVIA.Playback.ViewModels
 
                 // With no channel selected an empty channel list is passed; the media service
                 // receives the whole device in DVRSelected either way.
-                ErrorCodes process = DataEntry.Instance.MediaService.MediaQuery(ref queryHandle, DVRSelected, ChannelSelected != null ? new List<VideoChannel>() { ChannelSelected } : new List<VideoChannel>(), begin, end, loc, rt,
+                ErrorCodes process = DataEntry.Instance.MediaService.MediaQuery(out queryHandle, DVRSelected, ChannelSelected != null ? new List<VideoChannel>() { ChannelSelected } : new List<VideoChannel>(), begin, end, loc, rt,
                     eventType, QueryTypeItemSelected.QueryType,
                     (id, rd,qt,ec) => {
                         // NoError marks the end of a successful search; the "no record" tip
                         // appears only if no DataGot record reached RecordInfos before it.
-                        if (ec == ErrorCodes.NoError)
+                        if (ec == ErrorCodes.Success)
                         {
                             MessageTip.CloseWorkingTip();
                             if (RecordInfos.Count <= 0)
@@ -619,23 +618,23 @@ namespace WELTEVIA.Playback.ViewModels
                                 MessageTip.ShowTipCenter(Localization.GetLanguageText("msgNoRecord"));
                             }
                         }
-                        else if (ec == ErrorCodes.NoVideo)
+                        else if (ec == ErrorCodes.NoRecord)
                         {
                             MessageTip.CloseWorkingTip();
                             MessageTip.ShowTipCenter(Localization.GetLanguageText("msgNoRecord"));
                         }
 
-                        else if (ec == ErrorCodes.Timeout)
+                        else if (ec == ErrorCodes.OverTime)
                         {
                             MessageTip.CloseWorkingTip();
                             MessageTip.ShowTipCenter( Localization.GetLanguageText("msgOverTime"));
                         }
-                        else if (ec == ErrorCodes.CommandError)
+                        else if (ec == ErrorCodes.Failed)
                         {
                             MessageTip.CloseWorkingTip();
                             MessageTip.ShowTipCenter(Localization.GetLanguageText("msgQueryFaild"));
                         }
-                        else if (ec == ErrorCodes.DataGot && rd!=null)
+                        else if (ec == ErrorCodes.Transferring && rd!=null)
                         {
                             RecordInfos.Add(rd);
                         }
@@ -650,12 +649,12 @@ namespace WELTEVIA.Playback.ViewModels
 
                 // The return value covers failures when starting the search; results and later
                 // failures arrive only through the callback above.
-                if (process == ErrorCodes.NoVideo)
+                if (process == ErrorCodes.NoRecord)
                 {
                     MessageTip.CloseWorkingTip();
                     MessageTip.ShowTipCenter(Localization.GetLanguageText("msgNoRecord"));
                 }
-                else if (process != ErrorCodes.NoError)
+                else if (process != ErrorCodes.Success)
                 {
                     MessageTip.CloseWorkingTip();
                     MessageTip.ShowTipCenter(Localization.GetLanguageText("msgQueryFaild"));
@@ -698,7 +697,7 @@ namespace WELTEVIA.Playback.ViewModels
                     {
                         // Only a RecordList message carries files; every other message type is
                         // reported as a failed query.
-                        if (msgType == TrackQueryCallbackEventType.RecordList)
+                        if (msgType == TrackQueryCallbackEventType.Finished)
                         {
                             var fileRes = (obj as Platform.HW.Models.IDPicResultFiles);
                             if (fileRes == null)
@@ -731,11 +730,11 @@ namespace WELTEVIA.Playback.ViewModels
                                 ri.ChannelNum = int.Parse(f.channel) - 1 < 0 ? 0 : int.Parse(f.channel) - 1;
                                 ri.FilePath = f.path;
                                 ri.FileLenght = Convert.ToInt64(f.size);
-                                ri.UserQueryLocation = ResourceLocation.Ftp;
-                                ri.QueryType = PlaybackQueryType.Video;
+                                ri.UserQueryLocation = ResourceLocation.FTP;
+                                ri.QueryType = PlaybackQueryType.Record;
                                 // Any positive alarm type marks the file as an alarm record; 0 or
                                 // an unparsable value marks it as plain video.
-                                ri.RecordType = stype > 0 ? RecordType.Alarm : RecordType.Video;
+                                ri.RecordType = stype > 0 ? RecordType.Alarm : RecordType.Normal;
                                 // Alarm types below 30 map straight onto EventType; 30 and above
                                 // are shifted by 1000, so 35 becomes EventType 1035.
                                 ri.AlarmType = (EventType)(stype < 30 ? stype : stype + 1000);
@@ -747,7 +746,7 @@ namespace WELTEVIA.Playback.ViewModels
                                 Runtime
                                 .EventAggregator
                                 .GetEvent<RecordQueryEvent>()
-                                .Publish(new RecordQueryEventArgs { Process = ErrorCodes.DataGot, Record = ri, QueryType = PlaybackQueryType.Video });
+                                .Publish(new RecordQueryEventArgs { Process = ErrorCodes.Transferring, Record = ri, QueryType = PlaybackQueryType.Record });
                             }
 
 
@@ -756,7 +755,7 @@ namespace WELTEVIA.Playback.ViewModels
                             Runtime
                             .EventAggregator
                             .GetEvent<RecordQueryEvent>()
-                            .Publish(new RecordQueryEventArgs { Process = ErrorCodes.NoError, Record = null, QueryType = PlaybackQueryType.Picture });
+                            .Publish(new RecordQueryEventArgs { Process = ErrorCodes.Success, Record = null, QueryType = PlaybackQueryType.Image });
 
 
                             MessageTip.CloseWorkingTip();
@@ -811,7 +810,7 @@ namespace WELTEVIA.Playback.ViewModels
                 (int)rt, (int)loc,
                 (obj, msgType) =>
                 {
-                    if (msgType == TrackQueryCallbackEventType.RecordList)
+                    if (msgType == TrackQueryCallbackEventType.Finished)
                     {
                         var fileRes = (obj as Platform.HW.Models.IDPicResultFiles);
                         if (fileRes == null)
@@ -827,7 +826,7 @@ namespace WELTEVIA.Playback.ViewModels
                         Runtime
                             .EventAggregator
                             .GetEvent<RecordQueryEvent>()
-                                .Publish(new RecordQueryEventArgs { Process = ErrorCodes.DataGot, QueryType = PlaybackQueryType.Picture });
+                                .Publish(new RecordQueryEventArgs { Process = ErrorCodes.Transferring, QueryType = PlaybackQueryType.Image });
                         foreach (var f in fileRes?.files)
                         {
                             int stype = 0;
@@ -841,8 +840,8 @@ namespace WELTEVIA.Playback.ViewModels
                                 .GetEvent<RecordQueryEvent>()
                                 .Publish(new RecordQueryEventArgs
                                 {
-                                    Process = ErrorCodes.NoError,
-                                    QueryType = PlaybackQueryType.Picture,
+                                    Process = ErrorCodes.Success,
+                                    QueryType = PlaybackQueryType.Image,
                                     Record = new RecordInfo
                                     {
                                         FilePath = f.path,
@@ -852,7 +851,7 @@ namespace WELTEVIA.Playback.ViewModels
                                         Type = f.type,
                                         ChannelNum = Convert.ToInt32(f.channel),
                                         FileNameLocal = fileNameLocal,
-                                        RecordType = stype > 0 ? RecordType.Alarm : RecordType.Video,
+                                        RecordType = stype > 0 ? RecordType.Alarm : RecordType.Normal,
                                         AlarmType = (EventType)(stype < 30 ? stype : stype + 1000),
                                     }
                                 });
@@ -860,7 +859,7 @@ namespace WELTEVIA.Playback.ViewModels
                         Runtime
                             .EventAggregator
                             .GetEvent<RecordQueryEvent>()
-                                .Publish(new RecordQueryEventArgs { Process = ErrorCodes.NoError, QueryType = PlaybackQueryType.Picture });
+                                .Publish(new RecordQueryEventArgs { Process = ErrorCodes.Success, QueryType = PlaybackQueryType.Image });
 
                         MessageTip.CloseWorkingTip();
 
@@ -916,7 +915,7 @@ namespace WELTEVIA.Playback.ViewModels
                 tqdEvent.Publish(
                     new TrackQueryDataCallbackEventArgs
                     {
-                        EventType = TrackQueryCallbackEventType.QueryBegin, GPS = null, Dev = DVRSelected,
+                        EventType = TrackQueryCallbackEventType.Starting, GPS = null, Dev = DVRSelected,
                         Begin = Date.Date.AddSeconds(DateTimeBegin.TimeOfDay.TotalSeconds),
                         End = Date.Date.AddSeconds(DateTimeEnd.TimeOfDay.TotalSeconds)
                     }
@@ -931,7 +930,7 @@ namespace WELTEVIA.Playback.ViewModels
                     TrackSearchModeSelected.TimeInterval,
                     (dev, trackPoint, msgType) =>
                     {
-                        if (msgType == TrackQueryCallbackEventType.QueryFailed)
+                        if (msgType == TrackQueryCallbackEventType.Failed)
                         {
                             // Failure is reported through the application dispatcher because the
                             // callback may arrive off the UI thread.
@@ -942,7 +941,7 @@ namespace WELTEVIA.Playback.ViewModels
 
                             return;
                         }
-                        else if (msgType == TrackQueryCallbackEventType.TrackData)
+                        else if (msgType == TrackQueryCallbackEventType.Transfering)
                         {
                             if (trackPoint != null)
                                 if (trackPoint.LatLng.Lat != 0 && trackPoint.LatLng.Lng != 0)
@@ -956,7 +955,7 @@ namespace WELTEVIA.Playback.ViewModels
                                     tqdEvent.Publish(
                                         new TrackQueryDataCallbackEventArgs
                                         {
-                                            EventType = TrackQueryCallbackEventType.TrackData,
+                                            EventType = TrackQueryCallbackEventType.Transfering,
                                             GPS = trackPoint, Dev = DVRSelected,
                                             Begin = Date.Date.AddSeconds(DateTimeBegin.TimeOfDay.TotalSeconds),
                                             End = Date.Date.AddSeconds(DateTimeEnd.TimeOfDay.TotalSeconds)
@@ -967,7 +966,7 @@ namespace WELTEVIA.Playback.ViewModels
 
                                 }
                         }
-                        else if (msgType == TrackQueryCallbackEventType.QueryEnd)
+                        else if (msgType == TrackQueryCallbackEventType.Finished)
                         {
                             // An empty result is reported to listeners only for a pure Track
                             // query; in a Custom query, which also searches media, an empty track

@@ -10,12 +10,11 @@ using System.Windows.Input;
 using WELTEVIA.Controls.TipBox;
 using WELTEVIA.Fenrolia;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.Runtime;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Model;
 using WELTEVIA.Playback.Events;
 using VSBase;
 using VSBase.Log;
-using VSBase.ThreadPool;
 
 namespace WELTEVIA.Playback.ViewModels
 {
@@ -80,7 +79,7 @@ namespace WELTEVIA.Playback.ViewModels
                     Task.Factory.StartNew(() =>
                     {
                         // The clicked point's coordinates are passed as BD09LL.
-                        string addr = Runtime.Map.ReverseGeocoding(new GISCore.LatLng { Lat = e.GPS.LatLng.Lat, Lng = e.GPS.LatLng.Lng, CoordinateType= GISCore.CoordinateTypes.BD09LL });
+                        string addr = Runtime.Map.ReverseGeocoding(new GISCore.LatLng { Lat = e.GPS.LatLng.Lat, Lng = e.GPS.LatLng.Lng, CoordinateType= GISCore.CoordinateTypes.Baidu });
                         AppDispatcher.BeginInvoke(() => { Location = addr; });
                     });
                     // Jumping only moves the playback index while playing; when paused or stopped
@@ -102,7 +101,7 @@ namespace WELTEVIA.Playback.ViewModels
             });
             Runtime.EventAggregator.GetEvent<QueryTypeSelectedChangedEvent>().Subscribe(e => {
                 // Leaving the GPS query type stops any running or paused replay.
-                if (e.QueryType != PlaybackQueryType.GPS)
+                if (e.QueryType != PlaybackQueryType.Track)
                     OnStop();
             });
         }

@@ -36,15 +36,15 @@ namespace WELTEVIA.Playback.Views
                     );
                 // Only these three query types get an icon; any other type leaves FileTypeIcon
                 // null.
-                if (ri.QueryType == PlaybackQueryType.PlaybackQueryTypeSnapshot)
+                if (ri.QueryType == PlaybackQueryType.Image)
                 {
                     this.FileTypeIcon = Icons.GetVectorIcon("icon_picture");
                 }
-                else if (ri.QueryType == PlaybackQueryType.PlaybackQueryTypeDelete)
+                else if (ri.QueryType == PlaybackQueryType.DeviceLog)
                 {
                     this.FileTypeIcon = Icons.GetVectorIcon("icon_log");
                 }
-                else if (ri.QueryType == PlaybackQueryType.PlaybackQueryTypeSound)
+                else if (ri.QueryType == PlaybackQueryType.Audio)
                 {
                     this.FileTypeIcon = Icons.GetVectorIcon("icon_wav");
                 }
@@ -336,8 +336,8 @@ namespace WELTEVIA.Playback.Views
                         WELTEVIA.Infrastructure.LocalParam.LocalParamManager.Config.Video.DownloadPath.TrimEnd('\\'),
                         device.DeviceNo,
                         _recordInfo.Begin.ToString("yyyyMMddHHmmss") + "_" + Guid.NewGuid().ToString("N"),
-                        _recordInfo.QueryType == PlaybackQueryType.PlaybackQueryTypeSnapshot ? ".jpg" :
-                        (_recordInfo.QueryType == PlaybackQueryType.PlaybackQueryTypeDelete ? ".log" : ".wav"),
+                        _recordInfo.QueryType == PlaybackQueryType.Image ? ".jpg" :
+                        (_recordInfo.QueryType == PlaybackQueryType.DeviceLog ? ".log" : ".wav"),
                         device.DeviceNo
                         );
                     DownloadTask taskInfo = new DownloadTask()

@@ -8,7 +8,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using WELTEVIA.Controls.Base;
 using WELTEVIA.Controls.DeviceTree;
-using WELTEVIA.Controls.Map.Layer;
 using WELTEVIA.Controls.TipBox;
 using WELTEVIA.Controls.Video;
 using WELTEVIA.DataCore;
@@ -16,7 +15,6 @@ using WELTEVIA.Fenrolia;
 using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.LocalParam;
-using WELTEVIA.Infrastructure.Regions;
 using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Model;
 using WELTEVIA.Playback.Events;
@@ -26,14 +24,9 @@ using VSBase.Log;
 using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
-using WELTEVIA.Controls.Interfaces;
-using Timer = VSBase.NewTimer;
 using System;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using WELTEVIA.Fenrolia.Geo;
-using VSBase.Configuration;
-using WELTEVIA.Controls.Map.GIS;
 
 namespace WELTEVIA.Playback.Views
 {
@@ -60,7 +53,7 @@ namespace WELTEVIA.Playback.Views
             {
                 try
                 {
-                    if (e.Process == ErrorCodes.QueryFinished)
+                    if (e.Process == ErrorCodes.Success)
                     {
                         AppDispatcher.BeginInvoke(new Action(() =>
                         {
@@ -70,7 +63,7 @@ namespace WELTEVIA.Playback.Views
                             if (ViewModel.RecordInfos.Count > 0)
                             {
                                 resultCalendar.Title = ViewModel.SelectedDeviceText;
-                                if (e.QueryType == PlaybackQueryType.RecordQuery)
+                                if (e.QueryType == PlaybackQueryType.Record)
                                 {
                                     _ucVideo.Location = ViewModel.QueryTargetItemSelected.Target;
 
@@ -79,7 +72,7 @@ namespace WELTEVIA.Playback.Views
                                 }
                                 // A Record123GQuery fills the cells the same way as a RecordQuery
                                 // and then also opens the file list.
-                                if (e.QueryType == PlaybackQueryType.Record123GQuery)
+                                if (e.QueryType == PlaybackQueryType.RecordFileList)
                                 {
                                     _ucVideo.Location = ViewModel.QueryTargetItemSelected.Target;
 
@@ -91,7 +84,7 @@ namespace WELTEVIA.Playback.Views
                             }
                         }));
                     }
-                    else if (e.Process == ErrorCodes.QueryBegin)
+                    else if (e.Process == ErrorCodes.BeforeQuerying)
                     {
                         this.BeforeQuery();
                     }
@@ -172,23 +165,23 @@ namespace WELTEVIA.Playback.Views
                     // targets stay selectable only for alarm-log and record-alarm queries.
                     ViewModel.QueryTargetItems[0].IsCanSelect = false;
                     ViewModel.QueryTargetItems[1].IsCanSelect = false;
-                    if (e.QueryType == PlaybackQueryType.RecordQuery)
+                    if (e.QueryType == PlaybackQueryType.Record)
                     {
                         SwitchToRecordPage();
                         viewModeController.Visibility = Visibility.Visible;
                         if (_ucVideo != null)
                             _ucVideo.ViewModel.BtnDownloadGpsVisible = Visibility.Visible;
                     }
-                    else if (e.QueryType == PlaybackQueryType.TrackQuery)
+                    else if (e.QueryType == PlaybackQueryType.Track)
                     {
                         SwitchToTrackPage();
                     }
-                    else if (e.QueryType == PlaybackQueryType.PictureQuery)
+                    else if (e.QueryType == PlaybackQueryType.Image)
                     {
                         cbQueryLocation.Visibility = Visibility.Visible;
                         cbQueryLocation_lable.Visibility = Visibility.Visible;
                     }
-                    else if ((e.QueryType == PlaybackQueryType.AlarmLogQuery) || (e.QueryType == PlaybackQueryType.RecordAlarmQuery))
+                    else if ((e.QueryType == PlaybackQueryType.DeviceLog) || (e.QueryType == PlaybackQueryType.RecordAlarm))
                     {
                         cbQueryLocation.Visibility = Visibility.Visible;
                         cbQueryLocation_lable.Visibility = Visibility.Visible;
@@ -238,7 +231,7 @@ namespace WELTEVIA.Playback.Views
                         if (e.PropertyName == "QueryTypeItemSelected")
                         {
                             _ucVideo?.StopAll();
-                            EventAggregator.GetEvent<RecordQueryEvent>().Publish(new RecordQueryEventArgs { Process = ErrorCodes.QueryBegin });
+                            EventAggregator.GetEvent<RecordQueryEvent>().Publish(new RecordQueryEventArgs { Process = ErrorCodes.BeforeQuerying });
                         }
                         if (e.PropertyName == "IsSync" && _ucVideo != null)
                         {
@@ -247,19 +240,19 @@ namespace WELTEVIA.Playback.Views
                         // The sync checkbox follows whichever of query type or query target
                         // changed last. The two rules are independent, so a later target change
                         // can override what the type change set.
-                        if(e.PropertyName == "QueryTypeItemSelected" && ViewModel.QueryTypeItemSelected.QueryType == PlaybackQueryType.RecordQuery)
+                        if(e.PropertyName == "QueryTypeItemSelected" && ViewModel.QueryTypeItemSelected.QueryType == PlaybackQueryType.Record)
                         {
                             isSync.Visibility = Visibility.Visible;
                         }
-                        else if (e.PropertyName == "QueryTypeItemSelected" && ViewModel.QueryTypeItemSelected.QueryType != PlaybackQueryType.RecordQuery)
+                        else if (e.PropertyName == "QueryTypeItemSelected" && ViewModel.QueryTypeItemSelected.QueryType != PlaybackQueryType.Record)
                         {
                             isSync.Visibility = Visibility.Collapsed;                          
                         }
-                        if (e.PropertyName == "QueryTargetItemSelected" && ViewModel.QueryTargetItemSelected.Target == ResourceLocation.Device)
+                        if (e.PropertyName == "QueryTargetItemSelected" && ViewModel.QueryTargetItemSelected.Target == ResourceLocation.Terminal)
                         {
                             isSync.Visibility = Visibility.Visible;
                         }
-                        else if (e.PropertyName == "QueryTargetItemSelected" && ViewModel.QueryTargetItemSelected.Target != ResourceLocation.Device)
+                        else if (e.PropertyName == "QueryTargetItemSelected" && ViewModel.QueryTargetItemSelected.Target != ResourceLocation.Terminal)
                         {
                             isSync.Visibility = Visibility.Collapsed;
                         }
@@ -361,25 +354,25 @@ namespace WELTEVIA.Playback.Views
                     // between clicks. Types not listed keep the previous header.
                     _contextMenuTreeNode.Opened += (s, e1) =>
                     {
-                        if (ViewModel.QueryTypeItemSelected.QueryType == PlaybackQueryType.RecordQuery)
+                        if (ViewModel.QueryTypeItemSelected.QueryType == PlaybackQueryType.Record)
                         {
                             (_contextMenuTreeNode.Items[0] as MenuItem).Header = this.GetLangText("strRecordQuery");
                             return;
                         }
 
-                        if (ViewModel.QueryTypeItemSelected.QueryType == PlaybackQueryType.TrackQuery)
+                        if (ViewModel.QueryTypeItemSelected.QueryType == PlaybackQueryType.Track)
                         {
                             (_contextMenuTreeNode.Items[0] as MenuItem).Header = this.GetLangText("strTrackQuery");
                             return;
                         }
 
-                        if (ViewModel.QueryTypeItemSelected.QueryType == PlaybackQueryType.PictureQuery)
+                        if (ViewModel.QueryTypeItemSelected.QueryType == PlaybackQueryType.Image)
                         {
                             (_contextMenuTreeNode.Items[0] as MenuItem).Header = this.GetLangText("strImageQuery");
                             return;
                         }
 
-                        if (ViewModel.QueryTypeItemSelected.QueryType == PlaybackQueryType.AlarmLogQuery)
+                        if (ViewModel.QueryTypeItemSelected.QueryType == PlaybackQueryType.DeviceLog)
                         {
                             (_contextMenuTreeNode.Items[0] as MenuItem).Header = this.GetLangText("strDeviceLogQuery");
                             return;
@@ -413,9 +406,9 @@ namespace WELTEVIA.Playback.Views
                                 _ucDeviceTree.FocusCamera(_navigateArgs.Channel);
                             }
 
-                            if (_navigateArgs.QueryType == PlaybackQueryType.RecordQuery)
+                            if (_navigateArgs.QueryType == PlaybackQueryType.Record)
                                 SwitchToRecordPage();
-                            else if (_navigateArgs.QueryType == PlaybackQueryType.TrackQuery)
+                            else if (_navigateArgs.QueryType == PlaybackQueryType.Track)
                                 SwitchToTrackPage();
                         }));
                     });
@@ -435,7 +428,7 @@ namespace WELTEVIA.Playback.Views
         {
             try
             {
-                if (_ucVideo.Cells.Find(c => c.ViewModel.PlayMode != VideoPlayMode.None) != null
+                if (_ucVideo.Cells.Find(c => c.ViewModel.PlayMode != PlayMode.None) != null
                && LocalParamManager.Config.Video.PlaybackStopTipEnable)
                 {
                     var result = MessageTip.YesNo(this.GetLangText("msgStopPlaybackToContinue"));
@@ -485,13 +478,13 @@ namespace WELTEVIA.Playback.Views
                     // The combo index is compared against the enum value, which assumes
                     // QueryTypeItems is in enum order. Track queries offer the menu only on DVR
                     // nodes.
-                    if (cbQueryType.SelectedIndex == (int)PlaybackQueryType.RecordQuery)
+                    if (cbQueryType.SelectedIndex == (int)PlaybackQueryType.Record)
                     {
                         _contextMenuTreeNode.Tag = node;
                         _contextMenuTreeNode.PlacementTarget = sender;
                         _contextMenuTreeNode.IsOpen = true;
                     }
-                    else if (cbQueryType.SelectedIndex == (int)PlaybackQueryType.TrackQuery && node.ModelTypes == ModelTypes.DVR)
+                    else if (cbQueryType.SelectedIndex == (int)PlaybackQueryType.Track && node.ModelTypes == ModelTypes.Device)
                     {
                         _contextMenuTreeNode.Tag = node;
                         _contextMenuTreeNode.PlacementTarget = sender;
@@ -502,14 +495,14 @@ namespace WELTEVIA.Playback.Views
                 // A channel node carries its parent device ID plus ChannelIndex. The channel is
                 // set before the device, whereas for a DVR node the channel is cleared after the
                 // device is set.
-                if (node.ModelTypes == ModelTypes.DVR)
+                if (node.ModelTypes == ModelTypes.Device)
                 {
                     var dvr = DataEntry.Instance.GetAll<Device>()
                         .FirstOrDefault(d => d.ID == node.ID);
                     ViewModel.DVRSelected = dvr;
                     ViewModel.ChannelSelected = null;
                 }
-                else if (node.ModelTypes == ModelTypes.Channel)
+                else if (node.ModelTypes == ModelTypes.Camera)
                 {
                     var dvr = DataEntry.Instance.GetAll<Device>()
                      .FirstOrDefault(d => d.ID == node.ID);
@@ -575,7 +568,7 @@ namespace WELTEVIA.Playback.Views
 
                 // This branch dereferences _ucVideo without a null check, so it assumes the grid
                 // has already been built.
-                if (ViewModel?.QueryTargetItemSelected?.Target != ResourceLocation.Device)
+                if (ViewModel?.QueryTargetItemSelected?.Target != ResourceLocation.Terminal)
                 {
                     _ucVideo.ViewModel.BtnDownloadVisible = Visibility.Collapsed;
                 }
@@ -593,7 +586,7 @@ namespace WELTEVIA.Playback.Views
                 if (ViewModel.QueryTypeItemSelected == null || ViewModel.DVRSelected == null)
                     return;
 
-                if (ViewModel.QueryTypeItemSelected.QueryType == PlaybackQueryType.RecordQuery)
+                if (ViewModel.QueryTypeItemSelected.QueryType == PlaybackQueryType.Record)
                 {
                     List<string> channels = new List<string>();
                     // 查询录像文件时
@@ -640,7 +633,7 @@ namespace WELTEVIA.Playback.Views
         {
             try
             {
-                if (_ucVideo?.Cells.Find(c => c.ViewModel.PlayMode != VideoPlayMode.None) != null
+                if (_ucVideo?.Cells.Find(c => c.ViewModel.PlayMode != PlayMode.None) != null
                   && LocalParamManager.Config.Video.PlaybackStopTipEnable)
                 {
                     var result = MessageTip.YesNo(this.GetLangText("msgStopPlaybackToContinue"));

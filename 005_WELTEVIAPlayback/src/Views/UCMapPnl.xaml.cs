@@ -12,11 +12,12 @@ using WELTEVIA.DataCore.GPS;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.Events;
 using WELTEVIA.Infrastructure.LocalParam;
-using WELTEVIA.Infrastructure.Runtime;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Model;
 using WELTEVIA.Playback.Events;
 using VSBase;
 using VSBase.Log;
+using Vehicle = WELTEVIA.Model.Vehicle;
 
 namespace WELTEVIA.Playback.Views
 {
@@ -85,14 +86,14 @@ namespace WELTEVIA.Playback.Views
             {
                 try
                 {
-                    if (e.EventType == TrackQueryCallbackEventType.Start)
+                    if (e.EventType == TrackQueryCallbackEventType.Starting)
                     {
                         AppDispatcher.Invoke(() =>
                         {
                             Clear();
                         });
                     }
-                    else if (e.EventType == TrackQueryCallbackEventType.Result)
+                    else if (e.EventType == TrackQueryCallbackEventType.Transfering)
                     {
                         if (e.GPS == null)
                         {
@@ -133,7 +134,7 @@ namespace WELTEVIA.Playback.Views
 
                         EventAggregator.GetEvent<TrackQueryDataFilteredEvent>().Publish(new TrackQueryDataFilteredEventArg() { Node = e.GPS });
                     }
-                    else if (e.EventType == TrackQueryCallbackEventType.Finish)
+                    else if (e.EventType == TrackQueryCallbackEventType.Finished)
                     {
                         if (_allNodes.Count > 0)
                         {
@@ -219,7 +220,7 @@ namespace WELTEVIA.Playback.Views
                                             // '_', so the format and the lookups must change
                                             // together.
                                             _ucMap.Map.AlarmMarkerAdd(string.Format("alarmNode_{0}_{1}", trackIndex, nodes.IndexOf(n).ToString()),
-                                                new GISCore.LatLng() { Lat = n.LatLng.Lat, Lng = n.LatLng.Lng, CoordinateType = CoordinateTypes.gcj02 },//默认按国测局坐标转换成百度坐标
+                                                new GISCore.LatLng() { Lat = n.LatLng.Lat, Lng = n.LatLng.Lng, CoordinateType = CoordinateTypes.Google },//默认按国测局坐标转换成百度坐标
                                                 null);
                                         }
                                     }
@@ -239,7 +240,7 @@ namespace WELTEVIA.Playback.Views
                                         {
                                             _vehicleForTrack.Device.GPS.LatLng = new WELTEVIA.Model.LatLng()
                                             {
-                                                Coor = WELTEVIA.Fenrolia.CoordinateTypes.gcj02,
+                                                Coor = WELTEVIA.Fenrolia.CoordinateTypes.Google,
                                                 Lat = nodes[0].LatLng.Lat,
                                                 Lng = nodes[0].LatLng.Lng
                                             };
@@ -259,7 +260,7 @@ namespace WELTEVIA.Playback.Views
                                         // unchanged.
                                         _ucMap.Map.MapPanTo(new GISCore.LatLng()
                                         {
-                                            CoordinateType = CoordinateTypes.gcj02,
+                                            CoordinateType = CoordinateTypes.Google,
                                             Lat = nodes[0].LatLng.Lat,
                                             Lng = nodes[0].LatLng.Lng,
                                         }, 0);
@@ -298,7 +299,7 @@ namespace WELTEVIA.Playback.Views
                     {
                         _vehicleForTrack.Device.GPS.LatLng = new WELTEVIA.Model.LatLng()
                         {
-                            Coor = WELTEVIA.Fenrolia.CoordinateTypes.gcj02,
+                            Coor = WELTEVIA.Fenrolia.CoordinateTypes.Google,
                             Lat = e.GPS.LatLng.Lat,
                             Lng = e.GPS.LatLng.Lng
                         };
@@ -317,7 +318,7 @@ namespace WELTEVIA.Playback.Views
 
                     _ucMap.Map.MapPanTo(new GISCore.LatLng()
                     {
-                        CoordinateType = CoordinateTypes.gcj02,
+                        CoordinateType = CoordinateTypes.Google,
                         Lat = e.GPS.LatLng.Lat,
                         Lng = e.GPS.LatLng.Lng,
                     }, 0);
@@ -401,7 +402,7 @@ namespace WELTEVIA.Playback.Views
                             _ucMap.Map.PolylineAddPoint(_trackForPlaying.GUID, "0",
                                 new GISCore.LatLng()
                                 {
-                                    CoordinateType = CoordinateTypes.gcj02,
+                                    CoordinateType = CoordinateTypes.Google,
                                     Lat = e.GPS.LatLng.Lat,
                                     Lng = e.GPS.LatLng.Lng,
                                 });
@@ -423,7 +424,7 @@ namespace WELTEVIA.Playback.Views
 
                             _vehicleForTrack.Device.GPS.LatLng = new WELTEVIA.Model.LatLng()
                             {
-                                Coor = WELTEVIA.Fenrolia.CoordinateTypes.gcj02,
+                                Coor = WELTEVIA.Fenrolia.CoordinateTypes.Google,
                                 Lat = e.GPS.LatLng.Lat,
                                 Lng = e.GPS.LatLng.Lng
                             };
@@ -442,7 +443,7 @@ namespace WELTEVIA.Playback.Views
                             _ucMap.Map.PolylineAddPoint(_trackForPlaying.GUID, "0",
                                 new GISCore.LatLng()
                                 {
-                                    CoordinateType = CoordinateTypes.gcj02,
+                                    CoordinateType = CoordinateTypes.Google,
                                     Lat = e.GPS.LatLng.Lat,
                                     Lng = e.GPS.LatLng.Lng,
                                 });
@@ -450,7 +451,7 @@ namespace WELTEVIA.Playback.Views
 
                         _ucMap.Map.MapPanTo(new GISCore.LatLng()
                         {
-                            CoordinateType = CoordinateTypes.gcj02,
+                            CoordinateType = CoordinateTypes.Google,
                             Lat = e.GPS.LatLng.Lat,
                             Lng = e.GPS.LatLng.Lng,
                         }, 0);
@@ -469,7 +470,7 @@ namespace WELTEVIA.Playback.Views
                         {
                             _vehicleForTrack.Device.GPS.LatLng = new WELTEVIA.Model.LatLng()
                             {
-                                Coor = WELTEVIA.Fenrolia.CoordinateTypes.gcj02,
+                                Coor = WELTEVIA.Fenrolia.CoordinateTypes.Google,
                                 Lat = e.GPS.LatLng.Lat,
                                 Lng = e.GPS.LatLng.Lng
                             };
@@ -484,7 +485,7 @@ namespace WELTEVIA.Playback.Views
 
                         _ucMap.Map.MapPanTo(new GISCore.LatLng()
                         {
-                            CoordinateType = CoordinateTypes.gcj02,
+                            CoordinateType = CoordinateTypes.Google,
                             Lat = e.GPS.LatLng.Lat,
                             Lng = e.GPS.LatLng.Lng,
                         }, 0);
@@ -588,7 +589,7 @@ namespace WELTEVIA.Playback.Views
                         {
                             LatLng = new WELTEVIA.Model.LatLng()
                             {
-                                Coor = WELTEVIA.Fenrolia.CoordinateTypes.gcj02,
+                                Coor = WELTEVIA.Fenrolia.CoordinateTypes.Google,
                                 Lat = gps.LatLng.Lat,
                                 Lng = gps.LatLng.Lng
                             },

@@ -5,8 +5,7 @@ using System.Windows.Controls;
 using WELTEVIA.Fenrolia;
 using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.HttpApi;
-using WELTEVIA.Infrastructure.Runtime;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Infrastructure.Services;
 using WELTEVIA.Playback.Events;
 using VSBase;
@@ -29,9 +28,9 @@ namespace WELTEVIA.Playback.Views
                 {
                     // Switches the list template by query type on Start; other types keep the
                     // current style.
-                    if (e.Process == DataCore.ErrorCodes.Start)
+                    if (e.Process == DataCore.ErrorCodes.RecordQuerying)
                     {
-                        if(e.QueryType == PlaybackQueryType.LogResult)
+                        if(e.QueryType == PlaybackQueryType.DeviceLog)
                         {
                             AppListBox.Style = this.Resources["listBoxStyleLog"] as Style;
                         }

@@ -7,8 +7,7 @@ using System.ComponentModel.Composition;
 using WELTEVIA.DataCore;
 using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.HttpApi;
-using WELTEVIA.Infrastructure.Runtime;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Infrastructure.Services;
 using WELTEVIA.Playback.Events;
 using VSBase;
@@ -35,15 +34,15 @@ namespace WELTEVIA.Playback.Views
                 {
                     // Only image and log queries are handled; Log keeps the current list style
                     // because the view switches only for LogResult and Image.
-                    if (e.QueryType != PlaybackQueryType.Image && e.QueryType != PlaybackQueryType.Log 
-                        && e.QueryType != PlaybackQueryType.LogResult)
+                    if (e.QueryType != PlaybackQueryType.Image && e.QueryType != PlaybackQueryType.DeviceLog 
+                        && e.QueryType != PlaybackQueryType.DeviceLog)
                     {
                         return;
                     }
 
                     switch (e.Process)
                     {
-                        case ErrorCodes.Start:
+                        case ErrorCodes.RecordQuerying:
                             {
                                 AppDispatcher.BeginInvoke(() =>
                                 {
@@ -51,7 +50,7 @@ namespace WELTEVIA.Playback.Views
                                 });
                             }
                             break;
-                        case ErrorCodes.Processing:
+                        case ErrorCodes.Transferring:
                             {
                                 if (e.Record != null)
                                 {
@@ -61,7 +60,7 @@ namespace WELTEVIA.Playback.Views
                                 }
                             }
                             break;
-                        case ErrorCodes.Finished:
+                        case ErrorCodes.Success:
                             {
                                 // A query with no records leaves the list as it was cleared at
                                 // Start.
@@ -108,7 +107,7 @@ namespace WELTEVIA.Playback.Views
         {
             try
             {
-                if (arg2 == TaskState.Successful)
+                if (arg2 == TaskState.Finished)
                 {
                     // Matching is by task reference, so only a task attached to an item currently
                     // in the list updates it.

@@ -6,7 +6,7 @@ using System.Windows;
 using Visifire.Charts;
 using Visifire.Commons;
 using WELTEVIA.Infrastructure;
-using WELTEVIA.Infrastructure.Runtime;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Infrastructure.LocalParam;
 using WELTEVIA.Playback.ViewModels;
 using WELTEVIA.Model;
@@ -16,6 +16,8 @@ using VSBase.Log;
 using WELTEVIA.DataCore;
 using WELTEVIA.Playback.Events;
 using WELTEVIA.DataCore.GPS;
+using Localization = WELTEVIA.Infrastructure.Localization;
+using Helper = WELTEVIA.Infrastructure.Helper;
 
 namespace WELTEVIA.Playback.Views
 {
@@ -45,7 +47,7 @@ namespace WELTEVIA.Playback.Views
             {
                 try
                 {
-                    if (e.EventType == TrackQueryCallbackEventType.Init)
+                    if (e.EventType == TrackQueryCallbackEventType.Starting)
                     {
                         // Init empties both series and the point buffer before a new query,
                         // because ShowTrack only appends data points and never clears them itself.
@@ -56,7 +58,7 @@ namespace WELTEVIA.Playback.Views
                             _trackPoints.Clear();
                         });
                     }
-                    else if (e.EventType == TrackQueryCallbackEventType.Info)
+                    else if (e.EventType == TrackQueryCallbackEventType.Finished)
                     {
                         // ShowTrack is queued, and the fields below are set right away, so they
                         // hold the last Info event's range and device when the Download button

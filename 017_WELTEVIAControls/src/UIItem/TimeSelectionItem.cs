@@ -19,7 +19,8 @@ namespace WELTEVIA.Controls.UIItem
         [EnumDesc("strTimeSectionWeekly")]
         Weekly,
         [EnumDesc("strTimeSectionCustom")]
-        Custom
+        Custom,
+        LastHour, LastThreeDays, LastMonth, // Playback: 最近一小时/三天/一月
     }
 
     /// <summary>
