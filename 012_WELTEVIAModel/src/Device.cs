@@ -13,7 +13,7 @@ namespace WELTEVIA.Model
     /// <summary>
     /// 设备类，包括车载通道、车辆、工程机械
     /// </summary>
-    public class Device : BaseModel
+    public partial class Device : BaseModel
     {
         private string _appVer;
         private string _sn;

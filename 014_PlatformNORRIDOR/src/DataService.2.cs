@@ -1097,7 +1097,7 @@ namespace Platform.NORRIDOR
             };
             // Track points are handled by a method instead of a lambda. The field keeps that
             // delegate referenced for as long as native code holds it.
-            _vehicleTrackDataCallback = OnVehicleTrackData;
+            _vehicleTrackDataCallback = GPSTrackReceiveCallback;
         }
 
         #endregion

@@ -13,6 +13,7 @@ using WELTEVIA.DataCore;
 using WELTEVIA.DataCore.Services;
 using VSBase;
 using VSBase.Localization;
+using Log = VSBase.Log;
 using System.ComponentModel.Composition;
 
 namespace Platform.NORRIDOR
@@ -546,7 +547,7 @@ namespace Platform.NORRIDOR
                 dev.GPS.SpeedDrivingRecorder = Gps.GetSpeedTachograph();
                 dev.GPS.Direction = (int)Gps.GetHangXiang();
                 var net = Gps.GetNetWorkType();
-                dev.NetType = net;
+                dev.NetType = (WELTEVIA.Fenrolia.NetTypes)net;
                 // This runs outside the dev.Vehicle null check.
                 dev.Vehicle.Status = ParseVehicleStatusMore(dev, Gps.uiStatus);
             }

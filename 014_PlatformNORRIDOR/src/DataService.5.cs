@@ -11,6 +11,7 @@ using Prism.Events;
 using WELTEVIA.DataCore.Events;
 using WELTEVIA.DataCore.Services;
 using WELTEVIA.Fenrolia;
+using SharpcompressHelper = WELTEVIA.Infrastructure.SharpcompressHelper;
 using WELTEVIA.Model;
 using WELTEVIA.Model.DevParam;
 using VSBase;
@@ -290,27 +291,17 @@ namespace Platform.NORRIDOR
             {
                 case ConfigCatalog.All:
                     break;
-                case ConfigCatalog.Deivce:
-                    break;
                 case ConfigCatalog.Account:
                     filePath1 = catalogPath + @"\account.xml";
                     Funs.SaveToXml(config as DPItemAccount, filePath1);
                     break;
-                case ConfigCatalog.Available:
-                    break; 
                 case ConfigCatalog.Clock:
                     filePath1 = catalogPath + @"\clock.xml";
                     Funs.SaveToXml(config as DPItemClock, filePath1);
                     break; 
-                case ConfigCatalog.Device:
-                    break;
                 case ConfigCatalog.Display:
                     filePath1 = catalogPath + @"\display.xml";
                     Funs.SaveToXml(config as DPItemDisplay, filePath1);
-                    break;
-                case ConfigCatalog.Energy:
-                    break;
-                case ConfigCatalog.File:
                     break;
                 case ConfigCatalog.GSensor:
                     filePath1 = catalogPath + @"\gsensor.xml";
@@ -320,9 +311,7 @@ namespace Platform.NORRIDOR
                     filePath1 = catalogPath + @"\ioset.xml";
                     Funs.SaveToXml(config as DPItemIOSet, filePath1);
                     break;
-                case ConfigCatalog.IPsAdd:
-                    break;
-                case ConfigCatalog.JTBase:
+                case ConfigCatalog.Base:
                     filePath1 = catalogPath + @"\jtbase.xml";
                     Funs.SaveToXml(config as DPItemJTBase, filePath1);
                     break;
@@ -330,11 +319,11 @@ namespace Platform.NORRIDOR
                     filePath1 = catalogPath + @"\language.xml";
                     Funs.SaveToXml(config as DPItemLanguage, filePath1);
                     break;
-                case ConfigCatalog.Dialup:
+                case ConfigCatalog.DialUp:
                     filePath1 = catalogPath + @"\dialup.xml";
                     Funs.SaveToXml(config as DPItemDialup, filePath1);
                     break;
-                case ConfigCatalog.Local:
+                case ConfigCatalog.NetLocal:
                     filePath1 = catalogPath + @"\local.xml";
                     Funs.SaveToXml(config as DPItemLocal, filePath1);
                     break;
@@ -351,8 +340,6 @@ namespace Platform.NORRIDOR
                     Funs.SaveToXml(config as DPItemPower, filePath1);
                     break;
                 case ConfigCatalog.PTZ:
-                    break;
-                case ConfigCatalog.PTZDefine:
                     filePath1 = catalogPath + @"\ptz.xml";
                     Funs.SaveToXml(config as DPItemPTZ, filePath1);
                     break;
@@ -360,7 +347,7 @@ namespace Platform.NORRIDOR
                     filePath1 = catalogPath + @"\record.xml";
                     Funs.SaveToXml(config as DPItemRecord, filePath1);
                     break;
-                case ConfigCatalog.RSBase:
+                case ConfigCatalog.RsBase:
                     filePath1 = catalogPath + @"\rsbase.xml";
                     Funs.SaveToXml(config as DPItemRSBase, filePath1);
                     break;
@@ -376,23 +363,11 @@ namespace Platform.NORRIDOR
                     filePath1 = catalogPath + @"\store.xml";
                     Funs.SaveToXml(config as DPItemStore, filePath1);
                     break;
-                case ConfigCatalog.System:
-                    break;
-                case ConfigCatalog.Update:
-                    break;
                 case ConfigCatalog.Upgrade:
                     filePath1 = catalogPath + @"\upgrade.xml";
                     Funs.SaveToXml(config as DPItemUpgrade, filePath1);
                     break;
-                case ConfigCatalog.User:
-                    break;
-                case ConfigCatalog.VA:
-                    break;
-                case ConfigCatalog.VCA:
-                    break;
-                case ConfigCatalog.Video:
-                    break;
-                case ConfigCatalog.VolTage:
+                case ConfigCatalog.Voltage:
                     filePath1 = catalogPath + @"\volage.xml";
                     Funs.SaveToXml(config as DPItemVolTage, filePath1);
                     break;
@@ -400,7 +375,7 @@ namespace Platform.NORRIDOR
                     filePath1 = catalogPath + @"\wifi.xml";
                     Funs.SaveToXml(config as DPItemWifi, filePath1);
                     break;
-                case ConfigCatalog.SelveroTaiDLT:
+                case ConfigCatalog.TaiDLT:
                     filePath1 = catalogPath + @"\SelveroTaiDLT.xml";
                     Funs.SaveToXml(config as DPItemSelveroTaiDLT, filePath1);
                     break;

@@ -15,6 +15,7 @@ using WELTEVIA.DataCore.Events;
 using WELTEVIA.DataCore.GPS;
 using WELTEVIA.DataCore.Services;
 using WELTEVIA.Fenrolia;
+using SharpcompressHelper = WELTEVIA.Infrastructure.SharpcompressHelper;
 using WELTEVIA.Model;
 using WELTEVIA.Model.Dto;
 using WELTEVIA.Model.DevParam;
@@ -67,9 +68,9 @@ namespace Platform.NORRIDOR
                 switch (catalog)
                 {
                     // NON unpacks the archive but never invokes the callback.
-                    case ConfigCatalog.NON:
+                    case ConfigCatalog.None:
                         break;
-                    case ConfigCatalog.ALL:
+                    case ConfigCatalog.All:
                         // ALL loads only the sections assigned below. DiskAbnormal, Dst, Encode,
                         // ProductInfo, Temp, UserDefine, VideoLost and VideoOut are not part of
                         // the root.
@@ -116,7 +117,7 @@ namespace Platform.NORRIDOR
                         clock = Funs.LoadFromXml<DPItemClock>(xmlPath + "clock.xml");
                         task.Callback?.BeginInvoke(task.Device, clock, null, null);
                         break;
-                    case ConfigCatalog.DiskAbnormal:
+                    case ConfigCatalog.DiskAlarm:
                         DPItemDiskAbnormal diskAbnormal = new DPItemDiskAbnormal();
                         diskAbnormal = Funs.LoadFromXml<DPItemDiskAbnormal>(xmlPath + "diskAbnormal.xml");
                         task.Callback?.BeginInvoke(task.Device, diskAbnormal, null, null);
@@ -126,7 +127,7 @@ namespace Platform.NORRIDOR
                         display = Funs.LoadFromXml<DPItemDisplay>(xmlPath + "display.xml");
                         task.Callback?.BeginInvoke(task.Device, display, null, null);
                         break;
-                    case ConfigCatalog.Dst:
+                    case ConfigCatalog.DST:
                         DPItemDst dst = new DPItemDst();
                         dst = Funs.LoadFromXml<DPItemDst>(xmlPath + "dst.xml");
                         task.Callback?.BeginInvoke(task.Device, dst, null, null);
@@ -146,22 +147,22 @@ namespace Platform.NORRIDOR
                         ioSet = Funs.LoadFromXml<DPItemIOSet>(xmlPath + "ioset.xml");
                         task.Callback?.BeginInvoke(task.Device, ioSet, null, null);
                         break;
-                    case ConfigCatalog.JTBase:
+                    case ConfigCatalog.Base:
                         DPItemJTBase jTBase = new DPItemJTBase();
                         jTBase = Funs.LoadFromXml<DPItemJTBase>(xmlPath + "jtbase.xml");
                         task.Callback?.BeginInvoke(task.Device, jTBase, null, null);
                         break;
-                    case ConfigCatalog.language:
+                    case ConfigCatalog.Language:
                         DPItemLanguage language = new DPItemLanguage();
                         language = Funs.LoadFromXml<DPItemLanguage>(xmlPath + "language.xml");
                         task.Callback?.BeginInvoke(task.Device, language, null, null);
                         break;
-                    case ConfigCatalog.Dialup:
+                    case ConfigCatalog.DialUp:
                         DPItemDialup dialup = new DPItemDialup();
                         dialup = Funs.LoadFromXml<DPItemDialup>(xmlPath + "dialup.xml");
                         task.Callback?.BeginInvoke(task.Device, dialup, null, null);
                         break;
-                    case ConfigCatalog.Local:
+                    case ConfigCatalog.NetLocal:
                         DPItemLocal local = new DPItemLocal();
                         local = Funs.LoadFromXml<DPItemLocal>(xmlPath + "local.xml");
                         task.Callback?.BeginInvoke(task.Device, local, null, null);
@@ -196,7 +197,7 @@ namespace Platform.NORRIDOR
                         record = Funs.LoadFromXml<DPItemRecord>(xmlPath + "record.xml");
                         task.Callback?.BeginInvoke(task.Device, record, null, null);
                         break;
-                    case ConfigCatalog.RSBase:
+                    case ConfigCatalog.RsBase:
                         DPItemRSBase rSBase = new DPItemRSBase();
                         rSBase = Funs.LoadFromXml<DPItemRSBase>(xmlPath + "rsbase.xml");
                         task.Callback?.BeginInvoke(task.Device, rSBase, null, null);
@@ -231,7 +232,7 @@ namespace Platform.NORRIDOR
                         upgrade = Funs.LoadFromXml<DPItemUpgrade>(xmlPath + "upgrade.xml");
                         task.Callback?.BeginInvoke(task.Device, upgrade, null, null);
                         break;
-                    case ConfigCatalog.UserDefine:
+                    case ConfigCatalog.USRDF:
                         DPItemUserDefine UserDefine = new DPItemUserDefine();
                         // The user-defined section reads a file with a fixed numeric suffix in its
                         // name, not one derived from the device.
@@ -253,7 +254,7 @@ namespace Platform.NORRIDOR
                         videoOut = Funs.LoadFromXml<DPItemVideoOut>(xmlPath + "videoout.xml");
                         task.Callback?.BeginInvoke(task.Device, videoOut, null, null);
                         break;
-                    case ConfigCatalog.VolTage:
+                    case ConfigCatalog.Voltage:
                         DPItemVolTage volTage = new DPItemVolTage();
                         volTage = Funs.LoadFromXml<DPItemVolTage>(xmlPath + "volage.xml");
                         task.Callback?.BeginInvoke(task.Device, volTage, null, null);
@@ -263,7 +264,7 @@ namespace Platform.NORRIDOR
                         wifi = Funs.LoadFromXml<DPItemWifi>(xmlPath + "wifi.xml");
                         task.Callback?.BeginInvoke(task.Device, wifi, null, null);
                         break;
-                    case ConfigCatalog.SelveroTaiDLT:
+                    case ConfigCatalog.TaiDLT:
                         DPItemSelveroTaiDLT taiDLT = new DPItemSelveroTaiDLT();
                         taiDLT = Funs.LoadFromXml<DPItemSelveroTaiDLT>(xmlPath + "howentaidlt.xml");
                         task.Callback?.BeginInvoke(task.Device, taiDLT, null, null);

@@ -14,7 +14,6 @@ using WELTEVIA.Model;
 using WELTEVIA.Model.DataEx;
 using WELTEVIA.Model.DevParam;
 using VSBase.Log;
-//TMPHB using static Platform.NORRIDOR.HeartbeatService;
 using Platform.NORRIDOR.SDKImport;
 using WELTEVIA.DataCore.Alarm;
 using Prism.Events;

@@ -186,7 +186,7 @@ namespace Platform.NORRIDOR
 
 
         SDKImport.StreamTypes type = SDKImport.StreamTypes.Sub;
-        if (streamType == BitStreamTypes.MainStream)
+        if (streamType == BitStreamTypes.Main)
         {
           type = SDKImport.StreamTypes.Main;
         }
@@ -1178,7 +1178,7 @@ namespace Platform.NORRIDOR
               else if (playMode == PlayMode.PlayLocalFile)
               {
                 int pos = 0;
-                this.FilePlayer?.GetTimePlayed(playHandle, ref pos);
+                this.FilePlayer?.GetTimePlayed(playHandle, out pos);
                 paramOut = pos / 1000;
               }
 
@@ -2006,14 +2006,14 @@ namespace Platform.NORRIDOR
             {
               LatLng = new LatLng()
               {
-                Coor = CoordinateTypes.CGCS2000,
+                Coor = CoordinateTypes.WGS84,
                 Lat = Lat,
                 Lng = Lon
               },
               IsValid = true,
               Speed = ((double)gps.usSpeed / 100),
               SpeedUnit = gps.cSpeedUnit == 0 ? SpeedUnit.KM : (gps.cSpeedUnit == 1 ? SpeedUnit.KNOT : SpeedUnit.MetersPerSecond),
-              Direction = ((double)gps.usGpsAngle / 100),
+              Direction = (int)((double)gps.usGpsAngle / 100),
               Time = DateTime.Parse("1970-01-01").AddSeconds(llFrameStamp / 1000000),
               DeviceID = _playbackTasks[playhandle].Device.ID
             };
