@@ -29,11 +29,6 @@ namespace WELTEVIA.Tests
     [Collection("Runtime")]
     public class LiveTests
     {
-        static LiveTests()
-        {
-            if (Runtime.EventAggregator == null) Runtime.EventAggregator = new EventAggregator();
-        }
-
         /// <summary>Collects what is published on TEvent while the action runs.</summary>
         static List<TArgs> Published<TEvent, TArgs>(Action action) where TEvent : PubSubEvent<TArgs>, new()
         {
@@ -62,25 +57,37 @@ namespace WELTEVIA.Tests
             public void ShowHandleAlarmWindow(List<EventInfo> events, Device dev = null, WELTEVIA.Fenrolia.EventType et = WELTEVIA.Fenrolia.EventType.None) { }
         }
 
-        /// <summary>Serves the fake alarm service and hands every other request on.</summary>
+        /// <summary>Serves the alarm service of the test running now and hands every other
+        /// request on to the locator that was there before (or, with none, to one event
+        /// aggregator, as the other test classes' locators do). It is set once and stays, so
+        /// that classes running alongside never see the locator change under them.</summary>
         class Locator : ServiceLocatorImplBase
         {
-            public readonly FakeAlarms Alarms = new FakeAlarms();
+            public FakeAlarms Alarms;
             readonly IServiceLocator _next;
+            readonly EventAggregator _ea = new EventAggregator();
             public Locator(IServiceLocator next) { _next = next; }
-            protected override object DoGetInstance(Type t, string key) => t == typeof(IAlarmService) ? Alarms : _next?.GetInstance(t, key);
-            protected override IEnumerable<object> DoGetAllInstances(Type t) => t == typeof(IAlarmService) ? new object[] { Alarms } : _next?.GetAllInstances(t);
+            protected override object DoGetInstance(Type t, string key) =>
+                t == typeof(IAlarmService) ? Alarms : _next != null ? _next.GetInstance(t, key) : _ea;
+            protected override IEnumerable<object> DoGetAllInstances(Type t) =>
+                t == typeof(IAlarmService) ? new object[] { Alarms } : _next != null ? _next.GetAllInstances(t) : new object[] { _ea };
         }
 
-        /// <summary>The alarm list and the device-event list, both on one fake alarm service
+        static readonly Locator Services;
+
+        /// <summary>The alarm list and the device-event list, both on a new fake alarm service
         /// (the view models take the service from the locator when they are made).</summary>
         static (FakeAlarms alarms, UCAlarmMsgViewModel alarmList, UCDeviceEventViewModel eventList) Lists()
         {
-            var before = ServiceLocator.Current;
-            var locator = new Locator(before);
-            ServiceLocator.SetLocatorProvider(() => locator);
-            try { return (locator.Alarms, new UCAlarmMsgViewModel(), new UCDeviceEventViewModel()); }
-            finally { ServiceLocator.SetLocatorProvider(() => before); }
+            Services.Alarms = new FakeAlarms();
+            return (Services.Alarms, new UCAlarmMsgViewModel(), new UCDeviceEventViewModel());
+        }
+
+        static LiveTests()
+        {
+            if (Runtime.EventAggregator == null) Runtime.EventAggregator = new EventAggregator();
+            Services = new Locator(ServiceLocator.Current);
+            ServiceLocator.SetLocatorProvider(() => Services);
         }
 
         static EventInfo Event(bool isAlarm, string description = "door open")
