@@ -153,6 +153,22 @@ namespace WELTEVIA.DataCore.Services
         /// </summary>
         string GetDeviceEvidenceUrl(Cultures culture, string deviceNo, string storageserverId, string alarmId);
         /// <summary>
+        /// 平台Logo的URL
+        /// </summary>
+        string LogoURL { get; }
+        /// <summary>
+        /// 注销登录（更改用户登录状态）
+        /// </summary>
+        void LoginOut();
+        /// <summary>
+        /// 按链接异步下载文件到 path，task 为下载任务，其下载句柄由插件填入
+        /// </summary>
+        Task<ErrorCodes> DownLoadHwAsync(string url, string path, object task);
+        /// <summary>
+        /// 获取全部司机
+        /// </summary>
+        List<DriverInfo> GetAllDrivers();
+        /// <summary>
         /// 获取消息未读信息
         /// </summary>
         /// <returns></returns>

@@ -18,7 +18,7 @@ namespace WELTEVIAClient.Converters
             AudioMode mode= (AudioMode)value;
             switch (mode)
             {
-                case AudioMode.Mixer:
+                case AudioMode.Talk:
                     // Any resource under this key that is not a VisualBrush yields null.
                     return Application.Current.Resources["icon_talk"] as VisualBrush;
                 case AudioMode.Listen:

@@ -14,7 +14,7 @@ namespace WELTEVIAClient.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // The value must be an AudioMode; any other type throws an invalid cast.
-            return (AudioMode)value == AudioMode.Off ? Visibility.Collapsed : Visibility.Visible;
+            return (AudioMode)value == AudioMode.None ? Visibility.Collapsed : Visibility.Visible;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

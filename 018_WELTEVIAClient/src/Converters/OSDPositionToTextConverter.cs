@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Data;
 using WELTEVIA.Infrastructure;
-using static WELTEVIA.Infrastructure.LocalParam;
+using WELTEVIA.Infrastructure.LocalParam;
 
 namespace WELTEVIAClient.Converters
 {

@@ -9,6 +9,7 @@ using WELTEVIA.DataCore;
 using WELTEVIA.DataCore.Events;
 using WELTEVIA.Fenrolia;
 using WELTEVIA.Fenrolia.ForDevice;
+using Localization = WELTEVIA.Infrastructure.Localization;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.Services;
 using WELTEVIA.Model;
@@ -68,7 +69,7 @@ namespace WELTEVIAClient.Service
                     {
                         var data = e.Info as EventInfoDataTransmission;
 
-                        if (data.DataType == DeviceDataTransmissionType.IcForDriverCardNumber)
+                        if (data.DataType == DeviceDataTransmissionType.DriverSwapeCard)
                         {
                             // The device bytes are copied to unmanaged memory so PtrToStringAnsi
                             // can read them up to the first zero byte; if the array has no zero
@@ -81,7 +82,7 @@ namespace WELTEVIAClient.Service
                             System.Runtime.InteropServices.Marshal.FreeHGlobal(ptr);
                             e.Info.Description = this.GetLangText("strCardNumber") + ":" + cardNum;
                         }
-                        else if (data.DataType == DeviceDataTransmissionType.PassangerFlowDataForGT)
+                        else if (data.DataType == DeviceDataTransmissionType.PeopleCounting)
                         {
                             // Falls back to an empty string so the description is never null when
                             // the key has no translation.
@@ -126,7 +127,7 @@ namespace WELTEVIAClient.Service
                 AlarmHandling handle = new AlarmHandling();
                 handle.EventInfoID = alarm.ID;
                 handle.HandleContent = text;
-                handle.Way = AlarmHandleWay.TranslateFromClient;
+                handle.Way = AlarmHandleWay.TextApply;
                 handle.Handler = Runtime.CurrentUser;
                 handle.TakeType = takeType;
                 // AlarmHandled is raised only when the data service accepts the handling; the
@@ -179,7 +180,7 @@ namespace WELTEVIAClient.Service
         /// <summary>
         /// 显示报警处理窗口
         /// </summary>
-        public void ShowHandleAlarmWindow(List<EventInfo> events, Device dev = null, EventType et = EventType.Event)
+        public void ShowHandleAlarmWindow(List<EventInfo> events, Device dev = null, EventType et = EventType.None)
         {
             try
             {
@@ -365,7 +366,7 @@ namespace WELTEVIAClient.Service
                 {
                     var data = e.Info as EventInfoDataTransmission;
 
-                    if (data.DataType == DeviceDataTransmissionType.IcForDriverCardNumber)
+                    if (data.DataType == DeviceDataTransmissionType.DriverSwapeCard)
                     {
                         var ptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(data.Data.Length);
                         System.Runtime.InteropServices.Marshal.Copy(data.Data, 0, ptr, data.Data.Length);
@@ -373,7 +374,7 @@ namespace WELTEVIAClient.Service
                         System.Runtime.InteropServices.Marshal.FreeHGlobal(ptr);
                         e.Info.Description = this.GetLangText("strCardNumber") + ":" + cardNum;
                     }
-                    else if (data.DataType == DeviceDataTransmissionType.PassangerFlowDataForGT)
+                    else if (data.DataType == DeviceDataTransmissionType.PeopleCounting)
                     {
                         e.Info.Description = this.GetLangText("strPeopleCounting") ?? "";
                     }

@@ -58,9 +58,9 @@ namespace WELTEVIAClient.Service
                 {
                     case AudioMode.None:
                         break;
-                    case AudioMode.Talkback:
+                    case AudioMode.Talk:
                         break;
-                    case AudioMode.Listening:
+                    case AudioMode.Listen:
                         break;
                     case AudioMode.Broadcast:
                         break;
@@ -82,7 +82,7 @@ namespace WELTEVIAClient.Service
                 // Unlike Listen and Talk, the mode is set before starting, so if StartBroadcast
                 // throws the mode stays Broadcast and the next Stop calls StopBroadcast.
                 this.Mode = AudioMode.Broadcast;
-                DataEntry.Instance.MediaService.StartBroadcast(ref this._audioHandle, devs);
+                DataEntry.Instance.MediaService.StartBroadcast(out this._audioHandle, devs);
                 if(showUI)
                 {
                     this.ShowUI();
@@ -114,9 +114,9 @@ namespace WELTEVIAClient.Service
                     // throws here and false is returned.
                     this._channel = dev.Channels[0];
                 }
-                DataEntry.Instance.MediaService.StartAudioListen(ref this._audioHandle, this._channel);
+                DataEntry.Instance.MediaService.StartAudioListen(out this._audioHandle, this._channel);
                 // The mode is set after the start call, so a failed start leaves the mode None.
-                this.Mode = AudioMode.Listening;
+                this.Mode = AudioMode.Listen;
                 this._channel.Listening = true;
                 if (showUI)
                 {
@@ -144,11 +144,11 @@ namespace WELTEVIAClient.Service
                 {
                     case AudioMode.None:
                         break;
-                    case AudioMode.Talkback:
+                    case AudioMode.Talk:
                         var win1 = new WinTalk();
                         win1.ShowDialog();
                         break;
-                    case AudioMode.Listening:
+                    case AudioMode.Listen:
                         var win2 = new WinListening();
                         win2.ShowDialog();
                         break;
@@ -172,7 +172,7 @@ namespace WELTEVIAClient.Service
             try
             {
                 // Uses devs.Vehicle, so a null device or vehicle throws and is only logged.
-                var win = new WinBroadcast(devs.Vehicle);
+                var win = new WinBroadcast();
                 win.ShowDialog();
             }
             catch (Exception ex)
@@ -194,10 +194,10 @@ namespace WELTEVIAClient.Service
                 {
                     case AudioMode.None:
                         return;
-                    case AudioMode.Talkback:
+                    case AudioMode.Talk:
                         msg = $"{this.GetLangText("strClickHereBackTo")}{this.GetLangText("strTalk")}";
                         break;
-                    case AudioMode.Listening:
+                    case AudioMode.Listen:
                         msg = $"{this.GetLangText("strClickHereBackTo")}{this.GetLangText("strListen")}";
                         break;
                     case AudioMode.Broadcast:
@@ -208,7 +208,7 @@ namespace WELTEVIAClient.Service
                     new AppTitleMessageEventArg
                     {
                         Message = msg,
-                        MessageType = AppTitleMessageType.Warning,
+                        MessageType = AppTitleMessageType.Talking,
                         Visible = true,
                         UserData = null
                     }
@@ -231,10 +231,10 @@ namespace WELTEVIAClient.Service
                 // from the last start.
                 switch (this._mode)
                 {
-                    case AudioMode.Talkback:
+                    case AudioMode.Talk:
                         DataEntry.Instance.MediaService.StopTalkback(this._audioHandle);
                         break;
-                    case AudioMode.Listening:
+                    case AudioMode.Listen:
                         DataEntry.Instance.MediaService.StopAudioListen(this._audioHandle);
                         break;
                     case AudioMode.Broadcast:
@@ -285,10 +285,10 @@ namespace WELTEVIAClient.Service
                 VideoChannel channel = ch;
                 if(channel == null)
                     channel = dev.Channels[0];
-                DataEntry.Instance.MediaService.StartTalkback(ref this._audioHandle, channel);
+                DataEntry.Instance.MediaService.StartTalkback(out this._audioHandle, channel);
                 // Mode is set only after StartTalkback returns, so a throwing start leaves the
                 // mode None.
-                this.Mode = AudioMode.Talkback;
+                this.Mode = AudioMode.Talk;
                 channel.Talking = true;
                 if(showUI)
                 {

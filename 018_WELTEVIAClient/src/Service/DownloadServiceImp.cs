@@ -100,11 +100,11 @@ namespace WELTEVIAClient.Service
                         DownloadTask task = Tasks.Find(t => t.DownloadHandle == e.DownloadHandle);
                         switch (e.DownloadType)
                         {
-                            case PlaybackQueryType.Device:
+                            case PlaybackQueryType.Record:
                                 #region 回放
                                 switch (e.MsgType)
                                 {
-                                    case MsgType.Success:
+                                    case MsgType.Completed:
                                         // The success path runs on the UI dispatcher because
                                         // handlers update bound task properties.
                                         AppDispatcher.Invoke(new Action(() =>
@@ -112,14 +112,14 @@ namespace WELTEVIAClient.Service
                                             task.Progress = 100;
                                             DownloadProgress?.Invoke(task, 100);
                                             task.IsDownloading = false;
-                                            TaskStateChanged?.Invoke(task, TaskState.Complete);
+                                            TaskStateChanged?.Invoke(task, TaskState.Finished);
                                             //下载完成后更新数据库
                                             WELTEVIA.DbContext.Slqlite.UpdateTaskProgress(task.GUID, 100);
                                             WELTEVIA.DbContext.Slqlite.UpdateTaskStatu(task.GUID, true);
                                         }));
                                         break;
 
-                                    case MsgType.Exception:
+                                    case MsgType.Failed:
                                         task.IsDownloading = false;
                                         // StopDownload sets the handle to -1, so later messages
                                         // for the old handle no longer find this task.
@@ -129,16 +129,16 @@ namespace WELTEVIAClient.Service
                                 }
                                 #endregion
                                 break;
-                            case PlaybackQueryType.DeviceOffline:
+                            case PlaybackQueryType.Image:
                                 #region 设备离线下载
                                 switch (e.MsgType)
                                 {
-                                    case MsgType.Exception:
+                                    case MsgType.Failed:
                                         {
                                         }
                                         break;
 
-                                    case MsgType.Success:
+                                    case MsgType.Completed:
                                         {
                                             DownloadTask downTask = Tasks.Find(t => t.DownloadHandle == e.DownloadHandle);
                                             if (downTask != null)
@@ -148,7 +148,7 @@ namespace WELTEVIAClient.Service
                                                 DownloadProgress?.Invoke(downTask, 100);
                                                 downTask.IsDownloading = false;
                                                 downTask.ProgressDesc = "100%";
-                                                TaskStateChanged?.Invoke(downTask, TaskState.Complete);
+                                                TaskStateChanged?.Invoke(downTask, TaskState.Finished);
                                                 // The database update uses the task found by the
                                                 // first lookup; both lookups use the same handle, so
                                                 // they find the same task.
@@ -162,16 +162,16 @@ namespace WELTEVIAClient.Service
                                 break;
                             // Handled the same as offline downloads: exceptions are ignored and
                             // success marks the task complete.
-                            case PlaybackQueryType.Remoting://下载远程主机中保存的视频文件
+                            case PlaybackQueryType.Download://下载远程主机中保存的视频文件
                                 #region 回放
                                 switch (e.MsgType)
                                 {
-                                    case MsgType.Exception:
+                                    case MsgType.Failed:
                                         {
 
                                         }
                                         break;
-                                    case MsgType.Success:
+                                    case MsgType.Completed:
                                         DownloadTask downTask = Tasks.Find(t => t.DownloadHandle == e.DownloadHandle);
                                         if (downTask != null)
                                         {
@@ -180,7 +180,7 @@ namespace WELTEVIAClient.Service
                                             DownloadProgress?.Invoke(downTask, 100);
                                             downTask.IsDownloading = false;
                                             downTask.ProgressDesc = "100%";
-                                            TaskStateChanged?.Invoke(downTask, TaskState.Complete);
+                                            TaskStateChanged?.Invoke(downTask, TaskState.Finished);
                                             WELTEVIA.DbContext.Slqlite.UpdateTaskProgress(task.GUID, 100);
                                             WELTEVIA.DbContext.Slqlite.UpdateTaskStatu(task.GUID, true);
                                         }
@@ -283,7 +283,7 @@ namespace WELTEVIAClient.Service
                 // still leaves it in memory and returns false.
                 Tasks.Add(task);
 
-                TaskStateChanged?.Invoke(task, TaskState.Default);
+                TaskStateChanged?.Invoke(task, TaskState.Add);
                 string json = Newtonsoft.Json.JsonConvert.SerializeObject(task);
 
                 //长录像任务放入数据库   
@@ -342,23 +342,23 @@ namespace WELTEVIAClient.Service
                 else
                 {
                     //离线视频，车机定位数据文件下载
-                    if (task.DownloadTaskType == DownloadTaskType.Gps)
+                    if (task.DownloadTaskType == DownloadTaskType.RecordGps)
                     {
                         var device = task.Device ?? DataEntry.Instance.GetModel<Vehicle>(v => v.Device != null && v.Device.DeviceNo == task.RecordInfo.DeviceNo).Device;
-                        ret = DataEntry.Instance.MediaService.DownloadRecordGps(ref handle, device, task.DownloadBegin, task.DownloadEnd, task.StoreFile, ref outFile);
+                        ret = DataEntry.Instance.MediaService.DownloadRecordGps(out handle, device, task.DownloadBegin, task.DownloadEnd, task.StoreFile, out outFile);
                     }
-                    else if (task.RecordInfo.QueryType == PlaybackQueryType.Device && task.DownType == 1)
+                    else if (task.RecordInfo.QueryType == PlaybackQueryType.Record && task.DownType == 1)
                     {
 
-                        ret = DataEntry.Instance.MediaService.DownloadRecordFile(ref handle, task.RecordInfo, task.DownloadBegin, task.DownloadEnd, task.StoreFile, ref outFile);
+                        ret = DataEntry.Instance.MediaService.DownloadRecordFile(out handle, task.RecordInfo, task.DownloadBegin, task.DownloadEnd, task.StoreFile, out outFile);
                     }
-                    else if (task.RecordInfo.QueryType == PlaybackQueryType.Device && task.DownType == 0)
+                    else if (task.RecordInfo.QueryType == PlaybackQueryType.Record && task.DownType == 0)
                     {
-                        ret = DataEntry.Instance.MediaService.DownloadRecordFile(ref handle, task.RecordInfo, null, null, task.StoreFile, ref outFile);
+                        ret = DataEntry.Instance.MediaService.DownloadRecordFile(out handle, task.RecordInfo, null, null, task.StoreFile, out outFile);
                     }
-                    else if (task.RecordInfo.QueryType == PlaybackQueryType.DeviceOffline || task.RecordInfo.QueryType == PlaybackQueryType.Remoting_258 || task.RecordInfo.QueryType == PlaybackQueryType.Remoting)
+                    else if (task.RecordInfo.QueryType == PlaybackQueryType.Image || task.RecordInfo.QueryType == PlaybackQueryType.RecordFileList || task.RecordInfo.QueryType == PlaybackQueryType.Download)
                     {
-                        ret = DataEntry.Instance.MediaService.DownloadFile(ref handle, task.RecordInfo, task.StoreFile, ref outFile);
+                        ret = DataEntry.Instance.MediaService.DownloadFile(out handle, task.RecordInfo, task.StoreFile, out outFile);
                     }
 
 
@@ -372,7 +372,7 @@ namespace WELTEVIAClient.Service
                     task.DownloadHandle = handle;
                     task.IsDownloading = true;
                     StartTimer();
-                    TaskStateChanged?.Invoke(task, TaskState.InProcess);
+                    TaskStateChanged?.Invoke(task, TaskState.DownloadStarted);
                 }
                 else
                 {
@@ -402,7 +402,7 @@ namespace WELTEVIAClient.Service
                 DataEntry.Instance.MediaService.StopDownloadRecordFile(task.DownloadHandle);
                 task.DownloadHandle = -1;
                 task.IsDownloading = false;
-                TaskStateChanged?.Invoke(task, TaskState.Stop);
+                TaskStateChanged?.Invoke(task, TaskState.DownloadStoped);
                 return true;
             }
             catch (Exception ex)
@@ -440,7 +440,7 @@ namespace WELTEVIAClient.Service
             foreach (var item in Tasks.FindAll(t => t.DownloadHandle > 0 && t.IsDownloading))
             {
                 int progress = 0;
-                DataEntry.Instance.MediaService.GetDownloadProgress(ref progress, item.DownloadHandle);
+                DataEntry.Instance.MediaService.GetDownloadProgress(out progress, item.DownloadHandle);
                 // A reported 0 keeps the last known value, so progress never drops back to 0 on a
                 // failed query.
                 progress = progress == 0 ? item.Progress : progress;
@@ -455,7 +455,7 @@ namespace WELTEVIAClient.Service
                     if (reachedEnd)
                     {
                         item.IsDownloading = false;
-                        this.TaskStateChanged?.Invoke(item, TaskState.Complete);
+                        this.TaskStateChanged?.Invoke(item, TaskState.Finished);
                         WELTEVIA.DbContext.Slqlite.UpdateTaskStatu(item.GUID, true);
                     }
                 }));

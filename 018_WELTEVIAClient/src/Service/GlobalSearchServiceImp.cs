@@ -32,7 +32,7 @@ namespace WELTEVIAClient.Service
             {
                 // Only one search runs at a time; a new request while one is running is refused,
                 // not queued.
-                if (IsSearching) return GlobalSearchError.SearchHasCanceled;
+                if (IsSearching) return GlobalSearchError.Searching;
 
                 // The keyword is lower-cased once and compared with lower-cased fields, so
                 // matching ignores case; a null keyword throws and returns LocateTypeInvalidate.
@@ -73,7 +73,7 @@ namespace WELTEVIAClient.Service
                             {
                                 IsSearching = false;
                                 // A None type with a null list marks the end of the search.
-                                callback(ModelTypes.None, null, true);
+                                callback(ModelTypes.Unknown, null, true);
                             }
                         }
                     }
@@ -101,7 +101,7 @@ namespace WELTEVIAClient.Service
                             if (++taskFinishedCount == 3)
                             {
                                 IsSearching = false;
-                                callback(ModelTypes.None, null, true);
+                                callback(ModelTypes.Unknown, null, true);
                             }
                         }
                     }
@@ -120,7 +120,7 @@ namespace WELTEVIAClient.Service
                             var result = data.FindAll(a => (a.Device.DeviceNo.ToLower().Contains(keyword) || a.Name.ToLower().Contains(keyword) || a.Description?.ToLower().Contains(keyword) == true));
                             if (result.Count > 0)
                             {
-                                callback(ModelTypes.Alarm, result, false);
+                                callback(ModelTypes.EventInfo, result, false);
                             }
                         }
                     }
@@ -135,7 +135,7 @@ namespace WELTEVIAClient.Service
                             if (++taskFinishedCount == 3)
                             {
                                 IsSearching = false;
-                                callback(ModelTypes.None, null, true);
+                                callback(ModelTypes.Unknown, null, true);
                             }
                         }
                     }
@@ -149,7 +149,7 @@ namespace WELTEVIAClient.Service
             {
                 Logger.Exp(ex);
                 // This value is returned for any exception raised before the branches start.
-                return GlobalSearchError.LocateTypeInvalidate;
+                return GlobalSearchError.Exception;
             }
         }
     }

@@ -11,7 +11,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
 using WELTEVIA.Controls.Base;
-using WELTEVIA.Controls.Modal;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.LocalParam;
 using WELTEVIA.Infrastructure.Services;
@@ -19,16 +18,13 @@ using WELTEVIA.Message.Views;
 using WELTEVIAClient.Events;
 using WELTEVIA.Infrastructure.Events;
 using WELTEVIA.Model;
-using WELTEVIA.Config.Views;
-using WELTEVIA.Model.Models;
 using WELTEVIA.DataCore.Services;
-using WELTEVIA.Live.Controls;
 using WELTEVIA.Fenrolia;
 using System.Collections.ObjectModel;
 using Screen = System.Windows.Forms.Screen;
 using System.Windows.Controls;
 using WELTEVIA.DataCore;
-using WELTEVIA.DbContext.Slqlite;
+using WELTEVIA.DbContext;
 using VSBase;
 using WELTEVIA.Controls;
 
@@ -711,7 +707,7 @@ namespace WELTEVIAClient.ViewModels
                 }
             }
             //下载任务提醒
-            var items = SlqLiteHelper.GetDownLoadTasks().Count();
+            var items = Slqlite.GetDownLoadTasks(false).Count();
             if (items > 0)
             {
                 DownloadNoticeVisible = Visibility.Visible;

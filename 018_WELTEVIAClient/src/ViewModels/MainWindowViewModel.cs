@@ -11,7 +11,7 @@ using WELTEVIA.DataCore;
 using WELTEVIA.DataCore.Events;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Model;
-using WELTEVIA.Infrastructure.Runtime;
+using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Infrastructure.Services;
 using Prism.Commands;
 using System.Windows.Input;
@@ -143,7 +143,7 @@ namespace WELTEVIAClient.ViewModels
                 EventInfo obj = args.Info;
                 var dev = DataEntry.Instance.DataService.Devices.Find(d => d.DeviceNo == obj.Device.DeviceNo);
                 //对讲请求
-                if (obj.EventType >= EventType.KEYDOWN_TALKREQUEST_CH1 && obj.EventType <= EventType.KEYDOWN_TALKREQUEST_CH8 && obj.Mun == "17")
+                if (obj.EventType >= EventType.DeviceTalkbackRequest && obj.EventType <= EventType.DeviceTalkbackRequest && obj.Mun == "17")
                 {
                     AppDispatcher.BeginInvoke(new Action(() =>
                     {
@@ -216,14 +216,14 @@ namespace WELTEVIAClient.ViewModels
                 
                 string Text = "";
                 //带通道的报警消息显示方式
-                if (obj.EventType == EventType.ALARM || obj.EventType == EventType.HDLOSE || obj.EventType == EventType.RECORD_FULL
-                    || obj.EventType == EventType.ALARM_CUSTOMER    || obj.EventType == EventType.ALARM_INPUT
-                    || obj.EventType == EventType.ALARM_MOTION      ||  obj.EventType == EventType.ALARM_VIDEOLOST)
+                if (obj.EventType == EventType.Custom || obj.EventType == EventType.Disk1NotExist || obj.EventType == EventType.DiskSpaceLow
+                    || obj.EventType == EventType.Custom    || obj.EventType == EventType.H_IOAlarm
+                    || obj.EventType == EventType.VideoMotion      ||  obj.EventType == EventType.VideoLost)
                 {
                     // The channel is appended, for example "<event text>[CH3]".
                     Text = string.Format("{0}[CH{1}]", Localization.GetEventTypeString(obj.EventType, args.Info.Device), obj.Channel);
                 }
-                else if (obj.EventType == EventType.GSensorAlarm)
+                else if (obj.EventType == EventType.GSensor)
                 {
                     // Each set flag adds its localized name plus a comma, and the last comma is
                     // trimmed. For example, X and Collision give "[X-name,Collision-name]".

@@ -21,6 +21,7 @@ using WELTEVIA.Model;
 using WELTEVIAClient.Events;
 using VSBase;
 using VSBase.Log;
+using Localization = WELTEVIA.Infrastructure.Localization;
 
 namespace WELTEVIAClient.ViewModels
 {
@@ -156,7 +157,7 @@ namespace WELTEVIAClient.ViewModels
                     // the same EventType) and the panel is not in handled-events mode. For
                     // example, with the filter on GSensor, an incoming Custom alarm is added but
                     // stays collapsed.
-                    TreeNode eventNode = new TreeNode() { Text = string.Format("{0} {1}", eventInfo.EventTime.ToString("HH:mm:ss"), Localization.GetEventTypeString(eventInfo.EventType, obj.Device)), ChildrenCreated = true, Visibility = (_currentEventType == EventType.All || _currentEventType == obj.EventType) && !_showHandledEvents ? Visibility.Visible : Visibility.Collapsed };
+                    TreeNode eventNode = new TreeNode() { Text = string.Format("{0} {1}", eventInfo.EventTime.ToString("HH:mm:ss"), Localization.GetEventTypeString(eventInfo.EventType, obj.Device)), ChildrenCreated = true, Visibility = (_currentEventType == EventType.None || _currentEventType == obj.EventType) && !_showHandledEvents ? Visibility.Visible : Visibility.Collapsed };
 
                     if (eventInfo.EventType == EventType.GSensor)
                     {
@@ -345,7 +346,7 @@ namespace WELTEVIAClient.ViewModels
                     TimeDesc = value.EventTime.ToString("yyyy/MM/dd HH:mm:ss");
                     // Mileage is converted as if it were in km, then suffixed with the configured
                     // speed unit's text.
-                    Mileage = WELTEVIA.Infrastructure.Helper.ConvertSpeedToLocal(SpeedUnit.Km, value.GPS.Mileage, false) + Localization.GetLanguageText(LocalParamManager.Config.GIS.SpeedUnit.GetEnumDesc());
+                    Mileage = WELTEVIA.Infrastructure.Helper.ConvertSpeedToLocal(SpeedUnit.KM, value.GPS.Mileage, false) + Localization.GetLanguageText(VSBase.Helper.GetEnumDesc(LocalParamManager.Config.GIS.SpeedUnit));
                     AlarmLocation = value.GPS.Address;
 
                     // The address is looked up only when it is missing and the GPS fix is valid.

@@ -99,15 +99,15 @@ namespace WELTEVIAClient.ViewModels
                 var selected = LoginRecordSelected;
                 if (string.IsNullOrWhiteSpace(Account))
                 {
-                    LogIning?.Invoke(this, new LogInEventArgs { Step = LogInStep.LogInFaild, ErrorCode = ErrorCodes.UserOrPasswordEmpty, msg = this.GetLangText("msgAccountEmpty") });
+                    LogIning?.Invoke(this, new LogInEventArgs { Step = LogInStep.LogInFaild, ErrorCode = ErrorCodes.ParamError, msg = this.GetLangText("msgAccountEmpty") });
                     return;
                 }
                 if (string.IsNullOrWhiteSpace(Password))
                 {
-                    LogIning?.Invoke(this, new LogInEventArgs { Step = LogInStep.LogInFaild, ErrorCode = ErrorCodes.UserOrPasswordEmpty, msg = this.GetLangText("msgPasswordEmpty") });
+                    LogIning?.Invoke(this, new LogInEventArgs { Step = LogInStep.LogInFaild, ErrorCode = ErrorCodes.ParamError, msg = this.GetLangText("msgPasswordEmpty") });
                     return;
                 }
-                if (LoginRecordSelected != null && LoginRecordSelected.LogInMode == LogInMode.Local)
+                if (LoginRecordSelected != null && LoginRecordSelected.LogInMode == LogInMode.Player)
                 {
                     OnLogInLocal();
                     return;
@@ -127,13 +127,13 @@ namespace WELTEVIAClient.ViewModels
                 var player = LocalParamManager.Config.Player.Accounts.Any(a => a.UserName == Account);
                 if (!player)
                 {
-                    LogIning(this, new LogInEventArgs { Step = LogInStep.LogInFaild, ErrorCode = ErrorCodes.UserHadNoRegist });
+                    LogIning(this, new LogInEventArgs { Step = LogInStep.LogInFaild, ErrorCode = ErrorCodes.AccountNotExists });
                     return;
                 }
                 var local = LocalParamManager.Config.Player.Accounts.FirstOrDefault(a => a.UserName == Account && a.Password == Password);
                 if (local == null)
                 {
-                    LogIning(this, new LogInEventArgs { Step = LogInStep.LogInFaild, ErrorCode = ErrorCodes.UserOrPassWordError });
+                    LogIning(this, new LogInEventArgs { Step = LogInStep.LogInFaild, ErrorCode = ErrorCodes.PasswordError });
                     return;
                 }
                 DataEntry.Instance.Login("", 0, "", "", DeviceBrands.NORRIDOR, true, Cultures.zh_CN);
@@ -201,7 +201,7 @@ namespace WELTEVIAClient.ViewModels
                 port = arraya.Count() > 1 ? int.Parse(arraya[1]) : 9966;
             }
             var resu = DataEntry.Instance.Login(serverIP, port, Account, pwd, brand, false, LocalParamManager.Config.Normal.Culture);
-            if (resu.Item1 == ErrorCodes.Nothing)
+            if (resu.Item1 == ErrorCodes.Success)
             {
                 Runtime.CurrentUser = UserEntry.Instance.GetByNameAndPwd(Account, pwd);
                 if (Runtime.CurrentUser == null) Runtime.CurrentUser = new User();
@@ -218,7 +218,7 @@ namespace WELTEVIAClient.ViewModels
                 isSuccess = DataEntry.Instance.LoadData().Result;
                 Log.Logger.Verbose("DataEntry.Instance.LoadData()----end");
 
-                if (VSBase.Helper.IsPassWordTip(Account) && VSBase.Helper.passwordTest(pwd))
+                if (VSBase.Helper.IsPassWordTip(Account, null) && VSBase.Helper.passwordTest(pwd))
                 {
                     //登录账号风险提示
                     AppDispatcher.BeginInvoke(delegate
@@ -335,18 +335,18 @@ namespace WELTEVIAClient.ViewModels
             mapkeys.ForEach(map =>
             {
                 //请求ak 写入配置文件
-                if (map.value == (int)MapProviders.GoogleChina)
+                if (map.value == (int)MapProviders.Google)
                 {
                     var key = map.mapkey;
                     if (!string.IsNullOrWhiteSpace(key))
                     {
                         DataEntry.Instance.DataService.Config.AppSettings.Settings["googlekey"].Value = key;
-                        DataEntry.Instance.DataService.SetKeyValue(key, (int)MapProviders.GoogleChina);
+                        DataEntry.Instance.DataService.SetKeyValue(key, (int)MapProviders.Google);
                     }
                     else
                     {
                         DataEntry.Instance.DataService.Config.AppSettings.Settings["googlekey"].Value = "";
-                        DataEntry.Instance.DataService.SetKeyValue(key, (int)MapProviders.GoogleChina);
+                        DataEntry.Instance.DataService.SetKeyValue(key, (int)MapProviders.Google);
                     }
                 }
                 if (map.value == (int)MapProviders.GoogleUnauthorized)
@@ -364,33 +364,33 @@ namespace WELTEVIAClient.ViewModels
                     }
                 }
 
-                if (map.value == (int)MapProviders.BaiduChina)
+                if (map.value == (int)MapProviders.Baidu)
                 {
                     var key = map.mapkey;
                     if (!string.IsNullOrWhiteSpace(key))
                     {
                         DataEntry.Instance.DataService.Config.AppSettings.Settings["baidukey"].Value = key;
-                        DataEntry.Instance.DataService.SetKeyValue(key, (int)MapProviders.BaiduChina);
+                        DataEntry.Instance.DataService.SetKeyValue(key, (int)MapProviders.Baidu);
                     }
                     else
                     {
                         DataEntry.Instance.DataService.Config.AppSettings.Settings["baidukey"].Value = "";
-                        DataEntry.Instance.DataService.SetKeyValue(key, (int)MapProviders.BaiduChina);
+                        DataEntry.Instance.DataService.SetKeyValue(key, (int)MapProviders.Baidu);
                     }
                 }
 
-                if (map.value == (int)MapProviders.BingChina)
+                if (map.value == (int)MapProviders.Bing)
                 {
                     var key = map.mapkey;
                     if (!string.IsNullOrWhiteSpace(key))
                     {
                         DataEntry.Instance.DataService.Config.AppSettings.Settings["bingkey"].Value = key;
-                        DataEntry.Instance.DataService.SetKeyValue(key, (int)MapProviders.BingChina);
+                        DataEntry.Instance.DataService.SetKeyValue(key, (int)MapProviders.Bing);
                     }
                     else
                     {
                         DataEntry.Instance.DataService.Config.AppSettings.Settings["bingkey"].Value = "";
-                        DataEntry.Instance.DataService.SetKeyValue(key, (int)MapProviders.BingChina);
+                        DataEntry.Instance.DataService.SetKeyValue(key, (int)MapProviders.Bing);
                     }
                 }
 
@@ -410,7 +410,7 @@ namespace WELTEVIAClient.ViewModels
                 }
             });
 
-            if (LocalParamManager.Config.GIS.MapProvider == MapProviders.Default)
+            if (LocalParamManager.Config.GIS.MapProvider == MapProviders.NULL)
             {
                 var map = mapkeys.FirstOrDefault(d => d.isdefault) ?? mapkeys[0];
                 LocalParamManager.Config.GIS.MapProvider = (MapProviders)map.value;
@@ -419,7 +419,7 @@ namespace WELTEVIAClient.ViewModels
 
             if (!isSuccess)
             {
-                LogIning?.Invoke(this, new LogInEventArgs { Step = LogInStep.LogInFaild, ErrorCode = ErrorCodes.LoadLocalError });
+                LogIning?.Invoke(this, new LogInEventArgs { Step = LogInStep.LogInFaild, ErrorCode = ErrorCodes.LoadDataFailed });
                 return;
             }
             LogIning?.Invoke(this, new LogInEventArgs { Step = LogInStep.LogInFinished });
@@ -702,7 +702,7 @@ namespace WELTEVIAClient.ViewModels
         {
             try
             {
-                var localRecord = LocalParamManager.Config.LoginParameters.LoginRecords.FirstOrDefault(c => c.LogInMode == LogInMode.Local);
+                var localRecord = LocalParamManager.Config.LoginParameters.LoginRecords.FirstOrDefault(c => c.LogInMode == LogInMode.Player);
                 if (localRecord != null)
                 {
                     LocalParamManager.Config.LoginParameters.LoginRecords.Remove(localRecord);

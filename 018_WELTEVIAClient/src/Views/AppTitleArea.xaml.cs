@@ -22,6 +22,7 @@ using WELTEVIA.Model;
 using WELTEVIAClient.ViewModels;
 using VSBase;
 using MessageBox = HandyControl.Controls.MessageBox;
+using Localization = WELTEVIA.Infrastructure.Localization;
 
 namespace WELTEVIAClient.Views
 {
@@ -45,7 +46,7 @@ namespace WELTEVIAClient.Views
             MouseDoubleClick += AppTitleArea_MouseDoubleClick;
             Runtime.EventAggregator.GetEvent<PlayerModuleEvent>().Subscribe(e =>
             {
-                if (e.Cmd == PlayerModuleCmdType.Playing)
+                if (e.Cmd == PlayerModuleCmdType.ToPagePlaying)
                 {
                     // The player mode events use fixed slots, 0 for search and 1 for playing, and
                     // ignore permissionIndex. Repeating the current command does nothing.
@@ -59,7 +60,7 @@ namespace WELTEVIAClient.Views
                     MoveModuleAcitveMark((int)gridModuleLive.ActualWidth, gridModulePlayback.ActualWidth);
                     _curModuleIndex = 1;
                 }
-                else if (e.Cmd == PlayerModuleCmdType.Searching)
+                else if (e.Cmd == PlayerModuleCmdType.ToPageSearching)
                 {
                     if (_curModuleIndex == 0)
                     {
@@ -623,7 +624,7 @@ namespace WELTEVIAClient.Views
                 {
                     // The device is used once. Clearing it means later clicks open playback
                     // without a preset device.
-                    _moduleMng.NavigateToModule(ModuleTypes.Playback, new PlaybackModuleNavigateArgs() { Device = _device, QueryType = PlaybackQueryType.Player });
+                    _moduleMng.NavigateToModule(ModuleTypes.Playback, new PlaybackModuleNavigateArgs() { Device = _device, QueryType = PlaybackQueryType.Record });
                     _device = null;
                 }
                 else
@@ -752,12 +753,12 @@ namespace WELTEVIAClient.Views
         {
             // Switches the player's page through the event. The subscription in the constructor
             // moves the mark.
-            Runtime.EventAggregator.GetEvent<PlayerModuleEvent>().Publish(new PlayerModuleEventArgs { Cmd = PlayerModuleCmdType.Searching });
+            Runtime.EventAggregator.GetEvent<PlayerModuleEvent>().Publish(new PlayerModuleEventArgs { Cmd = PlayerModuleCmdType.ToPageSearching });
         }
 
         private void gridPagePlaying_MouseUp(object sender, MouseButtonEventArgs e)
         {
-            Runtime.EventAggregator.GetEvent<PlayerModuleEvent>().Publish(new PlayerModuleEventArgs { Cmd = PlayerModuleCmdType.Playing });
+            Runtime.EventAggregator.GetEvent<PlayerModuleEvent>().Publish(new PlayerModuleEventArgs { Cmd = PlayerModuleCmdType.ToPagePlaying });
         }
 
         private void btnExit_MouseEnter(object sender, MouseEventArgs e)

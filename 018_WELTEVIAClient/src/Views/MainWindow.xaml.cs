@@ -21,7 +21,6 @@ using WELTEVIAClient.ViewModels;
 using VSBase;
 using VSBase.Log;
 using Window = HandyControl.Controls.Window;
-using WindowService = WELTEVIA.Infrastructure.Services.WindowService;
 
 namespace WELTEVIAClient.Views
 {
@@ -103,14 +102,14 @@ namespace WELTEVIAClient.Views
                 // asked even when no user is logged in, because closing would stop the download.
                 if (_downloadService.Tasks.Find(t => t.IsDownloading) != null)
                 {
-                    if (MessageTip.YesNo(this.GetLangText("msgSureExitAppRecordDownloading")) == DialogResult.No)
+                    if (MessageTip.YesNo(this.GetLangText("msgSureExitAppRecordDownloading")) == VSBase.DialogResult.No)
                     {
                         e.Cancel = true;
                         return;
                     }
                 }
                 else if (Runtime.CurrentUser != null &&
-                         MessageTip.YesNo(this.GetLangText("msgSureExitApp")) == DialogResult.No)
+                         MessageTip.YesNo(this.GetLangText("msgSureExitApp")) == VSBase.DialogResult.No)
                 {
                     e.Cancel = true;
                     return;

@@ -7,15 +7,13 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using WELTEVIA.Controls.Base;
 using WELTEVIA.Controls.DeviceTree;
-using WELTEVIA.Controls.Extend;
 using WELTEVIA.Fenrolia;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.Services;
 using WELTEVIA.Model;
-using WELTEVIA.Model.TreeMaker;
 using VSBase;
 using VSBase.Log;
-using VSBase.Reflection;
+using Localization = WELTEVIA.Infrastructure.Localization;
 using WELTEVIAClient.ViewModels;
 using System.Collections.ObjectModel;
 using System.Windows.Media;
@@ -196,7 +194,7 @@ namespace WELTEVIAClient.Views
                 _btnChecked = btnAllAlarms;
 
                 // EventType.Unknown stands for "no type filter" when passed to ShowAlarmsByType.
-                ViewModel?.ShowAlarmsByType(EventType.Unknown);
+                ViewModel?.ShowAlarmsByType(EventType.None);
             }
             catch (Exception ex)
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using WELTEVIA.Controls.Interfaces;
 using System.Windows.Forms.Integration;
 using System.ComponentModel.Composition;
 using WELTEVIA.Infrastructure.LocalParam;

@@ -17,6 +17,8 @@ using VSBase.Localization;
 using VSBase.Log;
 using ListBox = System.Windows.Controls.ListBox;
 using MessageBox = System.Windows.Forms.MessageBox;
+using Localization = WELTEVIA.Infrastructure.Localization;
+using Helper = VSBase.Helper;
 
 namespace WELTEVIAClient.Views
 {
@@ -236,7 +238,7 @@ namespace WELTEVIAClient.Views
 
                 // In Play mode the address box shows a localized label rather than an address, so
                 // it is re-read in the new language.
-                if (ViewModel.LoginRecordSelected != null && ViewModel.LoginRecordSelected.LogInMode == LogInMode.Play)
+                if (ViewModel.LoginRecordSelected != null && ViewModel.LoginRecordSelected.LogInMode == LogInMode.Player)
                 {
                     ViewModel.ServerAddressEdit = this.GetLangText("strPlayer");
                 }

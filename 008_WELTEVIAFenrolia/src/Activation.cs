@@ -1,0 +1,11 @@
+namespace WELTEVIA.Fenrolia
+{
+    /// <summary>
+    /// 权限开关：平台返回的权限项（Permission）为 1 表示有此权限，0 表示没有
+    /// </summary>
+    public enum Activation
+    {
+        N = 0,
+        Y = 1
+    }
+}
