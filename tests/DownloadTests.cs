@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.IO;
+using System.Linq;
+using Prism.Events;
+using WELTEVIA.DbContext;
+using WELTEVIA.Download.Model;
+using WELTEVIA.Download.ViewModels;
+using WELTEVIA.Fenrolia.Media;
+using WELTEVIA.Infrastructure;
+using WELTEVIA.Infrastructure.Services;
+using Xunit;
+
+namespace WELTEVIA.Tests
+{
+    /// <summary>
+    /// The local download lists of WELTEVIA.Download: the downloading and completed view models,
+    /// composed by MEF as the module does, acting on their rows through the download service, the
+    /// task store (WELTEVIA.DbContext.Slqlite, in the test home) and the disk. The program's
+    /// service is the client's DownloadServiceImp (it drives the media plug-in); a service of the
+    /// same contract records the calls here.
+    /// Not run under Mono: anything that turns a DownloadTask into JSON or back (the store rows the
+    /// service writes, the lists rebuilt from them on navigation and on completion), because
+    /// DownloadTask.FileStatu is a WPF TextDecorationCollection and Newtonsoft's look at it brings
+    /// the Mono test host down; the tips (MessageTip.ShowTipCenter needs a WPF application).
+    /// </summary>
+    [Collection("Runtime")]
+    public class DownloadTests
+    {
+        static DownloadTests()
+        {
+            if (Runtime.EventAggregator == null) Runtime.EventAggregator = new EventAggregator();
+        }
+
+        class Service : IDownloadService
+        {
+            public List<DownloadTask> Tasks { get; set; } = new List<DownloadTask>();
+            public event Action<DownloadTask, TaskState> TaskStateChanged;
+            public event Action<DownloadTask, int> DownloadProgress;
+            public List<string> Calls = new List<string>();
+            public bool AddTask(DownloadTask task) { Tasks.Add(task); return true; }
+            public bool StartDownload(DownloadTask task) { Calls.Add("start " + task.FileName); task.IsDownloading = true; return true; }
+            public bool StopDownload(DownloadTask task) { Calls.Add("stop " + task.FileName); task.IsDownloading = false; return true; }
+            public void RemoveTasks(List<DownloadTask> tasks, bool deleteFile) { tasks.ForEach(t => { Calls.Add("remove " + t.FileName + " " + deleteFile); Tasks.Remove(t); }); }
+        }
+
+        static T Compose<T>(IDownloadService service)
+        {
+            var container = new CompositionContainer(new TypeCatalog(typeof(T)));
+            container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+            container.ComposeExportedValue(service);
+            return container.GetExportedValue<T>();
+        }
+
+        static readonly string Dir = Path.Combine(Path.GetTempPath(), "weltevia-dl-" + Guid.NewGuid().ToString("N"));
+
+        /// <summary>A row as the list shows it: a task for a recorded file, stored on disk.</summary>
+        static DownloadTaskUIItem Row(string name, bool downloading = false, bool ticked = false)
+        {
+            Directory.CreateDirectory(Dir);
+            var begin = new DateTime(2024, 5, 1, 8, 0, 0);
+            var task = new DownloadTask { StoreFile = Path.Combine(Dir, name), RecordInfo = new RecordInfo { FilePath = "/rec/" + name, Begin = begin, End = begin.AddMinutes(90) } };
+            task.IsDownloading = downloading;
+            return new DownloadTaskUIItem { Task = task, IsChecked = ticked };
+        }
+
+        [Fact]
+        public void Row_shows_the_download_window_and_the_progress()
+        {
+            var row = Row("a.mp4", downloading: true);
+            row.Task.Progress = 40;
+            Assert.Equal("2024-05-01 (08:00:00-09:30:00)", row.FileTimeLenghtInfo);
+            Assert.Equal("40%", row.Task.ProgressDesc);
+            Assert.True(row.Task.IsDownloading);
+            row.Task.Progress = 101;                // out of range: kept
+            Assert.Equal(40, row.Task.Progress);
+        }
+
+        [Fact]
+        public void Pause_and_start_act_on_ticked_rows_only_and_only_when_they_change_state()
+        {
+            var service = new Service();
+            var list = Compose<UCDownloadingViewModel>(service);
+            var running = Row("run.mp4", downloading: true, ticked: true);
+            var paused = Row("paused.mp4", downloading: false, ticked: true);
+            var untouched = Row("other.mp4", downloading: true);
+            list.Items.Add(running); list.Items.Add(paused); list.Items.Add(untouched);
+
+            list.StopDownloadCommand.Execute(null);
+            Assert.Equal(new[] { "stop run.mp4" }, service.Calls);
+            Assert.False(running.Task.IsDownloading);
+            Assert.True(untouched.Task.IsDownloading);
+
+            service.Calls.Clear();
+            list.StartDownloadCommand.Execute(null);
+            Assert.Equal(new[] { "start run.mp4", "start paused.mp4" }, service.Calls);
+        }
+
+        [Fact]
+        public void Delete_takes_ticked_rows_out_of_the_service_list_store_and_disk()
+        {
+            var service = new Service();
+            var list = Compose<UCDownloadingViewModel>(service);
+            var gone = Row("gone.mp4");
+            var kept = Row("kept.mp4");
+            list.Items.Add(gone); list.Items.Add(kept);
+            File.WriteAllText(gone.Task.StoreFile, "x");
+            File.WriteAllText(gone.Task.StoreFile + ".cache", "x");
+            File.WriteAllText(kept.Task.StoreFile, "x");
+            Slqlite.DownLoadTaskInsert(new Slqlite.DownLoadTask { Guid = gone.Task.GUID, FilePath = gone.Task.StoreFile, TaskJson = "{}" });
+
+            // Select-all ticks every row; one is unticked again before the delete.
+            list.IsSelectedAll = true;
+            list.SelectedAllCommand.Execute(null);
+            Assert.All(list.Items, i => Assert.True(i.IsChecked));
+            kept.IsChecked = false;
+            list.DeleteCommand.Execute(null);
+
+            Assert.Equal(new[] { "remove gone.mp4 True" }, service.Calls);
+            Assert.Equal(new[] { kept }, list.Items);
+            Assert.DoesNotContain(Slqlite.GetDownLoadTasks(false), t => t.Guid == gone.Task.GUID);
+            Assert.False(File.Exists(gone.Task.StoreFile));
+            Assert.False(File.Exists(gone.Task.StoreFile + ".cache"));
+            Assert.True(File.Exists(kept.Task.StoreFile));
+
+            // Emptying the list clears select-all.
+            kept.IsChecked = true;
+            list.DeleteCommand.Execute(null);
+            Assert.Empty(list.Items);
+            Assert.False(list.IsSelectedAll);
+        }
+
+        [Fact]
+        public void Completed_list_deletes_its_ticked_rows_too()
+        {
+            var service = new Service();
+            var list = Compose<UCCompletedViewModel>(service);
+            var done = Row("done.mp4", ticked: true);
+            var other = Row("other.mp4");
+            list.Items.Add(done); list.Items.Add(other);
+            File.WriteAllText(done.Task.StoreFile, "x");
+
+            list.DeleteCommand.Execute(null);
+
+            Assert.Equal(new[] { "remove done.mp4 True" }, service.Calls);
+            Assert.Equal(new[] { other }, list.Items);
+            Assert.False(File.Exists(done.Task.StoreFile));
+
+            // Choosing a row that is not selected clears select-all.
+            list.IsSelectedAll = true;
+            list.ItemSelected = other;
+            Assert.False(list.IsSelectedAll);
+        }
+    }
+}
