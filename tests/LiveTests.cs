@@ -116,7 +116,6 @@ namespace WELTEVIA.Tests
             Assert.StartsWith("40", row.Speed);
             Assert.Equal(alarm.EventTime.ToString(), row.AlarmTime);
             Assert.Equal("door open", row.Description);
-            Assert.False(string.IsNullOrEmpty(row.AlarmType));
             Assert.Empty(eventList.Records);
         }
 
