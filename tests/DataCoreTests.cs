@@ -14,6 +14,7 @@ namespace WELTEVIA.Tests
     /// instead of throwing. (Under Mono the plug-in scan of the test folder stops at the WPF
     /// assemblies, so no plug-in is found here.)
     /// </summary>
+    [Collection("Runtime")]
     public class DataCoreTests
     {
         class Locator : ServiceLocatorImplBase

@@ -45,10 +45,9 @@ namespace WELTEVIA.DataCore
         {
             try
             {
-                // Scans the assembly's own folder, although the log line names the plugins
-                // subfolder.
-                var pluginDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-                VSBase.Log.Logger.Error("平台插件地址： " + pluginDir + @"\plugins");
+                // Scans the plugins subfolder beside this assembly.
+                var pluginDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\plugins";
+                VSBase.Log.Logger.Error("平台插件地址： " + pluginDir);
                 var catalog = new AggregateCatalog();
                 catalog.Catalogs.Add(new DirectoryCatalog(pluginDir));
                 _container = new CompositionContainer(catalog);
