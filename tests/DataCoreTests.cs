@@ -11,8 +11,7 @@ namespace WELTEVIA.Tests
 {
     /// <summary>
     /// DataEntry before any data plug-in is logged in: every call answers with an error value
-    /// instead of throwing. (Under Mono the plug-in scan of the test folder stops at the WPF
-    /// assemblies, so no plug-in is found here.)
+    /// instead of throwing. (The test folder has no plugins folder, so no plug-in is found here.)
     /// </summary>
     [Collection("Runtime")]
     public class DataCoreTests
