@@ -16,6 +16,14 @@ namespace WELTEVIA.Infrastructure
         /// </summary>
         public static string GetLanguageText(string key)
         {
+            // Without WPF (the tests under Mono) there are no resources: the key itself.
+            try { return LanguageText(key); }
+            catch (System.IO.FileNotFoundException) { return key; }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static string LanguageText(string key)
+        {
             try
             {
                 if (Application.Current == null)
