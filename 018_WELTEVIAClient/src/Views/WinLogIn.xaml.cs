@@ -258,5 +258,13 @@ namespace WELTEVIAClient.Views
         {
             btnLang.IsChecked = false;
         }
+
+        /// <summary>
+        /// PasswordBox 的密码不能绑定，输入时交给视图模型
+        /// </summary>
+        private void pwdBox_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ViewModel.Password = pwdBox.Password;
+        }
     }
 }
