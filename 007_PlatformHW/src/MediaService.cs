@@ -190,7 +190,7 @@ namespace Platform.HW
                                         QueryType = task.queryType,
                                     };
 
-                                    task.callback(task.dev.Channels[ri.ChannelNum].ID, ri, task.queryType, ErrorCodes.Success);
+                                    task.callback(task.dev.Channels[ri.ChannelNum].ID, ri, task.queryType, ErrorCodes.Transferring);
                                 }
                                 catch (Exception ex)
                                 {
