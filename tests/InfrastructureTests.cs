@@ -58,7 +58,7 @@ namespace WELTEVIA.Tests
             cfg.MultiScreens.Items.Add(new ScreenDisplayItem { ScreenIndex = 1, ModuleType = ModuleTypes.Live });
             cfg.Player.Accounts.Add(new PlayerAccountInfo { Index = 2, UserName = "op", Password = "S3cret!" });
             var account = new LogInAccount { Account = "boss", RememberPassword = true, Password = DESEncrypter.DesEncrypt("pw") };
-            var record = new LogInRecord { Server = new LogInServer { Address = "10.0.0.5", Port = 6608, Name = "HQ" }, LastLogInAccount = account };
+            var record = new LogInRecord { Server = new LogInServer { Address = "127.0.0.5", Port = 6608, Name = "HQ" }, LastLogInAccount = account };
             record.Accounts.Add(account);
             cfg.LoginParameters.LoginRecords.Add(record);
             cfg.LoginParameters.LastLoginRecordId = record.GUID;
@@ -87,7 +87,7 @@ namespace WELTEVIA.Tests
             LogInRecord rec = loaded.LoginParameters.LoginRecords.Single();
             Assert.Equal(record.GUID, loaded.LoginParameters.LastLoginRecordId);
             Assert.Equal(record.GUID, rec.GUID);
-            Assert.Equal("10.0.0.5", rec.Server.Address);
+            Assert.Equal("127.0.0.5", rec.Server.Address);
             Assert.Equal(6608, rec.Server.Port);
             Assert.Equal("boss", rec.LastLogInAccount.Account);
             Assert.Equal("pw", DESEncrypter.DesDecrypt(rec.Accounts.Single().Password));
