@@ -19,8 +19,7 @@ namespace WELTEVIA.Tests
     /// The login job below the window, against the HWServer stand-in of the HW (Selvero) platform:
     /// DataEntry picks the data plug-in by brand through MEF, logs in over HTTP and loads the device tree.
     /// The job runs in an AppDomain laid out like the program's folder (the test build makes hwclient/):
-    /// WELTEVIA.DataCore.dll with Platform.HW.dll beside it and in plugins/, the other libraries in lib/.
-    /// DataEntry scans its own folder for plug-ins, and under Mono that folder must hold no WPF assembly.
+    /// WELTEVIA.DataCore.dll with Platform.HW.dll in plugins/ beside it, the other libraries in lib/.
     /// </summary>
     public class HWLoginTests
     {
