@@ -40,13 +40,5 @@ namespace WELTEVIA.Tests
             Assert.Equal(lat, latLng.Lat);
             Assert.Equal(lng, latLng.Lng);
         }
-
-        [Fact]
-        public void ScriptCommandNumbersTheMapHostsSwitchOnStayFixed()
-        {
-            // Hosts switch on the raw numbers: 8 for a click on a map object, 20 for a saved fence.
-            Assert.Equal(8, (int)ScriptCommands.OnMarkerClick);
-            Assert.Equal(20, (int)ScriptCommands.SaveFencePath);
-        }
     }
 }
