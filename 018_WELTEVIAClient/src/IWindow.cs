@@ -1,5 +1,4 @@
 using HandyControl.Controls;
-using HandyControl.Themes;
 using System;
 using System.Windows;
 using System.Windows.Controls;

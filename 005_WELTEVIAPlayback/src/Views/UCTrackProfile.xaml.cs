@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using Visifire.Charts;
-using Visifire.Commons;
 using WELTEVIA.Infrastructure;
 using static WELTEVIA.Infrastructure.Runtime;
 using WELTEVIA.Infrastructure.LocalParam;

@@ -1,5 +1,4 @@
 using GISCore;
-using HandyControl.Tools;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;
