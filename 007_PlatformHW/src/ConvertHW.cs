@@ -6,7 +6,7 @@ namespace Platform.HW
     internal static class ConvertHW
     {
         /// <summary>
-        /// Offline and None both map to NetTypes.None, so callers cannot tell an offline device
+        /// Offline and None both map to NetTypes.Unknown, so callers cannot tell an offline device
         /// from one with no network.
         /// </summary>
         public static NetTypes ToNetTypeWELTEVIA(SDKImport.DevNetType nt)
@@ -33,7 +33,7 @@ namespace Platform.HW
                     return NetTypes.CableG;
                 case SDKImport.DevNetType.WifiG:
                     return NetTypes.WifiG;
-                // Any SDK value not listed also maps to None.
+                // Any SDK value not listed also maps to Unknown.
                 default:
                     return NetTypes.Unknown;
             }
@@ -55,7 +55,7 @@ namespace Platform.HW
                     return ServerType.Download;
                 case SDKImport.ServerType.FileServer:
                     return ServerType.File;
-                // Unlisted SDK server types map to ServerType.None.
+                // Unlisted SDK server types map to ServerType.Unknown.
                 default:
                     return ServerType.Unknown;
             }

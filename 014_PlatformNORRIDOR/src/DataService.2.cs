@@ -824,7 +824,7 @@ namespace Platform.NORRIDOR
                             {
                                 return;
                             }
-                            // Negative cancellation values are also below MaxAlarmNum, so they are
+                            // Negative cancellation values are also below Park, so they are
                             // pushed to the device as well.
                             if ((int)type < (int)EventType.Park)
                             {
@@ -999,7 +999,7 @@ namespace Platform.NORRIDOR
                             eventInfo.Handled = ((alarmInfoNORRIDOR.Alarm.cHandleStatus & 0x1) == 1);
                             eventInfo.IsAlarm = (int)type < (int)EventType.Park;
                             // A negative type is reported as a cancellation, and it also counts as
-                            // an alarm because it is below MaxAlarmNum.
+                            // an alarm because it is below Park.
                             eventInfo.IsCancelAlarm = (int)type < 0;
 
                             eventInfo.NORRIDORAlarmStartType = alarmInfoNORRIDOR.Alarm.AlarmStartType;

@@ -482,8 +482,8 @@ namespace Platform.NORRIDOR
 
             info.TTSBroken = Funs.GetData(uiStatus[3], 11, 11) == 1;
 
-            // These checks run in order, so when several bits are set the last one wins: Open
-            // beats Error, and Error beats Undefined.
+            // These checks run in order, so when several bits are set the last one wins:
+            // SignalLineShortcut beats NoSignalLine, and NoSignalLine beats ModuleBroken.
             if (Funs.GetData(uiStatus[3], 7, 7) == 1)
             {
                 info.GNSS = GNSSStatus.ModuleBroken;

@@ -230,8 +230,8 @@ namespace Platform.NORRIDOR
             try
             {
                 var sdkRs = (GPS_SVR_VERSION)NetClientAPI.NETCLIENT_GetSvrVersion();
-                // Only a JT808 server maps to Ver2013. Every other SDK value is treated as
-                // Ver2011.
+                // Only a JT808 server maps to NORRIDOR_V7. Every other SDK value is treated as
+                // NORRIDOR_V6.
                 if (sdkRs == GPS_SVR_VERSION.GPS_SVR_VERSION_JT808) return ServerVersions.NORRIDOR_V7;
                 return ServerVersions.NORRIDOR_V6;
             }
@@ -644,7 +644,7 @@ namespace Platform.NORRIDOR
                 }
                 else if (cmd == DeviceControlCommand.FormatDisk)
                 {
-                    // Call puts the disk number into bits 16 and up in the same way, so args must
+                    // FormatDisk puts the disk number into bits 16 and up in the same way, so args must
                     // be supplied for this command too.
                     controlType = controlType + (args.DiskNumber << 16);
                 }

@@ -67,11 +67,11 @@ namespace Platform.NORRIDOR
                 // file on the device side breaks only its matching case.
                 switch (catalog)
                 {
-                    // NON unpacks the archive but never invokes the callback.
+                    // None unpacks the archive but never invokes the callback.
                     case ConfigCatalog.None:
                         break;
                     case ConfigCatalog.All:
-                        // ALL loads only the sections assigned below. DiskAbnormal, Dst, Encode,
+                        // All loads only the sections assigned below. DiskAbnormal, Dst, Encode,
                         // ProductInfo, Temp, UserDefine, VideoLost and VideoOut are not part of
                         // the root.
                         ConfigRoot root = new ConfigRoot();

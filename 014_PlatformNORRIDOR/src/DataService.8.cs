@@ -181,7 +181,7 @@ namespace Platform.NORRIDOR
                         }
                         else if (et == EventType.GSensor)//终端gsensor报警
                         {
-                            // A GSensor event is published as GSensor_real, and the bit fields
+                            // A GSensor event is published as GSensor, and the bit fields
                             // below are read from AlarmInfo. The bits map as follows: 0 to 2 are
                             // the X, Y and Z axes; 3 and 6 to 9 are collision and its direction; 4
                             // and 5 are rollover; 10 to 12 are rapid acceleration, rapid
@@ -209,7 +209,7 @@ namespace Platform.NORRIDOR
                         }
                         else if (et == EventType.GSensor_R)//终端gsensor报警取消
                         {
-                            // A GSensor cancel is published under the GSensor_Cancel_his type.
+                            // A GSensor cancel is published under the GSensor_R type.
                             et = EventType.GSensor_R;
                         }
                         else if (et == EventType.DriverInfo)//登录/注销
@@ -257,7 +257,7 @@ namespace Platform.NORRIDOR
 
                                 EventInfoDataTransmission model = new EventInfoDataTransmission();
                                 model.Data = data;
-                                // The data type is set only for WG and Infrared. Any other nType
+                                // The data type is set only for DriverSwapeCard and PeopleCounting. Any other nType
                                 // keeps the default DataType of the model.
                                 if (dataType == (int)DeviceDataTransmissionType.DriverSwapeCard)
                                 {

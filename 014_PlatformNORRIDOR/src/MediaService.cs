@@ -1044,8 +1044,6 @@ namespace Platform.NORRIDOR
               return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
             }
 
-          // UnMute pauses playback and UnStop resumes it; these command names act as pause and
-          // resume in this plugin.
           case PlayControlCmd.Pause:
             {
               if (playMode == PlayMode.Live)
@@ -1425,8 +1423,8 @@ namespace Platform.NORRIDOR
       try
       {
         SDKImport.GPS_File_Attribute gpsType = SDKImport.GPS_File_Attribute.GPS_FILE_ATTRIBUTE_JPEG;
-        // Only image and log files can be fetched through this path; record and Dokedex types
-        // return NOT_IMPLEMENT before a handle number is used.
+        // Only image and log files can be fetched through this path; record and RecordFileList types
+        // return UnSupport before a handle number is used.
         switch (file.QueryType)
         {
           case PlaybackQueryType.Record:
@@ -1895,7 +1893,7 @@ namespace Platform.NORRIDOR
                 uiBegintime = filestruct.uiBegintime,
                 uiEndtime = filestruct.uiEndtime
               }
-            }, task.QueryType, ErrorCodes.Success);
+            }, task.QueryType, ErrorCodes.Transferring);
       }
       catch (Exception ex)
       {

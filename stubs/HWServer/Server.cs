@@ -23,11 +23,8 @@ namespace HWServer
         readonly JObject _data;
         readonly ConcurrentDictionary<string, string> _tokens = new ConcurrentDictionary<string, string>();
 
-        public int Port { get; }
-
         Server(int port, string dataFile)
         {
-            Port = port;
             _data = JObject.Parse(File.ReadAllText(dataFile, Encoding.UTF8));
             _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
         }

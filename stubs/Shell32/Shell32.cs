@@ -48,11 +48,9 @@ namespace Shell32
     {
         public FolderItem(string path)
         {
-            Path = path;
             Name = System.IO.Path.GetFileName(path);
         }
 
         public string Name { get; }
-        public string Path { get; }
     }
 }
