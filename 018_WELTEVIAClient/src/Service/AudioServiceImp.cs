@@ -171,7 +171,6 @@ namespace WELTEVIAClient.Service
         {
             try
             {
-                // Uses devs.Vehicle, so a null device or vehicle throws and is only logged.
                 var win = new WinBroadcast();
                 win.ShowDialog();
             }
