@@ -15,8 +15,7 @@ namespace Microsoft.Maps.MapControl.WPF
 
     public class ApplicationIdCredentialsProvider : CredentialsProvider
     {
-        public ApplicationIdCredentialsProvider(string applicationId) { ApplicationId = applicationId; }
-        public string ApplicationId { get; }
+        public ApplicationIdCredentialsProvider(string applicationId) { }
     }
 
     public class RoadMode : MapMode { }
@@ -24,8 +23,7 @@ namespace Microsoft.Maps.MapControl.WPF
     public class AerialMode : MapMode
     {
         public AerialMode() { }
-        public AerialMode(bool labels) { Labels = labels; }
-        public bool Labels { get; }
+        public AerialMode(bool labels) { }
     }
 
     public class Map : Control

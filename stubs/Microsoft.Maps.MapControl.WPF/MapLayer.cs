@@ -17,9 +17,9 @@ namespace Microsoft.Maps.MapControl.WPF
             "PositionOrigin", typeof(PositionOrigin), typeof(MapLayer), new PropertyMetadata(default(PositionOrigin), OnPlacementChanged));
 
         public static void SetPosition(DependencyObject element, Location location) => element.SetValue(PositionProperty, location);
-        public static Location GetPosition(DependencyObject element) => (Location)element.GetValue(PositionProperty);
-        public static void SetPositionOrigin(DependencyObject element, PositionOrigin origin) => element.SetValue(PositionOriginProperty, origin);
-        public static PositionOrigin GetPositionOrigin(DependencyObject element) => (PositionOrigin)element.GetValue(PositionOriginProperty);
+        private static Location GetPosition(DependencyObject element) => (Location)element.GetValue(PositionProperty);
+        private static void SetPositionOrigin(DependencyObject element, PositionOrigin origin) => element.SetValue(PositionOriginProperty, origin);
+        private static PositionOrigin GetPositionOrigin(DependencyObject element) => (PositionOrigin)element.GetValue(PositionOriginProperty);
 
         private static void OnPlacementChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {

@@ -52,12 +52,11 @@ namespace WELTEVIA.Controls.Base
         }
 
         /// <summary>
-        /// 以 brush 作背景标记当月的第 day 天；不在当月的日子不处理
+        /// 以 brush 作背景标记当月的第 day 天
         /// </summary>
         public void MarkDay(int day, Brush brush)
         {
-            if (day >= 1 && day <= _dayButtons.Count)
-                _dayButtons[day - 1].Background = brush;
+            _dayButtons[day - 1].Background = brush;
         }
 
         public void ClearMark()

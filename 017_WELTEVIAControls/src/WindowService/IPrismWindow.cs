@@ -1,5 +1,4 @@
 using System;
-using System.Windows;
 
 namespace WELTEVIA.Controls.WindowService
 {
@@ -13,8 +12,6 @@ namespace WELTEVIA.Controls.WindowService
         object Content { get; set; }
 
         object Owner { get; set; }
-
-        Style Style { get; set; }
 
         void Show();
 
