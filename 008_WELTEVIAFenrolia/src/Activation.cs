@@ -5,7 +5,6 @@ namespace WELTEVIA.Fenrolia
     /// </summary>
     public enum Activation
     {
-        N = 0,
         Y = 1
     }
 }

@@ -67,13 +67,6 @@ namespace Prism.Commands
             ObservesPropertyInternal(propertyExpression);
             return this;
         }
-
-        public DelegateCommand ObservesCanExecute(Expression<Func<bool>> canExecuteExpression)
-        {
-            _canExecute = canExecuteExpression.Compile();
-            ObservesPropertyInternal(canExecuteExpression);
-            return this;
-        }
     }
 
     public class DelegateCommand<T> : DelegateCommandBase
@@ -94,11 +87,5 @@ namespace Prism.Commands
 
         protected override void Execute(object parameter) => Execute(parameter == null ? default(T) : (T)parameter);
         protected override bool CanExecute(object parameter) => CanExecute(parameter == null ? default(T) : (T)parameter);
-
-        public DelegateCommand<T> ObservesProperty<TP>(Expression<Func<TP>> propertyExpression)
-        {
-            ObservesPropertyInternal(propertyExpression);
-            return this;
-        }
     }
 }

@@ -3,11 +3,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using System.Threading.Tasks;
 
 namespace Prism.Events
 {
-    public enum ThreadOption { PublisherThread, UIThread, BackgroundThread }
+    public enum ThreadOption { PublisherThread, UIThread }
 
     public interface IEventAggregator
     {
@@ -114,11 +113,6 @@ namespace Prism.Events
             lock (_subscriptions) _subscriptions.RemoveAll(s => s.Token.Equals(token));
         }
 
-        public virtual bool Contains(SubscriptionToken token)
-        {
-            lock (_subscriptions) return _subscriptions.Any(s => s.Token.Equals(token));
-        }
-
         internal void RemoveAction(Delegate action)
         {
             lock (_subscriptions)
@@ -126,11 +120,6 @@ namespace Prism.Events
                 var s = _subscriptions.FirstOrDefault(x => x.Matches(action));
                 if (s != null) _subscriptions.Remove(s);
             }
-        }
-
-        internal bool ContainsAction(Delegate action)
-        {
-            lock (_subscriptions) return _subscriptions.Any(x => x.Matches(action));
         }
 
         internal void InternalPublish(Func<Delegate, bool> filter, Action<Delegate> invoke)
@@ -154,9 +143,6 @@ namespace Prism.Events
                         else
                             invoke(action);
                         break;
-                    case ThreadOption.BackgroundThread:
-                        Task.Run(() => invoke(action));
-                        break;
                     default:
                         invoke(action);
                         break;
@@ -169,21 +155,16 @@ namespace Prism.Events
     {
         public SubscriptionToken Subscribe(Action action) => Subscribe(action, ThreadOption.PublisherThread, false);
         public SubscriptionToken Subscribe(Action action, ThreadOption threadOption) => Subscribe(action, threadOption, false);
-        public SubscriptionToken Subscribe(Action action, bool keepSubscriberReferenceAlive) => Subscribe(action, ThreadOption.PublisherThread, keepSubscriberReferenceAlive);
         public virtual SubscriptionToken Subscribe(Action action, ThreadOption threadOption, bool keepSubscriberReferenceAlive)
             => Add(action, threadOption, keepSubscriberReferenceAlive, null);
 
         public virtual void Publish() => InternalPublish(f => true, a => ((Action)a)());
-
-        public virtual void Unsubscribe(Action subscriber) => RemoveAction(subscriber);
-        public virtual bool Contains(Action subscriber) => ContainsAction(subscriber);
     }
 
     public class PubSubEvent<TPayload> : EventBase
     {
         public SubscriptionToken Subscribe(Action<TPayload> action) => Subscribe(action, ThreadOption.PublisherThread, false, null);
         public SubscriptionToken Subscribe(Action<TPayload> action, ThreadOption threadOption) => Subscribe(action, threadOption, false, null);
-        public SubscriptionToken Subscribe(Action<TPayload> action, bool keepSubscriberReferenceAlive) => Subscribe(action, ThreadOption.PublisherThread, keepSubscriberReferenceAlive, null);
         public SubscriptionToken Subscribe(Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive) => Subscribe(action, threadOption, keepSubscriberReferenceAlive, null);
         public virtual SubscriptionToken Subscribe(Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive, Predicate<TPayload> filter)
             => Add(action, threadOption, keepSubscriberReferenceAlive, filter);
@@ -192,6 +173,5 @@ namespace Prism.Events
             => InternalPublish(f => ((Predicate<TPayload>)f)(payload), a => ((Action<TPayload>)a)(payload));
 
         public virtual void Unsubscribe(Action<TPayload> subscriber) => RemoveAction(subscriber);
-        public virtual bool Contains(Action<TPayload> subscriber) => ContainsAction(subscriber);
     }
 }

@@ -24,9 +24,7 @@ namespace Prism.Mef
         protected AggregateCatalog AggregateCatalog { get; set; }
         protected CompositionContainer Container { get; set; }
 
-        public void Run() => Run(true);
-
-        public void Run(bool runWithDefaultConfiguration)
+        public void Run()
         {
             ModuleCatalog = CreateModuleCatalog();
             ConfigureModuleCatalog();

@@ -11,9 +11,7 @@ namespace Prism.Modularity
     public enum InitializationMode
     {
         /// <summary>Initialised as soon as the application has started.</summary>
-        WhenAvailable,
-        /// <summary>Initialised only when asked for.</summary>
-        OnDemand
+        WhenAvailable
     }
 
     public class ModuleInfo

@@ -200,8 +200,6 @@ namespace Prism.Regions
         void RequestNavigate(string regionName, Uri source, Action<NavigationResult> navigationCallback);
         void RequestNavigate(string regionName, Uri source, NavigationParameters navigationParameters);
         void RequestNavigate(string regionName, Uri source, Action<NavigationResult> navigationCallback, NavigationParameters navigationParameters);
-        void RequestNavigate(string regionName, string source);
-        void RequestNavigate(string regionName, string source, Action<NavigationResult> navigationCallback, NavigationParameters navigationParameters);
     }
 
     /// <summary>
@@ -249,9 +247,6 @@ namespace Prism.Regions
         public void RequestNavigate(string regionName, Uri source) => RequestNavigate(regionName, source, null, null);
         public void RequestNavigate(string regionName, Uri source, Action<NavigationResult> navigationCallback) => RequestNavigate(regionName, source, navigationCallback, null);
         public void RequestNavigate(string regionName, Uri source, NavigationParameters navigationParameters) => RequestNavigate(regionName, source, null, navigationParameters);
-        public void RequestNavigate(string regionName, string source) => RequestNavigate(regionName, new Uri(source, UriKind.RelativeOrAbsolute), null, null);
-        public void RequestNavigate(string regionName, string source, Action<NavigationResult> navigationCallback, NavigationParameters navigationParameters)
-            => RequestNavigate(regionName, new Uri(source, UriKind.RelativeOrAbsolute), navigationCallback, navigationParameters);
 
         /// <summary>Navigates the named region; an unknown region answers the callback with a false result.</summary>
         public void RequestNavigate(string regionName, Uri source, Action<NavigationResult> navigationCallback, NavigationParameters navigationParameters)
@@ -463,11 +458,9 @@ namespace Prism.Regions.Behaviors
     public abstract class RegionBehavior : IRegionBehavior
     {
         public IRegion Region { get; set; }
-        public bool IsAttached { get; private set; }
 
         public void Attach()
         {
-            IsAttached = true;
             OnAttach();
         }
 
