@@ -32,22 +32,13 @@ namespace Prism.Events
         }
     }
 
-    public sealed class SubscriptionToken : IEquatable<SubscriptionToken>, IDisposable
+    public sealed class SubscriptionToken : IEquatable<SubscriptionToken>
     {
         private readonly Guid _token = Guid.NewGuid();
-        private Action<SubscriptionToken> _unsubscribe;
-
-        public SubscriptionToken(Action<SubscriptionToken> unsubscribeAction) { _unsubscribe = unsubscribeAction; }
 
         public bool Equals(SubscriptionToken other) => other != null && _token == other._token;
         public override bool Equals(object obj) => Equals(obj as SubscriptionToken);
         public override int GetHashCode() => _token.GetHashCode();
-
-        public void Dispose()
-        {
-            _unsubscribe?.Invoke(this);
-            _unsubscribe = null;
-        }
     }
 
     /// <summary>One subscriber: its action (strong or weak), filter and thread.</summary>
@@ -102,7 +93,7 @@ namespace Prism.Events
                 s.Target = new WeakReference(action.Target);
                 s.Method = action.Method;
             }
-            s.Token = new SubscriptionToken(Unsubscribe);
+            s.Token = new SubscriptionToken();
             lock (_subscriptions) _subscriptions.Add(s);
             return s.Token;
         }

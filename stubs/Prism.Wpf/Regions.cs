@@ -77,7 +77,6 @@ namespace Prism.Regions
     /// <summary>Live read-only view of a region's views (or active views).</summary>
     public interface IViewsCollection : IEnumerable<object>, INotifyCollectionChanged
     {
-        bool Contains(object value);
     }
 
     internal sealed class ViewsCollection : ReadOnlyObservableCollection<object>, IViewsCollection
@@ -105,7 +104,6 @@ namespace Prism.Regions
         object Context { get; set; }
         IRegionManager RegionManager { get; set; }
         IRegionBehaviorCollection Behaviors { get; }
-        IRegionNavigationService NavigationService { get; }
         IRegionManager Add(object view);
         void Remove(object view);
         void RemoveAll();

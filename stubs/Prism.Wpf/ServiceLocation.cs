@@ -1,18 +1,16 @@
 // Stand-in for the Common Service Locator (Microsoft.Practices.ServiceLocation), written from the program's callers.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Microsoft.Practices.ServiceLocation
 {
-    public interface IServiceLocator : IServiceProvider
+    public interface IServiceLocator
     {
         object GetInstance(Type serviceType);
         object GetInstance(Type serviceType, string key);
         IEnumerable<object> GetAllInstances(Type serviceType);
         TService GetInstance<TService>();
         TService GetInstance<TService>(string key);
-        IEnumerable<TService> GetAllInstances<TService>();
     }
 
     public delegate IServiceLocator ServiceLocatorProvider();
@@ -28,7 +26,6 @@ namespace Microsoft.Practices.ServiceLocation
 
     public class ActivationException : Exception
     {
-        public ActivationException() { }
         public ActivationException(string message) : base(message) { }
         public ActivationException(string message, Exception innerException) : base(message, innerException) { }
     }
@@ -36,7 +33,6 @@ namespace Microsoft.Practices.ServiceLocation
     /// <summary>Base of locators: the typed calls go through DoGetInstance/DoGetAllInstances.</summary>
     public abstract class ServiceLocatorImplBase : IServiceLocator
     {
-        public virtual object GetService(Type serviceType) => GetInstance(serviceType, null);
         public virtual object GetInstance(Type serviceType) => GetInstance(serviceType, null);
 
         public virtual object GetInstance(Type serviceType, string key)
@@ -53,7 +49,6 @@ namespace Microsoft.Practices.ServiceLocation
 
         public virtual TService GetInstance<TService>() => (TService)GetInstance(typeof(TService), null);
         public virtual TService GetInstance<TService>(string key) => (TService)GetInstance(typeof(TService), key);
-        public virtual IEnumerable<TService> GetAllInstances<TService>() => GetAllInstances(typeof(TService)).Cast<TService>();
 
         protected abstract object DoGetInstance(Type serviceType, string key);
         protected abstract IEnumerable<object> DoGetAllInstances(Type serviceType);
