@@ -374,8 +374,8 @@ namespace Prism.Regions
     /// </summary>
     public class RegionNavigationService : IRegionNavigationService
     {
-        /// <summary>Set by the bootstrapper (the MEF loader); views are looked up through it.</summary>
-        public static IRegionNavigationContentLoader ContentLoader { get; set; } = new Prism.Mef.Regions.MefRegionNavigationContentLoader();
+        /// <summary>The MEF loader; views are looked up through it.</summary>
+        public static IRegionNavigationContentLoader ContentLoader { get; } = new Prism.Mef.Regions.MefRegionNavigationContentLoader();
 
         public IRegion Region { get; set; }
 
