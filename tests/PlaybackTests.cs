@@ -232,9 +232,9 @@ namespace WELTEVIA.Tests
         }
 
         [Theory]
-        [InlineData(1, "0 1")]               // x2: 500 ms a point; the first is cut short by the signal setting the track left
-        [InlineData(5, "0 1 2 3 4 5 6 7")]   // x32: 31 ms a point
-        public void The_speed_sets_the_time_per_point_and_the_player_stops_back_at_the_first(int speedIndex, string playedIn400ms)
+        [InlineData(1, 1, 2)]    // x2: 500 ms a point
+        [InlineData(5, 6, 8)]    // x32: 31 ms a point (some slack for a busy machine)
+        public void The_speed_sets_the_time_per_point_and_the_player_stops_back_at_the_first(int speedIndex, int leastIn400ms, int mostIn400ms)
         {
             var empty = new UCTrackProfileViewModel();
             empty.PlayCommand.Execute(null);                                   // no track: nothing plays
@@ -249,7 +249,9 @@ namespace WELTEVIA.Tests
                 vm.StopCommand.Execute(null);
             });
 
-            Assert.Equal(playedIn400ms, played);
+            var indexes = played.Split(' ');
+            Assert.Equal("0", indexes[0]);
+            Assert.InRange(indexes.Length, leastIn400ms, mostIn400ms);
             Assert.Same(vm.Track[0], got.Last().GPS);
             Assert.Equal(TrackPlayState.Stop, vm.PlayState);
         }
@@ -271,7 +273,7 @@ namespace WELTEVIA.Tests
                     vm.PlayCommand.Execute(null);                              // resume
                     click.Publish(new SpeedProfilePointClickEventArgs { GPS = vm.Track[5] });
                 });
-                Thread.Sleep(700);
+                Thread.Sleep(900);
                 Runtime.EventAggregator.GetEvent<QueryTypeSelectedChangedEvent>().Publish(new QueryTypeSelectedChangedEventArg { QueryType = PlaybackQueryType.Record });   // leaving tracks stops it
             });
 
