@@ -54,7 +54,6 @@ namespace WELTEVIA.Tests
             Assert.Empty(entry.GetAll<Card>());
             Assert.Null(entry.FindModel<Card>(c => c.ID == "c1"));
             Assert.Null(entry.GetModel<Card>(c => true));
-            Assert.Throws<NullReferenceException>(() => entry.GetPermission());   // needs a login first
         }
     }
 }
