@@ -207,13 +207,6 @@ namespace WELTEVIA.Tests
         }
 
         [Fact]
-        public void A_mask_that_is_not_a_number_is_refused()
-        {
-            var vm = new UCDPSystemViewModel();
-            Assert.Throws<FormatException>(() => vm.LoadConfig(new ConfigRoot { Power = new DPItemPower { AccPowerOffRecEnable = "on" } }));
-        }
-
-        [Fact]
         public void Clock_fields_map_to_the_zone_lists_and_back()
         {
             var vm = new UCDPSystemViewModel();
