@@ -23,24 +23,8 @@ namespace WELTEVIA.Tests
     /// local settings file (in a temporary folder) and is read back from there.
     /// </summary>
     [Collection("LocalParamManager")]
-    public class ConfigSystemSettingTests : IDisposable
+    public class ConfigSystemSettingTests : LocalSettingsInTempFolder
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "weltevia_config_" + Guid.NewGuid().ToString("N"));
-
-        public ConfigSystemSettingTests()
-        {
-            Directory.CreateDirectory(_dir);
-            LocalParamManager.ConfigFile = Path.Combine(_dir, "LocalParams.xml");
-            LocalParamManager.CulturesConfigFile = Path.Combine(_dir, "CulturesConfig.xml");
-            LocalParamManager.Config = null;
-        }
-
-        public void Dispose()
-        {
-            LocalParamManager.Config = null;
-            Directory.Delete(_dir, true);
-        }
-
         /// <summary>The page's view model over the current settings, as Init hands them to it.</summary>
         private static UCSystemSettingViewModel Page()
         {

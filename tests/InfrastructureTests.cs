@@ -18,25 +18,8 @@ namespace WELTEVIA.Tests
     /// LocalParamManager can join the collection "LocalParamManager" so as not to run alongside.
     /// </summary>
     [Collection("LocalParamManager")]
-    public class LocalParamManagerTests : IDisposable
+    public class LocalParamManagerTests : LocalSettingsInTempFolder
     {
-        private readonly string _dir;
-
-        public LocalParamManagerTests()
-        {
-            _dir = Path.Combine(Path.GetTempPath(), "weltevia_localparam_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_dir);
-            LocalParamManager.ConfigFile = Path.Combine(_dir, "LocalParams.xml");
-            LocalParamManager.CulturesConfigFile = Path.Combine(_dir, "CulturesConfig.xml");
-            LocalParamManager.Config = null;
-        }
-
-        public void Dispose()
-        {
-            LocalParamManager.Config = null;
-            Directory.Delete(_dir, true);
-        }
-
         private static LocalParams Reload()
         {
             LocalParamManager.Config = null;
