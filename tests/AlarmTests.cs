@@ -27,18 +27,11 @@ namespace WELTEVIA.Tests
     [Collection("LocalParamManager")]
     public class AlarmFilterTests
     {
-        class Locator : ServiceLocatorImplBase
-        {
-            readonly EventAggregator _ea = new EventAggregator();
-            protected override object DoGetInstance(Type serviceType, string key) => _ea;
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => new object[] { _ea };
-        }
-
         // The panel pushes the ignore list to DataEntry (no data plug-in here: that step fails and
         // is logged) and talks to its rows through Runtime.EventAggregator.
         static AlarmFilterTests()
         {
-            if (ServiceLocator.Current == null) ServiceLocator.SetLocatorProvider(() => new Locator());
+            TestServices.UseLocator();
             if (Runtime.EventAggregator == null) Runtime.EventAggregator = new EventAggregator();
         }
 

@@ -140,16 +140,9 @@ namespace WELTEVIA.Tests
     [Collection("Runtime")]
     public class ConfigDeviceParamTests
     {
-        class Locator : ServiceLocatorImplBase
-        {
-            readonly EventAggregator _ea = new EventAggregator();
-            protected override object DoGetInstance(Type serviceType, string key) => _ea;
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => new object[] { _ea };
-        }
-
         static ConfigDeviceParamTests()
         {
-            if (ServiceLocator.Current == null) ServiceLocator.SetLocatorProvider(() => new Locator());
+            TestServices.UseLocator();
             if (Runtime.EventAggregator == null) Runtime.EventAggregator = new EventAggregator();
         }
 

@@ -11,6 +11,7 @@ using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.Events;
 using WELTEVIA.Infrastructure.Services;
 using Xunit;
+using static WELTEVIA.Tests.TestServices;
 
 namespace WELTEVIA.Tests
 {
@@ -25,29 +26,12 @@ namespace WELTEVIA.Tests
     [Collection("Runtime")]
     public class ControlsTests
     {
-        class Locator : ServiceLocatorImplBase
-        {
-            readonly EventAggregator _ea = new EventAggregator();
-            protected override object DoGetInstance(Type serviceType, string key) => _ea;
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => new object[] { _ea };
-        }
-
         // DataEntry (which the record segment items ask for their device) needs the service
         // locator when first touched; the controls publish through Runtime.EventAggregator.
         static ControlsTests()
         {
-            if (ServiceLocator.Current == null) ServiceLocator.SetLocatorProvider(() => new Locator());
+            TestServices.UseLocator();
             if (Runtime.EventAggregator == null) Runtime.EventAggregator = new EventAggregator();
-        }
-
-        /// <summary>Collects what is published on TEvent while the action runs.</summary>
-        static List<TArgs> Published<TEvent, TArgs>(Action action) where TEvent : PubSubEvent<TArgs>, new()
-        {
-            var got = new List<TArgs>();
-            var token = Runtime.EventAggregator.GetEvent<TEvent>().Subscribe(a => got.Add(a), ThreadOption.PublisherThread, true);
-            try { action(); }
-            finally { Runtime.EventAggregator.GetEvent<TEvent>().Unsubscribe(token); }
-            return got;
         }
 
         static List<TipEventArgs> Tips(Action action) => Published<ShowTipEvent, TipEventArgs>(action);

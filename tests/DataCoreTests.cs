@@ -16,18 +16,11 @@ namespace WELTEVIA.Tests
     [Collection("Runtime")]
     public class DataCoreTests
     {
-        class Locator : ServiceLocatorImplBase
-        {
-            readonly EventAggregator _ea = new EventAggregator();
-            protected override object DoGetInstance(Type serviceType, string key) => _ea;
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => new object[] { _ea };
-        }
-
         // DataEntry subscribes to alarms through the service locator when first touched, so the
         // locator is set before any method that names DataEntry is compiled.
         static DataCoreTests()
         {
-            if (ServiceLocator.Current == null) ServiceLocator.SetLocatorProvider(() => new Locator());
+            TestServices.UseLocator();
         }
 
         static DataEntry Entry => DataEntry.Instance;

@@ -12,6 +12,7 @@ using WELTEVIA.Live.ViewModels;
 using WELTEVIA.Live.Views;
 using WELTEVIA.Model;
 using Xunit;
+using static WELTEVIA.Tests.TestServices;
 
 namespace WELTEVIA.Tests
 {
@@ -29,16 +30,6 @@ namespace WELTEVIA.Tests
     [Collection("Runtime")]
     public class LiveTests
     {
-        /// <summary>Collects what is published on TEvent while the action runs.</summary>
-        static List<TArgs> Published<TEvent, TArgs>(Action action) where TEvent : PubSubEvent<TArgs>, new()
-        {
-            var got = new List<TArgs>();
-            var token = Runtime.EventAggregator.GetEvent<TEvent>().Subscribe(a => got.Add(a), ThreadOption.PublisherThread, true);
-            try { action(); }
-            finally { Runtime.EventAggregator.GetEvent<TEvent>().Unsubscribe(token); }
-            return got;
-        }
-
         /// <summary>The alarm service the lists listen to, raised by hand.</summary>
         class FakeAlarms : IAlarmService
         {

@@ -20,17 +20,10 @@ namespace WELTEVIA.Tests
     /// </summary>
     public class NorridorTests : IDisposable
     {
-        class Locator : ServiceLocatorImplBase
-        {
-            readonly EventAggregator _ea = new EventAggregator();
-            protected override object DoGetInstance(Type serviceType, string key) => _ea;
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => new object[] { _ea };
-        }
-
         // The data service takes the event aggregator from the service locator when it is made.
         static NorridorTests()
         {
-            if (ServiceLocator.Current == null) ServiceLocator.SetLocatorProvider(() => new Locator());
+            TestServices.UseLocator();
         }
 
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "weltevia_norridor_" + Guid.NewGuid().ToString("N"));

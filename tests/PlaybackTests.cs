@@ -18,6 +18,7 @@ using WELTEVIA.Model;
 using WELTEVIA.Playback.Events;
 using WELTEVIA.Playback.ViewModels;
 using Xunit;
+using static WELTEVIA.Tests.TestServices;
 
 namespace WELTEVIA.Tests
 {
@@ -28,13 +29,6 @@ namespace WELTEVIA.Tests
     [Collection("Runtime")]
     public class PlaybackTests : IDisposable
     {
-        class Locator : ServiceLocatorImplBase
-        {
-            readonly EventAggregator _ea = new EventAggregator();
-            protected override object DoGetInstance(Type serviceType, string key) => _ea;
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => new object[] { _ea };
-        }
-
         class Fake<T> : RealProxy
         {
             readonly Func<string, object[], object> _on;
@@ -48,7 +42,7 @@ namespace WELTEVIA.Tests
 
         static PlaybackTests()
         {
-            if (ServiceLocator.Current == null) ServiceLocator.SetLocatorProvider(() => new Locator());
+            TestServices.UseLocator();
             if (Runtime.EventAggregator == null) Runtime.EventAggregator = new EventAggregator();
             // Under Mono a working tip's first call fails in its caller (no window type), later ones
             // inside MessageTip: the first failure is taken here.
@@ -80,15 +74,6 @@ namespace WELTEVIA.Tests
         }
 
         static void SetService(string name, object service) => typeof(DataEntry).GetProperty(name).SetValue(DataEntry.Instance, service);
-
-        static List<TArgs> Published<TEvent, TArgs>(Action action, List<TArgs> got = null) where TEvent : PubSubEvent<TArgs>, new()
-        {
-            got = got ?? new List<TArgs>();
-            var token = Runtime.EventAggregator.GetEvent<TEvent>().Subscribe(a => { lock (got) got.Add(a); }, ThreadOption.PublisherThread, true);
-            try { action(); }
-            finally { Runtime.EventAggregator.GetEvent<TEvent>().Unsubscribe(token); }
-            lock (got) return got.ToList();
-        }
 
         static string Names<T>(IEnumerable<T> values) => string.Join(" ", values);
 
