@@ -17,10 +17,12 @@ namespace WELTEVIAClient
             // 屏幕序号与 ModuleManager.Screens 相同，取自 Screen.AllScreens
             var bounds = Screen.AllScreens[screenIndex].Bounds;
             _window.WindowStartupLocation = WindowStartupLocation.Manual;
-            _window.Left = bounds.Left / ScreenHelper.ScaleX;
-            _window.Top = bounds.Top / ScreenHelper.ScaleX;
-            _window.Width = bounds.Width / ScreenHelper.ScaleX;
-            _window.Height = bounds.Height / ScreenHelper.ScaleX;
+            // 屏幕像素换算为 WPF 单位，缩放比例只取一次（每次读取都要查询 DPI）
+            double scale = ScreenHelper.ScaleX;
+            _window.Left = bounds.Left / scale;
+            _window.Top = bounds.Top / scale;
+            _window.Width = bounds.Width / scale;
+            _window.Height = bounds.Height / scale;
             // 先放到该屏幕再最大化，窗口才会在该屏幕上铺满
             _window.Loaded += (s, e) => { _window.WindowState = WindowState.Maximized; };
         }
