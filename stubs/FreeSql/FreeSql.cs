@@ -151,23 +151,9 @@ namespace FreeSql
         private string Translate(Expression e)
         {
             if (e is UnaryExpression u && u.NodeType == ExpressionType.Convert) return Translate(u.Operand);
-            if (e is BinaryExpression b)
-            {
-                string op;
-                switch (b.NodeType)
-                {
-                    case ExpressionType.AndAlso: op = "AND"; break;
-                    case ExpressionType.OrElse: op = "OR"; break;
-                    case ExpressionType.Equal: op = "="; break;
-                    case ExpressionType.NotEqual: op = "<>"; break;
-                    case ExpressionType.LessThan: op = "<"; break;
-                    case ExpressionType.LessThanOrEqual: op = "<="; break;
-                    case ExpressionType.GreaterThan: op = ">"; break;
-                    case ExpressionType.GreaterThanOrEqual: op = ">="; break;
-                    default: throw new NotSupportedException(b.NodeType.ToString());
-                }
-                return "(" + Translate(b.Left) + " " + op + " " + Translate(b.Right) + ")";
-            }
+            // The store's lambdas compare one column with a value.
+            if (e is BinaryExpression b && b.NodeType == ExpressionType.Equal)
+                return "(" + Translate(b.Left) + " = " + Translate(b.Right) + ")";
             if (e is MemberExpression m && m.Expression is ParameterExpression) return "\"" + m.Member.Name + "\"";
             // Anything else (constants, captured variables) is evaluated here and sent as a parameter.
             return Param(Expression.Lambda(e).Compile().DynamicInvoke());
