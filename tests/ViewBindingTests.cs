@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
+using Mono.Cecil;
+using Xunit;
+
+namespace WELTEVIA.Tests
+{
+    /// <summary>
+    /// The filled views: WPF can't show them under Mono, so each view's XAML is read and the first
+    /// name of every {Binding …} in the view model's context is looked up among the properties of
+    /// the view's view model (read from the built assembly with Mono.Cecil, its base types too).
+    /// Bindings inside templates, columns, styles or under another DataContext, and those with an
+    /// ElementName, RelativeSource or Source, take another context and are not checked.
+    /// </summary>
+    public class ViewBindingTests
+    {
+        /// <summary>The view (from the repository's root) and the full name of its view model's type, with its assembly.</summary>
+        public static IEnumerable<object[]> Views => new List<object[]>
+        {
+            // 018 and 019: the title bar, the login and main windows, the live tool bar
+
+            // 017: the video, map and business controls
+            new object[] { "017_WELTEVIAControls/src/Bussiness/WinBroadcast.xaml", "WELTEVIA.Controls.Bussiness.WinBroadcastViewModel", "WELTEVIA.Controls" },
+
+            // 010: the configuration module's pages
+
+            // 005, 022 and 023: Playback, Download and Alarm
+
+        };
+
+        private static readonly string[] OtherContexts =
+        {
+            "DataTemplate", "HierarchicalDataTemplate", "ControlTemplate", "ItemsPanelTemplate", "Style",
+            "DataGrid.Columns", "GridView", "GridView.Columns", "ListView.View", "ContextMenu",
+        };
+
+        private static string RepoRoot()
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "WELTEVIA.sln")))
+                dir = dir.Parent;
+            return dir.FullName;
+        }
+
+        private static bool HasProperty(TypeDefinition type, string name)
+        {
+            for (var t = type; t != null;)
+            {
+                if (t.Properties.Any(p => p.Name == name) || t.Fields.Any(f => f.Name == name + "Property"))
+                    return true;
+                try { t = t.BaseType?.Resolve(); }
+                catch (AssemblyResolutionException) { return false; }
+            }
+            return false;
+        }
+
+        [Theory]
+        [MemberData(nameof(Views))]
+        public void Every_binding_of_a_view_names_a_property_of_its_view_model(string xaml, string viewModel, string assembly)
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            var resolver = new DefaultAssemblyResolver();
+            resolver.AddSearchDirectory(bin);
+            using (var module = ModuleDefinition.ReadModule(Path.Combine(bin, assembly + ".dll"), new ReaderParameters { AssemblyResolver = resolver }))
+            {
+                var type = module.GetType(viewModel);
+                Assert.NotNull(type);
+                var doc = XDocument.Load(Path.Combine(RepoRoot(), xaml));
+                var wrong = new List<string>();
+                foreach (var element in doc.Descendants())
+                {
+                    if (element.Ancestors().Any(a => OtherContexts.Contains(a.Name.LocalName) || a.Attribute("DataContext") != null))
+                        continue;
+                    // An element's own DataContext binds in its parent's context, its other bindings in the new one.
+                    bool ownContext = element.Attribute("DataContext") != null;
+                    foreach (var attribute in element.Attributes().Where(a => a.Value.StartsWith("{Binding") && (!ownContext || a.Name.LocalName == "DataContext")))
+                    {
+                        string text = attribute.Value;
+                        if (Regex.IsMatch(text, @"\b(ElementName|RelativeSource|Source)\s*="))
+                            continue;
+                        var match = Regex.Match(text, @"^\{Binding\s*(?:Path\s*=\s*)?([A-Za-z_][A-Za-z0-9_]*)");
+                        if (match.Success && !HasProperty(type, match.Groups[1].Value))
+                            wrong.Add(element.Name.LocalName + "." + attribute.Name.LocalName + " = " + text);
+                    }
+                }
+                Assert.Empty(wrong);
+            }
+        }
+
+    }
+}
