@@ -83,7 +83,22 @@ namespace WELTEVIA.Fenrolia
 		///  四格信号
 		/// </summary>
         SignalGreat = 5,
-        Undefined = 6, SIMNotInstall = 7, SIMError = 8, G3ModuleError = 9, // NORRIDOR 3G模块状态
+        /// <summary>
+        /// NORRIDOR 3G模块状态：未定义
+        /// </summary>
+        Undefined = 6,
+        /// <summary>
+        /// NORRIDOR 3G模块状态：未插SIM卡
+        /// </summary>
+        SIMNotInstall = 7,
+        /// <summary>
+        /// NORRIDOR 3G模块状态：SIM卡错误
+        /// </summary>
+        SIMError = 8,
+        /// <summary>
+        /// NORRIDOR 3G模块状态：3G模块错误
+        /// </summary>
+        G3ModuleError = 9,
     }
 
     /// <summary>
@@ -933,7 +948,34 @@ namespace WELTEVIA.Fenrolia
         /// 2H文件，碰撞侧翻报警恢复
         /// </summary>
         Collision_R = -516,
-        DoorOpenDriverSeat = 600, DoorOpenDeputyDriverSeat = 601, RearDoorOpen = 602, DiskFormatted = 603, AlarmRecord = 5100, SendLiveVideoStop = 5101, GPS_EV_UPDATECANAWAITING = 5102, // NORRIDOR 平台事件
+        /// <summary>
+        /// NORRIDOR 平台事件：驾驶座车门打开
+        /// </summary>
+        DoorOpenDriverSeat = 600,
+        /// <summary>
+        /// NORRIDOR 平台事件：副驾驶座车门打开
+        /// </summary>
+        DoorOpenDeputyDriverSeat = 601,
+        /// <summary>
+        /// NORRIDOR 平台事件：后门打开
+        /// </summary>
+        RearDoorOpen = 602,
+        /// <summary>
+        /// NORRIDOR 平台事件：硬盘已格式化
+        /// </summary>
+        DiskFormatted = 603,
+        /// <summary>
+        /// NORRIDOR 平台事件：报警录像
+        /// </summary>
+        AlarmRecord = 5100,
+        /// <summary>
+        /// NORRIDOR 平台事件：实时视频停止
+        /// </summary>
+        SendLiveVideoStop = 5101,
+        /// <summary>
+        /// NORRIDOR 平台事件：CAN升级等待
+        /// </summary>
+        GPS_EV_UPDATECANAWAITING = 5102,
         /// <summary>
 		/// 2H文件，停车
 		/// </summary>
@@ -1797,7 +1839,10 @@ namespace WELTEVIA.Fenrolia
         ChangeChannel,
         AudioMonitor,
         TrackingLocation,
-        InfoDemand, // NORRIDOR 信息点播
+        /// <summary>
+        /// NORRIDOR 信息点播
+        /// </summary>
+        InfoDemand,
     }
 
     /// <summary>
@@ -1871,7 +1916,10 @@ namespace WELTEVIA.Fenrolia
         /// </summary>
         [Description("strKNOT")]
         KNOT,
-        MetersPerSecond, // 米/秒 (NORRIDOR)
+        /// <summary>
+        /// 米/秒 (NORRIDOR)
+        /// </summary>
+        MetersPerSecond,
     }
 
     /// <summary>
@@ -2004,7 +2052,14 @@ namespace WELTEVIA.Fenrolia
         /// 下载
         /// </summary>
         Download,
-        Custom, RecordAlarm, // Playback: 轨迹+录像自定义查询, 报警录像查询
+        /// <summary>
+        /// 轨迹+录像自定义查询 (Playback)
+        /// </summary>
+        Custom,
+        /// <summary>
+        /// 报警录像查询 (Playback)
+        /// </summary>
+        RecordAlarm,
     }
 
     /// <summary>
@@ -2141,6 +2196,7 @@ namespace WELTEVIA.Fenrolia
     #region 围栏定义
     public enum ElectronicFenceType
     {
+        None = 0,
         /// <summary>
         /// Members are declared out of numeric order. PolyLine is pinned to 2 and Polygon to 1.
         /// </summary>
@@ -2151,7 +2207,6 @@ namespace WELTEVIA.Fenrolia
         [Description("strCircle")]
         Circle,
         Rectangle,
-        None = 0,
     }
 
     #endregion

@@ -340,6 +340,8 @@ namespace Platform.NORRIDOR
                     Funs.SaveToXml(config as DPItemPower, filePath1);
                     break;
                 case ConfigCatalog.PTZ:
+                    break;
+                case ConfigCatalog.PTZDefine:
                     filePath1 = catalogPath + @"\ptz.xml";
                     Funs.SaveToXml(config as DPItemPTZ, filePath1);
                     break;

@@ -22,11 +22,12 @@ namespace Platform.NORRIDOR
     {
         /// <summary>
         /// The interface's login: runs the SDK login and hands back its result; the platform gives
-        /// no message beside it.
+        /// no message beside it. The login runs on the thread pool, so that waiting for it does not
+        /// need the caller's (the UI) thread to resume.
         /// </summary>
         Tuple<ErrorCodes, string> IDataServer.Login(string address, int port, string uid, string pwd)
         {
-            var rs = Login(address, port, uid, pwd).Result;
+            var rs = Task.Run(() => Login(address, port, uid, pwd)).Result;
             return Tuple.Create(rs, (string)null);
         }
 

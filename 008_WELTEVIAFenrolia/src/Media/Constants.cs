@@ -79,7 +79,10 @@ namespace WELTEVIA.Fenrolia.Media
         /// 其他域录像
         /// </summary>
         OtherDomainRecord = 9,
-        All = 10, // Playback: 全部位置
+        /// <summary>
+        /// 全部位置 (Playback)
+        /// </summary>
+        All = 10,
     }
     /// <summary>
     /// None is 0, so an unset or default field reads as no mode chosen rather than one of the three
@@ -253,9 +256,18 @@ namespace WELTEVIA.Fenrolia.Media
         /// Seek has the implicit value 19.
         /// </summary>
         Seek,
-        Refresh, // 刷新
-        SetWindowCount, // 设置窗口数
-        GetDownloadSize, // 下载大小
+        /// <summary>
+        /// 刷新
+        /// </summary>
+        Refresh,
+        /// <summary>
+        /// 设置窗口数
+        /// </summary>
+        SetWindowCount,
+        /// <summary>
+        /// 下载大小
+        /// </summary>
+        GetDownloadSize,
     }
     /// <summary>
     /// None is 0, so a default field means nothing is playing. The other modes are numbered

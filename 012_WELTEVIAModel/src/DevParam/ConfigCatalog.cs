@@ -56,6 +56,10 @@ namespace WELTEVIA.Model.DevParam
         Report,
         FaceIssue,
         jtStatus,
-        jtStatusEx
+        jtStatusEx,
+        /// <summary>
+        /// The PTZ definition that the NORRIDOR plug-in saves as ptz.xml.
+        /// </summary>
+        PTZDefine
     }
 }

@@ -20,7 +20,21 @@ namespace WELTEVIA.Controls.UIItem
         Weekly,
         [EnumDesc("strTimeSectionCustom")]
         Custom,
-        LastHour, LastThreeDays, LastMonth, // Playback: 最近一小时/三天/一月
+        /// <summary>
+        /// 最近一小时
+        /// </summary>
+        [EnumDesc("strTimeSectionLastHour")]
+        LastHour,
+        /// <summary>
+        /// 最近三天
+        /// </summary>
+        [EnumDesc("strTimeSectionLastThreeDays")]
+        LastThreeDays,
+        /// <summary>
+        /// 最近一月
+        /// </summary>
+        [EnumDesc("strTimeSectionLastMonth")]
+        LastMonth,
     }
 
     /// <summary>

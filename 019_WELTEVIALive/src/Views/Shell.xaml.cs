@@ -397,7 +397,7 @@ namespace WELTEVIA.Live.Views
                     menuItem.Click += menuiListen_Click;
                     _contextMenuVehicleTreeNode.Items.Add(menuItem);
                 }
-                if (authorityCur?.playback?.video == 1)
+                if (authorityCur?.playback?.track == 1)
                 {
                     menuItem = new MenuItem()
                     {
@@ -412,7 +412,7 @@ namespace WELTEVIA.Live.Views
                     menuItem.Click += menuiTrackQuery_Click;
                     _contextMenuVehicleTreeNode.Items.Add(menuItem);
                 }
-                if (authorityCur?.playback?.track == 1)
+                if (authorityCur?.playback?.video == 1)
                 {
                     menuItem = new MenuItem()
                     {
