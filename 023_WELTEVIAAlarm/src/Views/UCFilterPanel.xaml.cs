@@ -15,6 +15,7 @@ namespace WELTEVIA.Alarm.Views
 {
     [System.ComponentModel.Composition.Export("UCFilterPanel")]
     [System.ComponentModel.Composition.Export(typeof(UCFilterPanel))]
+    [System.ComponentModel.Composition.PartCreationPolicy(System.ComponentModel.Composition.CreationPolicy.NonShared)]
     public partial class UCFilterPanel : UserControl
     {
         /// <summary>
@@ -62,8 +63,10 @@ namespace WELTEVIA.Alarm.Views
                 // 创建分组对象
                 PropertyGroupDescription group = new PropertyGroupDescription("GroupName");
 
-                // 设置ListBox按GroupName属性进行分组
-                CollectionViewSource.GetDefaultView(list.ItemsSource).GroupDescriptions.Add(group);
+                // 设置ListBox按GroupName属性进行分组（两处面板共用视图模型的列表，只分组一次）
+                var view = CollectionViewSource.GetDefaultView(list.ItemsSource);
+                if (view.GroupDescriptions.Count == 0)
+                    view.GroupDescriptions.Add(group);
             }
         }
 
