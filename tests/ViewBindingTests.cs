@@ -29,6 +29,9 @@ namespace WELTEVIA.Tests
             // 010: the configuration module's pages
 
             // 005, 022 and 023: Playback, Download and Alarm
+            new object[] { "005_WELTEVIAPlayback/src/Views/Shell.xaml", "WELTEVIA.Playback.ViewModels.ShellViewModel", "WELTEVIA.Playback" },
+            new object[] { "005_WELTEVIAPlayback/src/Views/UCPBImage.xaml", "WELTEVIA.Playback.Views.UCPBImageViewModel", "WELTEVIA.Playback" },
+            new object[] { "005_WELTEVIAPlayback/src/Views/UCTrackProfile.xaml", "WELTEVIA.Playback.ViewModels.UCTrackProfileViewModel", "WELTEVIA.Playback" },
             new object[] { "023_WELTEVIAAlarm/src/Views/UCAlarmList.xaml", "WELTEVIA.Alarm.ViewModels.UCAlarmListViewModel", "WELTEVIA.Alarm" },
             new object[] { "023_WELTEVIAAlarm/src/Views/UCHandleAlarm.xaml", "WELTEVIA.Alarm.Views.UCHandleAlarmViewModel", "WELTEVIA.Alarm" },
             new object[] { "023_WELTEVIAAlarm/src/Views/UCWork.xaml", "WELTEVIA.Alarm.Views.UCWorkViewModel", "WELTEVIA.Alarm" },

@@ -185,7 +185,7 @@ namespace WELTEVIA.Playback.ViewModels
                 else if (PlayState == TrackPlayState.Pause)//从暂停到播放
                 {
                     PlayState = TrackPlayState.Playing;
-                    PlayToolTip = this.GetLangText("strPlay");
+                    PlayToolTip = this.GetLangText("strPause");
                     // Releases the thread blocked in the pause wait; the speed is read again at
                     // that point.
                     _playSignal.Set();

@@ -57,11 +57,13 @@ namespace WELTEVIA.Playback.Views
                     {
                         AppDispatcher.BeginInvoke(new Action(() =>
                         {
-                            // An empty result leaves the calendar title and the video cells as
-                            // BeforeQuery left them, so nothing is shown for a query with no
-                            // recordings.
+                            // A result with recordings shows the record-result entry. An empty
+                            // result leaves the entry hidden and the calendar title and the video
+                            // cells as BeforeQuery left them, so nothing is shown for a query with
+                            // no recordings.
                             if (ViewModel.RecordInfos.Count > 0)
                             {
+                                ViewModel.RecordResultEntryVisible = true;
                                 resultCalendar.Title = ViewModel.SelectedDeviceText;
                                 if (e.QueryType == PlaybackQueryType.Record)
                                 {
