@@ -29,6 +29,19 @@ namespace WELTEVIA.Tests
             // 010: the configuration module's pages
 
             // 005, 022 and 023: Playback, Download and Alarm
+            new object[] { "005_WELTEVIAPlayback/src/Views/Shell.xaml", "WELTEVIA.Playback.ViewModels.ShellViewModel", "WELTEVIA.Playback" },
+            new object[] { "005_WELTEVIAPlayback/src/Views/UCPBImage.xaml", "WELTEVIA.Playback.Views.UCPBImageViewModel", "WELTEVIA.Playback" },
+            new object[] { "005_WELTEVIAPlayback/src/Views/UCTrackProfile.xaml", "WELTEVIA.Playback.ViewModels.UCTrackProfileViewModel", "WELTEVIA.Playback" },
+            new object[] { "022_WELTEVIADownload/src/Views/Shell.xaml", "WELTEVIA.Download.ViewModels.ShellViewModel", "WELTEVIA.Download" },
+            new object[] { "022_WELTEVIADownload/src/Views/Local/UCDownloading.xaml", "WELTEVIA.Download.ViewModels.UCDownloadingViewModel", "WELTEVIA.Download" },
+            new object[] { "022_WELTEVIADownload/src/Views/Local/UCCompleted.xaml", "WELTEVIA.Download.ViewModels.UCCompletedViewModel", "WELTEVIA.Download" },
+            new object[] { "022_WELTEVIADownload/src/Views/UCCombine.xaml", "WELTEVIA.Download.Views.UCCombineViewModel", "WELTEVIA.Download" },
+            new object[] { "022_WELTEVIADownload/src/Views/Server/UCAutoDownloadOptions.xaml", "WELTEVIA.Download.ViewModels.UCAutoDownloadOptionsViewModel", "WELTEVIA.Download" },
+            new object[] { "022_WELTEVIADownload/src/Views/Server/UCPlanManage.xaml", "WELTEVIA.Download.ViewModels.UCPlanManageViewModel", "WELTEVIA.Download" },
+            new object[] { "022_WELTEVIADownload/src/Views/Server/WinPlanEdit.xaml", "WELTEVIA.Download.ViewModels.WinPlanEditViewModel", "WELTEVIA.Download" },
+            new object[] { "023_WELTEVIAAlarm/src/Views/UCAlarmList.xaml", "WELTEVIA.Alarm.ViewModels.UCAlarmListViewModel", "WELTEVIA.Alarm" },
+            new object[] { "023_WELTEVIAAlarm/src/Views/UCHandleAlarm.xaml", "WELTEVIA.Alarm.Views.UCHandleAlarmViewModel", "WELTEVIA.Alarm" },
+            new object[] { "023_WELTEVIAAlarm/src/Views/UCWork.xaml", "WELTEVIA.Alarm.Views.UCWorkViewModel", "WELTEVIA.Alarm" },
 
         };
 
