@@ -27,6 +27,11 @@ namespace WELTEVIA.Tests
             new object[] { "017_WELTEVIAControls/src/Bussiness/WinBroadcast.xaml", "WELTEVIA.Controls.Bussiness.WinBroadcastViewModel", "WELTEVIA.Controls" },
 
             // 010: the configuration module's pages
+            new object[] { "010_WELTEVIAConfig/src/Views/UCSystemSetting.xaml", "WELTEVIA.Config.ViewModels.UCSystemSettingViewModel", "WELTEVIA.Config" },
+            new object[] { "010_WELTEVIAConfig/src/Views/UCAlarmConfig.xaml", "WELTEVIA.Config.ViewModels.UCAlarmConfigViewModel", "WELTEVIA.Config" },
+            new object[] { "010_WELTEVIAConfig/src/Views/UCDeviceUpdate.xaml", "WELTEVIA.Config.ViewModels.UCDeviceUpdateViewModel", "WELTEVIA.Config" },
+            new object[] { "010_WELTEVIAConfig/src/Views/UCElectronicFenceManagement.xaml", "WELTEVIA.Config.Views.UCPlayersViewModel", "WELTEVIA.Config" },
+            new object[] { "010_WELTEVIAConfig/src/Views/UCElectronicFenceManagementDialog.xaml", "WELTEVIA.Config.Views.UCVideoExportViewModel", "WELTEVIA.Config" },
 
             // 005, 022 and 023: Playback, Download and Alarm
 

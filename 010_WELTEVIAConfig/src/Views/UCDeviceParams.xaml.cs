@@ -4,6 +4,7 @@ using Prism.Mef.Regions;
 using Prism.Regions;
 using System;
 using System.ComponentModel.Composition;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
@@ -11,6 +12,8 @@ using WELTEVIA.Config.Events;
 using WELTEVIA.Config.ViewModels.DeviceParams;
 using WELTEVIA.Controls.Base;
 using WELTEVIA.Controls.TipBox;
+using WELTEVIA.DataCore;
+using WELTEVIA.Fenrolia;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Model;
 using VSBase;
@@ -69,6 +72,17 @@ namespace WELTEVIA.Config.Views
         {
             try
             {
+                //左边区域的设备树：选中的设备由按钮交给子页面
+                if (border.Child == null)
+                {
+                    var tree = new WELTEVIA.Controls.DeviceTree.UCDeviceTree(false);
+                    tree.NodeClick += (s, node, button) =>
+                    {
+                        if (node?.ModelTypes == ModelTypes.Device)
+                            _dev = DataEntry.Instance.GetAll<Device>().FirstOrDefault(d => d.ID == node.ID);
+                    };
+                    border.Child = tree;
+                }
                 // The working tip is shown on every load, and the code shown here never closes it.
                 MessageTip.ShowWorkingTip(this.GetLangText("msgDevConfigDataLoading"), this);
             }

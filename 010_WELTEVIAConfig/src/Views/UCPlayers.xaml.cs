@@ -28,6 +28,7 @@ namespace WELTEVIA.Config.Views
     /// UCElectronicFenceManagementDialog.xaml 的交互逻辑
     /// </summary>
     [Export("UCElectronicFenceManagementDialog")]
+    [PartCreationPolicy(CreationPolicy.NonShared)]
     public partial class UCElectronicFenceManagementDialog : UserControl
     {
         private UCMap _ucMap;
