@@ -72,7 +72,7 @@ namespace WELTEVIA.Config.Views
         {
             try
             {
-                //左边区域的设备树：选中的设备由按钮交给子页面
+                //子页面区域先显示设备树：点选的设备由按钮交给子页面
                 if (border.Child == null)
                 {
                     var tree = new WELTEVIA.Controls.DeviceTree.UCDeviceTree(false);
