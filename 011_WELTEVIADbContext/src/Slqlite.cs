@@ -55,12 +55,12 @@ namespace WELTEVIA.DbContext
         /// </summary>
         public static int UpdateTaskStatu(string guid, bool statu)
         {
-            return fsql.Update<Slqlite.DownLoadTask>(1).Set(d => d.isFfinish, statu).Where(d => d.Guid == guid).ExecuteAffrows();
+            return fsql.Update<Slqlite.DownLoadTask>().Set(d => d.isFfinish, statu).Where(d => d.Guid == guid).ExecuteAffrows();
         }
 
         public static int UpdateTaskProgress(string guid, double progress)
         {
-            return fsql.Update<Slqlite.DownLoadTask>(1).Set(d => d.Progress, progress).Where(d => d.Guid == guid).ExecuteAffrows();
+            return fsql.Update<Slqlite.DownLoadTask>().Set(d => d.Progress, progress).Where(d => d.Guid == guid).ExecuteAffrows();
         }
 
         public static List<DownLoadTask> GetDownLoadTasks(bool statu)

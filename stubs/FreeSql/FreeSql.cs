@@ -2,7 +2,7 @@
 // Only what those callers use: a builder for SQLite, auto-sync of a table (CREATE TABLE IF NOT
 // EXISTS from the entity's public properties), and Insert / Update(Set, Where) / Select(Where,
 // ToList) / Delete(Where) with simple lambdas. Every value goes to SQLite as a parameter, through
-// Microsoft.Data.Sqlite.Core over SQLitePCLRaw.bundle_sqlite3 (the system's libsqlite3).
+// Microsoft.Data.Sqlite.Core over SQLitePCLRaw.bundle_e_sqlite3 (SQLite's native library ships with the build).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -77,7 +77,7 @@ namespace FreeSql
         }
 
         public IInsert<T> Insert<T>(T source) where T : class => new Command<T>(this).ForInsert(source);
-        public IUpdate<T> Update<T>(object dywhere) where T : class => new Command<T>(this);
+        public IUpdate<T> Update<T>() where T : class => new Command<T>(this);
         public ISelect<T> Select<T>() where T : class => new Command<T>(this);
         public IDelete<T> Delete<T>() where T : class => new Command<T>(this);
 
@@ -232,8 +232,7 @@ namespace FreeSql.DataAnnotations
 public interface IFreeSql
 {
     FreeSql.IInsert<T> Insert<T>(T source) where T : class;
-    /// <summary>The callers pass 1 here and pick the rows with Where; the Where alone decides.</summary>
-    FreeSql.IUpdate<T> Update<T>(object dywhere) where T : class;
+    FreeSql.IUpdate<T> Update<T>() where T : class;
     FreeSql.ISelect<T> Select<T>() where T : class;
     FreeSql.IDelete<T> Delete<T>() where T : class;
 }
