@@ -1,56 +1,45 @@
 // Stand-in for the Shell32 COM interop (Microsoft Shell Controls And Automation, Interop.Shell32):
-// only the members WELTEVIA.FilePlayer calls. The real library reads Explorer's detail columns;
-// this one knows the file system only, so a detail column gives the item's name (column 0) or "".
-using System.IO;
+// only the members WELTEVIA.FilePlayer calls, declared as the imported COM types with the Windows
+// ids and called through IDispatch, so that on Windows the shell's own objects read Explorer's
+// detail columns. Off Windows there is no such object and creating one throws.
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 
 namespace Shell32
 {
-    public class ShellClass
+    /// <summary>IShellDispatch, the interface of Shell.Application.</summary>
+    [ComImport, Guid("D8F015C0-C278-11CE-A49E-444553540000"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface IShellDispatch
     {
-        /// <summary>
-        /// The folder at the given path, or null when there is none.
-        /// </summary>
-        public Folder NameSpace(object vDir)
-        {
-            var path = vDir as string;
-            return Directory.Exists(path) ? new Folder(path) : null;
-        }
+        /// <summary>The folder at the given path, or null when there is none.</summary>
+        [DispId(0x60020002)]
+        Folder NameSpace([In, MarshalAs(UnmanagedType.Struct)] object vDir);
     }
 
-    public class Folder
+    /// <summary>Shell.Application.</summary>
+    [ComImport, Guid("13709620-C279-11CE-A49E-444553540000"), ClassInterface(ClassInterfaceType.None)]
+    public class ShellClass : IShellDispatch
     {
-        private readonly string _path;
-
-        public Folder(string path)
-        {
-            _path = path;
-        }
-
-        /// <summary>
-        /// The item of that name in this folder, or null when there is none.
-        /// </summary>
-        public FolderItem ParseName(string bName)
-        {
-            var full = Path.Combine(_path, bName);
-            return File.Exists(full) || Directory.Exists(full) ? new FolderItem(full) : null;
-        }
-
-        public string GetDetailsOf(object vItem, int iColumn)
-        {
-            var item = vItem as FolderItem;
-            if (item == null || iColumn != 0)
-                return "";
-            return item.Name;
-        }
+        [DispId(0x60020002)]
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern Folder NameSpace([In, MarshalAs(UnmanagedType.Struct)] object vDir);
     }
 
-    public class FolderItem
+    [ComImport, Guid("BBCBDE60-C3FF-11CE-8350-444553540000"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface Folder
     {
-        public FolderItem(string path)
-        {
-            Name = System.IO.Path.GetFileName(path);
-        }
+        /// <summary>The item of that name in this folder, or null when there is none.</summary>
+        [DispId(0x60020005)]
+        FolderItem ParseName([In, MarshalAs(UnmanagedType.BStr)] string bName);
 
-        public string Name { get; }
+        /// <summary>The text of an item's detail column, as Explorer shows it.</summary>
+        [DispId(0x60020009)]
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetDetailsOf([In, MarshalAs(UnmanagedType.Struct)] object vItem, [In] int iColumn);
+    }
+
+    [ComImport, Guid("FAC32C80-CBE4-11CE-8350-444553540000"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface FolderItem
+    {
     }
 }
