@@ -1,6 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
+using System.IO;
 using System.Linq;
+using System.Resources;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
 using Mono.Cecil;
 using Prism.Modularity;
 using WELTEVIAClient;
@@ -129,6 +134,110 @@ namespace WELTEVIA.Tests
         public void Each_title_bar_module_has_one_shell_exported_under_its_shell_name(string shellName)
         {
             Assert.Single(Exports, e => e.Contract == shellName);
+        }
+            // What the start reads beside the program and in the application's resources.
+
+        private static string RepoRoot()
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "WELTEVIA.sln")))
+                dir = dir.Parent;
+            return dir.FullName;
+        }
+
+        /// <summary>The client's build output, of the same configuration as the tests' (bin/Debug/net48/).</summary>
+        private static string ClientOutput()
+        {
+            string tests = Path.Combine(RepoRoot(), "tests") + Path.DirectorySeparatorChar;
+            return Path.Combine(RepoRoot(), "018_WELTEVIAClient", AppDomain.CurrentDomain.BaseDirectory.Substring(tests.Length));
+        }
+
+        /// <summary>The project's own sources (no build output, stand-ins or tests) with that extension.</summary>
+        private static IEnumerable<string> Sources(string extension) =>
+            Directory.EnumerateFiles(RepoRoot(), "*" + extension, SearchOption.AllDirectories)
+                .Where(f => !Regex.IsMatch(f.Substring(RepoRoot().Length), @"[\\/](bin|obj|stubs|tests|Languages)[\\/]"));
+
+        [Fact]
+        public void The_client_output_holds_the_images_the_skins_folder_and_the_map_keys_the_code_reads()
+        {
+            string output = ClientOutput();
+            foreach (var image in new[] { "logo1.png", "logo.png", "md-download.png" })
+                Assert.True(File.Exists(Path.Combine(output, "Resources", "img", image)), image);
+            Assert.True(Directory.Exists(Path.Combine(output, "styles", "skins")));
+
+            var config = XDocument.Load(Path.Combine(output, "WELTEVIAClient.exe.config"));
+            var keys = config.Root.Element("appSettings").Elements("add").Select(a => (string)a.Attribute("key")).ToList();
+            var read = Sources(".cs").SelectMany(f => Regex.Matches(File.ReadAllText(f), @"AppSettings\.Settings\[""(\w+)""\]").Cast<Match>())
+                .Select(m => m.Groups[1].Value).Distinct().ToList();
+            Assert.NotEmpty(read);
+            Assert.All(read, key => Assert.Contains(key, keys));
+        }
+
+        [Fact]
+        public void GISCore_carries_the_pack_images_the_map_loads()
+        {
+            using (var stream = typeof(GISCore.LatLng).Assembly.GetManifestResourceStream("GISCore.g.resources"))
+            using (var reader = new ResourceReader(stream))
+            {
+                var names = reader.Cast<System.Collections.DictionaryEntry>().Select(e => (string)e.Key).ToList();
+                var expected = new[] { "car", "truck", "bus", "schoolbus", "ship", "person" }
+                    .SelectMany(type => new[] { "online", "offline", "alarm" }.Select(state => $"resources/images/{type}/{state}.png"))
+                    .Concat(new[] { "resources/images/nodealarm.png" });
+                Assert.All(expected, name => Assert.Contains(name, names));
+            }
+        }
+
+        /// <summary>The element types of App.xaml that a caller's cast accepts.</summary>
+        private static readonly Dictionary<string, string[]> Casts = new Dictionary<string, string[]>
+        {
+            { "VisualBrush", new[] { "VisualBrush" } },
+            { "SolidColorBrush", new[] { "SolidColorBrush" } },
+            { "Brush", new[] { "SolidColorBrush", "LinearGradientBrush", "VisualBrush" } },
+            { "ImageSource", new[] { "DrawingImage", "BitmapImage" } },
+            { "ControlTemplate", new[] { "ControlTemplate" } },
+            { "Style", new[] { "Style" } },
+        };
+
+        /// <summary>
+        /// Every key that the code (Application.Current.Resources["…"], the Icons helpers) and the XAML
+        /// ({DynamicResource …}/{StaticResource …} of a key the file does not define itself) look up in the
+        /// application's resources is defined in App.xaml, of the type the caller casts it to. Text keys
+        /// (str…, msg…) belong to the language file.
+        /// </summary>
+        [Fact]
+        public void Every_key_the_code_looks_up_in_the_application_resources_is_in_App_xaml()
+        {
+            XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
+            var defined = XDocument.Load(Path.Combine(RepoRoot(), "018_WELTEVIAClient", "src", "App.xaml")).Descendants()
+                .Where(e => e.Attribute(x + "Key") != null).ToDictionary(e => e.Attribute(x + "Key").Value, e => e.Name.LocalName);
+
+            var lookups = new List<Tuple<string, string>>();   // key, the type it is cast to (or null)
+            foreach (var file in Sources(".cs"))
+            {
+                string code = File.ReadAllText(file);
+                foreach (Match m in Regex.Matches(code, @"(?:\(([\w.]+)\)\s*)?Application\.Current\.Resources\[""([^""]+)""\](?:\s+as\s+([\w.]+))?|(?:Try)?FindResource\(""([^""]+)""\)|Icons\.Get(VectorIcon|ImageSource)\(""([^""]+)""\)"))
+                {
+                    string type = m.Groups[1].Success ? m.Groups[1].Value : m.Groups[3].Success ? m.Groups[3].Value
+                        : m.Groups[5].Value == "VectorIcon" ? "VisualBrush" : m.Groups[5].Success ? "ImageSource" : null;
+                    lookups.Add(Tuple.Create(m.Groups[2].Value + m.Groups[4].Value + m.Groups[6].Value, type?.Split('.').Last()));
+                }
+            }
+            foreach (var file in Sources(".xaml"))
+            {
+                string xaml = File.ReadAllText(file);
+                var local = new HashSet<string>(Regex.Matches(xaml, @"x:Key=""([^""]+)""").Cast<Match>().Select(m => m.Groups[1].Value));
+                foreach (Match m in Regex.Matches(xaml, @"\{(?:Dynamic|Static)Resource\s+(?:ResourceKey=)?([\w.]+)\}"))
+                    if (!local.Contains(m.Groups[1].Value) && !Regex.IsMatch(m.Groups[1].Value, "^(str|msg)"))
+                        lookups.Add(Tuple.Create(m.Groups[1].Value, (string)null));
+            }
+
+            Assert.Contains(lookups, l => l.Item1 == "windowControlTemplateBase");
+            foreach (var lookup in lookups)
+            {
+                Assert.True(defined.ContainsKey(lookup.Item1), "App.xaml lacks " + lookup.Item1);
+                if (lookup.Item2 != null && Casts.ContainsKey(lookup.Item2))
+                    Assert.True(Casts[lookup.Item2].Contains(defined[lookup.Item1]), lookup.Item1 + " is cast to " + lookup.Item2);
+            }
         }
     }
 }

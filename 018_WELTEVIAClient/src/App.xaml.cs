@@ -31,6 +31,11 @@ namespace WELTEVIAClient
 
             InitLanguage(LocalParamManager.Config.Normal.Culture);
 
+            // 皮肤：系统设置中选中的 styles\skins\皮肤名.xaml，合并在默认皮肤（App 自己的资源）之后；没有该文件时用默认皮肤
+            string skin = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "styles", "skins", LocalParamManager.Config.Normal.Theme + ".xaml");
+            if (File.Exists(skin))
+                Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri(skin, UriKind.Absolute) });
+
             new Bootstrater().Run();
         }
 
