@@ -25,6 +25,14 @@ namespace WELTEVIA.Tests
 
             // 017: the video, map and business controls
             new object[] { "017_WELTEVIAControls/src/Bussiness/WinBroadcast.xaml", "WELTEVIA.Controls.Bussiness.WinBroadcastViewModel", "WELTEVIA.Controls" },
+            new object[] { "017_WELTEVIAControls/src/Video/UCCellGrid.xaml", "WELTEVIA.Controls.Video.UCCellGridViewModel", "WELTEVIA.Controls" },
+            new object[] { "017_WELTEVIAControls/src/Video/ucvideocell.xaml", "WELTEVIA.Controls.Video.UCVideoCellViewModel", "WELTEVIA.Controls" },
+            new object[] { "017_WELTEVIAControls/src/Video/UCVideoExport.xaml", "WELTEVIA.Controls.Video.UCVideoExportViewModel", "WELTEVIA.Controls" },
+            new object[] { "017_WELTEVIAControls/src/Video/UCVideoSectionsDownload.xaml", "WELTEVIA.Controls.Video.UCVideoSectionsDownloadViewModel", "WELTEVIA.Controls" },
+            new object[] { "017_WELTEVIAControls/src/Maps/UCVehicleInfoOnMap.xaml", "WELTEVIA.Controls.Maps.UCVehicleInfoOnMapViewModel", "WELTEVIA.Controls" },
+            new object[] { "017_WELTEVIAControls/src/Bussiness/WinTalk.xaml", "WELTEVIA.Controls.Bussiness.WinTalkViewModel", "WELTEVIA.Controls" },
+            new object[] { "017_WELTEVIAControls/src/Bussiness/WinListening.xaml", "WELTEVIA.Controls.Bussiness.WinListeningViewModel", "WELTEVIA.Controls" },
+            new object[] { "017_WELTEVIAControls/src/Bussiness/WinDeviceUpdate.xaml", "WELTEVIA.Controls.Bussiness.WinDeviceUpdateViewModel", "WELTEVIA.Controls" },
 
             // 010: the configuration module's pages
 
