@@ -22,6 +22,11 @@ namespace WELTEVIA.Tests
         public static IEnumerable<object[]> Views => new List<object[]>
         {
             // 018 and 019: the title bar, the login and main windows, the live tool bar
+            new object[] { "018_WELTEVIAClient/src/Views/AppTitleArea.xaml", "WELTEVIAClient.ViewModels.AppTitleAreaViewModel", "WELTEVIAClient" },
+            new object[] { "018_WELTEVIAClient/src/Views/UCMonitorMark.xaml", "WELTEVIAClient.ViewModels.MonitorItem", "WELTEVIAClient" },
+            new object[] { "018_WELTEVIAClient/src/Views/WinLogIn.xaml", "WELTEVIAClient.ViewModels.WinLogInViewModel", "WELTEVIAClient" },
+            new object[] { "018_WELTEVIAClient/src/Views/MainWindow.xaml", "WELTEVIAClient.ViewModels.MainWindowViewModel", "WELTEVIAClient" },
+            new object[] { "019_WELTEVIALive/src/Views/UCToolBar.xaml", "WELTEVIA.Live.ViewModels.UCToolBarViewModel", "WELTEVIA.Live" },
 
             // 017: the video, map and business controls
             new object[] { "017_WELTEVIAControls/src/Bussiness/WinBroadcast.xaml", "WELTEVIA.Controls.Bussiness.WinBroadcastViewModel", "WELTEVIA.Controls" },
@@ -65,7 +70,11 @@ namespace WELTEVIA.Tests
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             var resolver = new DefaultAssemblyResolver();
             resolver.AddSearchDirectory(bin);
-            using (var module = ModuleDefinition.ReadModule(Path.Combine(bin, assembly + ".dll"), new ReaderParameters { AssemblyResolver = resolver }))
+            // The client (018) is built as an .exe, the other parts as .dll.
+            string file = Path.Combine(bin, assembly + ".dll");
+            if (!File.Exists(file))
+                file = Path.Combine(bin, assembly + ".exe");
+            using (var module = ModuleDefinition.ReadModule(file, new ReaderParameters { AssemblyResolver = resolver }))
             {
                 var type = module.GetType(viewModel);
                 Assert.NotNull(type);
