@@ -5,10 +5,13 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using Microsoft.Practices.ServiceLocation;
 using Newtonsoft.Json.Linq;
 using Prism.Events;
 using WELTEVIA.DataCore;
+using WELTEVIA.DataCore.Events;
+using WELTEVIA.DataCore.GPS;
 using WELTEVIA.Fenrolia;
 using WELTEVIA.Model;
 using Xunit;
@@ -20,11 +23,14 @@ namespace WELTEVIA.Tests
     /// DataEntry picks the data plug-in by brand through MEF, logs in over HTTP and loads the device tree.
     /// The job runs in an AppDomain laid out like the program's folder (the test build makes hwclient/):
     /// WELTEVIA.DataCore.dll with Platform.HW.dll in plugins/ beside it, the other libraries in lib/.
+    /// Each test's server also serves the push channel on 127.0.0.1:36300, the port the plug-in connects to.
     /// </summary>
     public class HWLoginTests
     {
         static readonly string Bin = Path.GetDirectoryName(typeof(HWLoginTests).Assembly.Location);
         static readonly string DataFile = Path.Combine(Bin, "data.json");
+        static readonly JObject Data = JObject.Parse(File.ReadAllText(DataFile));
+        const string TrackDevice = "0000A1", TrackBegin = "2026-12-13 07:00:00", TrackEnd = "2026-12-13 08:00:00", NewPassword = "admin-2027";
 
         static int FreePort()
         {
@@ -69,7 +75,77 @@ namespace WELTEVIA.Tests
             Assert.Null(rs["loaded"]);
         }
 
-        static Dictionary<string, string> LoginJob(int port, string user, string password)
+        [Fact]
+        public void The_login_windows_steps_after_Login_are_answered_from_the_platforms_data()
+        {
+            int port = FreePort();
+            Dictionary<string, string> rs;
+            using (HWServer.Server.Start(port, DataFile))
+                rs = LoginJob(port, "admin", "admin", "steps");
+
+            var config = Data["globalParams"].ToDictionary(p => (int)p["configType"], p => p["configJson"]);
+            Assert.Equal(string.Join(";", ((JObject)config[5]).Properties().Select(p => $"{p.Name}={p.Value}")), rs["alarms"]);
+            Assert.Equal(string.Join(";", Data["oilSensors"].Select(o => (string)o["sensorName"])), rs["oil"]);
+            Assert.Equal(((string)config[2]["gps"]).Replace(",", ";"), rs["location"]);
+            Assert.Equal(string.Join(";", Data["selectMapKeys"].Where(k => (bool)k["enbale"]).Select(k => (string)k["key"])), rs["mapkeys"]);
+            Assert.Equal(string.Join(";", Data["drivers"].SelectMany(g => g["treeList"]).Select(x => (string)x["drivername"])), rs["drivers"]);
+        }
+
+        [Fact]
+        public void A_track_query_brings_the_devices_points_and_alarms_of_the_range_only()
+        {
+            int port = FreePort();
+            Dictionary<string, string> rs;
+            using (HWServer.Server.Start(port, DataFile))
+                rs = LoginJob(port, "admin", "admin", "track");
+
+            Func<JToken, string, bool> inRange = (r, time) => (string)r["deviceno"] == TrackDevice
+                && string.CompareOrdinal((string)r[time], TrackBegin) >= 0 && string.CompareOrdinal((string)r[time], TrackEnd) <= 0;
+            var expected = Data["tracks"].Where(p => inRange(p, "dtu")).Select(p => $"{p["dtu"]} {p["longitude"]} False")
+                .Concat(Data["alarms"].Where(a => inRange(a, "createtime")).Select(a => $"{a["createtime"]} {a["longitude"]} True")).OrderBy(x => x);
+            Assert.Equal("Finished", rs["trackEnd"]);
+            Assert.Equal(expected, rs["track"].Split(';'));
+        }
+
+        [Fact]
+        public void An_alarm_is_handled_and_an_unknown_one_refused()
+        {
+            int port = FreePort();
+            Dictionary<string, string> rs;
+            using (HWServer.Server.Start(port, DataFile))
+                rs = LoginJob(port, "admin", "admin", "handle");
+
+            Assert.Equal("True False", rs["handled"]);
+        }
+
+        [Fact]
+        public void The_push_channel_brings_a_vehicles_position_and_an_alarm()
+        {
+            int port = FreePort();
+            Dictionary<string, string> rs;
+            using (HWServer.Server.Start(port, DataFile))
+                rs = LoginJob(port, "admin", "admin", "push");
+
+            var location = Data["vehicles"].First(v => (string)v["deviceno"] == TrackDevice)["status"]["location"];
+            Assert.Equal($"{location["latitude"]} {location["longitude"]} {location["speed"]} {location["dtu"]}", rs["gps"]);
+            var alarm = Data["alarms"].First(a => (string)a["deviceno"] == TrackDevice && (int)a["alarmState"] == 0);
+            Assert.Contains($"{alarm["guid"]} {TrackDevice} {EventType.H_OverSpeedAlarm}", rs["pushed"].Split(';'));
+        }
+
+        [Fact]
+        public void A_changed_password_refuses_the_old_one_at_the_next_login()
+        {
+            int port = FreePort();
+            using (HWServer.Server.Start(port, DataFile))
+            {
+                // A wrong old password is refused with the platform's message; the right one changes it.
+                Assert.Equal("old password error;True", LoginJob(port, "admin", "admin", "password")["changed"]);
+                Assert.Equal(ErrorCodes.LogInFaild.ToString(), LoginJob(port, "admin", "admin")["login"]);
+                Assert.Equal(ErrorCodes.Success.ToString(), LoginJob(port, "admin", NewPassword)["login"]);
+            }
+        }
+
+        static Dictionary<string, string> LoginJob(int port, string user, string password, string job = null)
         {
             var setup = new AppDomainSetup { ApplicationBase = Path.Combine(Bin, "hwclient"), PrivateBinPath = "lib" };
             var domain = AppDomain.CreateDomain("hwclient", null, setup);
@@ -78,8 +154,10 @@ namespace WELTEVIA.Tests
                 domain.SetData("port", port);
                 domain.SetData("user", user);
                 domain.SetData("password", password);
+                domain.SetData("job", job);
                 domain.DoCallBack(InClient.Start);
-                return new[] { "login", "loaded", "devices", "vehicles" }.ToDictionary(k => k, k => (string)domain.GetData(k));
+                return new[] { "login", "loaded", "devices", "vehicles", "alarms", "oil", "location", "mapkeys", "drivers", "track", "trackEnd", "handled", "gps", "pushed", "changed" }
+                    .ToDictionary(k => k, k => (string)domain.GetData(k));
             }
             finally
             {
@@ -90,10 +168,11 @@ namespace WELTEVIA.Tests
         /// <summary>Runs inside the client domain.</summary>
         static class InClient
         {
+            static readonly IEventAggregator Events = new EventAggregator();
+
             class Locator : ServiceLocatorImplBase
             {
-                readonly IEventAggregator _events = new EventAggregator();
-                protected override object DoGetInstance(Type serviceType, string key) => serviceType == typeof(IEventAggregator) ? _events : null;
+                protected override object DoGetInstance(Type serviceType, string key) => serviceType == typeof(IEventAggregator) ? Events : null;
                 protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => new object[0];
             }
 
@@ -117,6 +196,54 @@ namespace WELTEVIA.Tests
                     .Select(x => $"{x.DeviceNo} {x.State} {x.Channels.Count} {x.MediaSer?.Addr}:{x.MediaSer?.Port}").OrderBy(s => s)));
                 d.SetData("vehicles", string.Join(";", DataEntry.Instance.GetAll<Vehicle>()
                     .Select(v => $"{v.PlateNum} {v.Device?.DeviceNo} {v.Fleet?.Name}").OrderBy(s => s)));
+                var ds = DataEntry.Instance.DataService;
+                var dev = DataEntry.Instance.GetModel<Device>(x => x.DeviceNo == TrackDevice);
+                switch ((string)d.GetData("job"))
+                {
+                    case "steps": // what WinLogInViewModel.FinishLogIn asks the platform for
+                        d.SetData("alarms", string.Join(";", ds.GetCustomAlarm().Select(a => $"{a.Key}={a.Value}")));
+                        d.SetData("oil", string.Join(";", ds.GetOilSensor().Select(o => o.sensorName)));
+                        d.SetData("location", string.Join(";", ds.GetMapDefaultLocaltion()));
+                        d.SetData("mapkeys", string.Join(";", ds.getSeletctMapKey().Select(m => m.key)));
+                        d.SetData("drivers", string.Join(";", ds.GetAllDrivers().Select(x => x.Drivername)));
+                        break;
+                    case "track":
+                        var points = new List<string>();
+                        var end = new ManualResetEventSlim();
+                        ds.QueryTrack(dev, DateTime.Parse(TrackBegin), DateTime.Parse(TrackEnd), 0, 0, (device, gps, et) =>
+                        {
+                            if (gps != null)
+                                points.Add($"{gps.Time:yyyy-MM-dd HH:mm:ss} {gps.LatLng.Lng} {gps.IsAlarm}");
+                            if (et != TrackQueryCallbackEventType.Transfering)
+                            {
+                                d.SetData("trackEnd", et.ToString());
+                                end.Set();
+                            }
+                        });
+                        end.Wait(10000);
+                        d.SetData("track", string.Join(";", points.OrderBy(p => p)));
+                        break;
+                    case "handle":
+                        Func<string, bool> handle = id => ds.HandleAlarm(null, new AlarmHandling { EventInfoID = id, Handler = new User { Name = "admin" }, HandleContent = "checked", TakeType = "0" });
+                        d.SetData("handled", $"{handle("a-0001")} {handle("a-9999")}");
+                        break;
+                    case "push":
+                        ds.GetAllDrivers(); // as the login window does before the main window shows pushed status
+                        var pushed = new List<string>();
+                        Events.GetEvent<AlarmEvent>().Subscribe(a => { lock (pushed) pushed.Add($"{a.Info.ID} {a.Info.Device.DeviceNo} {a.EventType}"); }, ThreadOption.PublisherThread, true);
+                        var before = dev.GPS.Time;
+                        SpinWait.SpinUntil(() => { lock (pushed) return pushed.Any(p => p.Contains(TrackDevice)) && dev.GPS.Time != before; }, 20000);
+                        d.SetData("gps", $"{dev.GPS.LatLng.Lat} {dev.GPS.LatLng.Lng} {dev.GPS.Speed} {dev.GPS.Time:yyyy-MM-dd HH:mm:ss}");
+                        lock (pushed)
+                            d.SetData("pushed", string.Join(";", pushed));
+                        break;
+                    case "password":
+                        string refused;
+                        try { refused = ds.UpdatePwd("wrong", NewPassword, NewPassword).ToString(); }
+                        catch (Exception ex) { refused = ex.Message; }
+                        d.SetData("changed", $"{refused};{ds.UpdatePwd((string)d.GetData("password"), NewPassword, NewPassword)}");
+                        break;
+                }
             }
         }
     }

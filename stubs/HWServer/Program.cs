@@ -13,7 +13,7 @@ namespace HWServer
             int port = int.Parse(args[0]);
             string dataFile = args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json");
             Server.Start(port, dataFile);
-            Console.WriteLine($"HW stand-in server on http://127.0.0.1:{port}/vss/ with {dataFile}; Ctrl+C stops it.");
+            Console.WriteLine($"HW stand-in server on http://127.0.0.1:{port}/vss/ and ws://127.0.0.1:{Server.PushPort}/ws with {dataFile}; Ctrl+C stops it.");
             Thread.Sleep(Timeout.Infinite);
         }
     }
