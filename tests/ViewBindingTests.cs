@@ -27,6 +27,9 @@ namespace WELTEVIA.Tests
             new object[] { "017_WELTEVIAControls/src/Bussiness/WinBroadcast.xaml", "WELTEVIA.Controls.Bussiness.WinBroadcastViewModel", "WELTEVIA.Controls" },
 
             // 010: the configuration module's pages
+            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPSystem.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPSystemViewModel", "WELTEVIA.Config" },
+            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPNetwork.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPNetworkViewModel", "WELTEVIA.Config" },
+            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCGpsAngle.xaml", "WELTEVIA.Config.Views.DeviceParams.UCGpsAngleViewModel", "WELTEVIA.Config" },
 
             // 005, 022 and 023: Playback, Download and Alarm
 
