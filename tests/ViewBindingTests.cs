@@ -30,6 +30,11 @@ namespace WELTEVIA.Tests
             new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPSystem.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPSystemViewModel", "WELTEVIA.Config" },
             new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPNetwork.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPNetworkViewModel", "WELTEVIA.Config" },
             new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCGpsAngle.xaml", "WELTEVIA.Config.Views.DeviceParams.UCGpsAngleViewModel", "WELTEVIA.Config" },
+            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPRecord.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPRecordViewModel", "WELTEVIA.Config" },
+            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPAlarmAndPeripherals.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPAlarmAndPeripheralsViewModel", "WELTEVIA.Config" },
+            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPAI.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPAIViewModel", "WELTEVIA.Config" },
+            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPAIActionSeting.xaml", "WELTEVIA.Model.DevParam.DMSInfo", "WELTEVIA.Model" },
+            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPAlarmActionSeting.xaml", "WELTEVIA.Model.DevParam.DPItemIOChannel", "WELTEVIA.Model" },
 
             // 005, 022 and 023: Playback, Download and Alarm
 
