@@ -202,7 +202,7 @@ namespace WELTEVIA.Tests
         /// Every key that the code (Application.Current.Resources["…"], the Icons helpers) and the XAML
         /// ({DynamicResource …}/{StaticResource …} of a key the file does not define itself) look up in the
         /// application's resources is defined in App.xaml, of the type the caller casts it to. Text keys
-        /// (str…, msg…) belong to the language file.
+        /// (those of the language file) are not the skin's.
         /// </summary>
         [Fact]
         public void Every_key_the_code_looks_up_in_the_application_resources_is_in_App_xaml()
@@ -210,6 +210,8 @@ namespace WELTEVIA.Tests
             XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
             var defined = XDocument.Load(Path.Combine(RepoRoot(), "018_WELTEVIAClient", "src", "App.xaml")).Descendants()
                 .Where(e => e.Attribute(x + "Key") != null).ToDictionary(e => e.Attribute(x + "Key").Value, e => e.Name.LocalName);
+            var texts = new HashSet<string>(XDocument.Load(Path.Combine(RepoRoot(), "018_WELTEVIAClient", "src", "Languages", "zh-CN.xaml")).Descendants()
+                .Select(e => (string)e.Attribute(x + "Key")).Where(k => k != null));
 
             var lookups = new List<Tuple<string, string>>();   // key, the type it is cast to (or null)
             foreach (var file in Sources(".cs"))
@@ -227,7 +229,7 @@ namespace WELTEVIA.Tests
                 string xaml = File.ReadAllText(file);
                 var local = new HashSet<string>(Regex.Matches(xaml, @"x:Key=""([^""]+)""").Cast<Match>().Select(m => m.Groups[1].Value));
                 foreach (Match m in Regex.Matches(xaml, @"\{(?:Dynamic|Static)Resource\s+(?:ResourceKey=)?([\w.]+)\}"))
-                    if (!local.Contains(m.Groups[1].Value) && !Regex.IsMatch(m.Groups[1].Value, "^(str|msg)"))
+                    if (!local.Contains(m.Groups[1].Value) && !texts.Contains(m.Groups[1].Value))
                         lookups.Add(Tuple.Create(m.Groups[1].Value, (string)null));
             }
 
