@@ -14,7 +14,8 @@ namespace WELTEVIA.Tests
     /// name of every {Binding …} in the view model's context is looked up among the properties of
     /// the view's view model (read from the built assembly with Mono.Cecil, its base types too).
     /// Bindings inside templates, columns, styles or under another DataContext, and those with an
-    /// ElementName, RelativeSource or Source, take another context and are not checked.
+    /// ElementName, RelativeSource or Source, take another context and are not checked A binding
+    /// that goes both ways must find a public setter at the end of its path.
     /// </summary>
     public class ViewBindingTests
     {
@@ -85,16 +86,44 @@ namespace WELTEVIA.Tests
             return dir.FullName;
         }
 
-        private static bool HasProperty(TypeDefinition type, string name)
+        /// <summary>The control properties that WPF binds both ways unless the binding says otherwise.</summary>
+        private static readonly string[] TwoWayByDefault = { "TextBox.Text", "IsChecked", "SelectedItem", "SelectedIndex", "SelectedValue", "Value", "SelectedDate", "IsSelected", "IsExpanded" };
+
+        private static bool HasProperty(TypeDefinition type, string name) => Find(type, name, out _);
+
+        /// <summary>The property of that name on the type or its base types; a dependency property's field counts (no setter is known then).</summary>
+        private static bool Find(TypeDefinition type, string name, out PropertyDefinition property)
         {
+            property = null;
             for (var t = type; t != null;)
             {
-                if (t.Properties.Any(p => p.Name == name) || t.Fields.Any(f => f.Name == name + "Property"))
+                property = t.Properties.FirstOrDefault(p => p.Name == name);
+                if (property != null || t.Fields.Any(f => f.Name == name + "Property"))
                     return true;
                 try { t = t.BaseType?.Resolve(); }
                 catch (AssemblyResolutionException) { return false; }
             }
             return false;
+        }
+
+        /// <summary>
+        /// A binding that goes both ways to a property without a public setter makes WPF throw when the
+        /// view loads; the path is followed through the properties' types as far as they resolve.
+        /// </summary>
+        private static bool ReadOnlyTarget(TypeDefinition type, string path)
+        {
+            PropertyDefinition property = null;
+            foreach (string name in path.Split('.'))
+            {
+                try
+                {
+                    var owner = property == null ? type : property.PropertyType.Resolve();
+                    if (owner == null || !Find(owner, name, out property) || property == null)
+                        return false;
+                }
+                catch (AssemblyResolutionException) { return false; }
+            }
+            return property.SetMethod == null || !property.SetMethod.IsPublic;
         }
 
         [Theory]
@@ -128,6 +157,11 @@ namespace WELTEVIA.Tests
                         var match = Regex.Match(text, @"^\{Binding\s*(?:Path\s*=\s*)?([A-Za-z_][A-Za-z0-9_]*)");
                         if (match.Success && !HasProperty(type, match.Groups[1].Value))
                             wrong.Add(element.Name.LocalName + "." + attribute.Name.LocalName + " = " + text);
+                        var path = Regex.Match(text, @"^\{Binding\s*(?:Path\s*=\s*)?([A-Za-z_][\w.]*)\s*[,}]");
+                        string property = attribute.Name.LocalName;
+                        if (path.Success && (TwoWayByDefault.Contains(property) || TwoWayByDefault.Contains(element.Name.LocalName + "." + property))
+                            && !Regex.IsMatch(text, @"Mode\s*=\s*(OneWay|OneTime)\b") && ReadOnlyTarget(type, path.Groups[1].Value))
+                            wrong.Add(element.Name.LocalName + "." + property + " = " + text + " (both ways to a property without a public setter)");
                     }
                 }
                 Assert.Empty(wrong);
