@@ -28,14 +28,6 @@ namespace WELTEVIA.Tests
 
         private static readonly string[] TextProperties = { "Content", "Header", "Text", "Title", "ToolTip" };
 
-        private static string RepoRoot()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "WELTEVIA.sln")))
-                dir = dir.Parent;
-            return dir.FullName;
-        }
-
         private static IEnumerable<string> Sources(string root, string pattern) =>
             Directory.GetDirectories(root)
                 .Where(d => Regex.IsMatch(Path.GetFileName(d), @"^\d{3}_") && Directory.Exists(Path.Combine(d, "src")))
@@ -49,7 +41,7 @@ namespace WELTEVIA.Tests
             var keys = XDocument.Load(file).Root.Elements().Select(e => (string)e.Attribute(x + "Key")).ToList();
             Assert.Empty(keys.GroupBy(k => k).Where(g => g.Count() > 1).Select(g => g.Key));
 
-            string root = RepoRoot();
+            string root = TestServices.RepoRoot();
             var wanted = new SortedSet<string>(StringComparer.Ordinal);
             foreach (var cs in Sources(root, "*.cs"))
                 foreach (Match m in CodeLookup.Matches(File.ReadAllText(cs)))

@@ -137,25 +137,17 @@ namespace WELTEVIA.Tests
         }
             // What the start reads beside the program and in the application's resources.
 
-        private static string RepoRoot()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "WELTEVIA.sln")))
-                dir = dir.Parent;
-            return dir.FullName;
-        }
-
         /// <summary>The client's build output, of the same configuration as the tests' (bin/Debug/net48/).</summary>
         private static string ClientOutput()
         {
-            string tests = Path.Combine(RepoRoot(), "tests") + Path.DirectorySeparatorChar;
-            return Path.Combine(RepoRoot(), "018_WELTEVIAClient", AppDomain.CurrentDomain.BaseDirectory.Substring(tests.Length));
+            string tests = Path.Combine(TestServices.RepoRoot(), "tests") + Path.DirectorySeparatorChar;
+            return Path.Combine(TestServices.RepoRoot(), "018_WELTEVIAClient", AppDomain.CurrentDomain.BaseDirectory.Substring(tests.Length));
         }
 
         /// <summary>The project's own sources (no build output, stand-ins or tests) with that extension.</summary>
         private static IEnumerable<string> Sources(string extension) =>
-            Directory.EnumerateFiles(RepoRoot(), "*" + extension, SearchOption.AllDirectories)
-                .Where(f => !Regex.IsMatch(f.Substring(RepoRoot().Length), @"[\\/](bin|obj|stubs|tests|Languages)[\\/]"));
+            Directory.EnumerateFiles(TestServices.RepoRoot(), "*" + extension, SearchOption.AllDirectories)
+                .Where(f => !Regex.IsMatch(f.Substring(TestServices.RepoRoot().Length), @"[\\/](bin|obj|stubs|tests|Languages)[\\/]"));
 
         [Fact]
         public void The_client_output_holds_the_images_the_skins_folder_and_the_map_keys_the_code_reads()
@@ -208,9 +200,9 @@ namespace WELTEVIA.Tests
         public void Every_key_the_code_looks_up_in_the_application_resources_is_in_App_xaml()
         {
             XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
-            var defined = XDocument.Load(Path.Combine(RepoRoot(), "018_WELTEVIAClient", "src", "App.xaml")).Descendants()
+            var defined = XDocument.Load(Path.Combine(TestServices.RepoRoot(), "018_WELTEVIAClient", "src", "App.xaml")).Descendants()
                 .Where(e => e.Attribute(x + "Key") != null).ToDictionary(e => e.Attribute(x + "Key").Value, e => e.Name.LocalName);
-            var texts = new HashSet<string>(XDocument.Load(Path.Combine(RepoRoot(), "018_WELTEVIAClient", "src", "Languages", "zh-CN.xaml")).Descendants()
+            var texts = new HashSet<string>(XDocument.Load(Path.Combine(TestServices.RepoRoot(), "018_WELTEVIAClient", "src", "Languages", "zh-CN.xaml")).Descendants()
                 .Select(e => (string)e.Attribute(x + "Key")).Where(k => k != null));
 
             var lookups = new List<Tuple<string, string>>();   // key, the type it is cast to (or null)

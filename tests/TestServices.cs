@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Microsoft.Practices.ServiceLocation;
 using Prism.Events;
@@ -9,7 +10,8 @@ namespace WELTEVIA.Tests
 {
     /// <summary>
     /// What the tests share of the program's start: the service locator that DataEntry asks for
-    /// the event aggregator when first touched, and a way to collect what the code publishes.
+    /// the event aggregator when first touched, a way to collect what the code publishes, and the
+    /// repository's root for the tests that read its files.
     /// </summary>
     internal static class TestServices
     {
@@ -18,6 +20,15 @@ namespace WELTEVIA.Tests
             readonly EventAggregator _ea = new EventAggregator();
             protected override object DoGetInstance(Type serviceType, string key) => _ea;
             protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => new object[] { _ea };
+        }
+
+        /// <summary>The repository's root, the folder of WELTEVIA.sln above the tests' output.</summary>
+        public static string RepoRoot()
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "WELTEVIA.sln")))
+                dir = dir.Parent;
+            return dir.FullName;
         }
 
         /// <summary>Sets the service locator where no test has set one yet.</summary>

@@ -78,14 +78,6 @@ namespace WELTEVIA.Tests
             "DataGrid.Columns", "GridView", "GridView.Columns", "ListView.View", "ContextMenu",
         };
 
-        private static string RepoRoot()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "WELTEVIA.sln")))
-                dir = dir.Parent;
-            return dir.FullName;
-        }
-
         /// <summary>The control properties that WPF binds both ways unless the binding says otherwise.</summary>
         private static readonly string[] TwoWayByDefault = { "TextBox.Text", "IsChecked", "SelectedItem", "SelectedIndex", "SelectedValue", "Value", "SelectedDate", "IsSelected", "IsExpanded" };
 
@@ -141,7 +133,7 @@ namespace WELTEVIA.Tests
             {
                 var type = module.GetType(viewModel);
                 Assert.NotNull(type);
-                var doc = XDocument.Load(Path.Combine(RepoRoot(), xaml));
+                var doc = XDocument.Load(Path.Combine(TestServices.RepoRoot(), xaml));
                 var wrong = new List<string>();
                 foreach (var element in doc.Descendants())
                 {
