@@ -28,11 +28,6 @@ namespace WELTEVIA.Tests
 
         private static readonly string[] TextProperties = { "Content", "Header", "Text", "Title", "ToolTip" };
 
-        private static IEnumerable<string> Sources(string root, string pattern) =>
-            Directory.GetDirectories(root)
-                .Where(d => Regex.IsMatch(Path.GetFileName(d), @"^\d{3}_") && Directory.Exists(Path.Combine(d, "src")))
-                .SelectMany(d => Directory.GetFiles(Path.Combine(d, "src"), pattern, SearchOption.AllDirectories));
-
         [Fact]
         public void Every_key_looked_up_by_name_is_in_the_shipped_language_file()
         {
@@ -41,13 +36,12 @@ namespace WELTEVIA.Tests
             var keys = XDocument.Load(file).Root.Elements().Select(e => (string)e.Attribute(x + "Key")).ToList();
             Assert.Empty(keys.GroupBy(k => k).Where(g => g.Count() > 1).Select(g => g.Key));
 
-            string root = TestServices.RepoRoot();
             var wanted = new SortedSet<string>(StringComparer.Ordinal);
-            foreach (var cs in Sources(root, "*.cs"))
+            foreach (var cs in TestServices.Sources(".cs"))
                 foreach (Match m in CodeLookup.Matches(File.ReadAllText(cs)))
                     foreach (Group g in m.Groups.Cast<Group>().Skip(1).Where(g => g.Success))
                         wanted.Add(g.Value);
-            foreach (var xaml in Sources(root, "*.xaml"))
+            foreach (var xaml in TestServices.Sources(".xaml"))
                 foreach (Match m in XamlLookup.Matches(File.ReadAllText(xaml)))
                     if (TextProperties.Contains(m.Groups[1].Value.Split('.', ':').Last()))
                         wanted.Add(m.Groups[2].Value);

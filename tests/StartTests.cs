@@ -135,7 +135,8 @@ namespace WELTEVIA.Tests
         {
             Assert.Single(Exports, e => e.Contract == shellName);
         }
-            // What the start reads beside the program and in the application's resources.
+
+        // What the start reads beside the program and in the application's resources.
 
         /// <summary>The client's build output, of the same configuration as the tests' (bin/Debug/net48/).</summary>
         private static string ClientOutput()
@@ -143,11 +144,6 @@ namespace WELTEVIA.Tests
             string tests = Path.Combine(TestServices.RepoRoot(), "tests") + Path.DirectorySeparatorChar;
             return Path.Combine(TestServices.RepoRoot(), "018_WELTEVIAClient", AppDomain.CurrentDomain.BaseDirectory.Substring(tests.Length));
         }
-
-        /// <summary>The project's own sources (no build output, stand-ins or tests) with that extension.</summary>
-        private static IEnumerable<string> Sources(string extension) =>
-            Directory.EnumerateFiles(TestServices.RepoRoot(), "*" + extension, SearchOption.AllDirectories)
-                .Where(f => !Regex.IsMatch(f.Substring(TestServices.RepoRoot().Length), @"[\\/](bin|obj|stubs|tests|Languages)[\\/]"));
 
         [Fact]
         public void The_client_output_holds_the_images_the_skins_folder_and_the_map_keys_the_code_reads()
@@ -159,7 +155,7 @@ namespace WELTEVIA.Tests
 
             var config = XDocument.Load(Path.Combine(output, "WELTEVIAClient.exe.config"));
             var keys = config.Root.Element("appSettings").Elements("add").Select(a => (string)a.Attribute("key")).ToList();
-            var read = Sources(".cs").SelectMany(f => Regex.Matches(File.ReadAllText(f), @"AppSettings\.Settings\[""(\w+)""\]").Cast<Match>())
+            var read = TestServices.Sources(".cs").SelectMany(f => Regex.Matches(File.ReadAllText(f), @"AppSettings\.Settings\[""(\w+)""\]").Cast<Match>())
                 .Select(m => m.Groups[1].Value).Distinct().ToList();
             Assert.NotEmpty(read);
             Assert.All(read, key => Assert.Contains(key, keys));
@@ -206,7 +202,7 @@ namespace WELTEVIA.Tests
                 .Select(e => (string)e.Attribute(x + "Key")).Where(k => k != null));
 
             var lookups = new List<Tuple<string, string>>();   // key, the type it is cast to (or null)
-            foreach (var file in Sources(".cs"))
+            foreach (var file in TestServices.Sources(".cs"))
             {
                 string code = File.ReadAllText(file);
                 foreach (Match m in Regex.Matches(code, @"(?:\(([\w.]+)\)\s*)?Application\.Current\.Resources\[""([^""]+)""\](?:\s+as\s+([\w.]+))?|(?:Try)?FindResource\(""([^""]+)""\)|Icons\.Get(VectorIcon|ImageSource)\(""([^""]+)""\)"))
@@ -216,7 +212,7 @@ namespace WELTEVIA.Tests
                     lookups.Add(Tuple.Create(m.Groups[2].Value + m.Groups[4].Value + m.Groups[6].Value, type?.Split('.').Last()));
                 }
             }
-            foreach (var file in Sources(".xaml"))
+            foreach (var file in TestServices.Sources(".xaml"))
             {
                 string xaml = File.ReadAllText(file);
                 var local = new HashSet<string>(Regex.Matches(xaml, @"x:Key=""([^""]+)""").Cast<Match>().Select(m => m.Groups[1].Value));

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Microsoft.Practices.ServiceLocation;
 using Prism.Events;
 using WELTEVIA.Infrastructure;
@@ -30,6 +31,13 @@ namespace WELTEVIA.Tests
                 dir = dir.Parent;
             return dir.FullName;
         }
+
+        /// <summary>The parts' own code and views (NNN_Part/src) with that extension; the language file is not among them.</summary>
+        public static IEnumerable<string> Sources(string extension) =>
+            Directory.GetDirectories(RepoRoot())
+                .Where(d => Regex.IsMatch(Path.GetFileName(d), @"^\d{3}_") && Directory.Exists(Path.Combine(d, "src")))
+                .SelectMany(d => Directory.GetFiles(Path.Combine(d, "src"), "*" + extension, SearchOption.AllDirectories))
+                .Where(f => Path.GetFileName(Path.GetDirectoryName(f)) != "Languages");
 
         /// <summary>Sets the service locator where no test has set one yet.</summary>
         public static void UseLocator()
