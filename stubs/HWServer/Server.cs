@@ -168,7 +168,7 @@ namespace HWServer
                     return Page(Table("messages").Where(m => (Value(form, "isRead") == null || (string)m["isRead"] == Value(form, "isRead"))
                         && (Value(form, "startTime") == null || Time(m["createtime"]) >= Time(Value(form, "startTime")))), form);
                 case "/vss/oilSensor/getList.action":
-                    return Ok(new JObject { ["list"] = _data["oilSensors"].DeepClone() });
+                    return Ok(new JObject { ["list"] = _data["oilSensors"] });
                 case "/vss/driver/findGroup.action":
                     return Ok(_data["drivers"]);
                 case "/vss/alarm/disposeAlarmInfo.action":
@@ -247,17 +247,20 @@ namespace HWServer
             return location;
         }
 
+        // The vehicle of a record's device number.
+        JObject VehicleOf(JObject r) => Table("vehicles").FirstOrDefault(v => (string)v["deviceno"] == (string)r["deviceno"]);
+
         JObject AlarmRecord(JObject a)
         {
             var alarm = (JObject)a.DeepClone();
-            alarm["deviceguid"] = Table("vehicles").FirstOrDefault(v => (string)v["deviceno"] == (string)a["deviceno"])?["guid"];
+            alarm["deviceguid"] = VehicleOf(a)?["guid"];
             alarm["alarmGps"] = $"{a["longitude"]},{a["latitude"]}";
             return alarm;
         }
 
         JObject LocationItem(JObject p)
         {
-            var vehicle = Table("vehicles").FirstOrDefault(v => (string)v["deviceno"] == (string)p["deviceno"]);
+            var vehicle = VehicleOf(p);
             return new JObject
             {
                 ["guid"] = $"{p["deviceno"]}-{p["dtu"]}", ["deviceguid"] = vehicle?["guid"], ["deviceName"] = vehicle?["devicename"],
