@@ -44,10 +44,7 @@ namespace WELTEVIA.Tests
         [Fact]
         public void Login_and_LoadData_bring_the_platforms_vehicles_and_devices()
         {
-            int port = FreePort();
-            Dictionary<string, string> rs;
-            using (HWServer.Server.Start(port, DataFile))
-                rs = LoginJob(port, "admin", "admin");
+            var rs = AdminJob(null);
 
             Assert.Equal(ErrorCodes.Success.ToString(), rs["login"]);
             Assert.Equal("True", rs["loaded"]);
@@ -78,10 +75,7 @@ namespace WELTEVIA.Tests
         [Fact]
         public void The_login_windows_steps_after_Login_are_answered_from_the_platforms_data()
         {
-            int port = FreePort();
-            Dictionary<string, string> rs;
-            using (HWServer.Server.Start(port, DataFile))
-                rs = LoginJob(port, "admin", "admin", "steps");
+            var rs = AdminJob("steps");
 
             var config = Data["globalParams"].ToDictionary(p => (int)p["configType"], p => p["configJson"]);
             Assert.Equal(string.Join(";", ((JObject)config[5]).Properties().Select(p => $"{p.Name}={p.Value}")), rs["alarms"]);
@@ -94,10 +88,7 @@ namespace WELTEVIA.Tests
         [Fact]
         public void A_track_query_brings_the_devices_points_and_alarms_of_the_range_only()
         {
-            int port = FreePort();
-            Dictionary<string, string> rs;
-            using (HWServer.Server.Start(port, DataFile))
-                rs = LoginJob(port, "admin", "admin", "track");
+            var rs = AdminJob("track");
 
             Func<JToken, string, bool> inRange = (r, time) => (string)r["deviceno"] == TrackDevice
                 && string.CompareOrdinal((string)r[time], TrackBegin) >= 0 && string.CompareOrdinal((string)r[time], TrackEnd) <= 0;
@@ -110,10 +101,7 @@ namespace WELTEVIA.Tests
         [Fact]
         public void An_alarm_is_handled_and_an_unknown_one_refused()
         {
-            int port = FreePort();
-            Dictionary<string, string> rs;
-            using (HWServer.Server.Start(port, DataFile))
-                rs = LoginJob(port, "admin", "admin", "handle");
+            var rs = AdminJob("handle");
 
             Assert.Equal("True False", rs["handled"]);
         }
@@ -121,10 +109,7 @@ namespace WELTEVIA.Tests
         [Fact]
         public void The_push_channel_brings_a_vehicles_position_and_an_alarm()
         {
-            int port = FreePort();
-            Dictionary<string, string> rs;
-            using (HWServer.Server.Start(port, DataFile))
-                rs = LoginJob(port, "admin", "admin", "push");
+            var rs = AdminJob("push");
 
             var location = Data["vehicles"].First(v => (string)v["deviceno"] == TrackDevice)["status"]["location"];
             Assert.Equal($"{location["latitude"]} {location["longitude"]} {location["speed"]} {location["dtu"]}", rs["gps"]);
@@ -143,6 +128,14 @@ namespace WELTEVIA.Tests
                 Assert.Equal(ErrorCodes.LogInFaild.ToString(), LoginJob(port, "admin", "admin")["login"]);
                 Assert.Equal(ErrorCodes.Success.ToString(), LoginJob(port, "admin", NewPassword)["login"]);
             }
+        }
+
+        /// <summary>The administrator's login and the named job (none: the login and device loading alone), against a stand-in of its own.</summary>
+        static Dictionary<string, string> AdminJob(string job)
+        {
+            int port = FreePort();
+            using (HWServer.Server.Start(port, DataFile))
+                return LoginJob(port, "admin", "admin", job);
         }
 
         static Dictionary<string, string> LoginJob(int port, string user, string password, string job = null)
