@@ -26,6 +26,9 @@ namespace WELTEVIA.Controls.Base
             // Centering on the owner depends on the Owner set above; without an owner, WPF places
             // the window as if it were centered on the screen.
             this.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
+            // The frame is the application resource "windowControlTemplateBase", whose named parts the
+            // Loaded handler below finds; every window derived from WindowEx takes it too.
+            this.SetResourceReference(TemplateProperty, "windowControlTemplateBase");
 
             this.Loaded += (s, e) =>
             {
