@@ -72,16 +72,18 @@ namespace WELTEVIA.Config.Views
         {
             try
             {
-                //子页面区域先显示设备树：点选的设备由按钮交给子页面
-                if (border.Child == null)
+                //设备树在子页面区域旁：点选的设备打开其系统页面，再由按钮交给其他子页面
+                if (treeHost.Content == null)
                 {
                     var tree = new WELTEVIA.Controls.DeviceTree.UCDeviceTree(false);
                     tree.NodeClick += (s, node, button) =>
                     {
-                        if (node?.ModelTypes == ModelTypes.Device)
-                            _dev = DataEntry.Instance.GetAll<Device>().FirstOrDefault(d => d.ID == node.ID);
+                        if (node?.ModelTypes != ModelTypes.Device) return;
+                        NavigationParameters np = new NavigationParameters();
+                        np.Add("device", DataEntry.Instance.GetAll<Device>().FirstOrDefault(d => d.ID == node.ID));
+                        OpenSystemPage(np);
                     };
-                    border.Child = tree;
+                    treeHost.Content = tree;
                 }
                 // The working tip is shown on every load, and the code shown here never closes it.
                 MessageTip.ShowWorkingTip(this.GetLangText("msgDevConfigDataLoading"), this);
@@ -157,16 +159,24 @@ namespace WELTEVIA.Config.Views
         /// <param name="navigationContext"></param>
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
+            OpenSystemPage(navigationContext.Parameters);
+        }
+        /// <summary>
+        /// 打开设备的系统页面：导航传入或设备树点选的设备
+        /// </summary>
+        /// <param name="pps">带 "device" 的参数</param>
+        private void OpenSystemPage(NavigationParameters pps)
+        {
             try
             {
-                NavigationParameters pps = navigationContext.Parameters;
-                // Without a Device parameter the page keeps its previous state and does not
+                // Without a Device parameter the page keeps its current device and does not
                 // navigate to a child view.
-                _dev = pps["device"] as Device;
-                if (_dev == null) return;
+                Device dev = pps["device"] as Device;
+                if (dev == null) return;
+                _dev = dev;
 
                 //导航的参数变化为窗体模式下
-                navigationContext.Parameters.Add("IsWin", "1");
+                pps.Add("IsWin", "1");
                 //保存全局的运行时
                 LocalRuntime.SelectDev = _dev;
 
@@ -179,10 +189,10 @@ namespace WELTEVIA.Config.Views
                     // a click targets the current view.
                     _curViewName = "UCDPSystem";
                     //导航区域导航到设备配置页面的子页面
-                    _regionMng?.RequestNavigate("regionDeviceParams", new Uri("/UCDPSystem", UriKind.RelativeOrAbsolute), arg.Parameters);
+                    _regionMng?.RequestNavigate("regionDeviceParams", new Uri("/UCDPSystem", UriKind.RelativeOrAbsolute), arg);
                     //启动配置页面区域动画
                     _storyboardShowParamUI?.Begin();
-                }, navigationContext);
+                }, pps);
 
             }
             catch (Exception ex)
