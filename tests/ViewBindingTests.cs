@@ -14,8 +14,9 @@ namespace WELTEVIA.Tests
     /// name of every {Binding …} in the view model's context is looked up among the properties of
     /// the view's view model (read from the built assembly with Mono.Cecil, its base types too).
     /// Bindings inside templates, columns, styles or under another DataContext, and those with an
-    /// ElementName, RelativeSource or Source, take another context and are not checked A binding
-    /// that goes both ways must find a public setter at the end of its path.
+    /// ElementName, RelativeSource or Source, take another context and are not checked. Every segment
+    /// of a path must name a property where its owner's type is known, and a binding that goes both
+    /// ways must find a public setter at the end of its path.
     /// </summary>
     public class ViewBindingTests
     {
@@ -99,23 +100,27 @@ namespace WELTEVIA.Tests
         }
 
         /// <summary>
-        /// A binding that goes both ways to a property without a public setter makes WPF throw when the
-        /// view loads; the path is followed through the properties' types as far as they resolve.
+        /// Follows a binding's path through the properties' types as far as they resolve: false when a
+        /// segment names no property of a type that is known. The last property comes out, null where
+        /// the path ends at a dependency property or leaves the known types.
         /// </summary>
-        private static bool ReadOnlyTarget(TypeDefinition type, string path)
+        private static bool FollowPath(TypeDefinition type, string path, out PropertyDefinition property)
         {
-            PropertyDefinition property = null;
+            property = null;
+            var owner = type;
             foreach (string name in path.Split('.'))
             {
-                try
+                if (owner == null || owner.FullName == "System.Object")
                 {
-                    var owner = property == null ? type : property.PropertyType.Resolve();
-                    if (owner == null || !Find(owner, name, out property) || property == null)
-                        return false;
+                    property = null;
+                    return true;
                 }
-                catch (AssemblyResolutionException) { return false; }
+                if (!Find(owner, name, out property))
+                    return false;
+                try { owner = property?.PropertyType.Resolve(); }
+                catch (AssemblyResolutionException) { owner = null; }
             }
-            return property.SetMethod == null || !property.SetMethod.IsPublic;
+            return true;
         }
 
         [Theory]
@@ -151,8 +156,13 @@ namespace WELTEVIA.Tests
                             wrong.Add(element.Name.LocalName + "." + attribute.Name.LocalName + " = " + text);
                         var path = Regex.Match(text, @"^\{Binding\s*(?:Path\s*=\s*)?([A-Za-z_][\w.]*)\s*[,}]");
                         string property = attribute.Name.LocalName;
-                        if (path.Success && (TwoWayByDefault.Contains(property) || TwoWayByDefault.Contains(element.Name.LocalName + "." + property))
-                            && !Regex.IsMatch(text, @"Mode\s*=\s*(OneWay|OneTime)\b") && ReadOnlyTarget(type, path.Groups[1].Value))
+                        if (!path.Success)
+                            continue;
+                        // A binding that goes both ways to a property without a public setter makes WPF throw when the view loads.
+                        if (!FollowPath(type, path.Groups[1].Value, out var target))
+                            wrong.Add(element.Name.LocalName + "." + property + " = " + text + " (a segment of the path names no property)");
+                        else if (target != null && (TwoWayByDefault.Contains(property) || TwoWayByDefault.Contains(element.Name.LocalName + "." + property))
+                            && !Regex.IsMatch(text, @"Mode\s*=\s*(OneWay|OneTime)\b") && (target.SetMethod == null || !target.SetMethod.IsPublic))
                             wrong.Add(element.Name.LocalName + "." + property + " = " + text + " (both ways to a property without a public setter)");
                     }
                 }
