@@ -118,6 +118,16 @@ namespace WELTEVIA.Tests
         }
 
         [Fact]
+        public void A_pushed_alarm_brings_its_linkage()
+        {
+            var rs = AdminJob("push");
+
+            // The device's alarm with a linkage record in the data file locks the map, opens the sound and names the channels to open.
+            var alarm = Data["alarms"].First(a => (string)a["deviceno"] == TrackDevice && (int)a["alarmState"] == 0 && a["linkage"] != null);
+            Assert.Contains($"{alarm["guid"]} True True {alarm["linkage"]["client"]["openVideoChs"]}", rs["linkage"].Split('\n'));
+        }
+
+        [Fact]
         public void A_changed_password_refuses_the_old_one_at_the_next_login()
         {
             int port = FreePort();
@@ -149,7 +159,7 @@ namespace WELTEVIA.Tests
                 domain.SetData("password", password);
                 domain.SetData("job", job);
                 domain.DoCallBack(InClient.Start);
-                return new[] { "login", "loaded", "devices", "vehicles", "alarms", "oil", "location", "mapkeys", "drivers", "track", "trackEnd", "handled", "gps", "pushed", "changed" }
+                return new[] { "login", "loaded", "devices", "vehicles", "alarms", "oil", "location", "mapkeys", "drivers", "track", "trackEnd", "handled", "gps", "pushed", "linkage", "changed" }
                     .ToDictionary(k => k, k => (string)domain.GetData(k));
             }
             finally
@@ -223,12 +233,23 @@ namespace WELTEVIA.Tests
                     case "push":
                         ds.GetAllDrivers(); // as the login window does before the main window shows pushed status
                         var pushed = new List<string>();
-                        Events.GetEvent<AlarmEvent>().Subscribe(a => { lock (pushed) pushed.Add($"{a.Info.ID} {a.Info.Device.DeviceNo} {a.EventType}"); }, ThreadOption.PublisherThread, true);
+                        var linkage = new List<string>();
+                        Events.GetEvent<AlarmEvent>().Subscribe(a =>
+                        {
+                            lock (pushed)
+                            {
+                                pushed.Add($"{a.Info.ID} {a.Info.Device.DeviceNo} {a.EventType}");
+                                linkage.Add($"{a.Info.ID} {a.Info.LockMap} {a.Info.OpenSound} {a.Info.OpenVideoChs}");
+                            }
+                        }, ThreadOption.PublisherThread, true);
                         var before = dev.GPS.Time;
                         SpinWait.SpinUntil(() => { lock (pushed) return pushed.Any(p => p.Contains(TrackDevice)) && dev.GPS.Time != before; }, 20000);
                         d.SetData("gps", $"{dev.GPS.LatLng.Lat} {dev.GPS.LatLng.Lng} {dev.GPS.Speed} {dev.GPS.Time:yyyy-MM-dd HH:mm:ss}");
                         lock (pushed)
+                        {
                             d.SetData("pushed", string.Join(";", pushed));
+                            d.SetData("linkage", string.Join("\n", linkage)); // the channels to open are parted by ';'
+                        }
                         break;
                     case "password":
                         string refused;

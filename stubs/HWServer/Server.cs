@@ -1,7 +1,8 @@
 // A plain stand-in of the HW platform server for tests and tries: the HTTP actions under /vss/ that
 // Platform.HW's DataService sends, answered from a JSON data file in the platform's reply shape
-// ({ status, msg, data }, status 10000 = success), the files under www/ beside the data file, and the
-// WebSocket push channel at ws://127.0.0.1:36300/ws that HWMessageProxy reads (device status, alarms).
+// ({ status, msg, data }, status 10000 = success), the files under www/ beside the data file (www/map.html is
+// the map page that the client's map browser loads), and the WebSocket push channel at ws://127.0.0.1:36300/ws
+// that HWMessageProxy reads (device status, alarms).
 // What the client writes (handled alarms, fences, passwords) is kept in memory for the server's run.
 using System;
 using System.Collections.Concurrent;
@@ -83,14 +84,16 @@ namespace HWServer
                     body = reader.ReadToEnd();
                 var form = ParseForm(body);
                 foreach (string key in ctx.Request.QueryString)
-                    form[key] = ctx.Request.QueryString[key];
+                    if (key != null) // a bare value has none: the map page's query for Bing is a file path
+                        form[key] = ctx.Request.QueryString[key];
                 object reply;
                 lock (_data)
                     reply = Reply(ctx.Request.Url.AbsolutePath, form);
                 if (reply == null)
                     ctx.Response.StatusCode = 404;
-                byte[] bytes = reply as byte[] ?? Encoding.UTF8.GetBytes((reply as JObject)?.ToString(Formatting.None) ?? "Not Found");
-                ctx.Response.ContentType = reply is JObject ? "application/json;charset=UTF-8" : reply == null ? "text/plain" : "application/octet-stream";
+                byte[] bytes = reply as byte[] ?? Encoding.UTF8.GetBytes((reply as JObject)?.ToString(Formatting.None) ?? reply as string ?? "Not Found");
+                ctx.Response.ContentType = reply is JObject ? "application/json;charset=UTF-8" : reply is string ? "text/html;charset=UTF-8"
+                    : reply == null ? "text/plain" : "application/octet-stream";
                 ctx.Response.ContentLength64 = bytes.Length;
                 ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
             }
@@ -105,10 +108,10 @@ namespace HWServer
             }
         }
 
-        /// <summary>A JObject reply, the bytes of a file, or null (not found).</summary>
+        /// <summary>A JObject reply, the bytes of a file, the text of a page, or null (not found).</summary>
         object Reply(string path, Dictionary<string, string> form)
         {
-            // Asked without a token: the login, the map keys and alarm colours, the version file and the files under www/.
+            // Asked without a token: the login, the map keys and alarm colours, the map page, the version file and the files under www/.
             switch (path)
             {
                 case "/vss/user/login.action":
@@ -119,6 +122,8 @@ namespace HWServer
                     return Ok(new JObject { ["configJson"] = _data["alarmColors"].ToString(Formatting.None) });
                 case "/vss/js/version.json":
                     return Ok(_data["version"]);
+                case "/vss/syssetting/updateMapHtml.action": // one plain page for every map type
+                    return File.ReadAllText(Path.Combine(_www, "map.html"), Encoding.UTF8);
             }
             if (!path.StartsWith("/vss/"))
                 return null;
@@ -291,7 +296,8 @@ namespace HWServer
         }
 
         // What the push channel sends after a client asks for device status (80001): the status of each
-        // online vehicle (80003) and the alarms not yet handled that the data file lists for its devices (80004).
+        // online vehicle (80003) and the alarms not yet handled that the data file lists for its devices (80004), each
+        // with its linkage record if it has one (client: lockMap, openSound, openVideoChs).
         IEnumerable<string> Pushes()
         {
             lock (_data)
@@ -307,7 +313,7 @@ namespace HWServer
                     ["action"] = "80004",
                     ["payload"] = new JObject
                     {
-                        ["deviceID"] = a["deviceno"], ["alarmID"] = a["guid"], ["location"] = Location(a, "createtime"),
+                        ["deviceID"] = a["deviceno"], ["alarmID"] = a["guid"], ["location"] = Location(a, "createtime"), ["linkage"] = a["linkage"],
                         ["payload"] = new JObject { ["dtu"] = a["createtime"], ["ec"] = a["alarmtype"], ["et"] = "", ["det"] = new JObject { ["ch"] = a["channel"], ["num"] = a["alarmvalue"] } }
                     }
                 });
