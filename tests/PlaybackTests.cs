@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using Microsoft.Practices.ServiceLocation;
 using Platform.HW.Models;
@@ -29,17 +27,6 @@ namespace WELTEVIA.Tests
     [Collection("Runtime")]
     public class PlaybackTests : IDisposable
     {
-        class Fake<T> : RealProxy
-        {
-            readonly Func<string, object[], object> _on;
-            public Fake(Func<string, object[], object> on) : base(typeof(T)) { _on = on; }
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                return new ReturnMessage(_on(call.MethodName, call.Args), call.Args, call.ArgCount, call.LogicalCallContext, call);
-            }
-        }
-
         static PlaybackTests()
         {
             TestServices.UseLocator();
@@ -55,7 +42,7 @@ namespace WELTEVIA.Tests
 
         public PlaybackTests()
         {
-            var permission = new Permission { playback = new WELTEVIA.Model.Playback { video = 1, track = 1 } };
+            var permission = new Permission { playback = new WELTEVIA.Model.Playback { video = 1, track = 1, picture = 1 } };
             object On(string name, object[] args)
             {
                 if (name == "get_Permission") return permission;
@@ -72,8 +59,6 @@ namespace WELTEVIA.Tests
             SetService("DataService", null);
             SetService("MediaService", null);
         }
-
-        static void SetService(string name, object service) => typeof(DataEntry).GetProperty(name).SetValue(DataEntry.Instance, service);
 
         static string Names<T>(IEnumerable<T> values) => string.Join(" ", values);
 
@@ -174,6 +159,40 @@ namespace WELTEVIA.Tests
             Assert.Equal("QueryFtpFiles 0001 1;2 5", $"{call.Item1} {call.Item2[0]} {call.Item2[1]} {call.Item2[5]}");
             // Channel "0" is held at 0; alarm types from 30 on are shifted by 1000.
             Assert.Equal("1 Normal 0 1024, 0 Alarm 3 10, 0 Alarm 1035 10", string.Join(", ", vm.RecordInfos.Select(r => $"{r.ChannelNum} {r.RecordType} {(int)r.AlarmType} {r.FileLenght}")));
+            // The closing event names the query's own type: the Shell fills its cells for Record.
+            Assert.Equal(PlaybackQueryType.Record, got.Single(e => e.Process == ErrorCodes.Success).QueryType);
+        }
+
+        /// <summary>
+        /// The picture list (UCPBImageViewModel) keeps the records of Transferring events and shows
+        /// them, ordered by time, at the closing Success; it holds WPF types (a Style, the rows'
+        /// images), so Mono cannot load it and the test stops at the events it listens to.
+        /// </summary>
+        [Fact]
+        public void Pictures_arrive_as_the_records_the_picture_list_collects_before_the_closing_success()
+        {
+            var vm = Shell(PlaybackQueryType.Image);
+            _onCall = a => ((Action<object, TrackQueryCallbackEventType>)a[6])(new IDPicResultFiles
+            {
+                files = new List<IDPicResultData>
+                {
+                    new IDPicResultData { deviceID = "0001", channel = "2", path = "pictures/late.png", start = new DateTime(2024, 5, 3, 9, 0, 0) },
+                    new IDPicResultData { deviceID = "0001", channel = "1", path = "pictures/early.png", start = new DateTime(2024, 5, 3, 8, 0, 0), alarmTypeDecode = "7" },
+                }
+            }, TrackQueryCallbackEventType.Finished);
+            var got = new List<RecordQueryEventArgs>();
+            Published<RecordQueryEvent, RecordQueryEventArgs>(() =>
+            {
+                vm.QueryRecordCommand.Execute(null);   // searched on a worker task
+                Assert.True(SpinWait.SpinUntil(() => { lock (got) return got.Any(e => e.Process == ErrorCodes.Success); }, 5000));
+            }, got);
+
+            Assert.Equal("QueryPic", Assert.Single(_calls).Item1);
+            Assert.Equal("RecordQuerying Transferring Transferring Transferring Success", Names(got.Select(e => e.Process)));
+            Assert.All(got, e => Assert.Equal(PlaybackQueryType.Image, e.QueryType));
+            // The first Transferring marks the start; then one per picture with its record, as found.
+            Assert.Equal("pictures/late.png 09:00 Normal, pictures/early.png 08:00 Alarm",
+                string.Join(", ", got.Where(e => e.Record != null).Select(e => $"{e.Record.FilePath} {e.Record.Begin:HH:mm} {e.Record.RecordType}")));
         }
 
         [Theory]

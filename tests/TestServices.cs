@@ -2,17 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Text.RegularExpressions;
 using Microsoft.Practices.ServiceLocation;
 using Prism.Events;
+using WELTEVIA.DataCore;
 using WELTEVIA.Infrastructure;
 
 namespace WELTEVIA.Tests
 {
     /// <summary>
     /// What the tests share of the program's start: the service locator that DataEntry asks for
-    /// the event aggregator when first touched, a way to collect what the code publishes, and the
-    /// repository's root for the tests that read its files.
+    /// the event aggregator when first touched, a way to collect what the code publishes, plug-in
+    /// proxies put into DataEntry as a login does, and the repository's root for the tests that
+    /// read its files.
     /// </summary>
     internal static class TestServices
     {
@@ -22,6 +26,21 @@ namespace WELTEVIA.Tests
             protected override object DoGetInstance(Type serviceType, string key) => _ea;
             protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => new object[] { _ea };
         }
+
+        /// <summary>A plug-in of interface T whose every call (name, arguments; out arguments set in place) is answered by the function.</summary>
+        public class Fake<T> : RealProxy
+        {
+            readonly Func<string, object[], object> _on;
+            public Fake(Func<string, object[], object> on) : base(typeof(T)) { _on = on; }
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                return new ReturnMessage(_on(call.MethodName, call.Args), call.Args, call.ArgCount, call.LogicalCallContext, call);
+            }
+        }
+
+        /// <summary>Puts a plug-in (or none) into DataEntry's "DataService" or "MediaService", as a login does.</summary>
+        public static void SetService(string name, object service) => typeof(DataEntry).GetProperty(name).SetValue(DataEntry.Instance, service);
 
         /// <summary>The repository's root, the folder of WELTEVIA.sln above the tests' output.</summary>
         public static string RepoRoot()

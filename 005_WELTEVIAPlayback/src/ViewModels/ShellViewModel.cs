@@ -750,12 +750,12 @@ namespace WELTEVIA.Playback.ViewModels
                             }
 
 
-                            // The closing NoError event is published after all files so listeners
+                            // The closing Success event is published after all files so listeners
                             // know the list is complete.
                             Runtime
                             .EventAggregator
                             .GetEvent<RecordQueryEvent>()
-                            .Publish(new RecordQueryEventArgs { Process = ErrorCodes.Success, Record = null, QueryType = PlaybackQueryType.Image });
+                            .Publish(new RecordQueryEventArgs { Process = ErrorCodes.Success, Record = null, QueryType = PlaybackQueryType.Record });
 
 
                             MessageTip.CloseWorkingTip();
@@ -820,9 +820,9 @@ namespace WELTEVIA.Playback.ViewModels
                             return;
                         }
 
-                        // DataGot without a record is published first as a start marker; each
-                        // picture then arrives as a NoError event carrying its record, and a final
-                        // NoError without a record ends the list.
+                        // Transferring without a record is published first as a start marker;
+                        // each picture then arrives as a Transferring event carrying its record,
+                        // and a final Success without a record ends the list.
                         Runtime
                             .EventAggregator
                             .GetEvent<RecordQueryEvent>()
@@ -840,7 +840,7 @@ namespace WELTEVIA.Playback.ViewModels
                                 .GetEvent<RecordQueryEvent>()
                                 .Publish(new RecordQueryEventArgs
                                 {
-                                    Process = ErrorCodes.Success,
+                                    Process = ErrorCodes.Transferring,
                                     QueryType = PlaybackQueryType.Image,
                                     Record = new RecordInfo
                                     {
