@@ -25,7 +25,7 @@ namespace WELTEVIA.Tests
     /// PresentationCore) and the grouping of the filter rows (group names are language texts).
     /// </summary>
     [Collection("LocalParamManager")]
-    public class AlarmFilterTests
+    public class AlarmFilterTests : LocalSettingsInTempFolder
     {
         // The panel pushes the ignore list to DataEntry (no data plug-in here: that step fails and
         // is logged) and talks to its rows through Runtime.EventAggregator.

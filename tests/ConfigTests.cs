@@ -47,7 +47,6 @@ namespace WELTEVIA.Tests
         {
             int speedLimitBefore = LocalParamManager.Config.GIS.TrackConfig.SpeedLimit;
             var page = Page();
-            page.ParamVideo.ConfigPath = _dir;                 // the settings stay in their folder
             page.StyleSelected = new StreamModeItem { Value = "skin.dark" };
             page.MapTypeSelected = new MapTypeItem { MapType = GISCore.MapProviders.OSM };
             page.StreamModeSelected = new StreamModeItem { StreamMode = VideoStreamMode.Real };
@@ -71,8 +70,8 @@ namespace WELTEVIA.Tests
             Assert.Equal(SpeedUnit.Mile, back.GIS.SpeedUnit);
             // The track limits are set only after the file is written.
             Assert.Equal(speedLimitBefore, back.GIS.TrackConfig.SpeedLimit);
-            // The settings folder is remembered in "cache" beside the process.
-            Assert.Equal(_dir + "\\localConfig.xml", File.ReadAllText("cache"));
+            // The settings folder (by default the config folder itself) is remembered in "cache" beside the process.
+            Assert.Equal(LocalParamManager.ClientDataPath + "\\localConfig.xml", File.ReadAllText("cache"));
         }
 
         [Fact]
@@ -83,7 +82,6 @@ namespace WELTEVIA.Tests
             cfg.GIS.AutoZoomPercentVehicleAdded = 60;
             cfg.Video.CloseVideoIdleSeconds = 1800;
             var page = Page();
-            page.ParamVideo.ConfigPath = _dir;
             page.ZoomLevelSelected = "big%";                  // not a number
             page.DefaultStreamTypeSub = true;                 // main not chosen: the sub stream
 

@@ -5,13 +5,18 @@ using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
 using Prism.Events;
+using WELTEVIA.DataCore;
+using WELTEVIA.DataCore.Services;
 using WELTEVIA.DbContext;
 using WELTEVIA.Download.Model;
 using WELTEVIA.Download.ViewModels;
+using WELTEVIA.Fenrolia;
 using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.Services;
+using WELTEVIA.Model;
 using Xunit;
+using static WELTEVIA.Tests.TestServices;
 
 namespace WELTEVIA.Tests
 {
@@ -19,18 +24,21 @@ namespace WELTEVIA.Tests
     /// The local download lists of WELTEVIA.Download: the downloading and completed view models,
     /// composed by MEF as the module does, acting on their rows through the download service, the
     /// task store (WELTEVIA.DbContext.Slqlite, in the test home) and the disk. The program's
-    /// service is the client's DownloadServiceImp (it drives the media plug-in); a service of the
-    /// same contract records the calls here.
-    /// Not run under Mono: anything that turns a DownloadTask into JSON or back (the store rows the
-    /// service writes, the lists rebuilt from them on navigation and on completion), because
-    /// DownloadTask.FileStatu is a WPF TextDecorationCollection and Newtonsoft's look at it brings
-    /// the Mono test host down; the tips (MessageTip.ShowTipCenter needs a WPF application).
+    /// service is the client's DownloadServiceImp (it drives the media plug-in), which the download
+    /// job runs on; for the lists' own rules a service of the same contract records the calls.
+    /// Not run under Mono: anything that turns a DownloadTask into JSON or back (DownloadServiceImp's
+    /// AddTask, which writes the task's store row, and the lists rebuilt from store rows on
+    /// navigation and on completion), because DownloadTask.FileStatu is a WPF
+    /// TextDecorationCollection and Newtonsoft's look at it brings the Mono test host down; the
+    /// AddDownloadTaskEvent handler, which asks UCFlow (a WPF control) first; the tips
+    /// (MessageTip.ShowTipCenter needs a WPF application).
     /// </summary>
     [Collection("Runtime")]
-    public class DownloadTests
+    public class DownloadTests : LocalSettingsInTempFolder
     {
         static DownloadTests()
         {
+            TestServices.UseLocator();
             if (Runtime.EventAggregator == null) Runtime.EventAggregator = new EventAggregator();
         }
 
@@ -66,16 +74,47 @@ namespace WELTEVIA.Tests
             return new DownloadTaskUIItem { Task = task, IsChecked = ticked };
         }
 
+        /// <summary>
+        /// The Playback's download of a record on settings that name no folder: the
+        /// AddDownloadTaskEvent handler adds the task (AddTask) and starts it (StartDownload); Mono
+        /// runs the start (see above), which files the task like AddTask, then the downloading list
+        /// shows the service's task when opened.
+        /// </summary>
         [Fact]
-        public void Row_shows_the_download_window_and_the_progress()
+        public void A_Playback_record_downloads_into_the_VSS_Client_folder_on_fresh_settings_and_is_listed()
         {
-            var row = Row("a.mp4", downloading: true);
-            row.Task.Progress = 40;
-            Assert.Equal("2024-05-01 (08:00:00-09:30:00)", row.FileTimeLenghtInfo);
-            Assert.Equal("40%", row.Task.ProgressDesc);
-            Assert.True(row.Task.IsDownloading);
-            row.Task.Progress = 101;                // out of range: kept
-            Assert.Equal(40, row.Task.Progress);
+            // A device record of the HW stand-in's data, as Playback lists it (channels counted from 0).
+            var f = HWLoginTests.Data["files"].First(x => (string)x["type"] == "1");
+            var record = new RecordInfo { DeviceNo = (string)f["deviceID"], ChannelNum = (int)f["channel"] - 1, Begin = (DateTime)f["start"], End = (DateTime)f["stop"], FilePath = (string)f["path"], QueryType = PlaybackQueryType.Record };
+            var vehicle = new Vehicle { ID = "v-" + Guid.NewGuid().ToString("N"), Name = "Bus 101", Device = new Device { DeviceNo = record.DeviceNo } };
+            string asked = null;
+            SetService("DataService", new Fake<IDataServer>((name, a) => name == "GetAll" ? new List<Vehicle> { vehicle } : (object)DeviceBrands.Selvero).GetTransparentProxy());   // its vehicles; its brand
+            SetService("MediaService", new Fake<IMediaService>((name, a) =>
+            {
+                if (name == "DownloadRecordFile") a[5] = asked = (string)a[4];   // saved where asked
+                return ErrorCodes.Success;
+            }).GetTransparentProxy());
+            try
+            {
+                var container = new CompositionContainer(new TypeCatalog(typeof(UCDownloadingViewModel), typeof(WELTEVIAClient.Bootstrater).Assembly.GetType("WELTEVIAClient.Service.DownloadServiceImp")));
+                container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+                var list = container.GetExportedValue<UCDownloadingViewModel>();
+
+                Assert.True(container.GetExportedValue<IDownloadService>().StartDownload(new DownloadTask { RecordInfo = record }));
+                list.OnNavigatedTo(null);
+
+                Assert.StartsWith(Path.Combine(_dir, "download") + @"\0000A1\0000A1_CH1_20261213070000_20261213073000_", asked);
+                Assert.True(Directory.Exists(Path.Combine(_dir, "download", "0000A1")));
+                var row = Assert.Single(list.Items);
+                Assert.Equal("2026-12-13 (07:00:00-07:30:00)", row.FileTimeLenghtInfo);
+                Assert.Equal(asked, row.Task.StoreFile);
+                Assert.True(row.Task.IsDownloading);
+            }
+            finally
+            {
+                SetService("DataService", null);
+                SetService("MediaService", null);
+            }
         }
 
         [Fact]

@@ -29,7 +29,7 @@ namespace WELTEVIA.Tests
     {
         static readonly string Bin = Path.GetDirectoryName(typeof(HWLoginTests).Assembly.Location);
         static readonly string DataFile = Path.Combine(Bin, "data.json");
-        static readonly JObject Data = JObject.Parse(File.ReadAllText(DataFile));
+        internal static readonly JObject Data = JObject.Parse(File.ReadAllText(DataFile));
         const string TrackDevice = "0000A1", TrackBegin = "2026-12-13 07:00:00", TrackEnd = "2026-12-13 08:00:00", NewPassword = "admin-2027";
 
         static int FreePort()

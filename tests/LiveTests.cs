@@ -25,10 +25,11 @@ namespace WELTEVIA.Tests
     /// NodeCheckedEvent handler casts to the device tree's TreeNode, whose fields are WPF brushes
     /// and Visibility, so Mono cannot compile the handler) and the snapshot list (its view model
     /// and rows hold BitmapImage fields, so Mono cannot load them).
-    /// Runtime.EventAggregator is process-wide, so these tests share the "Runtime" collection.
+    /// Runtime.EventAggregator is process-wide, so these tests share the "Runtime" collection; the
+    /// device-event list reads the local settings, hence settings of their own.
     /// </summary>
     [Collection("Runtime")]
-    public class LiveTests
+    public class LiveTests : LocalSettingsInTempFolder
     {
         /// <summary>The alarm service the lists listen to, raised by hand.</summary>
         class FakeAlarms : IAlarmService

@@ -5,9 +5,11 @@ using WELTEVIA.Infrastructure.LocalParam;
 namespace WELTEVIA.Tests
 {
     /// <summary>
-    /// Points LocalParamManager at settings files in a temporary folder of the test's own, as the
-    /// client does at start-up, and lets the next load start from the files again. Tests that
-    /// derive from it belong to the collection "LocalParamManager", since the manager is static.
+    /// Points LocalParamManager at settings files in the config folder of a temporary folder of the
+    /// test's own (standing for "VSS Client"), as the client does at start-up, and lets the next
+    /// load start from the files again. Tests that derive from it belong to the collection
+    /// "LocalParamManager", since the manager is static, unless they need another (the collections
+    /// never run alongside: xunit.runner.json).
     /// </summary>
     public abstract class LocalSettingsInTempFolder : IDisposable
     {
@@ -15,9 +17,10 @@ namespace WELTEVIA.Tests
 
         protected LocalSettingsInTempFolder()
         {
-            Directory.CreateDirectory(_dir);
-            LocalParamManager.ConfigFile = Path.Combine(_dir, "LocalParams.xml");
-            LocalParamManager.CulturesConfigFile = Path.Combine(_dir, "CulturesConfig.xml");
+            LocalParamManager.ClientDataPath = Path.Combine(_dir, "config");
+            Directory.CreateDirectory(LocalParamManager.ClientDataPath);
+            LocalParamManager.ConfigFile = Path.Combine(LocalParamManager.ClientDataPath, "LocalParams.xml");
+            LocalParamManager.CulturesConfigFile = Path.Combine(LocalParamManager.ClientDataPath, "CulturesConfig.xml");
             LocalParamManager.Config = null;
         }
 

@@ -25,6 +25,7 @@ namespace WELTEVIAClient
             // 本地配置放在 “我的文档\VSS Client\config\”，与下载库同一目录
             string configDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "VSS Client", "config");
             Directory.CreateDirectory(configDir);
+            // 首次读取 Config 时，设置中未填的目录（下载、抓拍等）据此放在同一 “VSS Client” 目录下
             LocalParamManager.ClientDataPath = configDir;
             LocalParamManager.ConfigFile = Path.Combine(configDir, "LocalParams.xml");
             LocalParamManager.CulturesConfigFile = Path.Combine(configDir, "CulturesConfig.xml");

@@ -35,6 +35,14 @@ namespace WELTEVIA.Infrastructure.LocalParam
                             PasswordEncrypted = DESEncrypter.DesEncrypt("admin")
                         });
                     }
+                    // 设置中未填的目录：配置目录即本地配置所在目录（ClientDataPath），其余放在它所在的 “VSS Client” 目录下
+                    ParamVideo video = _config.Video;
+                    string clientDir = Path.GetDirectoryName(ClientDataPath);
+                    if (string.IsNullOrEmpty(video.ConfigPath)) video.ConfigPath = ClientDataPath;
+                    if (string.IsNullOrEmpty(video.DownloadPath)) video.DownloadPath = Path.Combine(clientDir, "download");
+                    if (string.IsNullOrEmpty(video.SnapPath)) video.SnapPath = Path.Combine(clientDir, "snap");
+                    if (string.IsNullOrEmpty(video.RecordExportPath)) video.RecordExportPath = Path.Combine(clientDir, "recordExport");
+                    if (string.IsNullOrEmpty(video.VideoConvertedPath)) video.VideoConvertedPath = Path.Combine(clientDir, "videoConverted");
                 }
                 return _config;
             }
