@@ -135,25 +135,27 @@ namespace WELTEVIA.Tests
             Assert.Same(vm.DVRSelected.Channels[1], ((List<VideoChannel>)_calls[1].Item2[2]).Single());
         }
 
-        [Fact]
-        public void Files_on_the_FTP_server_become_records_with_their_channel_and_alarm_type()
+        /// <summary>The Shell's query, the plug-in answering these files: what it publishes until the closing Success.</summary>
+        List<RecordQueryEventArgs> QueryFiles(ShellViewModel vm, params IDPicResultData[] files)
         {
-            var vm = Shell(PlaybackQueryType.Record, ResourceLocation.FTP);
-            _onCall = a => ((Action<object, TrackQueryCallbackEventType>)a[6])(new IDPicResultFiles
-            {
-                files = new List<IDPicResultData>
-                {
-                    new IDPicResultData { channel = "2", alarmType = "0", size = "1024", start = new DateTime(2024, 5, 3, 8, 0, 0) },
-                    new IDPicResultData { channel = "0", alarmType = "3", size = "10" },
-                    new IDPicResultData { channel = "1", alarmType = "35", size = "10" },
-                }
-            }, TrackQueryCallbackEventType.Finished);
+            _onCall = a => ((Action<object, TrackQueryCallbackEventType>)a[6])(new IDPicResultFiles { files = files.ToList() }, TrackQueryCallbackEventType.Finished);
             var got = new List<RecordQueryEventArgs>();
             Published<RecordQueryEvent, RecordQueryEventArgs>(() =>
             {
                 vm.QueryRecordCommand.Execute(null);   // searched on a worker task
                 Assert.True(SpinWait.SpinUntil(() => { lock (got) return got.Any(e => e.Process == ErrorCodes.Success); }, 5000));
             }, got);
+            return got;
+        }
+
+        [Fact]
+        public void Files_on_the_FTP_server_become_records_with_their_channel_and_alarm_type()
+        {
+            var vm = Shell(PlaybackQueryType.Record, ResourceLocation.FTP);
+            var got = QueryFiles(vm,
+                new IDPicResultData { channel = "2", alarmType = "0", size = "1024", start = new DateTime(2024, 5, 3, 8, 0, 0) },
+                new IDPicResultData { channel = "0", alarmType = "3", size = "10" },
+                new IDPicResultData { channel = "1", alarmType = "35", size = "10" });
 
             var call = Assert.Single(_calls);                                          // channels are sent one-based
             Assert.Equal("QueryFtpFiles 0001 1;2 5", $"{call.Item1} {call.Item2[0]} {call.Item2[1]} {call.Item2[5]}");
@@ -171,21 +173,9 @@ namespace WELTEVIA.Tests
         [Fact]
         public void Pictures_arrive_as_the_records_the_picture_list_collects_before_the_closing_success()
         {
-            var vm = Shell(PlaybackQueryType.Image);
-            _onCall = a => ((Action<object, TrackQueryCallbackEventType>)a[6])(new IDPicResultFiles
-            {
-                files = new List<IDPicResultData>
-                {
-                    new IDPicResultData { deviceID = "0001", channel = "2", path = "pictures/late.png", start = new DateTime(2024, 5, 3, 9, 0, 0) },
-                    new IDPicResultData { deviceID = "0001", channel = "1", path = "pictures/early.png", start = new DateTime(2024, 5, 3, 8, 0, 0), alarmTypeDecode = "7" },
-                }
-            }, TrackQueryCallbackEventType.Finished);
-            var got = new List<RecordQueryEventArgs>();
-            Published<RecordQueryEvent, RecordQueryEventArgs>(() =>
-            {
-                vm.QueryRecordCommand.Execute(null);   // searched on a worker task
-                Assert.True(SpinWait.SpinUntil(() => { lock (got) return got.Any(e => e.Process == ErrorCodes.Success); }, 5000));
-            }, got);
+            var got = QueryFiles(Shell(PlaybackQueryType.Image),
+                new IDPicResultData { deviceID = "0001", channel = "2", path = "pictures/late.png", start = new DateTime(2024, 5, 3, 9, 0, 0) },
+                new IDPicResultData { deviceID = "0001", channel = "1", path = "pictures/early.png", start = new DateTime(2024, 5, 3, 8, 0, 0), alarmTypeDecode = "7" });
 
             Assert.Equal("QueryPic", Assert.Single(_calls).Item1);
             Assert.Equal("RecordQuerying Transferring Transferring Transferring Success", Names(got.Select(e => e.Process)));
