@@ -105,7 +105,7 @@ namespace WELTEVIA.Infrastructure.LocalParam
             catch (System.Exception ex)
             {
                 Logger.Exp(ex);
-                _config = new LocalParams();
+                if (_config == null) _config = new LocalParams();
             }
 
 
