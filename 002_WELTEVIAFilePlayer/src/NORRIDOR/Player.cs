@@ -74,9 +74,12 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                         int handle = (int)pUsr;
                         // A frame can still arrive after Stop has removed the task, so an unknown
                         // handle is ignored.
-                        if (!_playTasks.ContainsKey(handle))
-                            return;
-                        var task = _playTasks[handle];
+                        PlayTask task;
+                        lock (_playTasks)
+                        {
+                            if (!_playTasks.TryGetValue(handle, out task))
+                                return;
+                        }
 
                         //播放时间
                         var now = DateTime.Now;
@@ -177,9 +180,11 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                 _endCBFun = async (msg, puser) =>
                 {
                     int handle = (int)puser;
-                    if (_playTasks.ContainsKey(handle))
+                    PlayTask task;
+                    bool found;
+                    lock (_playTasks) found = _playTasks.TryGetValue(handle, out task);
+                    if (found)
                     {
-                        var task = _playTasks[handle];
                         task.PlayCompleted = true;
 
                         await Task.Run(() =>
@@ -203,7 +208,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                     var convertHandle = _convertHandles[handle];
                     if (nMsg == 0)
                     {
-                        // Progress is a fraction of the first record's span. For example, 30000 ms
+                        // Progress is a fraction of the total span. For example, 30000 ms
                         // done out of 120000 ms gives 0.25.
                         var pro = nParam / convertHandle.TotalMilliseconds;
                         ConvertRecordProgress?.Invoke(handle, pro);
@@ -540,6 +545,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                 // are set up.
                 if (handle > 0)
                 {
+                    lock (_playTasks)
                     if (!_playTasks.ContainsKey(handle))
                     {
                         _playTasks.Add(handle, new PlayTask()
@@ -560,6 +566,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                         // If GetFileInfo fails, FileInfos stays unset. The frame callback then
                         // falls back to wall-clock time, and GetTimePlayed after completion lands
                         // in its catch.
+                        lock (_playTasks)
                         _playTasks[handle].FileInfos = new List<AVFILEInfo_S>() { info };
                     }
                     Marshal.FreeHGlobal(ptrInfo);
@@ -631,6 +638,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
 
                 if (handle > 0)
                 {
+                    lock (_playTasks)
                     if (!_playTasks.ContainsKey(handle))
                     {
                         // Time bookkeeping uses only the first file's info, so reported times are
@@ -650,6 +658,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                     {
                         var info = (AVFILEInfo_S)Marshal.PtrToStructure(ptrInfo, typeof(AVFILEInfo_S));
 
+                        lock (_playTasks)
                         _playTasks[handle].FileInfos = new List<AVFILEInfo_S>() { info };
                     }
                     Marshal.FreeHGlobal(ptrInfo);
@@ -772,6 +781,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                     int nRet = SDKPlay.AVPLAY_Stop(hd);
                     nRet = SDKPlay.AVPLAY_CloseFile(hd);
 
+                    lock (_playTasks)
                     if (_playTasks.ContainsKey(hd))
                     {
                         _playTasks.Remove(hd);
@@ -800,6 +810,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
 
         public void IFrameForward(int handle)
         {
+            lock (_playTasks)
             if (!_playTasks.ContainsKey(handle))
             {
                 return;
@@ -810,6 +821,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
 
         public void IFrameBack(int handle)
         {
+            lock (_playTasks)
             if (!_playTasks.ContainsKey(handle))
             {
                 return;
@@ -820,6 +832,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
 
         public void IFrameCancel(int handle)
         {
+            lock (_playTasks)
             if (!_playTasks.ContainsKey(handle))
             {
                 return;
@@ -830,6 +843,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
 
         public void PlayOneFrame(int handle, bool isForward, bool isIFrame)
         {
+            lock (_playTasks)
             if (!_playTasks.ContainsKey(handle))
             {
                 return;
@@ -939,9 +953,11 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
             milliseconds = 0;
             try
             {
-                if (_playTasks.ContainsKey(handle))
+                PlayTask task;
+                bool found;
+                lock (_playTasks) found = _playTasks.TryGetValue(handle, out task);
+                if (found)
                 {
-                    var task = _playTasks[handle];
                     // After the end callback, the file's total length is reported, because the
                     // native position may no longer be valid.
                     if (task.PlayCompleted)
@@ -1028,9 +1044,8 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                     nRet = SDKPlay.AVPLAY_SetConvertCallBack(handle, (IntPtr)handle, _convertCallback);
 
                     var rect = recordFiles.First();
-                    // The length used for conversion and progress is only the first record's span.
-                    // Merged files beyond that span are not counted in progress.
-                    var totalTime = rect.End - rect.Begin;
+                    // The length used for conversion and progress is the sum of all records' spans.
+                    var totalTime = TimeSpan.FromTicks(recordFiles.Sum(r => (r.End - r.Begin).Ticks));
 
                     if (!_convertHandles.ContainsKey(handle))
                     {
