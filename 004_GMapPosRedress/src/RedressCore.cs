@@ -26,7 +26,7 @@ namespace GMapPosRedress
             StreamReader sr = null;
             try
             {
-                fs = new FileStream(fileName, System.IO.FileMode.Open);
+                fs = new FileStream(fileName, System.IO.FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 sr = new StreamReader(fs);
                 string temp = "";
                 // The lists are replaced before parsing, so a parse failure returns false with
