@@ -287,6 +287,7 @@ namespace WELTEVIA.Playback.ViewModels
                     Logger.Exp(ex);
                 }
             });
+            thread.IsBackground = true;
             thread.Start();
         }
 
