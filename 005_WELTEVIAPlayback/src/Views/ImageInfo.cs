@@ -48,13 +48,11 @@ namespace WELTEVIA.Playback.Views
                 {
                     this.FileTypeIcon = Icons.GetVectorIcon("icon_wav");
                 }
+                this.FileURL = WELTEVIA.DataCore.DataEntry.Instance.DataService.DownLoadImage(ri.FilePath, ri.DeviceNo, ri.Size, ri.Type);
+                FileName = ri.FileNameLocal;
             }
 
-            // This line runs even when ri is null, so a null record throws here; the null check
-            // above only guards the name and icon.
-            this.FileURL = WELTEVIA.DataCore.DataEntry.Instance.DataService.DownLoadImage(ri.FilePath, ri.DeviceNo, ri.Size, ri.Type);
             string downloadPath = Path.Combine(Environment.CurrentDirectory, "Resources", "img", "md-download.png");
-            FileName = ri.FileNameLocal;
             // Until the real image is fetched, ImageDownloaded shows the local download
             // placeholder. OnSave encodes whatever is shown, so saving before download writes the
             // placeholder.
