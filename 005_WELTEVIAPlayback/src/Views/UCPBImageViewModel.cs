@@ -64,21 +64,23 @@ namespace WELTEVIA.Playback.Views
                             {
                                 // A query with no records leaves the list as it was cleared at
                                 // Start.
-                                if (_recordInfos.Count > 0)
+                                var records = _recordInfos;
+                                _recordInfos = new List<RecordInfo>();
+                                if (records.Count > 0)
                                 {
                                     AppDispatcher.BeginInvoke(() =>
                                     {
                                         Items.Clear();
                                         // Records are shown in order of Begin time, whatever the
                                         // order they arrived in.
-                                        var recs = _recordInfos.OrderBy(s => { return s.Begin; });
+                                        var recs = records.OrderBy(s => { return s.Begin; });
                                         foreach (var rec in recs)
                                         {
                                             Items.Add(new ImageInfo(rec));
                                         }
-                                        // Cleared inside the dispatched action, after the list is
-                                        // built, so the next query starts empty.
-                                        _recordInfos.Clear();
+                                        // Cleared after the list is built; the next query collects
+                                        // into a fresh list.
+                                        records.Clear();
                                     });
                                 }
                             }
