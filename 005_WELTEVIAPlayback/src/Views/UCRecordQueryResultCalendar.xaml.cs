@@ -58,6 +58,9 @@ namespace WELTEVIA.Playback.Views
                 cal1.Init(DateTime.Now.AddMonths(-2).Year, DateTime.Now.AddMonths(-2).Month);
                 // All three calendars share one handler, so a pick on any of them is raised once
                 // as DaySelectedChanged with the originating calendar as sender.
+                cal1.SelectedDayChanged -= cal1_SelectedDayChanged;
+                cal2.SelectedDayChanged -= cal1_SelectedDayChanged;
+                cal3.SelectedDayChanged -= cal1_SelectedDayChanged;
                 cal1.SelectedDayChanged += cal1_SelectedDayChanged;
                 cal2.SelectedDayChanged += cal1_SelectedDayChanged;
                 cal3.SelectedDayChanged += cal1_SelectedDayChanged;
