@@ -34,6 +34,7 @@ namespace Platform.HW
         {
             if (_dataProcessStarted)
                 return;
+            _dataProcessStarted = true;
             Task.Run(() =>
             {
                 try
@@ -628,7 +629,7 @@ namespace Platform.HW
                     {
                         try
                         {
-                            var ae = e.Data.Replace("\\\"null\\\"", null).Replace("\"null\"", null).ParseJson<WSAlarmEvent>();
+                            var ae = e.Data.Replace("\\\"null\\\"", "null").Replace("\"null\"", "null").ParseJson<WSAlarmEvent>();
                             if (OnMessageBefore?.Invoke(ae.payload.deviceID) == false)
                                 return;  //没找该设备
                             ProcessEventInfo(ae);
@@ -706,9 +707,15 @@ namespace Platform.HW
             Logger.APILog(System.Diagnostics.TraceEventType.Verbose, "websocket", $"连接消息推送(websocket) 【url：{url}" + "  user:" + user
                 + "  pid: " + pid + "】");
             _webSocket.Connect();
-            thread.Start();
+            thread.IsBackground = true;
+            if (!_heartbeatStarted)
+            {
+                _heartbeatStarted = true;
+                thread.Start();
+            }
         }
 
+        bool _heartbeatStarted;
         int heartbeatCount = 0;
         void LogingWSRQLogin()
         {
