@@ -162,7 +162,7 @@ namespace Platform.HW.Models
     public class M_RQDP_set_base :M_RQ
     {
         public M_NetWork network;
-        public M_RQDP_set_io_request request;
+        public M_RQDP_set_base_request request;
     }
 
     public class M_RQDP_set_base_request
