@@ -6,11 +6,11 @@ namespace Platform.HW.SDKImport
     class SDKMediaNet
     {
         /// <summary>
-        /// The path starts with a backslash and has no drive, so it is not an absolute path. Where
-        /// the DLL is found depends on how the loader resolves it, and every import below shares
-        /// this one constant.
+        /// The path has no leading backslash and no drive, so it is relative to the application's
+        /// folder. Where the DLL is found depends on how the loader resolves it, and every import
+        /// below shares this one constant.
         /// </summary>
-        private const string _netClientAPIFilePath = @"\plugins\platformSDK\selvero\SelveroMediaClientNetwork.dll";
+        private const string _netClientAPIFilePath = @"plugins\platformSDK\selvero\SelveroMediaClientNetwork.dll";
         /// <summary>
         /// 初始化媒体库内核模块
         /// 返回值说明：ec_success(0), ec_failed(1), ec_illegal_state(2), ec_illegal_argument(3)
