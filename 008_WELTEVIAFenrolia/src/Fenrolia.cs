@@ -2205,7 +2205,7 @@ namespace WELTEVIA.Fenrolia
         [Description("strPolygon")]
         Polygon = 1,
         [Description("strCircle")]
-        Circle,
+        Circle = 3,
         Rectangle,
     }
 
