@@ -186,7 +186,7 @@ namespace VSBase
         {
             try
             {
-                FileStream file = new FileStream(fileName, System.IO.FileMode.Open);
+                FileStream file = new FileStream(fileName, System.IO.FileMode.Open, FileAccess.Read);
                 System.Security.Cryptography.MD5 md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
                 byte[] retVal = md5.ComputeHash(file);
                 file.Close();
@@ -408,6 +408,7 @@ namespace VSBase
             using (var imageStream = new MemoryStream())
             {
                 imageStream.Write(imageData, 0, imageData.Length);
+                imageStream.Position = 0;
                 using (var image = System.Drawing.Image.FromStream(imageStream))
                 {
                     //计算临时图片的宽和高
@@ -708,7 +709,7 @@ namespace VSBase
                     try
                     {
                         DirectoryInfo d1 = new DirectoryInfo(d);
-                        if (d1.GetFiles().Length != 0)
+                        if (d1.GetFileSystemInfos().Length != 0)
                         {
                             ClearFolder(d1.FullName);////递归删除子文件夹
                         }
@@ -843,7 +844,21 @@ namespace VSBase
                 { 
           
                     var requestResult= http.GetAsync(requestUrl).Result;
-                    result = requestResult.Content.ReadAsStringAsync().Result;
+                    var getEncoding = requestResult.Content.Headers.ContentEncoding;
+                    if (getEncoding.Contains("gzip") || getEncoding.Contains("deflate"))
+                    {
+                        Stream getStream = requestResult.Content.ReadAsStreamAsync().Result;
+                        if (getEncoding.Contains("gzip"))
+                            getStream = new GZipStream(getStream, CompressionMode.Decompress);
+                        else
+                            getStream = new DeflateStream(getStream, CompressionMode.Decompress);
+                        using (StreamReader reader = new StreamReader(getStream))
+                        {
+                            result = reader.ReadToEnd();
+                        }
+                    }
+                    else
+                        result = requestResult.Content.ReadAsStringAsync().Result;
  
                 }
 
@@ -986,7 +1001,7 @@ namespace VSBase
                         case "3009":
                             if (((JObject)json_json["request"]["payload"]).ContainsKey("SYNC_PLAY_OPT_PAUSE"))
                                 ((JObject)json_json["request"]["payload"])?.Add("bussType", BussCategory.AsynTimeQueueStart.ToString());
-                            if (((JObject)json_json["request"]["payload"]).ContainsKey("action") && json_json["request"]["payload"]["action"].ToString() == "1")
+                            else if (((JObject)json_json["request"]["payload"]).ContainsKey("action") && json_json["request"]["payload"]["action"].ToString() == "1")
                                 ((JObject)json_json["request"]["payload"])?.Add("bussType", BussCategory.AsyncOpt2day.ToString());
                             else if (((JObject)json_json["request"]["payload"]).ContainsKey("action") && json_json["request"]["payload"]["action"].ToString() == "2")
                                 ((JObject)json_json["request"]["payload"])?.Add("bussType", BussCategory.AsyncOpt3day.ToString());
