@@ -202,7 +202,7 @@ namespace WELTEVIA.Config.ViewModels
 
                 if (MessageTip.YesNo(this.GetLangText("msgSureCancel")) == DialogResult.Yes)
                 {
-                    upgradingItems.ForEach(d =>
+                    upgradingItems.FindAll(d => ReferenceEquals(d, item)).ForEach(d =>
                     {
                         DataEntry.Instance.MediaService.StopDownloadRecordFile(d.Handle);
                         d.IsUpgrating = false;
