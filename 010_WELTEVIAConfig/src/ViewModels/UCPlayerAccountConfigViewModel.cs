@@ -110,6 +110,11 @@ namespace WELTEVIA.Config.ViewModels
                 return;
             }
 
+            if (AccountSelected == null)
+            {
+                return;
+            }
+
             _playerAccountInfoEditing = AccountSelected;
             UserName = _playerAccountInfoEditing.UserName;
             Password = _playerAccountInfoEditing.Password;
@@ -120,6 +125,11 @@ namespace WELTEVIA.Config.ViewModels
         private void OnDelete()
         {
             if (!ShowPermissionTip())
+            {
+                return;
+            }
+
+            if (AccountSelected == null)
             {
                 return;
             }
