@@ -164,7 +164,8 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 var dev = navigationContext.Parameters["device"] as Device;
                 this.ConfigItemIndexFirstLoad = navigationContext.Parameters["viewItemIndex"] == null ? 0 : (int)navigationContext.Parameters["viewItemIndex"];
                 _dev = dev;
-                sema = new Semaphore(1, 1);
+                Semaphore loadSema = new Semaphore(1, 1);
+                sema = loadSema;
                 // The IsWin parameter suppresses the loading tip. It is still closed at the end
                 // either way.
                 if (navigationContext.Parameters["IsWin"] == null)
@@ -173,27 +174,36 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 }
                 Task.Factory.StartNew(() =>
                 {
-                    var configlist = new List<ConfigCatalog>();
-                    configlist.Add(ConfigCatalog.AiAuth);
-                    configlist.Add(ConfigCatalog.ADAS);
-                    configlist.Add(ConfigCatalog.DMS);
-                    foreach (var config in configlist)
+                    try
                     {
-                        // One group per request, in list order, each merged into DevConfig before
-                        // the next is asked for. A callback that never arrives stalls the loop.
-                        sema.WaitOne();
-                        DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, config, (d, cfg) =>
+                        var configlist = new List<ConfigCatalog>();
+                        configlist.Add(ConfigCatalog.AiAuth);
+                        configlist.Add(ConfigCatalog.ADAS);
+                        configlist.Add(ConfigCatalog.DMS);
+                        foreach (var config in configlist)
                         {
-                            if (cfg is ConfigRoot rootCfg) LocalRuntime.DevConfig.MergeRoot(rootCfg);
-                            sema.Release();
-                        });
+                            // One group per request, in list order, each merged into DevConfig before
+                            // the next is asked for. A callback that never arrives stalls the loop.
+                            loadSema.WaitOne();
+                            DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, config, (d, cfg) =>
+                            {
+                                if (cfg is ConfigRoot rootCfg) LocalRuntime.DevConfig.MergeRoot(rootCfg);
+                                loadSema.Release();
+                            });
+                        }
+                        // Waits for the last callback, so loading runs only after all three groups
+                        // have been merged. It runs on the worker thread.
+                        loadSema.WaitOne();
+                        LoadConfig(LocalRuntime.DevConfig);
+                        //完结      
+                        MessageTip.CloseWorkingTip();
                     }
-                    // Waits for the last callback, so loading runs only after all three groups
-                    // have been merged. It runs on the worker thread.
-                    sema.WaitOne();
-                    LoadConfig(LocalRuntime.DevConfig);
-                    //完结      
-                    MessageTip.CloseWorkingTip();
+                    catch (Exception ex)
+                    {
+                        Logger.Exp(ex);
+                        MessageTip.CloseWorkingTip();
+                        MessageTip.ShowTipCenter(this.GetLangText("msgOperationFaild"));
+                    }
 
                 });
             }
