@@ -697,6 +697,7 @@ namespace WELTEVIA.Config.Views.DeviceParams
                         // without it there is nothing to send.
                         if (SelveroDLT == null)
                         {
+                            MessageTip.CloseWorkingTip();
                             MessageTip.ShowTipCenter(this.GetLangText("strNotSupport"));
                             return;
                         }
@@ -832,7 +833,8 @@ namespace WELTEVIA.Config.Views.DeviceParams
             _dev = dev;
             // A fresh semaphore per navigation means a pending callback from a previous device
             // releases the old instance, not this one, so it cannot unblock this load early.
-            sema = new Semaphore(1, 1);
+            Semaphore loadSema = new Semaphore(1, 1);
+            sema = loadSema;
             Task.Factory.StartNew(() =>
             {
                 //读取指定设备配置参数
@@ -852,7 +854,7 @@ namespace WELTEVIA.Config.Views.DeviceParams
                     // One permit per in-flight request: each read must release it in its callback
                     // before the next catalog is requested, so reads reach the device strictly one
                     // at a time and merge into the cache in order.
-                    sema.WaitOne();
+                    loadSema.WaitOne();
                     DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, item, new Action<Device, IConfig>((d, cfg) =>
                     {
                         ConfigRoot cfgTmp = cfg as ConfigRoot; ;
@@ -864,7 +866,7 @@ namespace WELTEVIA.Config.Views.DeviceParams
                         }
                         // Released before the timeout check so an error result still lets the loop
                         // continue to the next catalog.
-                        sema.Release();
+                        loadSema.Release();
                         //处理超时
                         ErrorConfig ec = cfg as ErrorConfig;
                         // Error code "6" is treated as a wait timeout; the loading tip is closed
@@ -880,7 +882,7 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 // Waiting here blocks until the last read's callback has released the permit, so
                 // LoadConfig below sees every merged catalog. If a callback never runs, this
                 // thread waits indefinitely.
-                sema.WaitOne();
+                loadSema.WaitOne();
                 // LoadConfig runs on the worker thread here, while the event subscription delivers
                 // it on the UI thread; property change notifications are raised from both.
                 LoadConfig(LocalRuntime.DevConfig);
