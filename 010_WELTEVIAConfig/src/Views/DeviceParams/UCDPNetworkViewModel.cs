@@ -176,7 +176,8 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 this._dev = device;
                 // A fresh gate per navigation, so a read left waiting from an earlier visit cannot
                 // hold up this one.
-                this.sema = new Semaphore(1, 1);
+                var gate = new Semaphore(1, 1);
+                this.sema = gate;
                 MessageTip.ShowWorkingTip(this.GetLangText("msgDevConfigDataLoading"));
                 Task.Factory.StartNew(() =>
                 {
@@ -192,7 +193,7 @@ namespace WELTEVIA.Config.Views.DeviceParams
                     {
                         // Waits for the previous read's callback before asking for the next
                         // section, so the five reads run one after another.
-                        sema.WaitOne();
+                        gate.WaitOne();
                         DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, item, (d, cfg) =>
                         {
                             ConfigRoot cr = cfg as ConfigRoot;
@@ -202,13 +203,13 @@ namespace WELTEVIA.Config.Views.DeviceParams
                                 // replacing it, so sections read earlier are kept.
                                 LocalRuntime.DevConfig.MergeRoot(cr);
                             }
-                            sema.Release();
+                            gate.Release();
                         });
                     }
 
                     // Taking the gate once more waits for the last callback, so the screen is
                     // filled only after all five reads are merged.
-                    sema.WaitOne();
+                    gate.WaitOne();
                     this.LoadConfig(LocalRuntime.DevConfig);
                     MessageTip.CloseWorkingTip();
                 });
