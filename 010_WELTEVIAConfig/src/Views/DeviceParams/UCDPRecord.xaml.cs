@@ -255,7 +255,7 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 Is8CH = dev.Channels.Count > 4 ? Visibility.Visible : Visibility.Collapsed;
                 // A fresh semaphore means a permit left held by an earlier load that never got its
                 // callback cannot block this one.
-                sema = new Semaphore(1, 1);
+                var loadSema = sema = new Semaphore(1, 1);
                 MessageTip.ShowWorkingTip(this.GetLangText("msgDevConfigDataLoading"));
                 // Runs off the UI thread because WaitOne blocks until each device callback
                 // arrives. Exceptions thrown in here are not caught by the surrounding try.
@@ -271,18 +271,18 @@ namespace WELTEVIA.Config.Views.DeviceParams
                         // Waits for the previous group's callback before asking for the next, so
                         // the groups are merged into DevConfig strictly in list order. If any
                         // callback never arrives, the loop stalls and the working tip stays open.
-                        sema.WaitOne();
+                        loadSema.WaitOne();
                         DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, config, (d, cfg) =>
                         {
                             // Released whether or not the reply was a ConfigRoot, so a failed
                             // group does not block the rest.
                             if (cfg is ConfigRoot rootCfg) LocalRuntime.DevConfig.MergeRoot(rootCfg);
-                            sema.Release();
+                            loadSema.Release();
                         });
                    }
                     // Takes the permit released by the last callback, so loading starts only after
                     // all four groups have been merged.
-                    sema.WaitOne();
+                    loadSema.WaitOne();
                     // Called from the worker thread, so the property change notifications are
                     // raised off the UI thread.
                     LoadConfig(LocalRuntime.DevConfig);
