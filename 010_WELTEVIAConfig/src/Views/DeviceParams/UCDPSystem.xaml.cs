@@ -104,7 +104,7 @@ namespace WELTEVIA.Config.Views.DeviceParams
             this.UpdateLayout();
             // The three extra rows appear only when the second entry, at index 1, is chosen, and
             // fold to height 0 for any other choice.
-            if (list != null && list.ToList().FindIndex(m => (m == e.AddedItems[0].ToString())) == 1)
+            if (list != null && e.AddedItems.Count > 0 && list.ToList().FindIndex(m => (m == e.AddedItems[0].ToString())) == 1)
             {
                 g1.Height = new GridLength(28);
                 g2.Height = new GridLength(28);
