@@ -709,6 +709,10 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 {
                     success = dataServer.SetDeviceConfig(_dev, SystemClock, setCallback);
                 }
+                else if (xmlFileName.ToString() == "account.xml")
+                {
+                    success = dataServer.SetDeviceConfig(_dev, Account, setCallback);
+                }
                 else if (xmlFileName.ToString() == "jtbase.xml")
                 {
                     success = dataServer.SetDeviceConfig(_dev, BaseInfo, setCallback);
@@ -758,7 +762,6 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 // switchEx is sent as "1" or "0".
                 this.Account.switchEx = enable ? "1" : "0";
                 OnSetting("account.xml");
-                DataEntry.Instance.DataService.SetDeviceConfig(_dev, Account, null);
             }
             catch (Exception ex)
             {
@@ -793,7 +796,8 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 _dev = dev;
                 // A fresh semaphore is made for each navigation, so a loading loop from an earlier
                 // visit keeps its own instance.
-                sema = new Semaphore(1, 1);
+                Semaphore loadSema = new Semaphore(1, 1);
+                sema = loadSema;
                 // The loading tip is shown only when the "IsWin" parameter is absent. It is closed
                 // after LoadConfig either way.
                 if (navigationContext.Parameters["IsWin"] == null)
@@ -812,7 +816,7 @@ namespace WELTEVIA.Config.Views.DeviceParams
                         // The semaphore starts with one free slot. Each request takes the slot and
                         // its callback releases it, so the four requests run one after another. If
                         // a callback never fires, this loop blocks.
-                        sema.WaitOne();
+                        loadSema.WaitOne();
                         DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, ct, (d, cfg) =>
                         {
                             ConfigRoot devCfg = cfg as ConfigRoot;
@@ -822,12 +826,12 @@ namespace WELTEVIA.Config.Views.DeviceParams
                                 // ConfigRoot is ignored, but the slot is still released.
                                 LocalRuntime.DevConfig.MergeRoot(devCfg);
                             }
-                            sema.Release();
+                            loadSema.Release();
                         });
                     }
                     // This last wait succeeds only after the final callback releases, so
                     // LoadConfig sees every merged section.
-                    sema.WaitOne();//等待所有线程结束
+                    loadSema.WaitOne();//等待所有线程结束
                     LoadConfig(LocalRuntime.DevConfig);
                     MessageTip.CloseWorkingTip();
                 });
