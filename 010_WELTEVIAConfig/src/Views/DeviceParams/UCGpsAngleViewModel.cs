@@ -130,7 +130,8 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 this.Clear();
 
                 var device = navigationContext.Parameters["device"] as Device;
-                this.sema = new Semaphore(1, 1);
+                var sema = new Semaphore(1, 1);
+                this.sema = sema;
                 // When an IsWin parameter is passed, no loading tip is shown, but the closing call
                 // at the end still runs.
                 if (navigationContext.Parameters["IsWin"]==null)
