@@ -100,9 +100,9 @@ namespace WELTEVIA.Model.DevParam
                         ViewName = string.Format("CH{0}", i + 1)
                     });
                 }
-                // Notifies "PreviewChn", which matches neither channels nor previewChnItem, so
-                // those bindings do not refresh; Changed is still set.
-                OnPropertyChanged("PreviewChn");
+                // Notifies both channels and previewChnItem so their bindings refresh.
+                OnPropertyChanged("channels");
+                OnPropertyChanged("previewChnItem");
             }
         }
 
