@@ -490,9 +490,9 @@ namespace WELTEVIA.Model
             {
                 return 0;
             }
-            // Returns Capacity minus SpaceUsed for that disk, e.g. 500 and 120 give 380, while the
-            // overload without an index sums SpaceUsed itself.
-            return Disks[diskIndex].Capacity - Disks[diskIndex].SpaceUsed;
+            // Returns SpaceUsed for that disk, e.g. 500 and 120 give 120, like the overload
+            // without an index, which sums SpaceUsed.
+            return Disks[diskIndex].SpaceUsed;
         }
 
         public double GetDiskSpaceUsed()
