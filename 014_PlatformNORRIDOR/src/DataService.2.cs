@@ -1045,8 +1045,8 @@ namespace Platform.NORRIDOR
                     Logger.Exp(ex);
                 }
             };
-            // GPS track message callback. userData is the query key. The task is removed on the
-            // first message of any type, so any later message for that key is logged as unknown.
+            // GPS track message callback. userData is the query key. The task is removed when the
+            // query finishes or fails, so any later message for that key is logged as unknown.
             _vehicleTrackMsgCallback = (msg, param, userData) =>
             {
                 try
@@ -1059,10 +1059,10 @@ namespace Platform.NORRIDOR
                     }
 
                     GPSTrackQueryTask task = _gpsQueryTasks[hd];
-                    _gpsQueryTasks.Remove(hd);
                     Platform.NORRIDOR.SDKImport.GPS_Download_MSG msgtype = (Platform.NORRIDOR.SDKImport.GPS_Download_MSG)msg;
                     if (msgtype == Platform.NORRIDOR.SDKImport.GPS_Download_MSG.GPS_DOWNLOAD_MSG_FINISHED)
                     {
+                        _gpsQueryTasks.Remove(hd);
                         // Finished and failed both close the SDK track handle on a worker after
                         // 200 ms. The caller's callback gets null data and only the outcome.
                         Task.Factory.StartNew(curtask =>
@@ -1078,6 +1078,7 @@ namespace Platform.NORRIDOR
                     }
                     else if (msgtype == Platform.NORRIDOR.SDKImport.GPS_Download_MSG.GPS_DOWNLOAD_MSG_FAILED)
                     {
+                        _gpsQueryTasks.Remove(hd);
                         Task.Factory.StartNew(curtask =>
                         {
                             Thread.Sleep(200);
