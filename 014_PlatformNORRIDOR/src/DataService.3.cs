@@ -231,10 +231,10 @@ namespace Platform.NORRIDOR
         {
             try
             {
-                // A nonzero handle means a subscription is already open.
-                // CancelSubscribeVehicleStatus resets the handle to -1, which is nonzero, so after
-                // a cancel this guard still returns early.
-                if (_subscribeVehicleStatusHandle != 0)
+                // A positive handle means a subscription is already open.
+                // CancelSubscribeVehicleStatus resets the handle to -1, so after a cancel this
+                // guard lets the subscription open again.
+                if (_subscribeVehicleStatusHandle > 0)
                     return;
                 var ret = NetClientAPI.NETCLIENT_VSOpenVehiStatus(ref _subscribeVehicleStatusHandle);
                 if (ret == 0)
@@ -342,9 +342,11 @@ namespace Platform.NORRIDOR
                     Log.Logger.Verbose("NETCLIENT_MCReadDevStatus ---begin");
                     foreach (var item in _devs)
                     {
-                        // Find returns null when a vehicle has no relation, and the dr member
-                        // access that follows then throws.
+                        // Find returns an empty relation (null device number) when a vehicle has
+                        // no relation, and such a vehicle is skipped.
                         var dr = _devRelations.Find(r => r.szVehiIDNO == item.szIDNO);
+                        if (dr.szDevIDNO == null)
+                            continue;
                         var ret = NetClientAPI.NETCLIENT_MCReadDevStatus(dr.szDevIDNO, Marshal.StringToHGlobalAnsi(dr.szDevIDNO), _getVehicleInfoCallback);
                         // A 50 ms pause separates the per-device status reads.
                         Thread.Sleep(50);
