@@ -105,7 +105,8 @@ namespace Platform.NORRIDOR
                     if (!_hadLoadDevices)
                     {
                         // The flag is set before the download starts, so every later call returns
-                        // true without downloading again, even if this first download fails.
+                        // true without downloading again, even if this first download fails, unless
+                        // the download could not be opened.
                         _hadLoadDevices = true;/*获取一次设备信息代表所有已获取过设备信息，防止token fly*/
                         _isGetDeviceDataSuccess = false;
 
@@ -153,7 +154,8 @@ namespace Platform.NORRIDOR
                         }
                         else
                         {
-                            return true;
+                            _hadLoadDevices = false;
+                            return false;
                         }
                     }
                     else
@@ -684,6 +686,10 @@ namespace Platform.NORRIDOR
                 // The password change result arrives without a callback, and the method reports
                 // true once the request has been sent.
                 var rs = NetClientAPI.NETCLIENT_MCChangeUsrPwd(Password, newPwd, IntPtr.Zero, null, out oriHandle);
+                if (rs == (int)ErrorCodeNORRIDOR.GPS_OK)
+                {
+                    _password = newPwd;
+                }
 
                 return true;
             }
