@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.IO;
@@ -21,6 +22,7 @@ namespace Platform.NORRIDOR
 {
     internal partial class DataService : IDataServer, IHeartBeat
     {
+        private readonly ConcurrentDictionary<int, Device> _devConfigTransparentDevices = new ConcurrentDictionary<int, Device>();
         /// <summary>
         /// Starts a configuration download and returns the SDK handle, or -1 if start fails or an
         /// exception is thrown. The callback gets the handle first, then the handle with the path
@@ -84,15 +86,25 @@ namespace Platform.NORRIDOR
 
                                     // The file name is a timestamp down to hundredths of a second,
                                     // so two downloads finishing in the same hundredth would write
-                                    // to the same file. The temp folder must already exist, or
-                                    // FileStream throws.
-                                    string filePath = string.Format("{0}\\temp\\{1}.tar", AppDomain.CurrentDomain.BaseDirectory.TrimEnd(new[] {'\\'}), DateTime.Now.ToString("yyyyMMddHHmmssff"));
-                                    FileStream fs = new FileStream(filePath, FileMode.Create);
-                                    fs.Write(dataBytes, 0, dataBytes.Length);
-                                    fs.Close();
+                                    // to the same file. The temp folder is created when missing; if
+                                    // the file cannot be written the caller gets a null path.
+                                    try
+                                    {
+                                        string filePath = string.Format("{0}\\temp\\{1}.tar", AppDomain.CurrentDomain.BaseDirectory.TrimEnd(new[] {'\\'}), DateTime.Now.ToString("yyyyMMddHHmmssff"));
+                                        Directory.CreateDirectory(Path.GetDirectoryName(filePath));
+                                        FileStream fs = new FileStream(filePath, FileMode.Create);
+                                        fs.Write(dataBytes, 0, dataBytes.Length);
+                                        fs.Close();
 
-                                    if (task.Callback != null)
-                                        task.Callback.BeginInvoke(taskHandle, filePath, null, null);
+                                        if (task.Callback != null)
+                                            task.Callback.BeginInvoke(taskHandle, filePath, null, null);
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        Logger.Exp(ex);
+                                        if (task.Callback != null)
+                                            task.Callback.BeginInvoke(taskHandle, null, null, null);
+                                    }
                                 }
                             }
                         }
@@ -191,13 +203,18 @@ namespace Platform.NORRIDOR
                 }
                 if (_devConfigTransparentMsgCallback == null)
                 {
-                    // The delegate is created only on the first call, so the lambda captures the
-                    // dev of that first call. Later progress events carry that device, not the
-                    // current one.
+                    // The delegate is created only on the first call. The device of each send is
+                    // looked up by the key passed as user data.
                     _devConfigTransparentMsgCallback = new FUNMCMsgCB((msg, userData) =>
                     {
                         try
                         {
+                            Device msgDev;
+                            if (!_devConfigTransparentDevices.TryGetValue((int)userData, out msgDev))
+                            {
+                                Logger.Error("设置设备参数回调处理失败：匹配不到设备");
+                                return;
+                            }
                             GPSMCMsg_S mcMsg = (GPSMCMsg_S)Marshal.PtrToStructure(msg, typeof(GPSMCMsg_S));
                             // A result of 0 is published as state 0 with progress 100. Any other
                             // result is published as state 2 with the error name taken from
@@ -205,14 +222,14 @@ namespace Platform.NORRIDOR
                             if (mcMsg.nResult == 0)
                             {
                                 _eventAggregator.GetEvent<DeviceSetConfigProgressEvent>()
-                                    .Publish(new DeviceSetConfigProgressEventArgs() {Device = dev, State = 0, Progress = 100});
+                                    .Publish(new DeviceSetConfigProgressEventArgs() {Device = msgDev, State = 0, Progress = 100});
                             }
                             else
                             {
                                 _eventAggregator.GetEvent<DeviceSetConfigProgressEvent>()
                                     .Publish(new DeviceSetConfigProgressEventArgs()
                                     {
-                                        Device = dev, State = 2, Progress = 0,
+                                        Device = msgDev, State = 2, Progress = 0,
                                         ErrorInfo = ((ErrorCodeNORRIDOR)mcMsg.nResult).ToString()
                                     });
                             }
@@ -250,9 +267,11 @@ namespace Platform.NORRIDOR
                 Marshal.StructureToPtr(configData, configDataPtr, true);
 
                 int handle = -1;
-                // The SDK writes the send handle back through out. The handle passed in as user
-                // data is still -1 at this point.
-                var result = NetClientAPI.NETCLIENT_MCTransparentConfigEx(dev.DeviceNo, 0, configDataPtr, (IntPtr)handle, _devConfigTransparentMsgCallback, out handle);
+                int key = HandleGlobal;
+                _devConfigTransparentDevices[key] = dev;
+                // The SDK writes the send handle back through out. The key of this send's device
+                // is passed in as user data.
+                var result = NetClientAPI.NETCLIENT_MCTransparentConfigEx(dev.DeviceNo, 0, configDataPtr, (IntPtr)key, _devConfigTransparentMsgCallback, out handle);
 
                 return result == 0;
             }
