@@ -46,15 +46,16 @@ namespace Platform.NORRIDOR
                     return;
                 }
 
-                // Every request unpacks into the same temp folder under the application base
-                // directory. Requests for different devices running at once share and overwrite
-                // it.
-                string tempPath = AppDomain.CurrentDomain.BaseDirectory + "temp";
+                // Each request unpacks into its own temp folder, named after its handle, under the
+                // application base directory. The folder is emptied before unpacking.
+                string tempPath = AppDomain.CurrentDomain.BaseDirectory + @"temp\" + hd;
+                if (Directory.Exists(tempPath)) Directory.Delete(tempPath, true);
+                Directory.CreateDirectory(tempPath);
                 SharpcompressHelper.Decompress(configFile, tempPath); //解压文件好显示
 
                 // The archive is expected to hold a config subfolder. The trailing backslash lets
                 // file names be appended directly.
-                string xmlPath = AppDomain.CurrentDomain.BaseDirectory + @"temp\config\";
+                string xmlPath = tempPath + @"\config\";
                 if (!Directory.Exists(xmlPath))
                 {
                     // Unlike the other exits, this one invokes the callback synchronously on the
@@ -489,16 +490,12 @@ namespace Platform.NORRIDOR
                 // The open result is overwritten below without being checked. Only the final start
                 // result decides the return value.
                 int ret = NetClientAPI.NETCLIENT_ULOpenDevParamFileW(out uploadHandleS, sbFileName);
-                // An existing task under the same handle is kept and not replaced, and tasks are
-                // never removed in this class.
-                if (!_uploadFileToServerTasks.ContainsKey(uploadHandleS))
+                // An existing task under the same handle is replaced by this request's task.
+                _uploadFileToServerTasks[uploadHandleS] = new UploadFileTask()
                 {
-                    _uploadFileToServerTasks.Add(uploadHandleS, new UploadFileTask()
-                    {
-                        Device = dev,
-                        UploadFileHandle = uploadHandleS
-                    });
-                }
+                    Device = dev,
+                    UploadFileHandle = uploadHandleS
+                };
 
                 // The handle doubles as the user data, which the upload callback casts back to int
                 // to find its task.
