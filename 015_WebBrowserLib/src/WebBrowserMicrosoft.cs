@@ -73,7 +73,14 @@ namespace WebBrowserLib
         /// <param name="args"></param>
         public void ExcuteJavascript(string methodName, params object[] args)
         {
-            // Shares the dispatching path with ExcuteJavascript2 and discards the result.
+            // Off the UI thread the call is queued on the dispatcher and not waited for. The
+            // result is discarded.
+            if (!_webBrowser.Dispatcher.CheckAccess())
+            {
+                Func<string, object[], Object> t = ExcuteJavascript2;
+                _webBrowser.Dispatcher.BeginInvoke(t, methodName, args);
+                return;
+            }
             ExcuteJavascript2(methodName, args);
         }
 
@@ -85,12 +92,12 @@ namespace WebBrowserLib
         /// <returns></returns>
         public Object ExcuteJavascript2(string methodName, params object[] args)
         {
-            // When called off the UI thread, the call is re-queued on the dispatcher, and the
-            // DispatcherOperation is returned instead of the script result.
+            // When called off the UI thread, the call is run on the dispatcher and waited for, and
+            // the script result is returned.
             if (!_webBrowser.Dispatcher.CheckAccess())
             {
                 Func<string, object[], Object> t = ExcuteJavascript2;
-                return _webBrowser.Dispatcher.BeginInvoke(t, methodName, args);
+                return _webBrowser.Dispatcher.Invoke(t, methodName, args);
             }
             // An empty argument list uses the overload with no arguments. Arguments are passed as
             // objects, with no string building.
