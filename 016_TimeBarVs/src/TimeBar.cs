@@ -489,6 +489,8 @@ namespace TimeBarVs
 
                             foreach (Channel ch in Channels)
                             {
+                                if (ch.Rect.Y >= rectY + rectH || ch.Rect.Y + ch.Rect.Height <= rectY)
+                                    continue;
                                 // Each of the three tests needs strict inequalities. A section
                                 // fully inside the range, or one spanning either edge, is picked
                                 // up.
