@@ -20,10 +20,17 @@ namespace TimeBarVs
             timeBar.MouseTimePointerVisible = true;
 
             // ActualHeight is read-only and raises no change event, so a property descriptor is
-            // used to watch it.
+            // used to watch it. The descriptor holds the control strongly, so it is watched only
+            // while loaded; the height is synced on load, as layout runs before Loaded.
             System.ComponentModel.DependencyPropertyDescriptor dependencyPropertyDescriptor =
                 System.ComponentModel.DependencyPropertyDescriptor.FromProperty(FrameworkElement.ActualHeightProperty, typeof(FrameworkElement));
-            dependencyPropertyDescriptor.AddValueChanged(this, OnActualHeightChanged);
+            Loaded += (s, e) =>
+            {
+                dependencyPropertyDescriptor.RemoveValueChanged(this, OnActualHeightChanged);
+                dependencyPropertyDescriptor.AddValueChanged(this, OnActualHeightChanged);
+                OnActualHeightChanged(this, EventArgs.Empty);
+            };
+            Unloaded += (s, e) => dependencyPropertyDescriptor.RemoveValueChanged(this, OnActualHeightChanged);
         }
 
         public TimeBar TimeBar
