@@ -88,7 +88,9 @@ namespace WELTEVIA.Controls.Animations
             ScaleX,
             ScaleY,
             Rotate,
-            Opacity
+            Opacity,
+            Width,
+            Height
         }
 
         public static double GetTranslateX(DependencyObject obj)
@@ -451,7 +453,7 @@ namespace WELTEVIA.Controls.Animations
             {
                 if (AnimationCompleted != null)
                 {
-                    AnimationCompleted(element, AnimationType.Opacity);
+                    AnimationCompleted(element, AnimationType.Width);
                 }
             };
 
@@ -506,7 +508,7 @@ namespace WELTEVIA.Controls.Animations
             {
                 if (AnimationCompleted != null)
                 {
-                    AnimationCompleted(element, AnimationType.Opacity);
+                    AnimationCompleted(element, AnimationType.Height);
                 }
             };
 
