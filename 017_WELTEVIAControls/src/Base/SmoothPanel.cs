@@ -185,10 +185,10 @@ namespace WELTEVIA.Controls.Base
         public void appendOffset(double x, double y)
         {
             // Offsets are clamped to 0..extent - viewport; if content is smaller than the view,
-            // range swaps the bounds so the offset sits between that negative number and 0.
+            // the offset stays at 0.
             Vector offset = new Vector(HorizontalOffset + x, VerticalOffset + y);
-            offset.Y = range(offset.Y, 0, _totalSize.Height - _screenSize.Height);
-            offset.X = range(offset.X, 0, _totalSize.Width - _screenSize.Width);
+            offset.Y = range(offset.Y, 0, Math.Max(0, _totalSize.Height - _screenSize.Height));
+            offset.X = range(offset.X, 0, Math.Max(0, _totalSize.Width - _screenSize.Width));
             HorizontalOffset = offset.X;
             VerticalOffset = offset.Y;
             InvalidateArrange();
@@ -325,9 +325,9 @@ namespace WELTEVIA.Controls.Base
             {
                 // Row jumps always reset the horizontal offset to 0.
                 HorizontalOffset = 0;
-                // Not clamped, so a row number below 0 or past the end moves the content beyond
-                // its edges.
-                VerticalOffset = index * 30;
+                // Clamped to 0..extent - viewport, so a row number below 0 or past the end keeps
+                // the content within its edges.
+                VerticalOffset = range(index * 30, 0, Math.Max(0, _totalSize.Height - _screenSize.Height));
                 InvalidateArrange();
             }
             catch
