@@ -137,10 +137,10 @@ namespace WELTEVIA.Controls.Base
 
         public void appendOffset(double x, double y)
         {
-            // Both axes are clamped to 0..extent - viewport; range orders the bounds so short
-            // content is not thrown out of the range.
+            // Both axes are clamped to 0..extent - viewport; vertically, content shorter than the
+            // view stays at 0.
             Vector offset = new Vector(HorizontalOffset + x, VerticalOffset + y);
-            offset.Y = range(offset.Y, 0, _totalSize.Height - _screenSize.Height);
+            offset.Y = range(offset.Y, 0, Math.Max(0, _totalSize.Height - _screenSize.Height));
             offset.X = range(offset.X, 0, _totalSize.Width - _screenSize.Width);
             HorizontalOffset = offset.X;
             VerticalOffset = offset.Y;
@@ -244,15 +244,14 @@ namespace WELTEVIA.Controls.Base
         {
             try
             {
-                // The negative check runs first, so short content is still left above zero: extent
-                // 300 with viewport 500 always ends at y = -200.
-                if (y < 0)
-                {
-                    y = 0;
-                }
+                // The negative check runs last, so short content always ends at y = 0.
                 if (y > _totalSize.Height - _screenSize.Height)
                 {
                     y = _totalSize.Height - _screenSize.Height;
+                }
+                if (y < 0)
+                {
+                    y = 0;
                 }
 
                 // Any ScrollTo call resets horizontal scrolling to 0.
