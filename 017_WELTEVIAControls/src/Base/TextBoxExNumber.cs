@@ -113,8 +113,8 @@ namespace WELTEVIA.Controls.Base
 
 
         /// <summary>
-        /// Marks the key handled when the key states match Ctrl together with V. Every other key
-        /// passes through.
+        /// Marks the key handled when V is pressed with Ctrl held, so paste is blocked. Every other
+        /// key passes through.
         /// </summary>
         private void TextBoxExNumber_PreviewKeyDown(object sender, KeyEventArgs e)
 
@@ -122,7 +122,7 @@ namespace WELTEVIA.Controls.Base
 
         {
 
-            if ((e.KeyStates == Keyboard.GetKeyStates(Key.LeftCtrl) || e.KeyStates == Keyboard.GetKeyStates(Key.RightCtrl)) && e.KeyStates == Keyboard.GetKeyStates(Key.V))
+            if (e.Key == Key.V && (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control)
 
 
 
@@ -169,7 +169,7 @@ namespace WELTEVIA.Controls.Base
 
                 TextBox tb = sender as TextBox;
 
-                string txt = tb.Text + e.Text;
+                string txt = tb.Text.Substring(0, tb.SelectionStart) + e.Text + tb.Text.Substring(tb.SelectionStart + tb.SelectionLength);
 
                 // Short input skips the range check. With Max 100 the limit is 3 digits: "50" is
                 // accepted as typed, and "500" is then checked and rejected.
@@ -244,7 +244,7 @@ namespace WELTEVIA.Controls.Base
 
 
 
-        public static readonly DependencyProperty MaxProperty = DependencyProperty.Register("Max", typeof(double), typeof(TextBoxEx), new PropertyMetadata(null));
+        public static readonly DependencyProperty MaxProperty = DependencyProperty.Register("Max", typeof(double), typeof(TextBoxEx), new PropertyMetadata(0.0));
 
 
 
@@ -270,7 +270,7 @@ namespace WELTEVIA.Controls.Base
 
 
 
-        public static readonly DependencyProperty MinProperty = DependencyProperty.Register("Min", typeof(double), typeof(TextBoxEx), new PropertyMetadata(null));
+        public static readonly DependencyProperty MinProperty = DependencyProperty.Register("Min", typeof(double), typeof(TextBoxEx), new PropertyMetadata(0.0));
 
 
 
@@ -286,7 +286,7 @@ namespace WELTEVIA.Controls.Base
 
         }
 
-        public static readonly DependencyProperty IsDoubleProperty = DependencyProperty.Register("IsDouble", typeof(bool), typeof(TextBoxEx), new PropertyMetadata(null));
+        public static readonly DependencyProperty IsDoubleProperty = DependencyProperty.Register("IsDouble", typeof(bool), typeof(TextBoxEx), new PropertyMetadata(false));
 
 
 
