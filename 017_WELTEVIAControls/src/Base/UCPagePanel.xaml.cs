@@ -84,10 +84,12 @@ namespace WELTEVIA.Controls.Base
                 // runs for them.
                 if (index >= 0 && index <= Items.Count - 1 && index != _currentIndex)
                 {
-                    // The swap runs later on the dispatcher; the guard is checked again in
-                    // BeginMoveTo because _currentIndex may have changed by then.
+                    // The swap runs later on the dispatcher; it checks the index again first
+                    // because _currentIndex may have changed by then.
                     AppDispatcher.BeginInvoke(new Action(() =>
                     {
+                        if (index == _currentIndex)
+                            return;
                         if (index > _currentIndex)
                         {
                             if (_isFirstPanel)
@@ -149,13 +151,17 @@ namespace WELTEVIA.Controls.Base
                 if (index >= 0 && index <= Items.Count - 1 && index != _currentIndex)
                 {
                     // Puts the new page straight into the visible Border with no slide; the spare
-                    // Border is left untouched.
+                    // Border only gives up the page if it still holds it.
                     if (_isFirstPanel)
                     {
+                        if (cc2.Child == Items[index])
+                            cc2.Child = null;
                         cc1.Child = Items[index];
                     }
                     else
                     {
+                        if (cc1.Child == Items[index])
+                            cc1.Child = null;
                         cc2.Child = Items[index];
                     }
                     _currentIndex = index;
