@@ -458,6 +458,7 @@ namespace WELTEVIA.Controls.DeviceTree
         public ObservableCollection<TreeNode> ConvertTreeNode(List<Fleet> fleets, List<Device> devices)
         {
             ObservableCollection<TreeNode> res = new ObservableCollection<TreeNode>();
+            _findResult.Clear();
             foreach (Fleet fleet in fleets.Where(d => d.ParentID == "" || d.ParentID == null))
             {
                 var node = new TreeNode() { Text = fleet.Name, ID = fleet.ID, ObjValue = fleet, Icon = "\uE660" };
@@ -480,8 +481,8 @@ namespace WELTEVIA.Controls.DeviceTree
                     node.ShowCheckBox = this.DeviceTree.ShowCheckBoxDevice;
                     node.Children.AddRange(GetSubTreeNodeByFleet2(subDevices, devices));
                 }
-                // Every call appends to _findResult without clearing it, so repeated builds leave
-                // stale nodes that FirstOrDefault can still match first.
+                // _findResult is cleared at the start of each call, so it holds only the nodes of
+                // the current build.
                 _findResult.Add(node);
                 res.Add(node);
             }
