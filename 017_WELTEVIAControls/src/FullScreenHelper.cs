@@ -55,6 +55,7 @@ namespace WELTEVIA.Controls
 
                 Window w = new Window() { WindowStyle = WindowStyle.None, ShowInTaskbar=false};
                 w.PreviewKeyDown += Win_PreviewKeyDown;
+                w.Closed += Win_Closed;
                 w.Content = element;
                 w.Topmost = true;
                 w.WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -80,11 +81,29 @@ namespace WELTEVIA.Controls
             {
                 if (e.Key == Key.Escape)
                 {
-                    // Escape is the only exit from the window itself. ExitFullScr is raised only
-                    // on this path, not when ExitFull is called directly.
+                    // Escape exits from the window itself; closing the window does too. ExitFullScr
+                    // is raised on these paths, not when ExitFull is called directly.
                     FullScreenHelper.ExitFull((sender as Window).Tag as UIElement);
                     if (ExitFullScr != null) ExitFullScr((sender as Window).Tag as UIElement);
                 }
+            }
+            catch (Exception ex)
+            {
+                VSBase.Log.Logger.Exp(ex);
+            }
+        }
+
+        private static void Win_Closed(object sender, EventArgs e)
+        {
+            try
+            {
+                Window w = sender as Window;
+                UIElement element = w.Tag as UIElement;
+                w.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    FullScreenHelper.ExitFull(element);
+                    if (ExitFullScr != null) ExitFullScr(element);
+                }));
             }
             catch (Exception ex)
             {
@@ -105,6 +124,7 @@ namespace WELTEVIA.Controls
                     // Content is cleared before the element goes back to its parent, for the same
                     // single-parent rule.
                     _windows[element].Content = null;
+                    _windows[element].Closed -= Win_Closed;
                     _windows[element].Close();
                     if (_items[element].GetType() == typeof(ContentPresenter))
                     {
