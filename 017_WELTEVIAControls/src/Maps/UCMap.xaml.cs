@@ -875,9 +875,14 @@ namespace WELTEVIA.Controls.Maps
                     if (vehicle.Device.GPS.LatLng.Lat == 0 && vehicle.Device.GPS.LatLng.Lng == 0)
                         return;
 
-                    // New markers are always placed as WGS84, whatever the device's coordinate
-                    // type. UpdateVehicle maps the device type instead.
-                    var latlng = new LatLng() { Lng = vehicle.Device.GPS.LatLng.Lng, Lat = vehicle.Device.GPS.LatLng.Lat, CoordinateType = GISCore.CoordinateTypes.WGS84 };
+                    // New markers map the device's coordinate type as UpdateVehicle does; None and
+                    // Bing stay WGS84.
+                    CoordinateTypes coor = CoordinateTypes.WGS84;
+                    if (vehicle.Device.GPS.LatLng.Coor == WELTEVIA.Fenrolia.CoordinateTypes.Google)
+                        coor = CoordinateTypes.Google;
+                    else if (vehicle.Device.GPS.LatLng.Coor == WELTEVIA.Fenrolia.CoordinateTypes.Baidu)
+                        coor = CoordinateTypes.Baidu;
+                    var latlng = new LatLng() { Lng = vehicle.Device.GPS.LatLng.Lng, Lat = vehicle.Device.GPS.LatLng.Lat, CoordinateType = coor };
                     var v1 = new GISCore.Overlay.Vehicle()
                     {
                         GUID = vehicle.ID,
