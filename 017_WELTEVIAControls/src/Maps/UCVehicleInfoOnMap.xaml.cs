@@ -195,7 +195,7 @@ namespace WELTEVIA.Controls.Maps
                         StatusDesc = string.IsNullOrWhiteSpace(StatusDesc) ? null : StatusDesc;
                         // If Device is null, both operands become null and concatenate to "/", but
                         // the next line then throws on _vehicle.Device.
-                        DiskSpace = value.Device?.GetDiskSpaceUsed().ToString("0.0") + "/" + value.Device?.GetDiskDescription(this.GetLangText("strResourceLocationHD"), this.GetLangText("strTOTALSPACE"), this.GetLangText("strFREESPACE"));
+                        DiskSpace = value.Device?.GetDiskSpaceUsed().ToString("0.0") + "/" + value.Device?.GetDiskCapacity().ToString("0.0");
                         DiskDescript = _vehicle.Device.GetDiskDescription(this.GetLangText("strResourceLocationHD"), this.GetLangText("strTOTALSPACE"), this.GetLangText("strFREESPACE"));
 
                         // Both icons start as HDD, and only SD disks at index 0 or 1 change them;
