@@ -181,8 +181,8 @@ namespace WELTEVIA.Controls.TipBox
 
 			// Bottom-right corner with a 10 px gap, e.g. 1920x1080 screen and 320x240 content give
 			// Left 1590, TopEnd 830.
-			Left = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width - width - 10;
-			TopEnd = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - height - 10;
+			Left = SystemParameters.PrimaryScreenWidth - width - 10;
+			TopEnd = SystemParameters.PrimaryScreenHeight - height - 10;
 
 			// The show storyboard runs only once per appearance; further tips while visible just
 			// reposition and reset the timer.
