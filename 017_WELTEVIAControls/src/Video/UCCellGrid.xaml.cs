@@ -940,16 +940,15 @@ namespace WELTEVIA.Controls.Video
                 // A click on any cell gives focus to the grid, so its PreviewKeyUp hotkeys receive
                 // keys.
                 cell.PreviewMouseDown += (s, e) => { this.Focus(); };
-                // When a cell's playback ends, the timeline channel whose index equals that cell's
-                // index is searched. The first section starting at or after the record's end plays
+                // When a cell's playback ends, the timeline channel of the ended record is
+                // searched. The first section starting at or after the record's end plays
                 // in the same cell.
                 cell.PlayEnd += async (playHandle, sender, record) => 
                 {
                     try
                     {
                         this.PlaybackEnd?.Invoke(playHandle, sender, record);
-                        var cellIndex = Cells.IndexOf(sender);
-                        var nextSection = _timeBar.Channels[cellIndex].Sections.Find(s => s.BeginTime >= record.End);
+                        var nextSection = _timeBar.Channels[record.ChannelNum].Sections.Find(s => s.BeginTime >= record.End);
                         if (nextSection != null)
                         {
                             var nextRecord = nextSection.Tag as RecordInfo;
@@ -1045,7 +1044,7 @@ namespace WELTEVIA.Controls.Video
                         {
                             Cells[num].StartLiveView(device.Channels[i]);
                             num++;
-                            if (num == Cells.Count - 1)
+                            if (num >= Cells.Count)
                             {
                                 break;
                             }
