@@ -105,7 +105,10 @@ namespace WELTEVIA.Controls.Video
                                                     // Resetting the handle to -1 stops later events for
                                                     // that handle from matching this item.
                                                     itemTemp.ConvertHandle = -1;
-                                                    _recordsConverting.Remove(itemTemp);
+                                                    lock (_recordsConverting)
+                                                    {
+                                                        _recordsConverting.Remove(itemTemp);
+                                                    }
                                                     // Without this signal the OnExport loop would stay
                                                     // blocked in WaitOne.
                                                     _autoResetEventConverting.Set();
@@ -373,9 +376,9 @@ namespace WELTEVIA.Controls.Video
         /// </summary>
         private async void OnExport()
         {
-            // A deferred query, re-evaluated on every loop pass, so it sees handle and progress
-            // changes made by the progress callback.
-            var itemsChecked = from c in Items where c.IsChecked != null && c.IsChecked.Value select c;
+            // A snapshot of the checked items taken on the UI thread; every loop pass re-checks the
+            // handle and progress that the progress callback changes on these items.
+            var itemsChecked = (from c in Items where c.IsChecked != null && c.IsChecked.Value select c).ToList();
             string path = LocalParamManager.Config.Video.RecordExportPath.TrimEnd('\\');//文件保存目录 
             await Task.Run(() =>
             {
@@ -389,8 +392,12 @@ namespace WELTEVIA.Controls.Video
                 {//尚有录像需要导出
                     // Takes only as many items as there are free slots, e.g. with 3 running and a
                     // limit of 5, at most 2 are started.
-                    var recordsUnconvert = (from r in itemsChecked where r.ConvertHandle == -1 && r.ConvertProgress == 0 select r).Take(MaxConvertCount - _recordsConverting.Count).ToList();
-                    _recordsConverting.AddRange(recordsUnconvert); //补充转换中的录像
+                    List<RecordPartItem> recordsUnconvert;
+                    lock (_recordsConverting)
+                    {
+                        recordsUnconvert = (from r in itemsChecked where r.ConvertHandle == -1 && r.ConvertProgress == 0 select r).Take(MaxConvertCount - _recordsConverting.Count).ToList();
+                        _recordsConverting.AddRange(recordsUnconvert); //补充转换中的录像
+                    }
                     foreach (var recordInfoItem in recordsUnconvert) //跳过已经有转换Handle或者已经转换完成的录像
                     {
                         //开始转换
