@@ -303,6 +303,7 @@ namespace WELTEVIA.Controls.Video
                         }
 
                         // Setting true checks every new item, so all segments start selected.
+                        _isSelectAll = null;
                         IsSelectAll = true;
                     });
                 }
