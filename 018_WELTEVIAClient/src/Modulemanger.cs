@@ -60,6 +60,8 @@ namespace WELTEVIAClient
                 {
                     if (rs.Result.Value)
                     {
+                        if (module != ModuleTypes.Playback)
+                            return;
                         ModuleNavigated?.Invoke(module);
 
                         _CurrentModule = module;
@@ -385,12 +387,17 @@ namespace WELTEVIAClient
         {
             try
             {
-                // A module shown on any screen counts as success, so its screen is never changed
-                // by this call.
+                // A module still shown on any screen counts as success, so its screen is never
+                // changed by this call. One whose screen window was closed is shut down there first.
                 if (ScreenModules.ContainsValue(mt))
                 {
-                    Log.Logger.Error(string.Format("模块{0}已经显示", mt));
-                    return true;
+                    var shownIndex = ScreenModules.First(p => p.Value == mt).Key;
+                    if (_regionManager.Regions[ModuleRegionNamePrefix + shownIndex.ToString()].ActiveViews.Count() > 0)
+                    {
+                        Log.Logger.Error(string.Format("模块{0}已经显示", mt));
+                        return true;
+                    }
+                    ShutDownModule(mt, shownIndex);
                 }
 
 
@@ -457,10 +464,10 @@ namespace WELTEVIAClient
             try
             {
 
-                // Only an active view in that screen's region leads to removal, config cleanup and
+                // Only a view in that screen's region leads to removal, config cleanup and
                 // the shutdown event. An empty region does nothing. The region must exist, which
                 // needs Init to have run.
-                if (_regionManager.Regions[ModuleRegionNamePrefix + screenIndex.ToString()].ActiveViews.Count() > 0)
+                if (_regionManager.Regions[ModuleRegionNamePrefix + screenIndex.ToString()].Views.Count() > 0)
                 {
                     _regionManager.Regions[ModuleRegionNamePrefix + screenIndex.ToString()].RemoveAll();
                     var item = _scrCfg.Items.Find(c => c.ModuleType == mt && c.ScreenIndex == screenIndex);
