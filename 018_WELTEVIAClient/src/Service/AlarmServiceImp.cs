@@ -72,10 +72,11 @@ namespace WELTEVIAClient.Service
                         if (data.DataType == DeviceDataTransmissionType.DriverSwapeCard)
                         {
                             // The device bytes are copied to unmanaged memory so PtrToStringAnsi
-                            // can read them up to the first zero byte; if the array has no zero
-                            // byte the read runs past the copied length.
-                            var ptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(data.Data.Length);
+                            // can read them up to the first zero byte; a zero byte is appended
+                            // after the copy so the read stops within the buffer.
+                            var ptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(data.Data.Length + 1);
                             System.Runtime.InteropServices.Marshal.Copy(data.Data, 0, ptr, data.Data.Length);
+                            System.Runtime.InteropServices.Marshal.WriteByte(ptr, data.Data.Length, 0);
                             var cardNum = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(ptr);
                             // Freed right after reading; cardNum is a managed copy, so the pointer
                             // is not used again.
@@ -368,8 +369,9 @@ namespace WELTEVIAClient.Service
 
                     if (data.DataType == DeviceDataTransmissionType.DriverSwapeCard)
                     {
-                        var ptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(data.Data.Length);
+                        var ptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(data.Data.Length + 1);
                         System.Runtime.InteropServices.Marshal.Copy(data.Data, 0, ptr, data.Data.Length);
+                        System.Runtime.InteropServices.Marshal.WriteByte(ptr, data.Data.Length, 0);
                         var cardNum = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(ptr);
                         System.Runtime.InteropServices.Marshal.FreeHGlobal(ptr);
                         e.Info.Description = this.GetLangText("strCardNumber") + ":" + cardNum;
