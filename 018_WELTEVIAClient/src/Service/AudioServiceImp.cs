@@ -284,6 +284,7 @@ namespace WELTEVIAClient.Service
                 VideoChannel channel = ch;
                 if(channel == null)
                     channel = dev.Channels[0];
+                this._channel = channel;
                 DataEntry.Instance.MediaService.StartTalkback(out this._audioHandle, channel);
                 // Mode is set only after StartTalkback returns, so a throwing start leaves the
                 // mode None.
