@@ -52,6 +52,7 @@ namespace WELTEVIAClient.Service
             {
                 // Loop runs on a pool thread until Runtime.ExitApp is set, refreshing every 10
                 // seconds; the first counts appear only after the first sleep.
+                var ui = SynchronizationContext.Current ?? new SynchronizationContext();
                 Task task = Task.Factory.StartNew(() =>
                 {
                     try
@@ -60,9 +61,10 @@ namespace WELTEVIAClient.Service
                         {
                             Thread.Sleep(10000);
                             List<Device> devs = DataEntry.Instance.GetAll<Device>();
-                            // The ObservableCollections are cleared and refilled off the UI
-                            // thread, so bound WPF views may throw or see a part-filled list
-                            // between Clear and AddRange.
+                            // The ObservableCollections are cleared and refilled on the thread
+                            // that called Start (the UI thread), so bound views see each refresh whole.
+                            ui.Send(_ =>
+                            {
                             this.OnlineDevices.Clear();
                             // Online means any state except Offline and Unknown, so alarming
                             // devices are counted both here and in AlarmDevices; Unknown devices
@@ -72,9 +74,10 @@ namespace WELTEVIAClient.Service
                             this.OfflineDevices.AddRange(devs.FindAll(d => d.State == DeviceStates.Offline));
                             this.AlarmDevices.Clear();
                             this.AlarmDevices.AddRange(devs.FindAll(d => d.State == DeviceStates.Alarm));
-                            // BeginInvoke on a delegate runs handlers asynchronously; it throws if
-                            // more than one handler is subscribed.
-                            this.StateStatisticesChanged?.BeginInvoke(this, null, null);
+                            }, null);
+                            // Handlers run asynchronously on a pool thread.
+                            var handler = this.StateStatisticesChanged;
+                            if (handler != null) Task.Run(() => handler(this));
                         }
                     }
                     catch (Exception ex)
