@@ -289,7 +289,7 @@ namespace WELTEVIAClient.ViewModels
                 {
                     try
                     {
-                        audioService.Talk(e.Device, null, true);
+                        _audioService.Talk(e.Device, null, true);
                     }
                     catch (Exception ex)
                     {
