@@ -175,6 +175,8 @@ namespace WELTEVIAClient.ViewModels
                         // ShowDialog blocks inside this dispatched callback until the window
                         // closes.
                         wx.ShowDialog();
+                        if (_talks.ContainsKey(args.Info.Device.Name) && _talks[args.Info.Device.Name] == t)
+                            _talks.Remove(args.Info.Device.Name);
                     }));
                 }
 
@@ -210,7 +212,7 @@ namespace WELTEVIAClient.ViewModels
                     }
                     else
                     {
-                        DataEntry.Instance.CustomAlarmPlayConcurrentQueue.Enqueue(Path.Combine(Environment.CurrentDirectory, "Resources", "MP3", "147.mp3"));
+                        DataEntry.Instance.CustomAlarmPlayConcurrentQueue.Enqueue(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "MP3", "147.mp3"));
                     }
                 }
                 
