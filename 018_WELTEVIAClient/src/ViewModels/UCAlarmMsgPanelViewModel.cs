@@ -612,15 +612,15 @@ namespace WELTEVIAClient.ViewModels
         {
             try
             {
-                // Choosing a type leaves search mode and handled mode. Only the filter fields
-                // change; existing node visibility is not recomputed here and only applies to
-                // alarms arriving later.
+                // Choosing a type leaves search mode and handled mode. The filter fields change
+                // and existing node visibility is recomputed for the new filter.
                 if (SearchUIStatus != SearchUIStatus.None)
                 {
                     SearchUIStatus = SearchUIStatus.None;
                 }
                 _showHandledEvents = false;
                 _currentEventType = et;
+                RefreshAlarmNodes();
             }
             catch (Exception ex)
             {
@@ -638,6 +638,24 @@ namespace WELTEVIAClient.ViewModels
                 SearchUIStatus = SearchUIStatus.None;
             }
             _showHandledEvents = true;
+            RefreshAlarmNodes();
+        }
+
+        private void RefreshAlarmNodes()
+        {
+            var pending = _eventGroupsByEventType.Values.SelectMany(g => g).ToList();
+            foreach (var pair in _eventNodes)
+            {
+                EventInfo evt = pending.FirstOrDefault(e => e.ID == pair.Key);
+                bool visible = _showHandledEvents ? evt == null : evt != null && (_currentEventType == EventType.None || _currentEventType == evt.EventType);
+                pair.Value.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;
+            }
+            foreach (TreeNode node in _vehicleNodes.Values)
+            {
+                int count = node.Children.Count(c => c.Visibility == Visibility.Visible);
+                node.Visibility = count > 0 ? Visibility.Visible : Visibility.Collapsed;
+                node.Text = string.Format("({1}){0}", node.Text.Substring(node.Text.IndexOf(')') + 1), count);
+            }
         }
     }
 }
