@@ -111,7 +111,18 @@ namespace WELTEVIAClient.ViewModels
                     OnLogInLocal();
                     return;
                 }//本地登录
-                Task.Run(() => { LogInRemote(); });
+                Task.Run(() =>
+                {
+                    try
+                    {
+                        LogInRemote();
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.Logger.Exp(ex);
+                        LogIning?.Invoke(this, new LogInEventArgs { Step = LogInStep.LogInFaild, msg = ex.Message });
+                    }
+                });
             }
             catch (Exception ex)
             {
@@ -411,8 +422,9 @@ namespace WELTEVIAClient.ViewModels
 
             if (LocalParamManager.Config.GIS.MapProvider == MapProviders.NULL)
             {
-                var map = mapkeys.FirstOrDefault(d => d.isdefault) ?? mapkeys[0];
-                LocalParamManager.Config.GIS.MapProvider = (MapProviders)map.value;
+                var map = mapkeys.FirstOrDefault(d => d.isdefault) ?? mapkeys.FirstOrDefault();
+                if (map != null)
+                    LocalParamManager.Config.GIS.MapProvider = (MapProviders)map.value;
             }
             DataEntry.Instance.DataService.GetAllDrivers();
 
