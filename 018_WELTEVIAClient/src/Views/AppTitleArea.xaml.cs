@@ -215,10 +215,10 @@ namespace WELTEVIAClient.Views
                 {
                     ViewModel.TitleTxtVisible = Visibility.Collapsed;
                 }
-                 // The logo is loaded from the working directory at run time. A missing file
+                 // The logo is loaded from the application folder at run time. A missing file
                  // throws, and the catch below then skips the rest of the setup, including the
                  // permission map.
-                 System.Drawing.Image image = System.Drawing.Image.FromFile(Path.Combine(Environment.CurrentDirectory, "Resources", "img", "logo.png"));
+                 System.Drawing.Image image = System.Drawing.Image.FromFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "img", "logo.png"));
                 // Scales the logo to 56 high and keeps its aspect ratio. GetThumbnail disposes the
                 // loaded image.
                 Bitmap bitmap = GetThumbnail(image, 0, 56);
@@ -498,7 +498,7 @@ namespace WELTEVIAClient.Views
                         {
                             tempIndex = 7;
                         }
-                        if (_curModuleIndex == tempIndex)
+                        if (_curModuleIndex == permissionIndex.Last().Value + 1)
                         {
                             return;
                         }
@@ -512,7 +512,7 @@ namespace WELTEVIAClient.Views
                     case ModuleTypes.Config:
                         if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.NORRIDOR)
                         {
-                            tempIndex = 4;
+                            tempIndex = permissionIndex.Count + 1;
                         }
                         else
                         {
@@ -530,7 +530,7 @@ namespace WELTEVIAClient.Views
                     case ModuleTypes.Alarm:
                         if (DataEntry.Instance.DataService.PluginBrand == DeviceBrands.NORRIDOR)
                         {
-                            tempIndex = 5;
+                            tempIndex = permissionIndex.Count + 2;
                         }
                         else
                         {
