@@ -115,22 +115,23 @@ namespace WELTEVIAClient.Views
                     return;
                 }
 
+                // Other modules hear that the app is exiting here and may set
+                // Runtime.CancelExitApp; the flag is cleared after it is read so that a later
+                // close attempt starts from false. A cancelled close keeps the user logged in.
+                Runtime.EventAggregator.GetEvent<AppExitingEvent>().Publish();
+                if (Runtime.CancelExitApp)
+                {
+                    e.Cancel = true;
+                    Runtime.CancelExitApp = false;
+                    return;
+                }
+
                 // 更改用户登录状态
                 DataEntry.Instance.DataService.LoginOut();
 
                 // 关闭所有窗口
                 Runtime.ExitApp = true;
                 WinTip.Instance.Close();
-
-                // Other modules hear that the app is exiting here and may set
-                // Runtime.CancelExitApp; the flag is cleared after it is read so that a later
-                // close attempt starts from false.
-                Runtime.EventAggregator.GetEvent<AppExitingEvent>().Publish();
-                if (Runtime.CancelExitApp)
-                {
-                    e.Cancel = true;
-                    Runtime.CancelExitApp = false;
-                }
 
                 // Environment.Exit ends the process with exit code 0, so any window still open,
                 // timer or service thread does not hold the process alive after the main window
