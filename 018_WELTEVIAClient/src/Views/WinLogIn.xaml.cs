@@ -73,10 +73,9 @@ namespace WELTEVIAClient.Views
 
             PreviewKeyUp += WinLogIn_PreviewKeyUp;
 
-            // Resolved from the current working directory, so starting the client from another
-            // folder leaves the logo empty.
+            // Resolved from the application folder, so the working directory does not matter.
             logo.Source =
-                new BitmapImage(new Uri(Path.Combine(Environment.CurrentDirectory, "Resources", "img", "logo1.png"),
+                new BitmapImage(new Uri(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "img", "logo1.png"),
                     UriKind.Absolute));
         }
 
