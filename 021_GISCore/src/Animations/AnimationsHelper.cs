@@ -157,10 +157,10 @@ namespace GISCore.Animations
             UIElement element = obj as UIElement;
             if (element != null)
             {
-                // The group is only built when the transform is still the default identity. If an
-                // element already has some other RenderTransform, the indexed property path below
-                // cannot resolve, and the animation fails when it starts.
-                if (element.RenderTransform == Transform.Identity)
+                // The group is only built when the transform does not already have this layout. An
+                // existing RenderTransform is kept as an extra child after the four, so the indexed
+                // property path below still resolves.
+                if (!HasAnimationTransforms(element))
                 {
                     // The child order is fixed: Scale [0], Skew [1], Rotate [2], Translate [3].
                     // The property paths in every handler index into this order, so inserting or
@@ -170,6 +170,8 @@ namespace GISCore.Animations
                     transforms.Children.Add(new System.Windows.Media.SkewTransform());
                     transforms.Children.Add(new RotateTransform());
                     transforms.Children.Add(new TranslateTransform());
+                    if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
+                        transforms.Children.Add(element.RenderTransform);
                     element.RenderTransform = transforms;
                 }
 
@@ -215,6 +217,15 @@ namespace GISCore.Animations
         }
 
 
+
+        private static bool HasAnimationTransforms(UIElement element)
+        {
+            TransformGroup group = element.RenderTransform as TransformGroup;
+            return group != null && group.Children.Count >= 4
+                && group.Children[0] is ScaleTransform
+                && group.Children[2] is RotateTransform
+                && group.Children[3] is TranslateTransform;
+        }
 
         #region ScaleX
 
@@ -270,13 +281,15 @@ namespace GISCore.Animations
             {
                 // This block must stay identical to the one in the other transform handlers, so
                 // whichever property is set first builds the same child layout.
-                if (element.RenderTransform == Transform.Identity)
+                if (!HasAnimationTransforms(element))
                 {
                     TransformGroup transforms = new TransformGroup();
                     transforms.Children.Add(new ScaleTransform());
                     transforms.Children.Add(new System.Windows.Media.SkewTransform());
                     transforms.Children.Add(new RotateTransform());
                     transforms.Children.Add(new TranslateTransform());
+                    if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
+                        transforms.Children.Add(element.RenderTransform);
                     element.RenderTransform = transforms;
                 }
 
@@ -341,13 +354,15 @@ namespace GISCore.Animations
             UIElement element = obj as UIElement;
             if (element != null)
             {
-                if (element.RenderTransform == Transform.Identity)
+                if (!HasAnimationTransforms(element))
                 {
                     TransformGroup transforms = new TransformGroup();
                     transforms.Children.Add(new ScaleTransform());
                     transforms.Children.Add(new System.Windows.Media.SkewTransform());
                     transforms.Children.Add(new RotateTransform());
                     transforms.Children.Add(new TranslateTransform());
+                    if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
+                        transforms.Children.Add(element.RenderTransform);
                     element.RenderTransform = transforms;
                 }
 
