@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System.ComponentModel;
 using System.Threading.Tasks;
+using System.Globalization;
 using WELTEVIA.DataCore;
 
 namespace GISCore.Map
@@ -50,9 +51,9 @@ namespace GISCore.Map
         {
             try
             {
-                // Coordinates are formatted with the current culture. A culture that uses a comma
-                // decimal separator would change the query.
-                string url = string.Format("http://api.map.baidu.com/geoconv/v1/?coords={0},{1}&from=1&to=5&ak={2}", latLng.Lng, latLng.Lat, _mapKey);
+                // Coordinates are formatted with the invariant culture, so the decimal separator
+                // is always a dot.
+                string url = string.Format(CultureInfo.InvariantCulture, "http://api.map.baidu.com/geoconv/v1/?coords={0},{1}&from=1&to=5&ak={2}", latLng.Lng, latLng.Lat, _mapKey);
                 var req = (HttpWebRequest)WebRequest.Create(url);
                 req.Timeout = 5000;
                 var response = (HttpWebResponse)req.GetResponse();
@@ -242,7 +243,7 @@ namespace GISCore.Map
                     return base.ReverseGeocoding(latlng);
                 }
                 string addr = "";
-                string url = string.Format("http://api.map.baidu.com/reverse_geocoding/v3/?ak={0}&output=json&location={1},{2}"
+                string url = string.Format(CultureInfo.InvariantCulture, "http://api.map.baidu.com/reverse_geocoding/v3/?ak={0}&output=json&location={1},{2}"
                     , _mapKey,
                     latlng.Lat, latlng.Lng
                     );
