@@ -200,16 +200,21 @@ namespace GISCore.Map
 
 		private void GetResponse(Uri uri, Action<WebResponse> callback)
 		{
-			var client = new WebClient();
-			client.OpenReadCompleted += (o, a) =>
+			var request = WebRequest.Create(uri);
+			request.BeginGetResponse((x) =>
 			{
-				if (callback != null)
+				try
 				{
-					var ser = new DataContractJsonSerializer(typeof(WebResponse));
-					callback(ser.ReadObject(a.Result) as WebResponse);
+					using (var response = request.EndGetResponse(x))
+					{
+						callback?.Invoke(response);
+					}
 				}
-			};
-			client.OpenReadAsync(uri);
+				catch (Exception ex)
+				{
+					Log.Logger.Exp(ex);
+				}
+			}, null);
 		}
 
 		private void GetPOSTResponse(Uri uri, string data, Action<WebResponse> callback)
@@ -524,9 +529,8 @@ namespace GISCore.Map
 				_infoWindow.cc.Content = ui;
 
 				// The window is removed before it is re-added, so showing it again moves it
-				// instead of adding a second child. The removal is queued on the dispatcher, so it
-				// runs after this method returns.
-				RemoveVehicleInfoFromMap(_infoWindow);
+				// instead of adding a second child. The removal runs at once, before the add.
+				_vehicleInfoLayer.Children.Remove(_infoWindow);
 
 				_infoWindow.ID = id;
 				var pos = AdjustLngLat(position);
@@ -711,9 +715,8 @@ namespace GISCore.Map
 					Log.Logger.Error("添加车辆失败：vehicle==null");
 					return;
 				}
-				// The duplicate check runs before the add is queued. Two quick calls for the same
-				// GUID can both pass it, and the second Dictionary.Add then throws inside the
-				// dispatcher callback.
+				// The duplicate check runs before the add is queued and again inside the
+				// dispatcher callback, so a second quick call for the same GUID is skipped.
 				if (_vehicles.ContainsKey(vehicle.GUID))
 				{
 					Log.Logger.Error("添加车辆失败：车辆已添加过");
@@ -722,6 +725,11 @@ namespace GISCore.Map
 
 				AppDispatcher.BeginInvoke(new Action(() =>
 				{
+					if (_vehicles.ContainsKey(vehicle.GUID))
+					{
+						Log.Logger.Error("添加车辆失败：车辆已添加过");
+						return;
+					}
 					var pos = AdjustLngLat(vehicle.Location);
 					var ui = new UCMarker();
 					ui.Id = vehicle.GUID;
@@ -1244,9 +1252,8 @@ namespace GISCore.Map
 				{
 					return base.ReverseGeocoding(latlng);
 				}
-				// latlng has already been adjusted above, so this applies AdjustLngLat a second
-				// time before the request is built.
-				var posAdjust = AdjustLngLat(latlng);
+				// latlng has already been adjusted above, so it is used as is.
+				var posAdjust = latlng;
 				var pos = new Location() { Latitude = posAdjust.Lat, Longitude = posAdjust.Lng };
 				var culture = string.Empty;
 				// Chinese address text is requested only for the zh-CN culture. Every other
@@ -1255,7 +1262,7 @@ namespace GISCore.Map
 				{
 					culture = "&c=zh-Hans";
 				}
-				string url = string.Format("http://dev.virtualearth.net/REST/v1/Locations/{0},{1}?o=json&key={2}{3}", pos.Latitude, pos.Longitude, SessionKey, culture);
+				string url = string.Format(System.Globalization.CultureInfo.InvariantCulture, "http://dev.virtualearth.net/REST/v1/Locations/{0},{1}?o=json&key={2}{3}", pos.Latitude, pos.Longitude, SessionKey, culture);
 				var ok = GetJsonResponse(url, out string retstr);
 				if (!ok)
 				{
@@ -1283,13 +1290,12 @@ namespace GISCore.Map
 		public override void StartReverseGeocoding(LatLng latlng, Action<string> callback)
 		{
 			var posAdjust = AdjustLngLat(latlng);
-			string url = string.Format("http://dev.virtualearth.net/REST/v1/Locations/{0},{1}?o=json&key={2}", posAdjust.Lat, posAdjust.Lng, SessionKey);
+			string url = string.Format(System.Globalization.CultureInfo.InvariantCulture, "http://dev.virtualearth.net/REST/v1/Locations/{0},{1}?o=json&key={2}", posAdjust.Lat, posAdjust.Lng, SessionKey);
 			Uri reqUri = new Uri(url);
 			GetResponse(reqUri, new Action<WebResponse>(x =>
 			{
 				HttpWebResponse httpResponse = x as HttpWebResponse;
-				// This callback receives a deserialised WebResponse rather than the raw HTTP
-				// response, so the cast to HttpWebResponse may yield null.
+				// This callback receives the raw HTTP response for the request.
 				if (httpResponse.StatusCode != HttpStatusCode.OK)
 				{
 					throw new Exception(String.Format(
@@ -1330,9 +1336,8 @@ namespace GISCore.Map
 		#region 围栏
 		public override void AddElectronicFence(string Name, int type)
 		{
-			// Starting a new fence clears every child of the map, including the vehicle and info
-			// layers added in the constructor. After that, only the two fence layers are added
-			// back.
+			// Starting a new fence removes the earlier fence layers from the map. After that,
+			// two new fence layers are added.
 			ClearElectronicFence();
 			// Each handler is removed before it is added, so repeated calls never subscribe the
 			// same handler twice.
@@ -1386,9 +1391,9 @@ namespace GISCore.Map
 		public override void ClearElectronicFence()
 		{
 			listRec?.Clear();
-			// This removes every map child, vehicle and info layers included, not only the fence
-			// layers.
-			_map?.Children.Clear();
+			// Only the fence layers are removed; the vehicle and info layers stay on the map.
+			if (NewPolygonLayer != null) _map?.Children.Remove(NewPolygonLayer);
+			if (polygonPointLayer != null) _map?.Children.Remove(polygonPointLayer);
 			mapShapeBase?.Locations.Clear();
 			polygonPointLayer?.Children.Clear();
 			_map.MouseLeftButtonUp -= _map_MouseLeftButtonUp;
@@ -1417,8 +1422,10 @@ namespace GISCore.Map
 		{
 			// Any nonzero type turns edit mode on, and 0 turns it off.
 			_isEdit = Convert.ToBoolean(type);
-			// Midpoint handles are rebuilt from scratch on each call, but handles already placed
-			// on polygonPointLayer are not removed here.
+			// Midpoint handles are rebuilt from scratch on each call; earlier unused handles are
+			// removed from polygonPointLayer first.
+			foreach (var old in listEditRec.Where(d => !listRec.Contains(d)))
+				polygonPointLayer.Children.Remove(old.Rectangle);
 			listEditRec = new List<RectangleHelper>();
 			foreach (var item in listRec)
 			{
@@ -1572,7 +1579,8 @@ namespace GISCore.Map
 						// treated like any other vertex handle.
 						if (listRec.Count(d => d.Name == curPointName) == 0)
 						{
-							var rec2 = listEditRec.First(d => d.Name == curPointName);
+							var rec2 = listEditRec.FirstOrDefault(d => d.Name == curPointName);
+							if (rec2 == null) return;
 							listRec.Insert(rec2.Index, rec2);
 							mapShapeBase.Locations.Insert(rec2.Index, loc);
 						}
@@ -1598,12 +1606,15 @@ namespace GISCore.Map
 		}
 		private void _map_fence_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
 		{
+			foreach (var old in listEditRec.Where(d => !listRec.Contains(d)))
+				polygonPointLayer.Children.Remove(old.Rectangle);
+			listEditRec = new List<RectangleHelper>();
 			foreach (var item in listRec)
 			{
 				if (_isEdit) item.Rectangle.Stroke = new SolidColorBrush(Colors.Black); else item.Rectangle.Stroke = new SolidColorBrush(Colors.Transparent);
 				var index = listRec.FindIndex(d => d == item);
-				// This mirrors EditElectronicFence. Every mouse-up adds another set of midpoint
-				// handles to listEditRec and the point layer for each vertex after the first.
+				// This mirrors EditElectronicFence. Earlier unused midpoint handles are removed
+				// first, so each mouse-up leaves one handle for each vertex after the first.
 				if (index > 0)
 				{
 					var rec = new Rectangle();
