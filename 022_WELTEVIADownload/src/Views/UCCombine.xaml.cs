@@ -168,7 +168,9 @@ namespace WELTEVIA.Download.Views
                     p.StartInfo.RedirectStandardOutput = true;
                     p.StartInfo.RedirectStandardError = true;
                     p.StartInfo.CreateNoWindow = true;
+                    p.ErrorDataReceived += p_ErrorDataReceived;
                     p.Start();
+                    p.BeginErrorReadLine();
                     p.StandardInput.AutoFlush = true;
                     var text = p.StandardOutput.ReadToEnd();
                     // Relative path, so the file is written to the process's current directory.
