@@ -150,11 +150,12 @@ namespace WELTEVIA.Alarm.ViewModels
                 {
                     try
                     {
-                        // Clearing takes the same lock as adding and removing alarms. Only the
-                        // device nodes are cleared here; AllEventNodes keeps its entries.
+                        // Clearing takes the same lock as adding and removing alarms. Both the
+                        // device nodes and AllEventNodes are cleared here.
                         lock (AlarmModule.EventProcessLocker)
                         {
                             this.Nodes.Clear();
+                            this.AllEventNodes.Clear();
                             this.ResetUI();
                         }
                     }
@@ -319,15 +320,16 @@ namespace WELTEVIA.Alarm.ViewModels
                 if (deviceFilterItems != null && deviceFilterItems.Any() && deviceFilterItems.ToList()[0].EventList.Contains(mn.EventInfo.EventType))
                     return;
 
-                // An existing entry for the device is replaced by a new one holding only this
-                // event type, so types blocked earlier for the same device are no longer in the
-                // list.
+                // An existing entry for the device is replaced by a new one holding the types
+                // blocked earlier for the same device plus this event type.
+                var blockedTypes = (deviceFilterItems != null && deviceFilterItems.Any()) ? deviceFilterItems.ToList()[0].EventList.ToList() : new List<EventType>();
+                blockedTypes.Add(mn.EventInfo.EventType);
                 if (deviceFilterItems != null && deviceFilterItems.Any()) { LocalParamManager.Config.Alarm.DeviceEventFilterItems.Remove(deviceFilterItems.ToList()[0]); }
 
                 var deviceFilterItem = new DeviceEventFilterItem()
                 {
                     DeviceNo = mn.EventInfo.Device.DeviceNo,
-                    EventList = new List<EventType>() { mn.EventInfo.EventType }
+                    EventList = blockedTypes
                 };
                 LocalParamManager.Config.Alarm.DeviceEventFilterItems.Add(deviceFilterItem);
 
@@ -407,6 +409,7 @@ namespace WELTEVIA.Alarm.ViewModels
             {
                 //清空缩略历史记录
                 _ucVideo.ClearRecordInfo();
+                RecordList.Clear();
 
                 // Kept in a field because the result callback needs the event's device after this
                 // method has returned.
@@ -581,16 +584,15 @@ namespace WELTEVIA.Alarm.ViewModels
                     {
                         // Removal runs later on the UI thread because the collections are bound to
                         // the view, and the lock is released before that runs. The device node is
-                        // found by reference equality of Device; if no node matches, the Find
-                        // returns null and the removal throws into the catch, so RemoveAlarm is
-                        // not reached.
+                        // found by reference equality of Device; if no node matches (the list was
+                        // cleared), only that removal is skipped and RemoveAlarm is still called.
                         AppDispatcher.BeginInvoke(
                             (e) =>
                             {
                                 try
                                 {
                                     this.AllEventNodes.Remove(e);
-                                    this._nodes.ToList().Find((n) => n.Device == obj.Device).Nodes.Remove(e);
+                                    this._nodes.ToList().Find((n) => n.Device == obj.Device)?.Nodes.Remove(e);
 
                                     Runtime.AlarmService.RemoveAlarm(obj);
                                 }
@@ -599,6 +601,11 @@ namespace WELTEVIA.Alarm.ViewModels
                                     Logger.Exp(ex);
                                 }
                             }, mn);
+                    }
+                    else
+                    {
+                        // The alarm was cleared from the list before it was handled.
+                        Runtime.AlarmService.RemoveAlarm(obj);
                     }
                 }
             }
