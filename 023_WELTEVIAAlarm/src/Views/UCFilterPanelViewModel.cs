@@ -46,7 +46,7 @@ namespace WELTEVIA.Alarm.Views
                         {
                             var devices = LocalParamManager.Config.Alarm.DeviceEventFilterItems.Where(c => c.DeviceNo == dev.DeviceNo);
                             // A device with no entry yet gets a new one holding just this event
-                            // type, and the ignore list is pushed to the data service.
+                            // type.
                             if (devices.Count() == 0)
                             {
                                 LocalParamManager.Config.Alarm.DeviceEventFilterItems.Add(new DeviceEventFilterItem
@@ -54,12 +54,9 @@ namespace WELTEVIA.Alarm.Views
                                     DeviceNo = dev.DeviceNo,
                                     EventList = new List<EventType> { e.EventType }
                                 });
-                                DataEntry.Instance.DataService.SetEventsIgnore(LocalParamManager.Config.Alarm.DeviceEventFilterItems);
                             }
                             else if (!devices.ToList()[0].EventList.Contains(e.EventType))
                             {
-                                // Adding a type to an existing entry changes the config but does
-                                // not call SetEventsIgnore.
                                 devices.ToList()[0].EventList.Add(e.EventType);
                             }
                         }
@@ -69,19 +66,21 @@ namespace WELTEVIA.Alarm.Views
                         foreach (var dev in _devsChecked)
                         {
                             var devices = LocalParamManager.Config.Alarm.DeviceEventFilterItems.Where(c => c.DeviceNo == dev.DeviceNo);
-                            // The ignore list is pushed again only when the device's last event
-                            // type is removed, and then the whole entry is dropped.
+                            // When the device's last event type is removed, the whole entry is
+                            // dropped.
                             if (devices.Count() > 0 && devices.ToList()[0].EventList.Contains(e.EventType))
                             {
                                 devices.ToList()[0].EventList.Remove(e.EventType);
                                 if (devices.ToList()[0].EventList.Count == 0)
                                 {
                                     LocalParamManager.Config.Alarm.DeviceEventFilterItems.Remove(devices.ToList()[0]);
-                                    DataEntry.Instance.DataService.SetEventsIgnore(LocalParamManager.Config.Alarm.DeviceEventFilterItems);
                                 }
                             }
                         }
                     }
+                    // The ignore list is pushed once, after every checked device's entry is
+                    // updated, for blocking and unblocking alike.
+                    DataEntry.Instance.DataService.SetEventsIgnore(LocalParamManager.Config.Alarm.DeviceEventFilterItems);
                 }
                 catch (Exception ex)
                 {
