@@ -88,8 +88,10 @@ namespace WELTEVIA.Alarm.Views
                     MessageTip.ShowTipCenter(this.GetLangText("msgOperationFaild"));
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Logger.Exp(ex);
+                MessageTip.ShowTipCenter(this.GetLangText("msgOperationFaild"));
             }
         }
 
@@ -175,6 +177,7 @@ namespace WELTEVIA.Alarm.Views
                     return;
                 }
                 _eventInfos = infos;
+                _eventInfo = null;
                 // The display fields are filled only for a single alarm. With several alarms they
                 // keep their earlier values.
                 if (infos.Count == 1)
