@@ -464,7 +464,7 @@ namespace VSBase
         /// <returns></returns>
         public static string GetFfmpegPath()
         {
-            return Path.Combine(System.Environment.CurrentDirectory + "\\libs\\plugins\\platformSDK\\selvero\\" + "mp4complex.exe");
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libs\\plugins\\platformSDK\\selvero\\" + "mp4complex.exe");
         }
 
         /// <summary>

@@ -52,7 +52,7 @@ namespace WELTEVIA.Playback.Views
                 FileName = ri.FileNameLocal;
             }
 
-            string downloadPath = Path.Combine(Environment.CurrentDirectory, "Resources", "img", "md-download.png");
+            string downloadPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "img", "md-download.png");
             // Until the real image is fetched, ImageDownloaded shows the local download
             // placeholder. OnSave encodes whatever is shown, so saving before download writes the
             // placeholder.
