@@ -1249,7 +1249,7 @@ namespace Platform.HW
         {
             try
             {
-                using (Stream stream = new FileStream(path, FileMode.Open))
+                using (Stream stream = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
                     Encoding encoding = Encoding.GetEncoding("utf-8");
 

@@ -388,7 +388,7 @@ namespace VSBase
             if (File.Exists(imageFile))
             {
                 BitmapImage bitmap = new BitmapImage();
-                using (BinaryReader br = new BinaryReader(File.Open(imageFile, FileMode.Open)))
+                using (BinaryReader br = new BinaryReader(File.Open(imageFile, FileMode.Open, FileAccess.Read)))
                 {
                     var finfo = new FileInfo(imageFile);
                     var temp = br.ReadBytes((int)finfo.Length);

@@ -305,7 +305,7 @@ namespace WELTEVIA.Config.ViewModels
         {
             try
             {
-                using (Stream baseFile = new FileStream(path, FileMode.Open))
+                using (Stream baseFile = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
                     Encoding encod = Encoding.GetEncoding("utf-8");
                     String html = new StreamReader(baseFile, encod).ReadToEnd().Replace(key, value);
