@@ -1896,6 +1896,8 @@ namespace Platform.HW
 
                 if (response.Content.Headers.TryGetValues("Content-Encoding", out var contentEncoding))
                 {
+                    if (contentEncoding.Contains("deflate"))
+                        return new DeflateStream(response.Content.ReadAsStreamAsync().Result, CompressionMode.Decompress);
                     return new GZipStream(response.Content.ReadAsStreamAsync().Result, CompressionMode.Decompress);
                 }
 
