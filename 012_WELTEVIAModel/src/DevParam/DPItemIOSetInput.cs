@@ -276,9 +276,9 @@ namespace WELTEVIA.Model.DevParam
                     };
                     _previewChnItem.Add(newItem);
                 }
-                // Only the mask's change notice is raised, not previewChnItem's, even though the
-                // collection was swapped.
+                // The mask's and the swapped collection's change notices are both raised.
                 OnPropertyChanged("PreviewChn");
+                OnPropertyChanged("previewChnItem");
             }
         }
 
@@ -371,6 +371,7 @@ namespace WELTEVIA.Model.DevParam
                     _linkOutputItem.Add(newItem);
                 }
                 OnPropertyChanged("linkOutput");
+                OnPropertyChanged("linkOutputItem");
             }
         }
 
@@ -444,6 +445,7 @@ namespace WELTEVIA.Model.DevParam
                     _linkLockChnItem.Add(newItem);
                 }
                 OnPropertyChanged("linkLockChn");
+                OnPropertyChanged("linkLockChnItem");
             }
         }
 
@@ -520,6 +522,7 @@ namespace WELTEVIA.Model.DevParam
                     _linkUploadChnItem.Add(newItem);
                 }
                 OnPropertyChanged("linkUploadChn");
+                OnPropertyChanged("linkUploadChnItem");
             }
         }
 
@@ -596,6 +599,7 @@ namespace WELTEVIA.Model.DevParam
                     _linkSnapChnItem.Add(newItem);
                 }
                 OnPropertyChanged("linkSnapChn");
+                OnPropertyChanged("linkSnapChnItem");
             }
         }
 
