@@ -957,8 +957,9 @@ namespace Platform.NORRIDOR
                                     // Only the first nLength bytes of the fixed buffer are kept as
                                     // the payload.
                                     byte[] buffer = src.TPD.Data.cBuffer.Take(src.TPD.Data.nLength).ToArray();
-                                    IntPtr ptrCData = Marshal.AllocHGlobal(buffer.Length);
+                                    IntPtr ptrCData = Marshal.AllocHGlobal(buffer.Length + 1);
                                     Marshal.Copy(buffer, 0, ptrCData, buffer.Length);
+                                    Marshal.WriteByte(ptrCData, buffer.Length, 0);
                                     string strCData = Marshal.PtrToStringAnsi(ptrCData);
                                     Marshal.FreeHGlobal(ptrCData);
                                     string[] strs = alarmInfoNORRIDOR.Alarm.szDesc.Split(';');

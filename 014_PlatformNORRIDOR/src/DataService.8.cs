@@ -248,8 +248,9 @@ namespace Platform.NORRIDOR
                                 // Only the first nLength bytes of the fixed buffer are kept as the
                                 // payload.
                                 byte[] data = alarmInfoTTXTPD.TPD.Data.cBuffer.Take(alarmInfoTTXTPD.TPD.Data.nLength).ToArray();//数据内容
-                                IntPtr pTmp = Marshal.AllocHGlobal(data.Length);
+                                IntPtr pTmp = Marshal.AllocHGlobal(data.Length + 1);
                                 Marshal.Copy(data, 0, pTmp, data.Length);
+                                Marshal.WriteByte(pTmp, data.Length, 0);
                                 string dataStr = Marshal.PtrToStringAnsi(pTmp);
                                 Marshal.FreeHGlobal(pTmp);
 
