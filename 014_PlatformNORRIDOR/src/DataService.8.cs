@@ -374,14 +374,12 @@ namespace Platform.NORRIDOR
                 }
 
                 GPSTrackQueryTask task = _gpsQueryTasks[h];
-                // The task is removed on any message, so data callbacks that arrive later for this
-                // handle are ignored. Only FINISHED and FAILED also stop and close the track and
-                // notify the caller.
-                _gpsQueryTasks.Remove(h);
-
+                // The task is removed on FINISHED and FAILED, which also stop and close the track
+                // and notify the caller; data callbacks before them still find it.
                 GPS_Download_MSG ms = (GPS_Download_MSG)msg;
                 if (ms == GPS_Download_MSG.GPS_DOWNLOAD_MSG_FINISHED)
                 {
+                    _gpsQueryTasks.Remove(h);
                     Task.Factory.StartNew(obj =>
                     {
                         // Stop and close run on a worker thread after a short delay instead of
@@ -397,6 +395,7 @@ namespace Platform.NORRIDOR
                 }
                 else if (ms == GPS_Download_MSG.GPS_DOWNLOAD_MSG_FAILED)
                 {
+                    _gpsQueryTasks.Remove(h);
                     Task.Factory.StartNew(obj =>
                     {
                         Thread.Sleep(200);
