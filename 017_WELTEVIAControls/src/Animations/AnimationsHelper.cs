@@ -149,10 +149,10 @@ namespace WELTEVIA.Controls.Animations
             {
                 return;
             }
-            // Only an identity RenderTransform is replaced. An element with its own transform must
-            // already hold a TransformGroup with Scale, Skew, Rotate and Translate at indexes 0 to
-            // 3, because the property paths below index into that group.
-            if (element.RenderTransform == Transform.Identity)
+            // The group is built unless the element already holds Scale, Skew, Rotate and
+            // Translate at indexes 0 to 3, because the property paths below index into that group.
+            // An element's own transform is kept as an extra child after the four.
+            if (!HasAnimationTransforms(element))
             {
                 // The order of these children is part of the contract. Scale is at index 0, Rotate
                 // at 2 and Translate at 3, and the scale, angle and translate paths depend on
@@ -162,6 +162,8 @@ namespace WELTEVIA.Controls.Animations
                 transformGroup.Children.Add(new SkewTransform());
                 transformGroup.Children.Add(new RotateTransform());
                 transformGroup.Children.Add(new TranslateTransform());
+                if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
+                    transformGroup.Children.Add(element.RenderTransform);
                 element.RenderTransform = transformGroup;
             }
 
@@ -202,6 +204,15 @@ namespace WELTEVIA.Controls.Animations
             // property, so a quick series of changes continues from wherever the value currently
             // is.
             storyboard.Begin();
+        }
+
+        private static bool HasAnimationTransforms(UIElement element)
+        {
+            TransformGroup group = element.RenderTransform as TransformGroup;
+            return group != null && group.Children.Count >= 4
+                && group.Children[0] is ScaleTransform
+                && group.Children[2] is RotateTransform
+                && group.Children[3] is TranslateTransform;
         }
 
         public static double GetScaleX(DependencyObject obj)
@@ -260,13 +271,15 @@ namespace WELTEVIA.Controls.Animations
             {
                 return;
             }
-            if (element.RenderTransform == Transform.Identity)
+            if (!HasAnimationTransforms(element))
             {
                 TransformGroup transformGroup = new TransformGroup();
                 transformGroup.Children.Add(new ScaleTransform());
                 transformGroup.Children.Add(new SkewTransform());
                 transformGroup.Children.Add(new RotateTransform());
                 transformGroup.Children.Add(new TranslateTransform());
+                if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
+                    transformGroup.Children.Add(element.RenderTransform);
                 element.RenderTransform = transformGroup;
             }
 
@@ -324,13 +337,15 @@ namespace WELTEVIA.Controls.Animations
             {
                 return;
             }
-            if (element.RenderTransform == Transform.Identity)
+            if (!HasAnimationTransforms(element))
             {
                 TransformGroup transformGroup = new TransformGroup();
                 transformGroup.Children.Add(new ScaleTransform());
                 transformGroup.Children.Add(new SkewTransform());
                 transformGroup.Children.Add(new RotateTransform());
                 transformGroup.Children.Add(new TranslateTransform());
+                if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
+                    transformGroup.Children.Add(element.RenderTransform);
                 element.RenderTransform = transformGroup;
             }
 
