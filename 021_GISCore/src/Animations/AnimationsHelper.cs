@@ -19,14 +19,15 @@ namespace GISCore.Animations
             ScaleX,
             ScaleY,
             Rotate,
-            Opacity
+            Opacity,
+            Width,
+            Height
         }
 
         /// <summary>
         /// Raised when any storyboard started here completes, with the animated element and the
         /// kind of animation. It is static, so handlers see completions from every element and must
-        /// filter by sender. Width and Height report Opacity here, so a handler cannot tell those
-        /// three apart by type alone.
+        /// filter by sender.
         /// </summary>
         public static event Action<DependencyObject, AnimationType> AnimationCompleted;
 
@@ -500,7 +501,7 @@ namespace GISCore.Animations
                 sb.Completed += (s, e1) =>
                 {
                     if (AnimationCompleted != null)
-                        AnimationCompleted(element, AnimationType.Opacity);
+                        AnimationCompleted(element, AnimationType.Width);
                 };
 
                 DoubleAnimationUsingKeyFrames animation = new DoubleAnimationUsingKeyFrames();
@@ -558,7 +559,7 @@ namespace GISCore.Animations
                 sb.Completed += (s, e1) =>
                 {
                     if (AnimationCompleted != null)
-                        AnimationCompleted(element, AnimationType.Opacity);
+                        AnimationCompleted(element, AnimationType.Height);
                 };
 
                 DoubleAnimationUsingKeyFrames animation = new DoubleAnimationUsingKeyFrames();
