@@ -837,62 +837,71 @@ namespace WELTEVIA.Config.Views.DeviceParams
             sema = loadSema;
             Task.Factory.StartNew(() =>
             {
-                //读取指定设备配置参数
-                List<ConfigCatalog> cmds = new List<ConfigCatalog>();
-                
-                cmds.Add(ConfigCatalog.IOSet);
-                cmds.Add(ConfigCatalog.RsBase);
-                cmds.Add(ConfigCatalog.Speed);
-                cmds.Add(ConfigCatalog.TaiDLT);
-                cmds.Add(ConfigCatalog.Voltage);
-                cmds.Add(ConfigCatalog.MotionDetect);
-                cmds.Add(ConfigCatalog.GSensor);
-                cmds.Add(ConfigCatalog.PTZ);
-
-                foreach (var item in cmds)
+                try
                 {
-                    // One permit per in-flight request: each read must release it in its callback
-                    // before the next catalog is requested, so reads reach the device strictly one
-                    // at a time and merge into the cache in order.
-                    loadSema.WaitOne();
-                    DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, item, new Action<Device, IConfig>((d, cfg) =>
+                    //读取指定设备配置参数
+                    List<ConfigCatalog> cmds = new List<ConfigCatalog>();
+                    
+                    cmds.Add(ConfigCatalog.IOSet);
+                    cmds.Add(ConfigCatalog.RsBase);
+                    cmds.Add(ConfigCatalog.Speed);
+                    cmds.Add(ConfigCatalog.TaiDLT);
+                    cmds.Add(ConfigCatalog.Voltage);
+                    cmds.Add(ConfigCatalog.MotionDetect);
+                    cmds.Add(ConfigCatalog.GSensor);
+                    cmds.Add(ConfigCatalog.PTZ);
+
+                    foreach (var item in cmds)
                     {
-                        ConfigRoot cfgTmp = cfg as ConfigRoot; ;
+                        // One permit per in-flight request: each read must release it in its callback
+                        // before the next catalog is requested, so reads reach the device strictly one
+                        // at a time and merge into the cache in order.
+                        loadSema.WaitOne();
+                        DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, item, new Action<Device, IConfig>((d, cfg) =>
+                        {
+                            ConfigRoot cfgTmp = cfg as ConfigRoot; ;
 
-                        if (cfgTmp != null)
-                        {
-                            //缓存
-                            LocalRuntime.DevConfig.MergeRoot(cfgTmp);
-                        }
-                        // Released before the timeout check so an error result still lets the loop
-                        // continue to the next catalog.
-                        loadSema.Release();
-                        //处理超时
-                        ErrorConfig ec = cfg as ErrorConfig;
-                        // Error code "6" is treated as a wait timeout; the loading tip is closed
-                        // early, but remaining catalogs are still requested.
-                        if(ec!=null && ec.ErrorCode == "6")
-                        {
-                            MessageTip.CloseWorkingTip();
-                            MessageTip.ShowTipCenter(this.GetLangText("strWaitingTimeout"));
-                        }
-                    }));
+                            if (cfgTmp != null)
+                            {
+                                //缓存
+                                LocalRuntime.DevConfig.MergeRoot(cfgTmp);
+                            }
+                            // Released before the timeout check so an error result still lets the loop
+                            // continue to the next catalog.
+                            loadSema.Release();
+                            //处理超时
+                            ErrorConfig ec = cfg as ErrorConfig;
+                            // Error code "6" is treated as a wait timeout; the loading tip is closed
+                            // early, but remaining catalogs are still requested.
+                            if(ec!=null && ec.ErrorCode == "6")
+                            {
+                                MessageTip.CloseWorkingTip();
+                                MessageTip.ShowTipCenter(this.GetLangText("strWaitingTimeout"));
+                            }
+                        }));
+                    }
+
+                    // Waiting here blocks until the last read's callback has released the permit, so
+                    // LoadConfig below sees every merged catalog. If a callback never runs, this
+                    // thread waits indefinitely.
+                    loadSema.WaitOne();
+                    // LoadConfig runs on the worker thread here, while the event subscription delivers
+                    // it on the UI thread; property change notifications are raised from both.
+                    LoadConfig(LocalRuntime.DevConfig);
+                    
+                    MessageTip.CloseWorkingTip();
+
+                    // The labels are set again after loading so bindings refresh once the data is in
+                    // place.
+                    InputStr = this.GetLangText("strInput");
+                    OutputStr = this.GetLangText("strOutput");
                 }
-
-                // Waiting here blocks until the last read's callback has released the permit, so
-                // LoadConfig below sees every merged catalog. If a callback never runs, this
-                // thread waits indefinitely.
-                loadSema.WaitOne();
-                // LoadConfig runs on the worker thread here, while the event subscription delivers
-                // it on the UI thread; property change notifications are raised from both.
-                LoadConfig(LocalRuntime.DevConfig);
-                
-                MessageTip.CloseWorkingTip();
-
-                // The labels are set again after loading so bindings refresh once the data is in
-                // place.
-                InputStr = this.GetLangText("strInput");
-                OutputStr = this.GetLangText("strOutput");
+                catch (Exception ex)
+                {
+                    Logger.Exp(ex);
+                    MessageTip.CloseWorkingTip();
+                    MessageTip.ShowTipCenter(this.GetLangText("msgOperationFaild"));
+                }
             });
 
             }

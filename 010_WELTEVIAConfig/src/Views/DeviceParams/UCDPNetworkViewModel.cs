@@ -181,37 +181,46 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 MessageTip.ShowWorkingTip(this.GetLangText("msgDevConfigDataLoading"));
                 Task.Factory.StartNew(() =>
                 {
-                    List<ConfigCatalog> reads = new List<ConfigCatalog>() {
-                        ConfigCatalog.Server,
-                        ConfigCatalog.NetLocal,
-                        ConfigCatalog.Wifi,
-                        ConfigCatalog.DialUp,
-                        ConfigCatalog.Upgrade
-                    };
-
-                    foreach (var item in reads)
+                    try
                     {
-                        // Waits for the previous read's callback before asking for the next
-                        // section, so the five reads run one after another.
-                        gate.WaitOne();
-                        DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, item, (d, cfg) =>
-                        {
-                            ConfigRoot cr = cfg as ConfigRoot;
-                            if (cr != null)
-                            {
-                                // Each answer is merged into the shared device config rather than
-                                // replacing it, so sections read earlier are kept.
-                                LocalRuntime.DevConfig.MergeRoot(cr);
-                            }
-                            gate.Release();
-                        });
-                    }
+                        List<ConfigCatalog> reads = new List<ConfigCatalog>() {
+                            ConfigCatalog.Server,
+                            ConfigCatalog.NetLocal,
+                            ConfigCatalog.Wifi,
+                            ConfigCatalog.DialUp,
+                            ConfigCatalog.Upgrade
+                        };
 
-                    // Taking the gate once more waits for the last callback, so the screen is
-                    // filled only after all five reads are merged.
-                    gate.WaitOne();
-                    this.LoadConfig(LocalRuntime.DevConfig);
-                    MessageTip.CloseWorkingTip();
+                        foreach (var item in reads)
+                        {
+                            // Waits for the previous read's callback before asking for the next
+                            // section, so the five reads run one after another.
+                            gate.WaitOne();
+                            DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, item, (d, cfg) =>
+                            {
+                                ConfigRoot cr = cfg as ConfigRoot;
+                                if (cr != null)
+                                {
+                                    // Each answer is merged into the shared device config rather than
+                                    // replacing it, so sections read earlier are kept.
+                                    LocalRuntime.DevConfig.MergeRoot(cr);
+                                }
+                                gate.Release();
+                            });
+                        }
+
+                        // Taking the gate once more waits for the last callback, so the screen is
+                        // filled only after all five reads are merged.
+                        gate.WaitOne();
+                        this.LoadConfig(LocalRuntime.DevConfig);
+                        MessageTip.CloseWorkingTip();
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Exp(ex);
+                        MessageTip.CloseWorkingTip();
+                        MessageTip.ShowTipCenter(this.GetLangText("msgOperationFaild"));
+                    }
                 });
             }
             catch (Exception ex)

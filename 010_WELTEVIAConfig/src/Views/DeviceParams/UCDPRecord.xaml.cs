@@ -258,36 +258,46 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 var loadSema = sema = new Semaphore(1, 1);
                 MessageTip.ShowWorkingTip(this.GetLangText("msgDevConfigDataLoading"));
                 // Runs off the UI thread because WaitOne blocks until each device callback
-                // arrives. Exceptions thrown in here are not caught by the surrounding try.
+                // arrives. Exceptions thrown in here are caught inside the task, which closes the
+                // working tip and reports the failure.
                 Task.Factory.StartNew(() =>
                 {
-                    var configlist= new List<ConfigCatalog>();
-                    configlist.Add(ConfigCatalog.Display);//显示配置
-                    configlist.Add(ConfigCatalog.Store);//存储配置
-                    configlist.Add(ConfigCatalog.OSD);//OSD配置
-                    configlist.Add(ConfigCatalog.Record);//录制配置
-                   foreach (var config in configlist)
-                   {
-                        // Waits for the previous group's callback before asking for the next, so
-                        // the groups are merged into DevConfig strictly in list order. If any
-                        // callback never arrives, the loop stalls and the working tip stays open.
+                    try
+                    {
+                        var configlist= new List<ConfigCatalog>();
+                        configlist.Add(ConfigCatalog.Display);//显示配置
+                        configlist.Add(ConfigCatalog.Store);//存储配置
+                        configlist.Add(ConfigCatalog.OSD);//OSD配置
+                        configlist.Add(ConfigCatalog.Record);//录制配置
+                       foreach (var config in configlist)
+                       {
+                            // Waits for the previous group's callback before asking for the next, so
+                            // the groups are merged into DevConfig strictly in list order. If any
+                            // callback never arrives, the loop stalls and the working tip stays open.
+                            loadSema.WaitOne();
+                            DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, config, (d, cfg) =>
+                            {
+                                // Released whether or not the reply was a ConfigRoot, so a failed
+                                // group does not block the rest.
+                                if (cfg is ConfigRoot rootCfg) LocalRuntime.DevConfig.MergeRoot(rootCfg);
+                                loadSema.Release();
+                            });
+                       }
+                        // Takes the permit released by the last callback, so loading starts only after
+                        // all four groups have been merged.
                         loadSema.WaitOne();
-                        DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, config, (d, cfg) =>
-                        {
-                            // Released whether or not the reply was a ConfigRoot, so a failed
-                            // group does not block the rest.
-                            if (cfg is ConfigRoot rootCfg) LocalRuntime.DevConfig.MergeRoot(rootCfg);
-                            loadSema.Release();
-                        });
-                   }
-                    // Takes the permit released by the last callback, so loading starts only after
-                    // all four groups have been merged.
-                    loadSema.WaitOne();
-                    // Called from the worker thread, so the property change notifications are
-                    // raised off the UI thread.
-                    LoadConfig(LocalRuntime.DevConfig);
-                    //完结      
-                    MessageTip.CloseWorkingTip();
+                        // Called from the worker thread, so the property change notifications are
+                        // raised off the UI thread.
+                        LoadConfig(LocalRuntime.DevConfig);
+                        //完结      
+                        MessageTip.CloseWorkingTip();
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Exp(ex);
+                        MessageTip.CloseWorkingTip();
+                        MessageTip.ShowTipCenter(this.GetLangText("msgOperationFaild"));
+                    }
                 });
             }
             catch (Exception ex)

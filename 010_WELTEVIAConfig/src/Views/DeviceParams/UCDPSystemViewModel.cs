@@ -806,34 +806,43 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 }
                 Task.Factory.StartNew(() =>
                 {
-                    List<ConfigCatalog> configType = new List<ConfigCatalog>();
-                    configType.Add(ConfigCatalog.NORRIDOR);
-                    configType.Add(ConfigCatalog.jtStatus);
-                    configType.Add(ConfigCatalog.Base);
-                    configType.Add(ConfigCatalog.jtStatusEx);
-                    foreach (var ct in configType)
+                    try
                     {
-                        // The semaphore starts with one free slot. Each request takes the slot and
-                        // its callback releases it, so the four requests run one after another. If
-                        // a callback never fires, this loop blocks.
-                        loadSema.WaitOne();
-                        DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, ct, (d, cfg) =>
+                        List<ConfigCatalog> configType = new List<ConfigCatalog>();
+                        configType.Add(ConfigCatalog.NORRIDOR);
+                        configType.Add(ConfigCatalog.jtStatus);
+                        configType.Add(ConfigCatalog.Base);
+                        configType.Add(ConfigCatalog.jtStatusEx);
+                        foreach (var ct in configType)
                         {
-                            ConfigRoot devCfg = cfg as ConfigRoot;
-                            if (devCfg != null)
+                            // The semaphore starts with one free slot. Each request takes the slot and
+                            // its callback releases it, so the four requests run one after another. If
+                            // a callback never fires, this loop blocks.
+                            loadSema.WaitOne();
+                            DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, ct, (d, cfg) =>
                             {
-                                // Each reply is merged into one shared root. A reply that is not a
-                                // ConfigRoot is ignored, but the slot is still released.
-                                LocalRuntime.DevConfig.MergeRoot(devCfg);
-                            }
-                            loadSema.Release();
-                        });
+                                ConfigRoot devCfg = cfg as ConfigRoot;
+                                if (devCfg != null)
+                                {
+                                    // Each reply is merged into one shared root. A reply that is not a
+                                    // ConfigRoot is ignored, but the slot is still released.
+                                    LocalRuntime.DevConfig.MergeRoot(devCfg);
+                                }
+                                loadSema.Release();
+                            });
+                        }
+                        // This last wait succeeds only after the final callback releases, so
+                        // LoadConfig sees every merged section.
+                        loadSema.WaitOne();//等待所有线程结束
+                        LoadConfig(LocalRuntime.DevConfig);
+                        MessageTip.CloseWorkingTip();
                     }
-                    // This last wait succeeds only after the final callback releases, so
-                    // LoadConfig sees every merged section.
-                    loadSema.WaitOne();//等待所有线程结束
-                    LoadConfig(LocalRuntime.DevConfig);
-                    MessageTip.CloseWorkingTip();
+                    catch (Exception ex)
+                    {
+                        Logger.Exp(ex);
+                        MessageTip.CloseWorkingTip();
+                        MessageTip.ShowTipCenter(this.GetLangText("msgOperationFaild"));
+                    }
                 });
             }
             catch (Exception ex)

@@ -141,32 +141,41 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 this._dev = device;
                 Task.Factory.StartNew(() =>
                 {
-                    var reads = new ConfigCatalog[]
+                    try
                     {
-                        ConfigCatalog.GpsAngle
-                    };
-
-                    foreach (var item in reads)
-                    {
-                        // Only one read, yet it uses the same gate pattern as the network screen;
-                        // the WaitOne after the loop blocks until the callback has released.
-                        sema.WaitOne();
-                        var ch = DataEntry.Instance.DataService as IDataServer;
-                        ch.GetDeviceConfigAsync(device, item, (d, cfg) =>
+                        var reads = new ConfigCatalog[]
                         {
-                            ConfigRoot cr = cfg as ConfigRoot;
-                            if (cr != null)
-                            {
-                                LocalRuntime.DevConfig.MergeRoot(cr);
-                            }
-                            sema.Release();
-                        });
-                    }
+                            ConfigCatalog.GpsAngle
+                        };
 
-                    // Blocks until the angle read's callback has run before the view is filled.
-                    sema.WaitOne();
-                    this.LoadConfig(LocalRuntime.DevConfig);
-                    MessageTip.CloseWorkingTip();
+                        foreach (var item in reads)
+                        {
+                            // Only one read, yet it uses the same gate pattern as the network screen;
+                            // the WaitOne after the loop blocks until the callback has released.
+                            sema.WaitOne();
+                            var ch = DataEntry.Instance.DataService as IDataServer;
+                            ch.GetDeviceConfigAsync(device, item, (d, cfg) =>
+                            {
+                                ConfigRoot cr = cfg as ConfigRoot;
+                                if (cr != null)
+                                {
+                                    LocalRuntime.DevConfig.MergeRoot(cr);
+                                }
+                                sema.Release();
+                            });
+                        }
+
+                        // Blocks until the angle read's callback has run before the view is filled.
+                        sema.WaitOne();
+                        this.LoadConfig(LocalRuntime.DevConfig);
+                        MessageTip.CloseWorkingTip();
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Exp(ex);
+                        MessageTip.CloseWorkingTip();
+                        MessageTip.ShowTipCenter(this.GetLangText("msgOperationFaild"));
+                    }
                 });
             }
             catch (Exception ex)
