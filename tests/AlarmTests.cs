@@ -3,11 +3,14 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
+using System.IO;
 using System.Linq;
 using Microsoft.Practices.ServiceLocation;
 using Prism.Events;
 using Prism.Regions;
 using WELTEVIA.Alarm.Views;
+using WELTEVIA.DataCore.Alarm;
+using WELTEVIA.DataCore.Services;
 using WELTEVIA.Fenrolia;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.LocalParam;
@@ -27,8 +30,8 @@ namespace WELTEVIA.Tests
     [Collection("LocalParamManager")]
     public class AlarmFilterTests : LocalSettingsInTempFolder
     {
-        // The panel pushes the ignore list to DataEntry (no data plug-in here: that step fails and
-        // is logged) and talks to its rows through Runtime.EventAggregator.
+        // The panel pushes the ignore list to DataEntry's data plug-in (a fake that keeps each list
+        // pushed) and talks to its rows through Runtime.EventAggregator.
         static AlarmFilterTests()
         {
             TestServices.UseLocator();
@@ -51,32 +54,46 @@ namespace WELTEVIA.Tests
             var b = new Device { DeviceNo = "B-" + Guid.NewGuid().ToString("N") };
             var first = panel.FilterItems[0];
             var second = panel.FilterItems[1];
+            var pushed = new List<string>();
+            TestServices.SetService("DataService", new TestServices.Fake<IDataServer>((name, args) =>
+            {
+                if (name == "SetEventsIgnore") pushed.Add(string.Join(" ", ((IEnumerable<DeviceEventFilterItem>)args[0]).SelectMany(i => i.EventList)));
+                return null;
+            }).GetTransparentProxy());
+            try
+            {
+                // One device checked: ticking two types blocks both for it alone, and each list is pushed.
+                panel.CheckedDevice(a, true);
+                first.IsChecked = true;
+                second.IsChecked = true;
+                Assert.Equal(new[] { first.EventType, second.EventType }, Blocked(a));
+                Assert.Null(Blocked(b));
+                Assert.Equal(new[] { "H_IOAlarm", "H_IOAlarm H_OverSpeedAlarm" }, pushed);
 
-            // One device checked: ticking two types blocks both for it alone.
-            panel.CheckedDevice(a, true);
-            first.IsChecked = true;
-            second.IsChecked = true;
-            Assert.Equal(new[] { first.EventType, second.EventType }, Blocked(a));
-            Assert.Null(Blocked(b));
+                // With a second device checked the list shows a type some of them block as undecided.
+                panel.CheckedDevice(b, true);
+                Assert.Null(first.IsChecked);
+                second.IsChecked = true;
+                Assert.Equal(new[] { second.EventType }, Blocked(b));
+                Assert.True(second.IsChecked);
 
-            // With a second device checked the list shows a type some of them block as undecided.
-            panel.CheckedDevice(b, true);
-            Assert.Null(first.IsChecked);
-            second.IsChecked = true;
-            Assert.Equal(new[] { second.EventType }, Blocked(b));
-            Assert.True(second.IsChecked);
+                // Unblocking for both drops the type; a device left without types loses its entry.
+                second.IsChecked = false;
+                Assert.Equal(new[] { first.EventType }, Blocked(a));
+                Assert.Null(Blocked(b));
+                Assert.Equal("H_IOAlarm", pushed.Last());
 
-            // Unblocking for both drops the type; a device left without types loses its entry.
-            second.IsChecked = false;
-            Assert.Equal(new[] { first.EventType }, Blocked(a));
-            Assert.Null(Blocked(b));
-
-            // Back to device A alone, its saved state is shown as it is.
-            panel.CheckedDevice(b, false);
-            Assert.True(first.IsChecked);
-            Assert.False(second.IsChecked);
-            first.IsChecked = false;
-            Assert.Null(Blocked(a));
+                // Back to device A alone, its saved state is shown as it is.
+                panel.CheckedDevice(b, false);
+                Assert.True(first.IsChecked);
+                Assert.False(second.IsChecked);
+                first.IsChecked = false;
+                Assert.Null(Blocked(a));
+            }
+            finally
+            {
+                TestServices.SetService("DataService", null);
+            }
         }
     }
 
@@ -117,6 +134,14 @@ namespace WELTEVIA.Tests
             return vm;
         }
 
+        // The form's tips are WPF windows (MessageTip), which Mono cannot load; what reaches the
+        // alarm service is what is checked.
+        static void Handle(UCHandleAlarmViewModel vm)
+        {
+            try { vm.HandleCommand.Execute(null); }
+            catch (FileNotFoundException e) when (e.FileName.StartsWith("PresentationFramework")) { }
+        }
+
         static EventInfo Alarm()
         {
             var dev = new Device { DeviceNo = "D1", Vehicle = new Vehicle { Name = "Bus 7" } };
@@ -135,7 +160,7 @@ namespace WELTEVIA.Tests
 
             vm.FalseAlarm = 1;
             vm.HandleContent = "  driver warned  ";
-            vm.HandleCommand.Execute(null);
+            Handle(vm);
 
             var sent = Assert.Single(service.Handled);
             Assert.Same(alarm, sent.Item1);
@@ -153,20 +178,29 @@ namespace WELTEVIA.Tests
             var service = new Service();
             var vm = Handler(service, Enumerable.Range(0, count).Select(_ => Alarm()).ToArray());
             vm.HandleContent = note;
-            vm.HandleCommand.Execute(null);
+            Handle(vm);
             Assert.Empty(service.Handled);
         }
 
         [Fact]
         public void Navigating_again_clears_the_entries()
         {
-            var vm = Handler(new Service(), Alarm());
+            var service = new Service();
+            var vm = Handler(service, Alarm());
             vm.HandleContent = "x";
             vm.FalseAlarm = 1;
             vm.OnNavigatedTo(new NavigationContext(null, new Uri("/UCHandleAlarm", UriKind.Relative)));
             Assert.Equal("", vm.HandleContent);
             Assert.Equal(0, vm.FalseAlarm);
             Assert.Equal("Bus 7(D1)", vm.VehicleName);
+
+            // Coming back with several alarms leaves no single alarm to send, not the earlier one.
+            var p = new NavigationParameters();
+            p.Add("eventInfos", new List<EventInfo> { Alarm(), Alarm() });
+            vm.OnNavigatedTo(new NavigationContext(null, new Uri("/UCHandleAlarm", UriKind.Relative), p));
+            vm.HandleContent = "note";
+            Handle(vm);
+            Assert.Empty(service.Handled);
         }
     }
 }

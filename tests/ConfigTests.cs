@@ -9,6 +9,7 @@ using WELTEVIA.Config.ViewModels;
 using WELTEVIA.Config.Views.DeviceParams;
 using WELTEVIA.Controls.Models;
 using WELTEVIA.Controls.TipBox;
+using WELTEVIA.DataCore.Services;
 using WELTEVIA.Fenrolia;
 using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.Infrastructure;
@@ -222,12 +223,24 @@ namespace WELTEVIA.Tests
         {
             var vm = new UCDPSystemViewModel();
             vm.Clear();
-
-            vm.AccountApply(true, "admin", "1234");
+            var sent = new List<object[]>();
+            TestServices.SetService("DataService", new TestServices.Fake<IDataServer>((name, args) => { sent.Add(args); return true; }).GetTransparentProxy());
+            try
+            {
+                vm.AccountApply(true, "admin", "1234");
+            }
+            finally
+            {
+                TestServices.SetService("DataService", null);
+            }
 
             Assert.Equal("8c6976e5b5410415bde908bd4dee15dfb167a9c873fc4bb8a81f6f2ab448a918", vm.Account.admin);
             Assert.Equal("03ac674216f3e15c761ee1a5e255f067953623c8b388b4459e13f978d7c846f4", vm.Account.user);
             Assert.Equal("1", vm.Account.switchEx);
+            // Sent once, with the callback that tells the outcome.
+            var call = Assert.Single(sent);
+            Assert.Same(vm.Account, call[1]);
+            Assert.NotNull(call[2]);
         }
 
         [Fact]

@@ -115,6 +115,9 @@ namespace WELTEVIA.Tests
             Assert.Equal($"{location["latitude"]} {location["longitude"]} {location["speed"]} {location["dtu"]}", rs["gps"]);
             var alarm = Data["alarms"].First(a => (string)a["deviceno"] == TrackDevice && (int)a["alarmState"] == 0);
             Assert.Contains($"{alarm["guid"]} {TrackDevice} {EventType.H_OverSpeedAlarm}", rs["pushed"].Split(';'));
+            // An alarm whose value the platform sends as "null" arrives too.
+            var blank = Data["alarms"].First(a => (string)a["alarmvalue"] == "null");
+            Assert.Contains(rs["pushed"].Split(';'), p => p.StartsWith($"{blank["guid"]} {blank["deviceno"]} "));
         }
 
         [Fact]
@@ -243,7 +246,7 @@ namespace WELTEVIA.Tests
                             }
                         }, ThreadOption.PublisherThread, true);
                         var before = dev.GPS.Time;
-                        SpinWait.SpinUntil(() => { lock (pushed) return pushed.Any(p => p.Contains(TrackDevice)) && dev.GPS.Time != before; }, 20000);
+                        SpinWait.SpinUntil(() => { lock (pushed) return pushed.Any(p => p.Contains(TrackDevice)) && pushed.Any(p => !p.Contains(TrackDevice)) && dev.GPS.Time != before; }, 20000);
                         d.SetData("gps", $"{dev.GPS.LatLng.Lat} {dev.GPS.LatLng.Lng} {dev.GPS.Speed} {dev.GPS.Time:yyyy-MM-dd HH:mm:ss}");
                         lock (pushed)
                         {

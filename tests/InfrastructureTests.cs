@@ -114,6 +114,12 @@ namespace WELTEVIA.Tests
 
             Assert.Equal("skin.blue", cfg.Normal.Theme);
             Assert.Equal("admin", cfg.Player.Accounts.Single().UserName);
+
+            // A damaged language list alone keeps the settings that were read.
+            cfg.Normal.Theme = "skin.dark";
+            LocalParamManager.Save();
+            File.WriteAllText(LocalParamManager.CulturesConfigFile, "<CulturesConfig>");
+            Assert.Equal("skin.dark", Reload().Normal.Theme);
         }
 
         [Fact]

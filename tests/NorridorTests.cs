@@ -6,6 +6,7 @@ using Microsoft.Practices.ServiceLocation;
 using Platform.NORRIDOR;
 using Platform.NORRIDOR.SDKImport;
 using Prism.Events;
+using WELTEVIA.DataCore.GPS;
 using WELTEVIA.Fenrolia;
 using WELTEVIA.Model;
 using WELTEVIA.Model.DevParam;
@@ -203,6 +204,24 @@ namespace WELTEVIA.Tests
             Assert.False(gps.IsValid);
             Assert.True(gps.IsAlarm);
             Assert.Equal(expected, Assert.Single(gps.Statuses));
+        }
+
+        [Fact]
+        public void TrackQuery_PointsAfterTheBeginMessage_ReachTheCallerUntilItFinishes()
+        {
+            // As the SDK calls a query's callbacks: begin, a point, finished.
+            var service = new DataService();
+            var got = new List<TrackQueryCallbackEventType>();
+            Func<string, object> field = name => typeof(DataService).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(service);
+            ((Dictionary<int, GPSTrackQueryTask>)field("_gpsQueryTasks")).Add(7, new GPSTrackQueryTask { Dev = new Device(), UserHandle = 7, Callback = (d, g, et) => got.Add(et) });
+            var onMessage = (FUNVehiTrackMsgCB)field("_vehicleTrackMsgCallback");
+            var track = new GPSVehicleTrack_S { Alarm = new GPSVehicleAlarm_S { Alarm = new GPSAlarmInfo_S { Gps = Gps(1) } } };
+
+            onMessage((int)GPS_Download_MSG.GPS_DOWNLOAD_MSG_BEGIN, 0, (IntPtr)7);
+            ((FUNVehiTrackDataCB)field("_vehicleTrackDataCallback"))(ref track, (IntPtr)7);
+            onMessage((int)GPS_Download_MSG.GPS_DOWNLOAD_MSG_FINISHED, 0, (IntPtr)7);
+
+            Assert.Equal(new[] { TrackQueryCallbackEventType.Transfering, TrackQueryCallbackEventType.Finished }, got.ToArray());
         }
 
         // ---- vehicle status ----

@@ -42,6 +42,7 @@ namespace WELTEVIA.Tests
         [InlineData("3007", "{}", "26")]
         [InlineData("3009", "{\"action\":\"1\"}", "28")]
         [InlineData("3009", "{\"action\":\"9\"}", "35")]
+        [InlineData("3009", "{\"SYNC_PLAY_OPT_PAUSE\":1,\"action\":\"1\"}", "16")] // pause wins over the range
         [InlineData("4004", "{}", null)]
         public void ToJson_with_user_tags_payload_with_user_and_business_type(string action, string payload, string bussType)
         {
