@@ -186,7 +186,7 @@ namespace VSBase
         {
             try
             {
-                FileStream file = new FileStream(fileName, System.IO.FileMode.Open);
+                FileStream file = new FileStream(fileName, System.IO.FileMode.Open, FileAccess.Read);
                 System.Security.Cryptography.MD5 md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
                 byte[] retVal = md5.ComputeHash(file);
                 file.Close();
@@ -388,7 +388,7 @@ namespace VSBase
             if (File.Exists(imageFile))
             {
                 BitmapImage bitmap = new BitmapImage();
-                using (BinaryReader br = new BinaryReader(File.Open(imageFile, FileMode.Open)))
+                using (BinaryReader br = new BinaryReader(File.Open(imageFile, FileMode.Open, FileAccess.Read)))
                 {
                     var finfo = new FileInfo(imageFile);
                     var temp = br.ReadBytes((int)finfo.Length);
@@ -408,6 +408,7 @@ namespace VSBase
             using (var imageStream = new MemoryStream())
             {
                 imageStream.Write(imageData, 0, imageData.Length);
+                imageStream.Position = 0;
                 using (var image = System.Drawing.Image.FromStream(imageStream))
                 {
                     //计算临时图片的宽和高
@@ -463,7 +464,7 @@ namespace VSBase
         /// <returns></returns>
         public static string GetFfmpegPath()
         {
-            return Path.Combine(System.Environment.CurrentDirectory + "\\libs\\plugins\\platformSDK\\selvero\\" + "mp4complex.exe");
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libs\\plugins\\platformSDK\\selvero\\" + "mp4complex.exe");
         }
 
         /// <summary>
@@ -708,7 +709,7 @@ namespace VSBase
                     try
                     {
                         DirectoryInfo d1 = new DirectoryInfo(d);
-                        if (d1.GetFiles().Length != 0)
+                        if (d1.GetFileSystemInfos().Length != 0)
                         {
                             ClearFolder(d1.FullName);////递归删除子文件夹
                         }
@@ -843,7 +844,21 @@ namespace VSBase
                 { 
           
                     var requestResult= http.GetAsync(requestUrl).Result;
-                    result = requestResult.Content.ReadAsStringAsync().Result;
+                    var getEncoding = requestResult.Content.Headers.ContentEncoding;
+                    if (getEncoding.Contains("gzip") || getEncoding.Contains("deflate"))
+                    {
+                        Stream getStream = requestResult.Content.ReadAsStreamAsync().Result;
+                        if (getEncoding.Contains("gzip"))
+                            getStream = new GZipStream(getStream, CompressionMode.Decompress);
+                        else
+                            getStream = new DeflateStream(getStream, CompressionMode.Decompress);
+                        using (StreamReader reader = new StreamReader(getStream))
+                        {
+                            result = reader.ReadToEnd();
+                        }
+                    }
+                    else
+                        result = requestResult.Content.ReadAsStringAsync().Result;
  
                 }
 
@@ -986,7 +1001,7 @@ namespace VSBase
                         case "3009":
                             if (((JObject)json_json["request"]["payload"]).ContainsKey("SYNC_PLAY_OPT_PAUSE"))
                                 ((JObject)json_json["request"]["payload"])?.Add("bussType", BussCategory.AsynTimeQueueStart.ToString());
-                            if (((JObject)json_json["request"]["payload"]).ContainsKey("action") && json_json["request"]["payload"]["action"].ToString() == "1")
+                            else if (((JObject)json_json["request"]["payload"]).ContainsKey("action") && json_json["request"]["payload"]["action"].ToString() == "1")
                                 ((JObject)json_json["request"]["payload"])?.Add("bussType", BussCategory.AsyncOpt2day.ToString());
                             else if (((JObject)json_json["request"]["payload"]).ContainsKey("action") && json_json["request"]["payload"]["action"].ToString() == "2")
                                 ((JObject)json_json["request"]["payload"])?.Add("bussType", BussCategory.AsyncOpt3day.ToString());

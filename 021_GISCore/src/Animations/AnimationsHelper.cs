@@ -19,14 +19,15 @@ namespace GISCore.Animations
             ScaleX,
             ScaleY,
             Rotate,
-            Opacity
+            Opacity,
+            Width,
+            Height
         }
 
         /// <summary>
         /// Raised when any storyboard started here completes, with the animated element and the
         /// kind of animation. It is static, so handlers see completions from every element and must
-        /// filter by sender. Width and Height report Opacity here, so a handler cannot tell those
-        /// three apart by type alone.
+        /// filter by sender.
         /// </summary>
         public static event Action<DependencyObject, AnimationType> AnimationCompleted;
 
@@ -157,10 +158,10 @@ namespace GISCore.Animations
             UIElement element = obj as UIElement;
             if (element != null)
             {
-                // The group is only built when the transform is still the default identity. If an
-                // element already has some other RenderTransform, the indexed property path below
-                // cannot resolve, and the animation fails when it starts.
-                if (element.RenderTransform == Transform.Identity)
+                // The group is only built when the transform does not already have this layout. An
+                // existing RenderTransform is kept as an extra child after the four, so the indexed
+                // property path below still resolves.
+                if (!HasAnimationTransforms(element))
                 {
                     // The child order is fixed: Scale [0], Skew [1], Rotate [2], Translate [3].
                     // The property paths in every handler index into this order, so inserting or
@@ -170,6 +171,8 @@ namespace GISCore.Animations
                     transforms.Children.Add(new System.Windows.Media.SkewTransform());
                     transforms.Children.Add(new RotateTransform());
                     transforms.Children.Add(new TranslateTransform());
+                    if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
+                        transforms.Children.Add(element.RenderTransform);
                     element.RenderTransform = transforms;
                 }
 
@@ -215,6 +218,15 @@ namespace GISCore.Animations
         }
 
 
+
+        private static bool HasAnimationTransforms(UIElement element)
+        {
+            TransformGroup group = element.RenderTransform as TransformGroup;
+            return group != null && group.Children.Count >= 4
+                && group.Children[0] is ScaleTransform
+                && group.Children[2] is RotateTransform
+                && group.Children[3] is TranslateTransform;
+        }
 
         #region ScaleX
 
@@ -270,13 +282,15 @@ namespace GISCore.Animations
             {
                 // This block must stay identical to the one in the other transform handlers, so
                 // whichever property is set first builds the same child layout.
-                if (element.RenderTransform == Transform.Identity)
+                if (!HasAnimationTransforms(element))
                 {
                     TransformGroup transforms = new TransformGroup();
                     transforms.Children.Add(new ScaleTransform());
                     transforms.Children.Add(new System.Windows.Media.SkewTransform());
                     transforms.Children.Add(new RotateTransform());
                     transforms.Children.Add(new TranslateTransform());
+                    if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
+                        transforms.Children.Add(element.RenderTransform);
                     element.RenderTransform = transforms;
                 }
 
@@ -341,13 +355,15 @@ namespace GISCore.Animations
             UIElement element = obj as UIElement;
             if (element != null)
             {
-                if (element.RenderTransform == Transform.Identity)
+                if (!HasAnimationTransforms(element))
                 {
                     TransformGroup transforms = new TransformGroup();
                     transforms.Children.Add(new ScaleTransform());
                     transforms.Children.Add(new System.Windows.Media.SkewTransform());
                     transforms.Children.Add(new RotateTransform());
                     transforms.Children.Add(new TranslateTransform());
+                    if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
+                        transforms.Children.Add(element.RenderTransform);
                     element.RenderTransform = transforms;
                 }
 
@@ -485,7 +501,7 @@ namespace GISCore.Animations
                 sb.Completed += (s, e1) =>
                 {
                     if (AnimationCompleted != null)
-                        AnimationCompleted(element, AnimationType.Opacity);
+                        AnimationCompleted(element, AnimationType.Width);
                 };
 
                 DoubleAnimationUsingKeyFrames animation = new DoubleAnimationUsingKeyFrames();
@@ -543,7 +559,7 @@ namespace GISCore.Animations
                 sb.Completed += (s, e1) =>
                 {
                     if (AnimationCompleted != null)
-                        AnimationCompleted(element, AnimationType.Opacity);
+                        AnimationCompleted(element, AnimationType.Height);
                 };
 
                 DoubleAnimationUsingKeyFrames animation = new DoubleAnimationUsingKeyFrames();

@@ -709,6 +709,10 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 {
                     success = dataServer.SetDeviceConfig(_dev, SystemClock, setCallback);
                 }
+                else if (xmlFileName.ToString() == "account.xml")
+                {
+                    success = dataServer.SetDeviceConfig(_dev, Account, setCallback);
+                }
                 else if (xmlFileName.ToString() == "jtbase.xml")
                 {
                     success = dataServer.SetDeviceConfig(_dev, BaseInfo, setCallback);
@@ -758,7 +762,6 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 // switchEx is sent as "1" or "0".
                 this.Account.switchEx = enable ? "1" : "0";
                 OnSetting("account.xml");
-                DataEntry.Instance.DataService.SetDeviceConfig(_dev, Account, null);
             }
             catch (Exception ex)
             {
@@ -793,7 +796,8 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 _dev = dev;
                 // A fresh semaphore is made for each navigation, so a loading loop from an earlier
                 // visit keeps its own instance.
-                sema = new Semaphore(1, 1);
+                Semaphore loadSema = new Semaphore(1, 1);
+                sema = loadSema;
                 // The loading tip is shown only when the "IsWin" parameter is absent. It is closed
                 // after LoadConfig either way.
                 if (navigationContext.Parameters["IsWin"] == null)
@@ -802,34 +806,43 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 }
                 Task.Factory.StartNew(() =>
                 {
-                    List<ConfigCatalog> configType = new List<ConfigCatalog>();
-                    configType.Add(ConfigCatalog.NORRIDOR);
-                    configType.Add(ConfigCatalog.jtStatus);
-                    configType.Add(ConfigCatalog.Base);
-                    configType.Add(ConfigCatalog.jtStatusEx);
-                    foreach (var ct in configType)
+                    try
                     {
-                        // The semaphore starts with one free slot. Each request takes the slot and
-                        // its callback releases it, so the four requests run one after another. If
-                        // a callback never fires, this loop blocks.
-                        sema.WaitOne();
-                        DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, ct, (d, cfg) =>
+                        List<ConfigCatalog> configType = new List<ConfigCatalog>();
+                        configType.Add(ConfigCatalog.NORRIDOR);
+                        configType.Add(ConfigCatalog.jtStatus);
+                        configType.Add(ConfigCatalog.Base);
+                        configType.Add(ConfigCatalog.jtStatusEx);
+                        foreach (var ct in configType)
                         {
-                            ConfigRoot devCfg = cfg as ConfigRoot;
-                            if (devCfg != null)
+                            // The semaphore starts with one free slot. Each request takes the slot and
+                            // its callback releases it, so the four requests run one after another. If
+                            // a callback never fires, this loop blocks.
+                            loadSema.WaitOne();
+                            DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, ct, (d, cfg) =>
                             {
-                                // Each reply is merged into one shared root. A reply that is not a
-                                // ConfigRoot is ignored, but the slot is still released.
-                                LocalRuntime.DevConfig.MergeRoot(devCfg);
-                            }
-                            sema.Release();
-                        });
+                                ConfigRoot devCfg = cfg as ConfigRoot;
+                                if (devCfg != null)
+                                {
+                                    // Each reply is merged into one shared root. A reply that is not a
+                                    // ConfigRoot is ignored, but the slot is still released.
+                                    LocalRuntime.DevConfig.MergeRoot(devCfg);
+                                }
+                                loadSema.Release();
+                            });
+                        }
+                        // This last wait succeeds only after the final callback releases, so
+                        // LoadConfig sees every merged section.
+                        loadSema.WaitOne();//等待所有线程结束
+                        LoadConfig(LocalRuntime.DevConfig);
+                        MessageTip.CloseWorkingTip();
                     }
-                    // This last wait succeeds only after the final callback releases, so
-                    // LoadConfig sees every merged section.
-                    sema.WaitOne();//等待所有线程结束
-                    LoadConfig(LocalRuntime.DevConfig);
-                    MessageTip.CloseWorkingTip();
+                    catch (Exception ex)
+                    {
+                        Logger.Exp(ex);
+                        MessageTip.CloseWorkingTip();
+                        MessageTip.ShowTipCenter(this.GetLangText("msgOperationFaild"));
+                    }
                 });
             }
             catch (Exception ex)
