@@ -36,7 +36,7 @@ namespace Platform.NORRIDOR
         static bool _logined = false;
         static int _handleGlobal = 1;
 
-        private void bf(int msg, IntPtr userData)
+        private void LoginMsgCallback(int msg, IntPtr userData)
         {
             _loginRs = (SDKImport.LoginErrorCode)msg;
             _logined = _loginRs == SDKImport.LoginErrorCode.GPS_LOGIN_SUC;
@@ -48,7 +48,7 @@ namespace Platform.NORRIDOR
         /// relation records arrive one at a time and are buffered; only the success message builds
         /// the model, so a failed download leaves the fleet, vehicle and device lists unchanged.
         /// </summary>
-        private void bg(SDKImport.DEV_DOWN_Type nType, IntPtr pData, IntPtr pUsr)
+        private void DevListDownloadCallback(SDKImport.DEV_DOWN_Type nType, IntPtr pData, IntPtr pUsr)
         {
             var handle = (int)pUsr;
             switch (nType)
@@ -237,7 +237,7 @@ namespace Platform.NORRIDOR
         /// Upload callback. The upload handle arrives through the user-data pointer, and messages
         /// for handles with no registered task are ignored.
         /// </summary>
-        private void bi(int msg, int param, IntPtr ud)
+        private void UploadMsgCallback(int msg, int param, IntPtr ud)
         {
             try
             {
@@ -391,7 +391,7 @@ namespace Platform.NORRIDOR
         /// the error code or the percentage. The indexer throws on an unknown handle, and the catch
         /// below logs it.
         /// </summary>
-        private void bj(int nMsg, int nParam, IntPtr pUsr)
+        private void DevUpgradeMsgCallback(int nMsg, int nParam, IntPtr pUsr)
         {
             try
             {
@@ -460,7 +460,7 @@ namespace Platform.NORRIDOR
         /// Batch of vehicle states: nCount structs packed back to back in buffer, with one online
         /// byte per entry in pOnline at the same index. Entry i starts at size * i.
         /// </summary>
-        private void bk(IntPtr buffer, IntPtr pOnline, int nCount, IntPtr pUsr)
+        private void VehicleStatusCallback(IntPtr buffer, IntPtr pOnline, int nCount, IntPtr pUsr)
         {
             try
             {
@@ -540,7 +540,7 @@ namespace Platform.NORRIDOR
         /// Device status reply. userData carries the device number as an ANSI string, and the
         /// status struct sits in the second parameter slot.
         /// </summary>
-        private void bl(IntPtr msg, IntPtr userData)
+        private void DevStatusReplyCallback(IntPtr msg, IntPtr userData)
         {
             try
             {
@@ -570,7 +570,7 @@ namespace Platform.NORRIDOR
         /// device keeps only its latest state, so a repeated device number replaces the earlier
         /// entry.
         /// </summary>
-        private void bm(int nType, IntPtr pData, IntPtr pUsr)
+        private void VehicleStatusDownloadCallback(int nType, IntPtr pData, IntPtr pUsr)
         {
             try
             {
@@ -627,7 +627,7 @@ namespace Platform.NORRIDOR
         /// Real-time position push: the device's GPS is updated and a location-changed event is
         /// published. Pushes for unknown device numbers are ignored.
         /// </summary>
-        private void bo(IntPtr pVehiRun, IntPtr pUsr)
+        private void LiveGPSCallback(IntPtr pVehiRun, IntPtr pUsr)
         {
             try
             {
