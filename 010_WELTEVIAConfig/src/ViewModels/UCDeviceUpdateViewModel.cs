@@ -164,7 +164,7 @@ namespace WELTEVIA.Config.ViewModels
 
                 var devs = new List<UpgrateItem>(Items.Where(d => !d.IsUpgrating));
 
-                Task.Factory.StartNew(bf, devs);
+                Task.Factory.StartNew(UpgradeDevices, devs);
             }
             catch (Exception ex)
             {
@@ -349,7 +349,7 @@ namespace WELTEVIA.Config.ViewModels
             }
         }
 
-        private void bf(object ds)
+        private void UpgradeDevices(object ds)
         {
             var devs = (List<UpgrateItem>)ds;
 
