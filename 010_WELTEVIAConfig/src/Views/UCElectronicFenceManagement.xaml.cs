@@ -71,9 +71,9 @@ namespace WELTEVIA.Config.Views
         }
         #region 视图模型
         [Import]
-        private UCPlayersViewModel ViewModel
+        private UCElectronicFenceManagementViewModel ViewModel
         {
-            get { return this.DataContext as UCPlayersViewModel; }
+            get { return this.DataContext as UCElectronicFenceManagementViewModel; }
             set { this.DataContext = value; }
         }
         #endregion

@@ -111,11 +111,11 @@ namespace WELTEVIA.Config.Views
         }
 
         [Import]
-        UCVideoExportViewModel ViewModel
+        UCElectronicFenceManagementDialogViewModel ViewModel
         {
             get
             {
-                return this.DataContext as UCVideoExportViewModel;
+                return this.DataContext as UCElectronicFenceManagementDialogViewModel;
             }
             set
             {

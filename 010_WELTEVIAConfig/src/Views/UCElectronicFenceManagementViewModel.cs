@@ -9,9 +9,9 @@ using WELTEVIA.Infrastructure.Services;
 namespace WELTEVIA.Config.Views
 {
     [Export]
-    class UCPlayersViewModel : BindableBase
+    class UCElectronicFenceManagementViewModel : BindableBase
     {
-        public UCPlayersViewModel()
+        public UCElectronicFenceManagementViewModel()
         {
             // Only Add is wired; nothing here assigns Update or Del, so they stay null.
             Add = new DelegateCommand(AddShowDialog);

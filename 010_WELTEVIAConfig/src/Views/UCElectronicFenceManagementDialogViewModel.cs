@@ -23,7 +23,7 @@ using VSBase;
 namespace WELTEVIA.Config.Views
 {
     [Export]
-    class UCVideoExportViewModel : ViewBindableBase
+    class UCElectronicFenceManagementDialogViewModel : ViewBindableBase
     {
         #region 声明变量
         ObservableCollection<ElectronicFenceItem> _dataStateItems = new ObservableCollection<ElectronicFenceItem>();
@@ -39,7 +39,7 @@ namespace WELTEVIA.Config.Views
         /// <summary>
         /// The three shape choices offered in the combo box, in display order.
         /// </summary>
-        public UCVideoExportViewModel()
+        public UCElectronicFenceManagementDialogViewModel()
         {
             _dataStateItems.Add(new ElectronicFenceItem() { ElectronicFenceType = ElectronicFenceType.Polygon });
             _dataStateItems.Add(new ElectronicFenceItem() { ElectronicFenceType = ElectronicFenceType.Rectangle });
