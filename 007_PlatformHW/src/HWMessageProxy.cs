@@ -431,7 +431,7 @@ namespace Platform.HW
                 ProcessLocation(args.Info.GPS, data.payload.location);
                 args.Info.EventType = et;
                 args.Info.ec = data.payload.payload.ec;
-                args.Info.Mun = data.payload.payload.det?.num;
+                args.Info.Num = data.payload.payload.det?.num;
                 args.Info.Handled = false;
                 args.Info.IsAlarm = (int)et < 5000;
                 args.Info.IsCancelAlarm = false;

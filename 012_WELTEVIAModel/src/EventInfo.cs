@@ -311,7 +311,7 @@ namespace WELTEVIA.Model
         }
         public string ec { get; set; }
 
-        public string Mun { get; set; }
+        public string Num { get; set; }
 
         public short NORRIDORSrcAlarmType { get; set; }
 

@@ -69,7 +69,7 @@ namespace WELTEVIA.Config.Views
         public string Description { get => _description; set { _description = value; OnPropertyChanged("Description"); } }
         #endregion
         #region 命令
-        public DelegateCommand Sava { get; private set; }
+        public DelegateCommand Save { get; private set; }
         #endregion
 
         #region 重写

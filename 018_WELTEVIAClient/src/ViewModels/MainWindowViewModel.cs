@@ -143,7 +143,7 @@ namespace WELTEVIAClient.ViewModels
                 EventInfo obj = args.Info;
                 var dev = DataEntry.Instance.DataService.Devices.Find(d => d.DeviceNo == obj.Device.DeviceNo);
                 //对讲请求
-                if (obj.EventType >= EventType.DeviceTalkbackRequest && obj.EventType <= EventType.DeviceTalkbackRequest && obj.Mun == "17")
+                if (obj.EventType == EventType.DeviceTalkbackRequest && obj.Num == "17")
                 {
                     AppDispatcher.BeginInvoke(new Action(() =>
                     {
