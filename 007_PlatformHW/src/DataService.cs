@@ -724,7 +724,7 @@ namespace Platform.HW
                     IDLoginResult rsObj = VSBase.Helper.ParseJson<IDLoginResult>(rsJson);
 
 
-                    if (rsObj.status == 10000)
+                    if (rsObj.status == (int)ErrorCodeData.Success)
                     {
                         this.Permission = VSBase.Helper.ParseJson<Permission>(rsObj.data.permission);
                         this.Logo = rsObj.data.logo;
@@ -855,7 +855,7 @@ namespace Platform.HW
                     if (result == 0)
                     {
                         IDBase rsObj_base = VSBase.Helper.ParseJson<IDBase>(rsJson);
-                        if (rsObj_base.status == 10000)//如果相应成功则将返回到历史轨迹数据
+                        if (rsObj_base.status == (int)ErrorCodeData.Success)//如果相应成功则将返回到历史轨迹数据
                         {
                             IDGPSTrackResult rsObj = VSBase.Helper.ParseJson<IDGPSTrackResult>(rsJson);
                             if (rsObj == null || rsObj.data == null)
@@ -1025,7 +1025,7 @@ namespace Platform.HW
                 {
                     IDBase rsObj = VSBase.Helper.ParseJson<IDBase>(rsJson);
 
-                    if (rsObj.status == 10000)
+                    if (rsObj.status == (int)ErrorCodeData.Success)
                         return true;
                     else
                         throw new Exception(rsObj.msg);
@@ -1064,7 +1064,7 @@ namespace Platform.HW
                 if (result == 0)
                 {
                     IDBase rsObj = VSBase.Helper.ParseJson<IDBase>(rsJson);
-                    if(rsObj.status == 10000)
+                    if(rsObj.status == (int)ErrorCodeData.Success)
                         return ;
                     else
                         throw new Exception(rsObj.msg);
@@ -1198,7 +1198,7 @@ namespace Platform.HW
                 if (result == 0)
                 {
                     IDBase rsObj_base = VSBase.Helper.ParseJson<IDBase>(rsJson);
-                    if (rsObj_base.status == 10000)//如果相应成功则将返回到历史轨迹数据
+                    if (rsObj_base.status == (int)ErrorCodeData.Success)//如果相应成功则将返回到历史轨迹数据
                     {
                         IDPicResult rsObj = VSBase.Helper.ParseJson<IDPicResult>(rsJson);
                         if (rsObj == null || rsObj.data == null)
@@ -1345,7 +1345,7 @@ namespace Platform.HW
                 if (result == 0)
                 {
                     var t = VSBase.Helper.ParseJson<IDBase>(rsJson);
-                    if (t?.status == 10000)
+                    if (t?.status == (int)ErrorCodeData.Success)
                     {
                         IDMapKeyResult rsObj = VSBase.Helper.ParseJson<IDMapKeyResult>(rsJson);
                         Configuration dataConfig =
@@ -1446,7 +1446,7 @@ namespace Platform.HW
                 if (result == 0)
                 {
                     IDBase rsObj_base = VSBase.Helper.ParseJson<IDBase>(rsJson);
-                    if (rsObj_base.status == 10000)//如果相应成功则将返回到历史轨迹数据
+                    if (rsObj_base.status == (int)ErrorCodeData.Success)//如果相应成功则将返回到历史轨迹数据
                     {
                         IDPicResult rsObj = VSBase.Helper.ParseJson<IDPicResult>(rsJson);
                         if (rsObj == null || rsObj.data == null)
@@ -1560,7 +1560,7 @@ namespace Platform.HW
             {
                 IDBase rsObj = VSBase.Helper.ParseJson<IDBase>(rsJson);
 
-                if (rsObj.status == 10000)
+                if (rsObj.status == (int)ErrorCodeData.Success)
                     return true;
                 else
                     throw new Exception(rsObj.msg);
@@ -1670,7 +1670,7 @@ namespace Platform.HW
             if (result == 0)
             {
                 var t = VSBase.Helper.ParseJson<IDBase>(rsJson);
-                if (t!=null && t.status == 10000)
+                if (t!=null && t.status == (int)ErrorCodeData.Success)
                     return rsJson.IndexOf("guid");
                 else
                     throw new Exception(t?.msg ?? "");
@@ -1701,7 +1701,7 @@ namespace Platform.HW
             if (result == 0)
             {
                 var t = VSBase.Helper.ParseJson<WELTEVIA.Model.Dto.LocationDto>(rsJson);
-                if (t?.status == 10000)
+                if (t?.status == (int)ErrorCodeData.Success)
                 {
                     return t.data.dataList;
                 }
@@ -1726,7 +1726,7 @@ namespace Platform.HW
             if (result == 0)
             {
                 var t = VSBase.Helper.ParseJson<WELTEVIA.Model.Dto.DefaultMapDto.DefaultMapDto>(rsJson);
-                if (t?.status == 10000)
+                if (t?.status == (int)ErrorCodeData.Success)
                 {
                     return t.data.list;
                 }
@@ -1751,7 +1751,7 @@ namespace Platform.HW
             if (result == 0)
             {
                 var t = VSBase.Helper.ParseJson<WELTEVIA.Model.Dto.DefaultMapDto.DefaultLocation>(rsJson);
-                if (t?.status == 10000)
+                if (t?.status == (int)ErrorCodeData.Success)
                 {
                     var gps  = t.data.ConfigJsonLocationData.gps?.Split(',');
                     if (gps == null) return new double[] {-1000, -1000};
@@ -1812,7 +1812,7 @@ namespace Platform.HW
             if (result == 0)
             {//成功
                 var t = VSBase.Helper.ParseJson<WELTEVIA.Model.VersionCheck>(rsJson);
-                if (t?.status == 10000)
+                if (t?.status == (int)ErrorCodeData.Success)
                 {
                     int sver = 0;
                     int.TryParse(cver,out sver);
@@ -2037,7 +2037,7 @@ namespace Platform.HW
             if (result == 0)
             {
                 var obj = VSBase.Helper.ParseJson<WELTEVIA.Model.Dto.DefaultMapDto.CustomAlarmDto>(rsJson);
-                if (obj?.status == 10000)
+                if (obj?.status == (int)ErrorCodeData.Success)
                 {
                     if (string.IsNullOrWhiteSpace(obj.data.configJson)) return null;
 
@@ -2077,7 +2077,7 @@ namespace Platform.HW
                 if (result == 0)
                 {
                     var obj = VSBase.Helper.ParseJson<WELTEVIA.Model.Dto.OilSensorDto>(rsJson);
-                    if(obj?.status == 10000)
+                    if(obj?.status == (int)ErrorCodeData.Success)
                     {
                         return obj.data?.list;
                     }
@@ -2170,7 +2170,7 @@ namespace Platform.HW
                 if (result == 0)
                 {
                     var obj = VSBase.Helper.ParseJson<WELTEVIA.Model.Dto.DefaultDriverDto>(rsJson);
-                    if (obj?.status == 10000)
+                    if (obj?.status == (int)ErrorCodeData.Success)
                     {
                         List<WELTEVIA.Model.Dto.DriverInfo> infoes = new List<WELTEVIA.Model.Dto.DriverInfo>();
                         obj.data?.ForEach(d=> {

@@ -767,7 +767,7 @@ namespace Platform.NORRIDOR
 
                     // Type 128 takes this branch, so it never reaches the AlarmEvent publish
                     // below.
-                    if (alarmInfoNORRIDOR.Alarm.AlarmType == 128)
+                    if (alarmInfoNORRIDOR.Alarm.AlarmType == (int)GPS_EventType.GPS_ALARM_TYPE_DEVICE_INFO_CHANGE)
                     {
                         // The trailing struct is read from immediately after the alarm struct, at
                         // pAlarm + size.
@@ -968,11 +968,11 @@ namespace Platform.NORRIDOR
 
                                     // Only types 146 and 2 are mapped; other types keep the
                                     // default DataType.
-                                    if (dataType == 146)
+                                    if (dataType == (int)DeviceDataTransmissionType.DriverSwapeCard)
                                     {
                                         dataInfo.DataType = DeviceDataTransmissionType.DriverSwapeCard;
                                     }
-                                    else if (dataType == 2)
+                                    else if (dataType == (int)DeviceDataTransmissionType.PeopleCounting)
                                     {
                                         dataInfo.DataType = DeviceDataTransmissionType.PeopleCounting;
                                     }

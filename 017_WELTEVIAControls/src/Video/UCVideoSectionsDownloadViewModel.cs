@@ -413,7 +413,7 @@ namespace WELTEVIA.Controls.Video
                         DownloadBegin = beginTemp,
                         DownloadEnd = endTemp,
                         RecordInfo = tempList[0].RecordInfo,
-                        DownType = 1
+                        DownType = Infrastructure.Services.DownLoadType.HostDisk
                     });
                 }
                 Infrastructure.Runtime.EventAggregator.GetEvent<Infrastructure.Events.AddDownloadTaskEvent>().Publish(new Infrastructure.Events.AddDownloadTaskEventArgs

@@ -347,7 +347,7 @@ namespace WELTEVIAClient.Service
                         var device = task.Device ?? DataEntry.Instance.GetModel<Vehicle>(v => v.Device != null && v.Device.DeviceNo == task.RecordInfo.DeviceNo).Device;
                         ret = DataEntry.Instance.MediaService.DownloadRecordGps(out handle, device, task.DownloadBegin, task.DownloadEnd, task.StoreFile, out outFile);
                     }
-                    else if (task.RecordInfo.QueryType == PlaybackQueryType.Record && task.DownType == 1)
+                    else if (task.RecordInfo.QueryType == PlaybackQueryType.Record && task.DownType == DownLoadType.HostDisk)
                     {
 
                         ret = DataEntry.Instance.MediaService.DownloadRecordFile(out handle, task.RecordInfo, task.DownloadBegin, task.DownloadEnd, task.StoreFile, out outFile);

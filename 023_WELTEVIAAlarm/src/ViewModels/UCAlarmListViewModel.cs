@@ -500,7 +500,7 @@ namespace WELTEVIA.Alarm.ViewModels
                                              RecordInfo = rec,
                                              DownloadBegin = begin,
                                              DownloadEnd = end,
-                                             DownType = 1
+                                             DownType = DownLoadType.HostDisk
                                          });
                                      }
                                  }
