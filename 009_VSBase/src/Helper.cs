@@ -321,7 +321,7 @@ namespace VSBase
                 //给DecodePixelWidth属性赋值
                 if (decodePixelWidth > 0 && decodePixelWidth < sourcePxWidth)
                 {
-                    bitmap.DecodePixelWidth = (int)decodePixelWidth;
+                    bitmap.DecodePixelWidth = decodePixelWidth;
                 }
                 bitmap.EndInit();
              
@@ -1052,7 +1052,7 @@ namespace VSBase
         /// <returns></returns>    
         private static double Rad(double d)
         {
-            return (double)d * Math.PI / 180d;
+            return d * Math.PI / 180d;
         }
         #endregion
 

@@ -553,7 +553,7 @@ namespace Platform.NORRIDOR
                     {
                         Platform.NORRIDOR.SDKImport.GPSVehicleState_S status;
                         //在线
-                        byte flag = (byte)Marshal.ReadByte(pOnline, i);
+                        byte flag = Marshal.ReadByte(pOnline, i);
                         status = new Platform.NORRIDOR.SDKImport.GPSVehicleState_S();
                         status = Funs.PtrToStruct<Platform.NORRIDOR.SDKImport.GPSVehicleState_S>(buffer + size * i);
 

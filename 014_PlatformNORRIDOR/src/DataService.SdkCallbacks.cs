@@ -466,7 +466,7 @@ namespace Platform.NORRIDOR
             {
                 int size = Marshal.SizeOf(typeof(SDKImport.GPSVehicleState_S));
                 int i = 0;
-                while (i < (int)nCount)
+                while (i < nCount)
                 {
                     byte online = Marshal.ReadByte(pOnline, i);
                     SDKImport.GPSVehicleState_S status = new SDKImport.GPSVehicleState_S();

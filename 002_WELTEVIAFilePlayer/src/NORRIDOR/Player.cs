@@ -940,7 +940,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
         {
             try
             {
-                SDKPlay.AVPLAY_SetPlayTime(handle, (int)milliseconds);
+                SDKPlay.AVPLAY_SetPlayTime(handle, milliseconds);
             }
             catch (Exception ex)
             {
@@ -973,7 +973,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
 
                         int time = Marshal.ReadInt32(timePtr);
 
-                        milliseconds = (int)time;
+                        milliseconds = time;
                     }
                     finally
                     {

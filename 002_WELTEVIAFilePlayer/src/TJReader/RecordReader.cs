@@ -40,7 +40,7 @@ namespace WELTEVIA.FilePlayer.TJReader
                         {
                             // Items are packed back to back, so item i starts at the list pointer
                             // plus i times the item size.
-                            SDK.UnitItem_t unitItem = (SDK.UnitItem_t)Marshal.PtrToStructure((IntPtr)pStartList + i * nItemSize, typeof(SDK.UnitItem_t));
+                            SDK.UnitItem_t unitItem = (SDK.UnitItem_t)Marshal.PtrToStructure(pStartList + i * nItemSize, typeof(SDK.UnitItem_t));
                             unLists.Add(unitItem);
                         }
                     }
@@ -77,7 +77,7 @@ namespace WELTEVIA.FilePlayer.TJReader
                         int itemSize = Marshal.SizeOf(typeof(SDK.RecordItem_t));
                         for (int i = 0; i < recNum; i++)
                         {
-                            SDK.RecordItem_t recordItem = (SDK.RecordItem_t)Marshal.PtrToStructure((IntPtr)pStart + i * itemSize, typeof(SDK.RecordItem_t));
+                            SDK.RecordItem_t recordItem = (SDK.RecordItem_t)Marshal.PtrToStructure(pStart + i * itemSize, typeof(SDK.RecordItem_t));
                             var file = new RecordInfo();
                             file.AlarmType = (int)recordItem.record_type;
                             file.ChannelNum = (int)recordItem.chn;
