@@ -1079,8 +1079,7 @@ namespace Platform.HW
         public string GetPwdBase64()
         {
             byte[] bytes_pwd = Encoding.Default.GetBytes(this.Password);
-            string base64_pwd = Convert.ToBase64String(bytes_pwd);
-            return base64_pwd;
+            return Convert.ToBase64String(bytes_pwd);
         }
         public string GetFenceUrl(Cultures culture)
         {

@@ -488,9 +488,7 @@ namespace VSBase
             if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
                 return null;
 
-            string folder = dlg.SelectedPath.Trim();
-
-            return folder;
+            return dlg.SelectedPath.Trim();
         }
 
 

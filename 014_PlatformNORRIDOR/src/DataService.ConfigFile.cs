@@ -411,8 +411,7 @@ namespace Platform.NORRIDOR
             // The archive is built from tempDir, so the config subfolder is part of every path
             // inside the archive.
             SharpcompressHelper.CompressDir(tempDir, filePath);
-            bool result = SendFileToDevice(dev, filePath);
-            return result;
+            return SendFileToDevice(dev, filePath);
         }
 
     }

@@ -58,8 +58,7 @@ namespace Platform.NORRIDOR
                 int cnt = NetClientAPI.NETCLIENT_GetSession(sid, 128);
                 // The buffer is padded with NULs, which are trimmed off. Text is decoded with the
                 // system ANSI code page.
-                var sessionId = Encoding.Default.GetString(sid).Trim('\0');
-                return sessionId;
+                return Encoding.Default.GetString(sid).Trim('\0');
             }
             catch (Exception ex)
             {

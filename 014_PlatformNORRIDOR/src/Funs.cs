@@ -16,8 +16,7 @@ namespace Platform.NORRIDOR
         {
             // Copies the native memory at ptr into a new managed T. T must have a layout the
             // marshaller can map, and ptr must point to at least the marshalled size of T.
-            T aa = (T)Marshal.PtrToStructure(ptr, typeof(T));
-            return aa;
+            return (T)Marshal.PtrToStructure(ptr, typeof(T));
         }
 
         /// <summary>

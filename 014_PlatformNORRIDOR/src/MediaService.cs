@@ -91,9 +91,7 @@ namespace Platform.NORRIDOR
         byte[] ss = new byte[128];
         int ret = SDKImport.NetClientAPI.NETCLIENT_GetSession(ss, 128);
 
-        string sssss = Encoding.Default.GetString(ss).Trim('\0');
-
-        return sssss;
+        return Encoding.Default.GetString(ss).Trim('\0');
       }
       catch (Exception ex)
       {

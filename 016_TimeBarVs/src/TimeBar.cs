@@ -240,8 +240,7 @@ namespace TimeBarVs
             // + 120 s, which is 00:02:00. Pixels to the left of _posOrigin give times before
             // midnight.
             double secondsX = _secondsPerPixel * (pixPos - _posOrigin);
-            DateTime dt = DateTimeOrigin.AddSeconds(secondsX);
-            return dt;
+            return DateTimeOrigin.AddSeconds(secondsX);
         }
         private int DateTimeToPos(DateTime dt)
         {

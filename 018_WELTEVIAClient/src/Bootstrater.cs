@@ -73,8 +73,7 @@ namespace WELTEVIAClient
         /// </summary>
         protected override DependencyObject CreateShell()
         {
-            var win = Container.GetExportedValue<MainWindow>();
-            return win;
+            return Container.GetExportedValue<MainWindow>();
         }
         /// <summary>
         /// Order matters. Services are published to Runtime first so the shell, the debug window

@@ -21,8 +21,7 @@ namespace WELTEVIA.DataCore.Entrys
         {
 
             // Compares the stored Password as plain text; returns null when no user matches.
-            var user = GetAll().Find(u => u.Account == name && u.Password == pwd);
-            return user;
+            return GetAll().Find(u => u.Account == name && u.Password == pwd);
         }
     }
 }

@@ -181,8 +181,7 @@ namespace GISCore.Map
                     return latLng;
                 }
                 var ret = Coordtransform.Wgs84tobd09(latLng.Lng, latLng.Lat);
-                LatLng l = new LatLng() { Lat = ret[1], Lng = ret[0], CoordinateType = CoordinateTypes.Baidu };
-                return l;
+                return new LatLng() { Lat = ret[1], Lng = ret[0], CoordinateType = CoordinateTypes.Baidu };
             }
             catch (Exception ex)
             {

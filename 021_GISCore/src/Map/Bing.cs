@@ -480,8 +480,7 @@ namespace GISCore.Map
 				var adLatLng = AdjustLngLat(latLng);
 				// The bounding rectangle is in display coordinates, so the point is shifted first
 				// before the bounds are compared.
-				bool ret = adLatLng.Lng >= rect.West && adLatLng.Lng <= rect.East && adLatLng.Lat >= rect.South && adLatLng.Lat <= rect.North;
-				return ret;
+				return adLatLng.Lng >= rect.West && adLatLng.Lng <= rect.East && adLatLng.Lat >= rect.South && adLatLng.Lat <= rect.North;
 			}
 			catch (Exception ex)
 			{
