@@ -1144,7 +1144,7 @@ namespace Platform.HW
 
             try
             {
-                M_RQPlaybackControl sss = null;
+                M_RQPlaybackControl playbackControl = null;
                 switch (cmd)
                 {
                     case PlayControlCmd.OpenSound:
@@ -1161,7 +1161,7 @@ namespace Platform.HW
                         break;
                     case PlayControlCmd.PauseResume:
                         {
-                            sss = new M_RQPlaybackControl
+                            playbackControl = new M_RQPlaybackControl
                             {
                                 request = new M_RQPlaybackControl_request
                                 {
@@ -1179,7 +1179,7 @@ namespace Platform.HW
                         break;
                     case PlayControlCmd.Pause:
                         {
-                            sss = new M_RQPlaybackControl
+                            playbackControl = new M_RQPlaybackControl
                             {
                                 request = new M_RQPlaybackControl_request
                                 {
@@ -1195,7 +1195,7 @@ namespace Platform.HW
                         break;
                     case PlayControlCmd.SetPlayForwardSpeed:
                         {
-                            sss = new M_RQPlaybackControl
+                            playbackControl = new M_RQPlaybackControl
                             {
                                 request = new M_RQPlaybackControl_request
                                 {
@@ -1215,7 +1215,7 @@ namespace Platform.HW
                         break;
                     case PlayControlCmd.SetTimePlayed:
                         {
-                            sss = new M_RQPlaybackControl
+                            playbackControl = new M_RQPlaybackControl
                             {
                                 request = new M_RQPlaybackControl_request
                                 {
@@ -1230,7 +1230,7 @@ namespace Platform.HW
                         break;
                     case PlayControlCmd.Seek:
                         {
-                            sss = new M_RQPlaybackControl
+                            playbackControl = new M_RQPlaybackControl
                             {
                                 request = new M_RQPlaybackControl_request
                                 {
@@ -1270,7 +1270,7 @@ namespace Platform.HW
                         break;
                     case PlayControlCmd.PlayIFrame:
                         {
-                            sss = new M_RQPlaybackControl
+                            playbackControl = new M_RQPlaybackControl
                             {
                                 request = new M_RQPlaybackControl_request
                                 {
@@ -1293,7 +1293,7 @@ namespace Platform.HW
                         break;
                     case PlayControlCmd.Refresh:
                         {
-                            sss = new M_RQPlaybackControl
+                            playbackControl = new M_RQPlaybackControl
                             {
                                 request = new M_RQPlaybackControl_request
                                 {
@@ -1310,7 +1310,7 @@ namespace Platform.HW
                         break;
                     case PlayControlCmd.SetWindowCount:
                         {
-                            sss = new M_RQPlaybackControl
+                            playbackControl = new M_RQPlaybackControl
                             {
                                 request = new M_RQPlaybackControl_request
                                 {
@@ -1331,10 +1331,10 @@ namespace Platform.HW
 
                 // Commands that build no request fall through to 接口未实现, including every command
                 // that only logs.
-                if (sss != null)
+                if (playbackControl != null)
                 {
                     Logger.APILog(System.Diagnostics.TraceEventType.Verbose, cmd.ToString(), "调用开始----");
-                    var ec = StartBussiness(sss);
+                    var ec = StartBussiness(playbackControl);
                     Logger.APILog(System.Diagnostics.TraceEventType.Verbose, cmd.ToString(), $"调用结束：{ec.ToString()}");
                     return ec;
                 }

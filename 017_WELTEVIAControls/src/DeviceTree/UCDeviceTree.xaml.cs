@@ -207,8 +207,8 @@ namespace WELTEVIA.Controls.DeviceTree
                     {
                         return;
                     }
-                    Point ppp = e.GetPosition(tree);
-                    HitTestResult result = VisualTreeHelper.HitTest(tree, ppp);
+                    Point mousePoint = e.GetPosition(tree);
+                    HitTestResult result = VisualTreeHelper.HitTest(tree, mousePoint);
                     if (result == null)
                         return;
                     var i = VSBase.Helper.GetParentObject<TreeViewItem>(result.VisualHit, "");
@@ -233,8 +233,8 @@ namespace WELTEVIA.Controls.DeviceTree
 
         private void tree_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            Point ppp = e.GetPosition(tree);
-            HitTestResult result = VisualTreeHelper.HitTest(tree, ppp);
+            Point mousePoint = e.GetPosition(tree);
+            HitTestResult result = VisualTreeHelper.HitTest(tree, mousePoint);
             if (result == null)
                 return;
             var i = VSBase.Helper.GetParentObject<TreeViewItem>(result.VisualHit, "");
@@ -391,8 +391,8 @@ namespace WELTEVIA.Controls.DeviceTree
         {
             try
             {
-                Point ppp = e.GetPosition(tree);
-                HitTestResult result = VisualTreeHelper.HitTest(tree, ppp);
+                Point mousePoint = e.GetPosition(tree);
+                HitTestResult result = VisualTreeHelper.HitTest(tree, mousePoint);
                 if (result == null)
                     return;
                 var i = VSBase.Helper.GetParentObject<TreeViewItem>(result.VisualHit, "");

@@ -319,8 +319,8 @@ namespace WELTEVIA.Download.ViewModels
                             {
                                 if ("IsChecked" == d.PropertyName)
                                 {
-                                    var ddd = s as DownloadTaskUIItem;
-                                    if (ddd.IsChecked == false)
+                                    var changedItem = s as DownloadTaskUIItem;
+                                    if (changedItem.IsChecked == false)
                                     {
                                         IsSelectedAll = false;
                                     }
@@ -357,16 +357,16 @@ namespace WELTEVIA.Download.ViewModels
                         // row's own column instead of the JSON.
                         var add = Newtonsoft.Json.JsonConvert.DeserializeObject<DownloadTask>(d.TaskJson);
                         add.Progress = (int)d.Progress;
-                        var nnn = new DownloadTaskUIItem() { Task = add };
-                        Items.Add(nnn);
+                        var uiItem = new DownloadTaskUIItem() { Task = add };
+                        Items.Add(uiItem);
                         // A row being unchecked clears select-all, the same rule ItemSelected
                         // applies.
-                        nnn.PropertyChanged += (s, f) =>
+                        uiItem.PropertyChanged += (s, f) =>
                         {
                             if ("IsChecked" == f.PropertyName)
                             {
-                                var ddd = s as DownloadTaskUIItem;
-                                if (ddd.IsChecked == false)
+                                var changedItem = s as DownloadTaskUIItem;
+                                if (changedItem.IsChecked == false)
                                 {
                                     IsSelectedAll = false;
                                 }
