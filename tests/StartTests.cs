@@ -142,7 +142,7 @@ namespace WELTEVIA.Tests
         private static string ClientOutput()
         {
             string tests = Path.Combine(TestServices.RepoRoot(), "tests") + Path.DirectorySeparatorChar;
-            return Path.Combine(TestServices.RepoRoot(), "018_WELTEVIAClient", AppDomain.CurrentDomain.BaseDirectory.Substring(tests.Length));
+            return Path.Combine(TestServices.RepoRoot(), "WELTEVIAClient", AppDomain.CurrentDomain.BaseDirectory.Substring(tests.Length));
         }
 
         [Fact]
@@ -196,9 +196,9 @@ namespace WELTEVIA.Tests
         public void Every_key_the_code_looks_up_in_the_application_resources_is_in_App_xaml()
         {
             XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
-            var defined = XDocument.Load(Path.Combine(TestServices.RepoRoot(), "018_WELTEVIAClient", "src", "App.xaml")).Descendants()
+            var defined = XDocument.Load(Path.Combine(TestServices.RepoRoot(), "WELTEVIAClient", "src", "App.xaml")).Descendants()
                 .Where(e => e.Attribute(x + "Key") != null).ToDictionary(e => e.Attribute(x + "Key").Value, e => e.Name.LocalName);
-            var texts = new HashSet<string>(XDocument.Load(Path.Combine(TestServices.RepoRoot(), "018_WELTEVIAClient", "src", "Languages", "zh-CN.xaml")).Descendants()
+            var texts = new HashSet<string>(XDocument.Load(Path.Combine(TestServices.RepoRoot(), "WELTEVIAClient", "src", "Languages", "zh-CN.xaml")).Descendants()
                 .Select(e => (string)e.Attribute(x + "Key")).Where(k => k != null));
 
             var lookups = new List<Tuple<string, string>>();   // key, the type it is cast to (or null)

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
-using System.Text.RegularExpressions;
 using Microsoft.Practices.ServiceLocation;
 using Prism.Events;
 using WELTEVIA.DataCore;
@@ -51,10 +50,10 @@ namespace WELTEVIA.Tests
             return dir.FullName;
         }
 
-        /// <summary>The parts' own code and views (NNN_Part/src) with that extension; the language file is not among them.</summary>
+        /// <summary>The parts' own code and views (Part/src, beside the part's project file) with that extension; the language file is not among them.</summary>
         public static IEnumerable<string> Sources(string extension) =>
             Directory.GetDirectories(RepoRoot())
-                .Where(d => Regex.IsMatch(Path.GetFileName(d), @"^\d{3}_") && Directory.Exists(Path.Combine(d, "src")))
+                .Where(d => Directory.GetFiles(d, "*.csproj").Length > 0 && Directory.Exists(Path.Combine(d, "src")))
                 .SelectMany(d => Directory.GetFiles(Path.Combine(d, "src"), "*" + extension, SearchOption.AllDirectories))
                 .Where(f => Path.GetFileName(Path.GetDirectoryName(f)) != "Languages");
 

@@ -23,53 +23,53 @@ namespace WELTEVIA.Tests
         /// <summary>The view (from the repository's root) and the full name of its view model's type, with its assembly.</summary>
         public static IEnumerable<object[]> Views => new List<object[]>
         {
-            // 018 and 019: the title bar, the login and main windows, the live tool bar
-            new object[] { "018_WELTEVIAClient/src/Views/AppTitleArea.xaml", "WELTEVIAClient.ViewModels.AppTitleAreaViewModel", "WELTEVIAClient" },
-            new object[] { "018_WELTEVIAClient/src/Views/UCMonitorMark.xaml", "WELTEVIAClient.ViewModels.MonitorItem", "WELTEVIAClient" },
-            new object[] { "018_WELTEVIAClient/src/Views/WinLogIn.xaml", "WELTEVIAClient.ViewModels.WinLogInViewModel", "WELTEVIAClient" },
-            new object[] { "018_WELTEVIAClient/src/Views/MainWindow.xaml", "WELTEVIAClient.ViewModels.MainWindowViewModel", "WELTEVIAClient" },
-            new object[] { "019_WELTEVIALive/src/Views/UCToolBar.xaml", "WELTEVIA.Live.ViewModels.UCToolBarViewModel", "WELTEVIA.Live" },
+            // WELTEVIAClient and WELTEVIA.Live: the title bar, the login and main windows, the live tool bar
+            new object[] { "WELTEVIAClient/src/Views/AppTitleArea.xaml", "WELTEVIAClient.ViewModels.AppTitleAreaViewModel", "WELTEVIAClient" },
+            new object[] { "WELTEVIAClient/src/Views/UCMonitorMark.xaml", "WELTEVIAClient.ViewModels.MonitorItem", "WELTEVIAClient" },
+            new object[] { "WELTEVIAClient/src/Views/WinLogIn.xaml", "WELTEVIAClient.ViewModels.WinLogInViewModel", "WELTEVIAClient" },
+            new object[] { "WELTEVIAClient/src/Views/MainWindow.xaml", "WELTEVIAClient.ViewModels.MainWindowViewModel", "WELTEVIAClient" },
+            new object[] { "WELTEVIA.Live/src/Views/UCToolBar.xaml", "WELTEVIA.Live.ViewModels.UCToolBarViewModel", "WELTEVIA.Live" },
 
-            // 017: the video, map and business controls
-            new object[] { "017_WELTEVIAControls/src/Bussiness/WinBroadcast.xaml", "WELTEVIA.Controls.Bussiness.WinBroadcastViewModel", "WELTEVIA.Controls" },
-            new object[] { "017_WELTEVIAControls/src/Video/UCCellGrid.xaml", "WELTEVIA.Controls.Video.UCCellGridViewModel", "WELTEVIA.Controls" },
-            new object[] { "017_WELTEVIAControls/src/Video/ucvideocell.xaml", "WELTEVIA.Controls.Video.UCVideoCellViewModel", "WELTEVIA.Controls" },
-            new object[] { "017_WELTEVIAControls/src/Video/UCVideoExport.xaml", "WELTEVIA.Controls.Video.UCVideoExportViewModel", "WELTEVIA.Controls" },
-            new object[] { "017_WELTEVIAControls/src/Video/UCVideoSectionsDownload.xaml", "WELTEVIA.Controls.Video.UCVideoSectionsDownloadViewModel", "WELTEVIA.Controls" },
-            new object[] { "017_WELTEVIAControls/src/Maps/UCVehicleInfoOnMap.xaml", "WELTEVIA.Controls.Maps.UCVehicleInfoOnMapViewModel", "WELTEVIA.Controls" },
-            new object[] { "017_WELTEVIAControls/src/Bussiness/WinTalk.xaml", "WELTEVIA.Controls.Bussiness.WinTalkViewModel", "WELTEVIA.Controls" },
-            new object[] { "017_WELTEVIAControls/src/Bussiness/WinListening.xaml", "WELTEVIA.Controls.Bussiness.WinListeningViewModel", "WELTEVIA.Controls" },
-            new object[] { "017_WELTEVIAControls/src/Bussiness/WinDeviceUpdate.xaml", "WELTEVIA.Controls.Bussiness.WinDeviceUpdateViewModel", "WELTEVIA.Controls" },
+            // WELTEVIA.Controls: the video, map and business controls
+            new object[] { "WELTEVIA.Controls/src/Bussiness/WinBroadcast.xaml", "WELTEVIA.Controls.Bussiness.WinBroadcastViewModel", "WELTEVIA.Controls" },
+            new object[] { "WELTEVIA.Controls/src/Video/UCCellGrid.xaml", "WELTEVIA.Controls.Video.UCCellGridViewModel", "WELTEVIA.Controls" },
+            new object[] { "WELTEVIA.Controls/src/Video/ucvideocell.xaml", "WELTEVIA.Controls.Video.UCVideoCellViewModel", "WELTEVIA.Controls" },
+            new object[] { "WELTEVIA.Controls/src/Video/UCVideoExport.xaml", "WELTEVIA.Controls.Video.UCVideoExportViewModel", "WELTEVIA.Controls" },
+            new object[] { "WELTEVIA.Controls/src/Video/UCVideoSectionsDownload.xaml", "WELTEVIA.Controls.Video.UCVideoSectionsDownloadViewModel", "WELTEVIA.Controls" },
+            new object[] { "WELTEVIA.Controls/src/Maps/UCVehicleInfoOnMap.xaml", "WELTEVIA.Controls.Maps.UCVehicleInfoOnMapViewModel", "WELTEVIA.Controls" },
+            new object[] { "WELTEVIA.Controls/src/Bussiness/WinTalk.xaml", "WELTEVIA.Controls.Bussiness.WinTalkViewModel", "WELTEVIA.Controls" },
+            new object[] { "WELTEVIA.Controls/src/Bussiness/WinListening.xaml", "WELTEVIA.Controls.Bussiness.WinListeningViewModel", "WELTEVIA.Controls" },
+            new object[] { "WELTEVIA.Controls/src/Bussiness/WinDeviceUpdate.xaml", "WELTEVIA.Controls.Bussiness.WinDeviceUpdateViewModel", "WELTEVIA.Controls" },
 
-            // 010: the configuration module's pages
-            new object[] { "010_WELTEVIAConfig/src/Views/UCSystemSetting.xaml", "WELTEVIA.Config.ViewModels.UCSystemSettingViewModel", "WELTEVIA.Config" },
-            new object[] { "010_WELTEVIAConfig/src/Views/UCAlarmConfig.xaml", "WELTEVIA.Config.ViewModels.UCAlarmConfigViewModel", "WELTEVIA.Config" },
-            new object[] { "010_WELTEVIAConfig/src/Views/UCDeviceUpdate.xaml", "WELTEVIA.Config.ViewModels.UCDeviceUpdateViewModel", "WELTEVIA.Config" },
-            new object[] { "010_WELTEVIAConfig/src/Views/UCElectronicFenceManagement.xaml", "WELTEVIA.Config.Views.UCElectronicFenceManagementViewModel", "WELTEVIA.Config" },
-            new object[] { "010_WELTEVIAConfig/src/Views/UCElectronicFenceManagementDialog.xaml", "WELTEVIA.Config.Views.UCElectronicFenceManagementDialogViewModel", "WELTEVIA.Config" },
-            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPSystem.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPSystemViewModel", "WELTEVIA.Config" },
-            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPNetwork.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPNetworkViewModel", "WELTEVIA.Config" },
-            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCGpsAngle.xaml", "WELTEVIA.Config.Views.DeviceParams.UCGpsAngleViewModel", "WELTEVIA.Config" },
-            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPRecord.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPRecordViewModel", "WELTEVIA.Config" },
-            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPAlarmAndPeripherals.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPAlarmAndPeripheralsViewModel", "WELTEVIA.Config" },
-            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPAI.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPAIViewModel", "WELTEVIA.Config" },
-            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPAIActionSeting.xaml", "WELTEVIA.Model.DevParam.DMSInfo", "WELTEVIA.Model" },
-            new object[] { "010_WELTEVIAConfig/src/Views/DeviceParams/UCDPAlarmActionSeting.xaml", "WELTEVIA.Model.DevParam.DPItemIOChannel", "WELTEVIA.Model" },
+            // WELTEVIA.Config: the configuration module's pages
+            new object[] { "WELTEVIA.Config/src/Views/UCSystemSetting.xaml", "WELTEVIA.Config.ViewModels.UCSystemSettingViewModel", "WELTEVIA.Config" },
+            new object[] { "WELTEVIA.Config/src/Views/UCAlarmConfig.xaml", "WELTEVIA.Config.ViewModels.UCAlarmConfigViewModel", "WELTEVIA.Config" },
+            new object[] { "WELTEVIA.Config/src/Views/UCDeviceUpdate.xaml", "WELTEVIA.Config.ViewModels.UCDeviceUpdateViewModel", "WELTEVIA.Config" },
+            new object[] { "WELTEVIA.Config/src/Views/UCElectronicFenceManagement.xaml", "WELTEVIA.Config.Views.UCElectronicFenceManagementViewModel", "WELTEVIA.Config" },
+            new object[] { "WELTEVIA.Config/src/Views/UCElectronicFenceManagementDialog.xaml", "WELTEVIA.Config.Views.UCElectronicFenceManagementDialogViewModel", "WELTEVIA.Config" },
+            new object[] { "WELTEVIA.Config/src/Views/DeviceParams/UCDPSystem.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPSystemViewModel", "WELTEVIA.Config" },
+            new object[] { "WELTEVIA.Config/src/Views/DeviceParams/UCDPNetwork.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPNetworkViewModel", "WELTEVIA.Config" },
+            new object[] { "WELTEVIA.Config/src/Views/DeviceParams/UCGpsAngle.xaml", "WELTEVIA.Config.Views.DeviceParams.UCGpsAngleViewModel", "WELTEVIA.Config" },
+            new object[] { "WELTEVIA.Config/src/Views/DeviceParams/UCDPRecord.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPRecordViewModel", "WELTEVIA.Config" },
+            new object[] { "WELTEVIA.Config/src/Views/DeviceParams/UCDPAlarmAndPeripherals.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPAlarmAndPeripheralsViewModel", "WELTEVIA.Config" },
+            new object[] { "WELTEVIA.Config/src/Views/DeviceParams/UCDPAI.xaml", "WELTEVIA.Config.Views.DeviceParams.UCDPAIViewModel", "WELTEVIA.Config" },
+            new object[] { "WELTEVIA.Config/src/Views/DeviceParams/UCDPAIActionSeting.xaml", "WELTEVIA.Model.DevParam.DMSInfo", "WELTEVIA.Model" },
+            new object[] { "WELTEVIA.Config/src/Views/DeviceParams/UCDPAlarmActionSeting.xaml", "WELTEVIA.Model.DevParam.DPItemIOChannel", "WELTEVIA.Model" },
 
-            // 005, 022 and 023: Playback, Download and Alarm
-            new object[] { "005_WELTEVIAPlayback/src/Views/Shell.xaml", "WELTEVIA.Playback.ViewModels.ShellViewModel", "WELTEVIA.Playback" },
-            new object[] { "005_WELTEVIAPlayback/src/Views/UCPBImage.xaml", "WELTEVIA.Playback.Views.UCPBImageViewModel", "WELTEVIA.Playback" },
-            new object[] { "005_WELTEVIAPlayback/src/Views/UCTrackProfile.xaml", "WELTEVIA.Playback.ViewModels.UCTrackProfileViewModel", "WELTEVIA.Playback" },
-            new object[] { "022_WELTEVIADownload/src/Views/Shell.xaml", "WELTEVIA.Download.ViewModels.ShellViewModel", "WELTEVIA.Download" },
-            new object[] { "022_WELTEVIADownload/src/Views/Local/UCDownloading.xaml", "WELTEVIA.Download.ViewModels.UCDownloadingViewModel", "WELTEVIA.Download" },
-            new object[] { "022_WELTEVIADownload/src/Views/Local/UCCompleted.xaml", "WELTEVIA.Download.ViewModels.UCCompletedViewModel", "WELTEVIA.Download" },
-            new object[] { "022_WELTEVIADownload/src/Views/UCCombine.xaml", "WELTEVIA.Download.Views.UCCombineViewModel", "WELTEVIA.Download" },
-            new object[] { "022_WELTEVIADownload/src/Views/Server/UCAutoDownloadOptions.xaml", "WELTEVIA.Download.ViewModels.UCAutoDownloadOptionsViewModel", "WELTEVIA.Download" },
-            new object[] { "022_WELTEVIADownload/src/Views/Server/UCPlanManage.xaml", "WELTEVIA.Download.ViewModels.UCPlanManageViewModel", "WELTEVIA.Download" },
-            new object[] { "022_WELTEVIADownload/src/Views/Server/WinPlanEdit.xaml", "WELTEVIA.Download.ViewModels.WinPlanEditViewModel", "WELTEVIA.Download" },
-            new object[] { "023_WELTEVIAAlarm/src/Views/UCAlarmList.xaml", "WELTEVIA.Alarm.ViewModels.UCAlarmListViewModel", "WELTEVIA.Alarm" },
-            new object[] { "023_WELTEVIAAlarm/src/Views/UCHandleAlarm.xaml", "WELTEVIA.Alarm.Views.UCHandleAlarmViewModel", "WELTEVIA.Alarm" },
-            new object[] { "023_WELTEVIAAlarm/src/Views/UCWork.xaml", "WELTEVIA.Alarm.Views.UCWorkViewModel", "WELTEVIA.Alarm" },
+            // Playback, Download and Alarm
+            new object[] { "WELTEVIA.Playback/src/Views/Shell.xaml", "WELTEVIA.Playback.ViewModels.ShellViewModel", "WELTEVIA.Playback" },
+            new object[] { "WELTEVIA.Playback/src/Views/UCPBImage.xaml", "WELTEVIA.Playback.Views.UCPBImageViewModel", "WELTEVIA.Playback" },
+            new object[] { "WELTEVIA.Playback/src/Views/UCTrackProfile.xaml", "WELTEVIA.Playback.ViewModels.UCTrackProfileViewModel", "WELTEVIA.Playback" },
+            new object[] { "WELTEVIA.Download/src/Views/Shell.xaml", "WELTEVIA.Download.ViewModels.ShellViewModel", "WELTEVIA.Download" },
+            new object[] { "WELTEVIA.Download/src/Views/Local/UCDownloading.xaml", "WELTEVIA.Download.ViewModels.UCDownloadingViewModel", "WELTEVIA.Download" },
+            new object[] { "WELTEVIA.Download/src/Views/Local/UCCompleted.xaml", "WELTEVIA.Download.ViewModels.UCCompletedViewModel", "WELTEVIA.Download" },
+            new object[] { "WELTEVIA.Download/src/Views/UCCombine.xaml", "WELTEVIA.Download.Views.UCCombineViewModel", "WELTEVIA.Download" },
+            new object[] { "WELTEVIA.Download/src/Views/Server/UCAutoDownloadOptions.xaml", "WELTEVIA.Download.ViewModels.UCAutoDownloadOptionsViewModel", "WELTEVIA.Download" },
+            new object[] { "WELTEVIA.Download/src/Views/Server/UCPlanManage.xaml", "WELTEVIA.Download.ViewModels.UCPlanManageViewModel", "WELTEVIA.Download" },
+            new object[] { "WELTEVIA.Download/src/Views/Server/WinPlanEdit.xaml", "WELTEVIA.Download.ViewModels.WinPlanEditViewModel", "WELTEVIA.Download" },
+            new object[] { "WELTEVIA.Alarm/src/Views/UCAlarmList.xaml", "WELTEVIA.Alarm.ViewModels.UCAlarmListViewModel", "WELTEVIA.Alarm" },
+            new object[] { "WELTEVIA.Alarm/src/Views/UCHandleAlarm.xaml", "WELTEVIA.Alarm.Views.UCHandleAlarmViewModel", "WELTEVIA.Alarm" },
+            new object[] { "WELTEVIA.Alarm/src/Views/UCWork.xaml", "WELTEVIA.Alarm.Views.UCWorkViewModel", "WELTEVIA.Alarm" },
 
         };
 
@@ -130,7 +130,7 @@ namespace WELTEVIA.Tests
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             var resolver = new DefaultAssemblyResolver();
             resolver.AddSearchDirectory(bin);
-            // The client (018) is built as an .exe, the other parts as .dll.
+            // The client (WELTEVIAClient) is built as an .exe, the other parts as .dll.
             string file = Path.Combine(bin, assembly + ".dll");
             if (!File.Exists(file))
                 file = Path.Combine(bin, assembly + ".exe");

@@ -1,4 +1,4 @@
-// Stand-in for FreeSql (the ORM), written from its callers in 011_WELTEVIADbContext/src/Slqlite.cs.
+// Stand-in for FreeSql (the ORM), written from its callers in WELTEVIA.DbContext/src/Slqlite.cs.
 // Only what those callers use: a builder for SQLite, auto-sync of a table (CREATE TABLE IF NOT
 // EXISTS from the entity's public properties), and Insert / Update(Set, Where) / Select(Where,
 // ToList) / Delete(Where) with simple lambdas. Every value goes to SQLite as a parameter, through

@@ -1,5 +1,5 @@
 // Stand-in for the Bing Maps WPF control (Microsoft.Maps.MapControl.WPF), written from its callers
-// in 021_GISCore: geographic values - a location, a list of locations, a bounding rectangle and
+// in GISCore: geographic values - a location, a list of locations, a bounding rectangle and
 // the origin a layer child is pinned by.
 using System.Collections.ObjectModel;
 

@@ -1,5 +1,5 @@
 // Stand-in for the Bing Maps WPF control (Microsoft.Maps.MapControl.WPF), written from its callers
-// in 021_GISCore: a plain map renderer. It draws no tiles (no map service is reached); it keeps
+// in GISCore: a plain map renderer. It draws no tiles (no map service is reached); it keeps
 // the view (centre, zoom level) and places its children by a plain Web-Mercator projection.
 using System;
 using System.Windows;

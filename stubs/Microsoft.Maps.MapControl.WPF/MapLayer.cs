@@ -1,5 +1,5 @@
 // Stand-in for the Bing Maps WPF control (Microsoft.Maps.MapControl.WPF), written from its callers
-// in 021_GISCore: the layer that pins its children to locations (attached Position and
+// in GISCore: the layer that pins its children to locations (attached Position and
 // PositionOrigin) and the shapes drawn through locations (polyline, polygon).
 using System.Collections.Specialized;
 using System.Windows;
