@@ -122,7 +122,6 @@ namespace WELTEVIA.Config.Views.DeviceParams
         {
         }
 
-        Semaphore sema = new Semaphore(1, 1);
         public ADAS ADAS
         {
             get { return _ADAS; }
@@ -165,7 +164,6 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 this.ConfigItemIndexFirstLoad = navigationContext.Parameters["viewItemIndex"] == null ? 0 : (int)navigationContext.Parameters["viewItemIndex"];
                 _dev = dev;
                 Semaphore loadSema = new Semaphore(1, 1);
-                sema = loadSema;
                 // The IsWin parameter suppresses the loading tip. It is still closed at the end
                 // either way.
                 if (navigationContext.Parameters["IsWin"] == null)

@@ -531,10 +531,6 @@ namespace WELTEVIA.Config.Views.DeviceParams
             }
         }
 
-        /// <summary>
-		/// 判断是否正在读取参数中
-		/// </summary>
-		Semaphore sema = new Semaphore(1, 1);
 
         /// <summary>
         /// 驾照检测使能标识
@@ -834,7 +830,6 @@ namespace WELTEVIA.Config.Views.DeviceParams
             // A fresh semaphore per navigation means a pending callback from a previous device
             // releases the old instance, not this one, so it cannot unblock this load early.
             Semaphore loadSema = new Semaphore(1, 1);
-            sema = loadSema;
             Task.Factory.StartNew(() =>
             {
                 try

@@ -54,11 +54,6 @@ namespace WELTEVIA.Config.Views.DeviceParams
 
 
         Device _dev = null;
-        /// <summary>
-        /// Gate that lets only one config read be outstanding at a time; each read takes it and its
-        /// callback gives it back.
-        /// </summary>
-        Semaphore sema = new Semaphore(1, 1);
         public UCDPNetworkViewModel()
         {
             // Config results published by any sender refresh the sections here, marshalled to the
@@ -176,8 +171,9 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 this._dev = device;
                 // A fresh gate per navigation, so a read left waiting from an earlier visit cannot
                 // hold up this one.
+                // Gate that lets only one config read be outstanding at a time; each read takes it and
+                // its callback gives it back.
                 var gate = new Semaphore(1, 1);
-                this.sema = gate;
                 MessageTip.ShowWorkingTip(this.GetLangText("msgDevConfigDataLoading"));
                 Task.Factory.StartNew(() =>
                 {

@@ -105,11 +105,6 @@ namespace WELTEVIA.Config.Views.DeviceParams
         private List<string> _frameRateItems;
         private List<string> _QualityItems;
 
-        /// <summary>
-        /// One permit. It lets the loader have just one device request outstanding at a time. It is
-        /// recreated on each navigation.
-        /// </summary>
-        Semaphore sema = new Semaphore(1, 1);
         public UCDPRecordViewModel()
         {
             //订阅配置信息更新事件
@@ -253,9 +248,10 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 _dev = dev;
                 // More than four channels shows the controls for the extra channels.
                 Is8CH = dev.Channels.Count > 4 ? Visibility.Visible : Visibility.Collapsed;
-                // A fresh semaphore means a permit left held by an earlier load that never got its
+                // One permit, so the loader has just one device request outstanding at a time. A
+                // fresh semaphore means a permit left held by an earlier load that never got its
                 // callback cannot block this one.
-                var loadSema = sema = new Semaphore(1, 1);
+                var loadSema = new Semaphore(1, 1);
                 MessageTip.ShowWorkingTip(this.GetLangText("msgDevConfigDataLoading"));
                 // Runs off the UI thread because WaitOne blocks until each device callback
                 // arrives. Exceptions thrown in here are caught inside the task, which closes the

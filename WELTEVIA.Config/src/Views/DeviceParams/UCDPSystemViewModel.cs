@@ -24,10 +24,6 @@ namespace WELTEVIA.Config.Views.DeviceParams
     {
         private Device _dev;
 
-        /// <summary>
-        /// One slot only: it serializes config requests during loading.
-        /// </summary>
-        private Semaphore sema = new Semaphore(1, 1);
 
         public UCDPSystemViewModel()
         {
@@ -796,8 +792,8 @@ namespace WELTEVIA.Config.Views.DeviceParams
                 _dev = dev;
                 // A fresh semaphore is made for each navigation, so a loading loop from an earlier
                 // visit keeps its own instance.
+                // One slot only: it serializes config requests during loading.
                 Semaphore loadSema = new Semaphore(1, 1);
-                sema = loadSema;
                 // The loading tip is shown only when the "IsWin" parameter is absent. It is closed
                 // after LoadConfig either way.
                 if (navigationContext.Parameters["IsWin"] == null)

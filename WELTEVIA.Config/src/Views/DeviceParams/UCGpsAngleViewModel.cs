@@ -31,7 +31,6 @@ namespace WELTEVIA.Config.Views.DeviceParams
         }
 
         Device _dev = null;
-        Semaphore sema = new Semaphore(1, 1);
         /// <summary>
         /// The view model for the GPS angle screen, which reads that one section from the device
         /// and writes it back.
@@ -131,7 +130,6 @@ namespace WELTEVIA.Config.Views.DeviceParams
 
                 var device = navigationContext.Parameters["device"] as Device;
                 var sema = new Semaphore(1, 1);
-                this.sema = sema;
                 // When an IsWin parameter is passed, no loading tip is shown, but the closing call
                 // at the end still runs.
                 if (navigationContext.Parameters["IsWin"]==null)
