@@ -875,14 +875,8 @@ namespace WELTEVIA.Controls.Maps
                     if (vehicle.Device.GPS.LatLng.Lat == 0 && vehicle.Device.GPS.LatLng.Lng == 0)
                         return;
 
-                    // New markers map the device's coordinate type as UpdateVehicle does; None and
-                    // Bing stay WGS84.
-                    CoordinateTypes coor = CoordinateTypes.WGS84;
-                    if (vehicle.Device.GPS.LatLng.Coor == WELTEVIA.Fenrolia.CoordinateTypes.Google)
-                        coor = CoordinateTypes.Google;
-                    else if (vehicle.Device.GPS.LatLng.Coor == WELTEVIA.Fenrolia.CoordinateTypes.Baidu)
-                        coor = CoordinateTypes.Baidu;
-                    var latlng = new LatLng() { Lng = vehicle.Device.GPS.LatLng.Lng, Lat = vehicle.Device.GPS.LatLng.Lat, CoordinateType = coor };
+                    // New markers map the device's coordinate type as UpdateVehicle does.
+                    var latlng = new LatLng() { Lng = vehicle.Device.GPS.LatLng.Lng, Lat = vehicle.Device.GPS.LatLng.Lat, CoordinateType = MapCoordinateType(vehicle.Device.GPS.LatLng.Coor) };
                     var v1 = new GISCore.Overlay.Vehicle()
                     {
                         GUID = vehicle.ID,
@@ -1031,6 +1025,23 @@ namespace WELTEVIA.Controls.Maps
         }
 
         /// <summary>
+        /// The map's coordinate type for a device position's type. None (INVALID) and Bing are
+        /// drawn as WGS84.
+        /// </summary>
+        private static CoordinateTypes MapCoordinateType(WELTEVIA.Fenrolia.CoordinateTypes coor)
+        {
+            switch (coor)
+            {
+                case WELTEVIA.Fenrolia.CoordinateTypes.Google:
+                    return CoordinateTypes.Google;
+                case WELTEVIA.Fenrolia.CoordinateTypes.Baidu:
+                    return CoordinateTypes.Baidu;
+                default:
+                    return CoordinateTypes.WGS84;
+            }
+        }
+
+        /// <summary>
         /// 更新车辆
         /// </summary>
         /// <param name="vehicle"></param>
@@ -1067,22 +1078,7 @@ namespace WELTEVIA.Controls.Maps
                 AppDispatcher.Invoke<Vehicle>(v =>
                 {
                     //更新车辆位置
-                    CoordinateTypes coor = CoordinateTypes.WGS84;
-                    switch (vehicle.Device.GPS.LatLng.Coor)
-                    {
-                        // INVALID leaves the WGS84 default, so such positions are drawn as WGS84.
-                        case WELTEVIA.Fenrolia.CoordinateTypes.None:
-                            break;
-                        case WELTEVIA.Fenrolia.CoordinateTypes.WGS84:
-                            coor = CoordinateTypes.WGS84;
-                            break;
-                        case WELTEVIA.Fenrolia.CoordinateTypes.Google:
-                            coor = CoordinateTypes.Google;
-                            break;
-                        case WELTEVIA.Fenrolia.CoordinateTypes.Baidu:
-                            coor = CoordinateTypes.Baidu;
-                            break;
-                    }
+                    CoordinateTypes coor = MapCoordinateType(vehicle.Device.GPS.LatLng.Coor);
                     _map.VehicleMove(vehicle.ID, new GISCore.LatLng() { Lat = vehicle.Device.GPS.LatLng.Lat, Lng = vehicle.Device.GPS.LatLng.Lng, CoordinateType = coor });
                     //更新车辆信息弹框位置
                     _map.MapMoveInfoWindow(vehicle.ID, new GISCore.LatLng() { Lat = vehicle.Device.GPS.LatLng.Lat, Lng = vehicle.Device.GPS.LatLng.Lng, CoordinateType = coor });
