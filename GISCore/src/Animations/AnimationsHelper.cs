@@ -158,23 +158,7 @@ namespace GISCore.Animations
             UIElement element = obj as UIElement;
             if (element != null)
             {
-                // The group is only built when the transform does not already have this layout. An
-                // existing RenderTransform is kept as an extra child after the four, so the indexed
-                // property path below still resolves.
-                if (!HasAnimationTransforms(element))
-                {
-                    // The child order is fixed: Scale [0], Skew [1], Rotate [2], Translate [3].
-                    // The property paths in every handler index into this order, so inserting or
-                    // reordering children breaks them all.
-                    TransformGroup transforms = new TransformGroup();
-                    transforms.Children.Add(new ScaleTransform());
-                    transforms.Children.Add(new System.Windows.Media.SkewTransform());
-                    transforms.Children.Add(new RotateTransform());
-                    transforms.Children.Add(new TranslateTransform());
-                    if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
-                        transforms.Children.Add(element.RenderTransform);
-                    element.RenderTransform = transforms;
-                }
+                EnsureAnimationTransforms(element);
 
 
                 // Storyboard settings are read from the element when the animation starts. Change
@@ -219,13 +203,27 @@ namespace GISCore.Animations
 
 
 
-        private static bool HasAnimationTransforms(UIElement element)
+        /// <summary>
+        /// Gives the element the transform group that the scale, angle and translate paths index
+        /// into, unless it already holds one: Scale [0], Skew [1], Rotate [2], Translate [3]. An
+        /// element's own transform is kept as an extra child after the four.
+        /// </summary>
+        private static void EnsureAnimationTransforms(UIElement element)
         {
             TransformGroup group = element.RenderTransform as TransformGroup;
-            return group != null && group.Children.Count >= 4
+            if (group != null && group.Children.Count >= 4
                 && group.Children[0] is ScaleTransform
                 && group.Children[2] is RotateTransform
-                && group.Children[3] is TranslateTransform;
+                && group.Children[3] is TranslateTransform)
+                return;
+            TransformGroup transforms = new TransformGroup();
+            transforms.Children.Add(new ScaleTransform());
+            transforms.Children.Add(new System.Windows.Media.SkewTransform());
+            transforms.Children.Add(new RotateTransform());
+            transforms.Children.Add(new TranslateTransform());
+            if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
+                transforms.Children.Add(element.RenderTransform);
+            element.RenderTransform = transforms;
         }
 
         #region ScaleX
@@ -280,19 +278,7 @@ namespace GISCore.Animations
             UIElement element = obj as UIElement;
             if (element != null)
             {
-                // This block must stay identical to the one in the other transform handlers, so
-                // whichever property is set first builds the same child layout.
-                if (!HasAnimationTransforms(element))
-                {
-                    TransformGroup transforms = new TransformGroup();
-                    transforms.Children.Add(new ScaleTransform());
-                    transforms.Children.Add(new System.Windows.Media.SkewTransform());
-                    transforms.Children.Add(new RotateTransform());
-                    transforms.Children.Add(new TranslateTransform());
-                    if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
-                        transforms.Children.Add(element.RenderTransform);
-                    element.RenderTransform = transforms;
-                }
+                EnsureAnimationTransforms(element);
 
 
 
@@ -355,17 +341,7 @@ namespace GISCore.Animations
             UIElement element = obj as UIElement;
             if (element != null)
             {
-                if (!HasAnimationTransforms(element))
-                {
-                    TransformGroup transforms = new TransformGroup();
-                    transforms.Children.Add(new ScaleTransform());
-                    transforms.Children.Add(new System.Windows.Media.SkewTransform());
-                    transforms.Children.Add(new RotateTransform());
-                    transforms.Children.Add(new TranslateTransform());
-                    if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
-                        transforms.Children.Add(element.RenderTransform);
-                    element.RenderTransform = transforms;
-                }
+                EnsureAnimationTransforms(element);
 
 
                 Storyboard sb = new Storyboard()

@@ -149,23 +149,7 @@ namespace WELTEVIA.Controls.Animations
             {
                 return;
             }
-            // The group is built unless the element already holds Scale, Skew, Rotate and
-            // Translate at indexes 0 to 3, because the property paths below index into that group.
-            // An element's own transform is kept as an extra child after the four.
-            if (!HasAnimationTransforms(element))
-            {
-                // The order of these children is part of the contract. Scale is at index 0, Rotate
-                // at 2 and Translate at 3, and the scale, angle and translate paths depend on
-                // those positions.
-                TransformGroup transformGroup = new TransformGroup();
-                transformGroup.Children.Add(new ScaleTransform());
-                transformGroup.Children.Add(new SkewTransform());
-                transformGroup.Children.Add(new RotateTransform());
-                transformGroup.Children.Add(new TranslateTransform());
-                if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
-                    transformGroup.Children.Add(element.RenderTransform);
-                element.RenderTransform = transformGroup;
-            }
+            EnsureAnimationTransforms(element);
 
             Storyboard storyboard = new Storyboard();
             storyboard.AutoReverse = GetAutoReverse(element);
@@ -206,13 +190,27 @@ namespace WELTEVIA.Controls.Animations
             storyboard.Begin();
         }
 
-        private static bool HasAnimationTransforms(UIElement element)
+        /// <summary>
+        /// Gives the element the transform group that the scale, angle and translate paths index
+        /// into, unless it already holds one: Scale [0], Skew [1], Rotate [2], Translate [3]. An
+        /// element's own transform is kept as an extra child after the four.
+        /// </summary>
+        private static void EnsureAnimationTransforms(UIElement element)
         {
             TransformGroup group = element.RenderTransform as TransformGroup;
-            return group != null && group.Children.Count >= 4
+            if (group != null && group.Children.Count >= 4
                 && group.Children[0] is ScaleTransform
                 && group.Children[2] is RotateTransform
-                && group.Children[3] is TranslateTransform;
+                && group.Children[3] is TranslateTransform)
+                return;
+            TransformGroup transformGroup = new TransformGroup();
+            transformGroup.Children.Add(new ScaleTransform());
+            transformGroup.Children.Add(new SkewTransform());
+            transformGroup.Children.Add(new RotateTransform());
+            transformGroup.Children.Add(new TranslateTransform());
+            if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
+                transformGroup.Children.Add(element.RenderTransform);
+            element.RenderTransform = transformGroup;
         }
 
         public static double GetScaleX(DependencyObject obj)
@@ -271,17 +269,7 @@ namespace WELTEVIA.Controls.Animations
             {
                 return;
             }
-            if (!HasAnimationTransforms(element))
-            {
-                TransformGroup transformGroup = new TransformGroup();
-                transformGroup.Children.Add(new ScaleTransform());
-                transformGroup.Children.Add(new SkewTransform());
-                transformGroup.Children.Add(new RotateTransform());
-                transformGroup.Children.Add(new TranslateTransform());
-                if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
-                    transformGroup.Children.Add(element.RenderTransform);
-                element.RenderTransform = transformGroup;
-            }
+            EnsureAnimationTransforms(element);
 
             Storyboard storyboard = new Storyboard();
             storyboard.AutoReverse = GetAutoReverse(element);
@@ -337,17 +325,7 @@ namespace WELTEVIA.Controls.Animations
             {
                 return;
             }
-            if (!HasAnimationTransforms(element))
-            {
-                TransformGroup transformGroup = new TransformGroup();
-                transformGroup.Children.Add(new ScaleTransform());
-                transformGroup.Children.Add(new SkewTransform());
-                transformGroup.Children.Add(new RotateTransform());
-                transformGroup.Children.Add(new TranslateTransform());
-                if (element.RenderTransform != null && element.RenderTransform != Transform.Identity)
-                    transformGroup.Children.Add(element.RenderTransform);
-                element.RenderTransform = transformGroup;
-            }
+            EnsureAnimationTransforms(element);
 
             Storyboard storyboard = new Storyboard();
             storyboard.AutoReverse = GetAutoReverse(element);
