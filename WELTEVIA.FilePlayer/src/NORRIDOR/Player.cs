@@ -1,6 +1,7 @@
 namespace WELTEVIA.FilePlayer.NORRIDOR
 {
     using System;
+    using System.Collections.Concurrent;
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
@@ -57,7 +58,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
 
         private Dictionary<int, ConvertHandle> _convertHandles = new Dictionary<int, ConvertHandle>();
 
-        private Dictionary<int, PlayTask> _playTasks = new Dictionary<int, PlayTask>();
+        private ConcurrentDictionary<int, PlayTask> _playTasks = new ConcurrentDictionary<int, PlayTask>();
 
         public Player()
         {
@@ -75,11 +76,8 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                         // A frame can still arrive after Stop has removed the task, so an unknown
                         // handle is ignored.
                         PlayTask task;
-                        lock (_playTasks)
-                        {
-                            if (!_playTasks.TryGetValue(handle, out task))
-                                return;
-                        }
+                        if (!_playTasks.TryGetValue(handle, out task))
+                            return;
 
                         //播放时间
                         var now = DateTime.Now;
@@ -181,9 +179,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                 {
                     int handle = (int)puser;
                     PlayTask task;
-                    bool found;
-                    lock (_playTasks) found = _playTasks.TryGetValue(handle, out task);
-                    if (found)
+                    if (_playTasks.TryGetValue(handle, out task))
                     {
                         task.PlayCompleted = true;
 
@@ -545,10 +541,9 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                 // are set up.
                 if (handle > 0)
                 {
-                    lock (_playTasks)
                     if (!_playTasks.ContainsKey(handle))
                     {
-                        _playTasks.Add(handle, new PlayTask()
+                        _playTasks.TryAdd(handle, new PlayTask()
                         {
                             FileName = Path.GetFileName(recordInfo.FilePath),
                             PlayHandle = handle,
@@ -566,7 +561,6 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                         // If GetFileInfo fails, FileInfos stays unset. The frame callback then
                         // falls back to wall-clock time, and GetTimePlayed after completion lands
                         // in its catch.
-                        lock (_playTasks)
                         _playTasks[handle].FileInfos = new List<AVFILEInfo_S>() { info };
                     }
                     Marshal.FreeHGlobal(ptrInfo);
@@ -638,12 +632,11 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
 
                 if (handle > 0)
                 {
-                    lock (_playTasks)
                     if (!_playTasks.ContainsKey(handle))
                     {
                         // Time bookkeeping uses only the first file's info, so reported times are
                         // relative to the first file.
-                        _playTasks.Add(handle, new PlayTask()
+                        _playTasks.TryAdd(handle, new PlayTask()
                         {
                             FileName = Path.GetFileName(recordInfos.FirstOrDefault().FilePath),
                             PlayHandle = handle,
@@ -658,7 +651,6 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                     {
                         var info = (AVFILEInfo_S)Marshal.PtrToStructure(ptrInfo, typeof(AVFILEInfo_S));
 
-                        lock (_playTasks)
                         _playTasks[handle].FileInfos = new List<AVFILEInfo_S>() { info };
                     }
                     Marshal.FreeHGlobal(ptrInfo);
@@ -781,11 +773,8 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
                     int nRet = SDKPlay.AVPLAY_Stop(hd);
                     nRet = SDKPlay.AVPLAY_CloseFile(hd);
 
-                    lock (_playTasks)
-                    if (_playTasks.ContainsKey(hd))
-                    {
-                        _playTasks.Remove(hd);
-                    }
+                    PlayTask stopped;
+                    _playTasks.TryRemove(hd, out stopped);
                 }, handle);
 
                 return true;
@@ -810,7 +799,6 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
 
         public void IFrameForward(int handle)
         {
-            lock (_playTasks)
             if (!_playTasks.ContainsKey(handle))
             {
                 return;
@@ -821,7 +809,6 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
 
         public void IFrameBack(int handle)
         {
-            lock (_playTasks)
             if (!_playTasks.ContainsKey(handle))
             {
                 return;
@@ -832,7 +819,6 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
 
         public void IFrameCancel(int handle)
         {
-            lock (_playTasks)
             if (!_playTasks.ContainsKey(handle))
             {
                 return;
@@ -843,7 +829,6 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
 
         public void PlayOneFrame(int handle, bool isForward, bool isIFrame)
         {
-            lock (_playTasks)
             if (!_playTasks.ContainsKey(handle))
             {
                 return;
@@ -954,9 +939,7 @@ namespace WELTEVIA.FilePlayer.NORRIDOR
             try
             {
                 PlayTask task;
-                bool found;
-                lock (_playTasks) found = _playTasks.TryGetValue(handle, out task);
-                if (found)
+                if (_playTasks.TryGetValue(handle, out task))
                 {
                     // After the end callback, the file's total length is reported, because the
                     // native position may no longer be valid.
