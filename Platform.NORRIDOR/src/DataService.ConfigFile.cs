@@ -204,13 +204,13 @@ namespace Platform.NORRIDOR
                 if (_devConfigTransparentMsgCallback == null)
                 {
                     // The delegate is created only on the first call. The device of each send is
-                    // looked up by the key passed as user data.
+                    // taken out by the key passed as user data, as each send gets one reply.
                     _devConfigTransparentMsgCallback = new FUNMCMsgCB((msg, userData) =>
                     {
                         try
                         {
                             Device msgDev;
-                            if (!_devConfigTransparentDevices.TryGetValue((int)userData, out msgDev))
+                            if (!_devConfigTransparentDevices.TryRemove((int)userData, out msgDev))
                             {
                                 Logger.Error("设置设备参数回调处理失败：匹配不到设备");
                                 return;
