@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Microsoft.Practices.ServiceLocation;
 using Prism.Events;
+using Prism.Regions;
 using WELTEVIA.Config.Events;
 using WELTEVIA.Config.ViewModels;
 using WELTEVIA.Config.Views.DeviceParams;
@@ -14,6 +16,7 @@ using WELTEVIA.Fenrolia;
 using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.Infrastructure;
 using WELTEVIA.Infrastructure.LocalParam;
+using WELTEVIA.Model;
 using WELTEVIA.Model.DevParam;
 using Xunit;
 
@@ -46,7 +49,6 @@ namespace WELTEVIA.Tests
         [Fact]
         public void Saved_settings_land_in_the_local_settings_file_and_read_back()
         {
-            int speedLimitBefore = LocalParamManager.Config.GIS.TrackConfig.SpeedLimit;
             var page = Page();
             page.StyleSelected = new StreamModeItem { Value = "skin.dark" };
             page.MapTypeSelected = new MapTypeItem { MapType = GISCore.MapProviders.OSM };
@@ -69,8 +71,7 @@ namespace WELTEVIA.Tests
             Assert.Equal(300, back.Video.CloseVideoIdleSeconds);
             Assert.Equal(80, back.GIS.AutoZoomPercentVehicleAdded);
             Assert.Equal(SpeedUnit.Mile, back.GIS.SpeedUnit);
-            // The track limits are set only after the file is written.
-            Assert.Equal(speedLimitBefore, back.GIS.TrackConfig.SpeedLimit);
+            Assert.Equal(500, back.GIS.TrackConfig.SpeedLimit);
             // The settings folder (by default the config folder itself) is remembered in "cache" beside the process.
             Assert.Equal(LocalParamManager.ClientDataPath + "\\localConfig.xml", File.ReadAllText("cache"));
         }
@@ -85,6 +86,7 @@ namespace WELTEVIA.Tests
             var page = Page();
             page.ZoomLevelSelected = "big%";                  // not a number
             page.DefaultStreamTypeSub = true;                 // main not chosen: the sub stream
+            page.MapTypeSelected = null;                      // the stored provider is not offered
 
             page.SaveCommand.Execute(null);
 
@@ -241,6 +243,29 @@ namespace WELTEVIA.Tests
             var call = Assert.Single(sent);
             Assert.Same(vm.Account, call[1]);
             Assert.NotNull(call[2]);
+        }
+
+        [Fact]
+        public void Reads_the_plug_in_does_not_send_do_not_hold_up_the_page()
+        {
+            var vm = new UCDPSystemViewModel();
+            var asked = new List<ConfigCatalog>();
+            TestServices.SetService("DataService", new TestServices.Fake<IDataServer>((name, args) => { lock (asked) asked.Add((ConfigCatalog)args[1]); return false; }).GetTransparentProxy());
+            try
+            {
+                var p = new NavigationParameters();
+                p.Add("device", new Device());
+                p.Add("IsWin", true);                          // opened in a window: no working tip
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("/UCDPSystem", UriKind.Relative), p));
+                for (int i = 0; i < 500 && asked.Count < 4; i++) Thread.Sleep(10);
+            }
+            finally
+            {
+                TestServices.SetService("DataService", null);
+            }
+
+            lock (asked)
+                Assert.Equal(new[] { ConfigCatalog.NORRIDOR, ConfigCatalog.jtStatus, ConfigCatalog.Base, ConfigCatalog.jtStatusEx }, asked.ToArray());
         }
 
         [Fact]

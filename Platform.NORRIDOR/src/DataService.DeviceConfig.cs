@@ -288,9 +288,9 @@ namespace Platform.NORRIDOR
                 });
             }
 
-            // Always returns false, even when the request was queued. The outcome is delivered
-            // only through the callback.
-            return false;
+            // True when the request was queued; the outcome is delivered only through the
+            // callback. A request not queued calls back nothing.
+            return ret > 0;
         }
 
         /// <summary>

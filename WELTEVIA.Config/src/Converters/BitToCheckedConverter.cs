@@ -9,19 +9,23 @@ namespace WELTEVIA.Config.Converters
     /// </summary>
     class BitToCheckedConverter : IValueConverter
     {
+        /// <summary>The flag value last shown, whose other bits ConvertBack keeps.</summary>
+        int _value;
+
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             int bit = int.Parse(parameter.ToString());
             // Null or non-numeric values or parameters throw, as nothing is caught.
-            return (int.Parse(value.ToString()) & (int)Math.Pow(2, bit)) == Math.Pow(2, bit);
+            _value = int.Parse(value.ToString());
+            return (_value & (int)Math.Pow(2, bit)) == Math.Pow(2, bit);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             int bit = int.Parse(parameter.ToString());
             if (value == null) return 0;
-            // Returns only this bit's mask, not the whole field, e.g. bit 3 checked gives 8.
-            return Boolean.Parse(value.ToString()) ? (int)Math.Pow(2, bit) : 0;
+            // Sets or clears this bit in the field last shown, e.g. bit 3 checked on 5 gives 13.
+            return Boolean.Parse(value.ToString()) ? _value | (int)Math.Pow(2, bit) : _value & ~(int)Math.Pow(2, bit);
         }
     }
 }

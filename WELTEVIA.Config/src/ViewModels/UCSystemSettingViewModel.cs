@@ -850,10 +850,9 @@ namespace WELTEVIA.Config.ViewModels
 
                 _needRestart = false;
 
-                // Dereferences MapTypeSelected before the null check further down. If no provider
-                // matched in Init, this throws, and the catch below logs the exception and ends
-                // the save.
-                if (this.MapTypeSelected.MapType != _mapTypeOld)
+                // When no provider matched in Init, MapTypeSelected is null and the stored
+                // provider is kept, so no restart is asked for it.
+                if (this.MapTypeSelected != null && this.MapTypeSelected.MapType != _mapTypeOld)
                     _needRestart = true;
 
                 if (StyleSelected.Value != _themeOld)
@@ -919,12 +918,9 @@ namespace WELTEVIA.Config.ViewModels
                     LocalParamManager.Config.GIS.SpeedUnit = SpeedUnit.KNOT;
                 }
                 #endregion
-                LocalParamManager.Save();
-                // These two track limits are set after LocalParamManager.Save(), so this save call
-                // does not write them. They are persisted only if something saves the
-                // configuration later.
                 ParamGIS.TrackConfig.SpeedLimit = TrackPointSpeedSelected.Speed;
                 ParamGIS.TrackConfig.TimeIntervalLimit = TrackPointIntervalSelected.Interval;
+                LocalParamManager.Save();
                 // When the chosen config folder differs from the folder of the current config
                 // file, every file in that folder is copied across with overwrite. Runs after
                 // LocalParamManager.Save(), so the copy carries the values just saved.

@@ -181,13 +181,15 @@ namespace WELTEVIA.Config.Views.DeviceParams
                         foreach (var config in configlist)
                         {
                             // One group per request, in list order, each merged into DevConfig before
-                            // the next is asked for. A callback that never arrives stalls the loop.
+                            // the next is asked for. A request that is not sent calls back nothing
+                            // and gives the permit back here.
                             loadSema.WaitOne();
-                            DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, config, (d, cfg) =>
+                            if (!DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, config, (d, cfg) =>
                             {
                                 if (cfg is ConfigRoot rootCfg) LocalRuntime.DevConfig.MergeRoot(rootCfg);
                                 loadSema.Release();
-                            });
+                            }))
+                                loadSema.Release();
                         }
                         // Waits for the last callback, so loading runs only after all three groups
                         // have been merged. It runs on the worker thread.

@@ -850,9 +850,10 @@ namespace WELTEVIA.Config.Views.DeviceParams
                     {
                         // One permit per in-flight request: each read must release it in its callback
                         // before the next catalog is requested, so reads reach the device strictly one
-                        // at a time and merge into the cache in order.
+                        // at a time and merge into the cache in order. A read that is not sent calls
+                        // back nothing and gives the permit back here.
                         loadSema.WaitOne();
-                        DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, item, new Action<Device, IConfig>((d, cfg) =>
+                        if (!DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, item, new Action<Device, IConfig>((d, cfg) =>
                         {
                             ConfigRoot cfgTmp = cfg as ConfigRoot; ;
 
@@ -873,7 +874,8 @@ namespace WELTEVIA.Config.Views.DeviceParams
                                 MessageTip.CloseWorkingTip();
                                 MessageTip.ShowTipCenter(this.GetLangText("strWaitingTimeout"));
                             }
-                        }));
+                        })))
+                            loadSema.Release();
                     }
 
                     // Waiting here blocks until the last read's callback has released the permit, so

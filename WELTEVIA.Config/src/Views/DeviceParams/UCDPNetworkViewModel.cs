@@ -192,7 +192,9 @@ namespace WELTEVIA.Config.Views.DeviceParams
                             // Waits for the previous read's callback before asking for the next
                             // section, so the five reads run one after another.
                             gate.WaitOne();
-                            DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, item, (d, cfg) =>
+                            // A read that is not sent calls back nothing, so its gate is given
+                            // back here.
+                            if (!DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, item, (d, cfg) =>
                             {
                                 ConfigRoot cr = cfg as ConfigRoot;
                                 if (cr != null)
@@ -202,7 +204,8 @@ namespace WELTEVIA.Config.Views.DeviceParams
                                     LocalRuntime.DevConfig.MergeRoot(cr);
                                 }
                                 gate.Release();
-                            });
+                            }))
+                                gate.Release();
                         }
 
                         // Taking the gate once more waits for the last callback, so the screen is

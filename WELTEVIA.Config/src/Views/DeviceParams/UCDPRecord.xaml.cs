@@ -268,16 +268,17 @@ namespace WELTEVIA.Config.Views.DeviceParams
                        foreach (var config in configlist)
                        {
                             // Waits for the previous group's callback before asking for the next, so
-                            // the groups are merged into DevConfig strictly in list order. If any
-                            // callback never arrives, the loop stalls and the working tip stays open.
+                            // the groups are merged into DevConfig strictly in list order. A request
+                            // that is not sent calls back nothing and gives the permit back here.
                             loadSema.WaitOne();
-                            DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, config, (d, cfg) =>
+                            if (!DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, config, (d, cfg) =>
                             {
                                 // Released whether or not the reply was a ConfigRoot, so a failed
                                 // group does not block the rest.
                                 if (cfg is ConfigRoot rootCfg) LocalRuntime.DevConfig.MergeRoot(rootCfg);
                                 loadSema.Release();
-                            });
+                            }))
+                                loadSema.Release();
                        }
                         // Takes the permit released by the last callback, so loading starts only after
                         // all four groups have been merged.

@@ -812,10 +812,10 @@ namespace WELTEVIA.Config.Views.DeviceParams
                         foreach (var ct in configType)
                         {
                             // The semaphore starts with one free slot. Each request takes the slot and
-                            // its callback releases it, so the four requests run one after another. If
-                            // a callback never fires, this loop blocks.
+                            // its callback releases it, so the four requests run one after another. A
+                            // request that is not sent calls back nothing and gives the slot back here.
                             loadSema.WaitOne();
-                            DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, ct, (d, cfg) =>
+                            if (!DataEntry.Instance.DataService.GetDeviceConfigAsync(_dev, ct, (d, cfg) =>
                             {
                                 ConfigRoot devCfg = cfg as ConfigRoot;
                                 if (devCfg != null)
@@ -825,7 +825,8 @@ namespace WELTEVIA.Config.Views.DeviceParams
                                     LocalRuntime.DevConfig.MergeRoot(devCfg);
                                 }
                                 loadSema.Release();
-                            });
+                            }))
+                                loadSema.Release();
                         }
                         // This last wait succeeds only after the final callback releases, so
                         // LoadConfig sees every merged section.

@@ -152,7 +152,8 @@ namespace WELTEVIA.Config.Views.DeviceParams
                             // the WaitOne after the loop blocks until the callback has released.
                             sema.WaitOne();
                             var ch = DataEntry.Instance.DataService as IDataServer;
-                            ch.GetDeviceConfigAsync(device, item, (d, cfg) =>
+                            // A read that is not sent calls back nothing, so the gate is given back here.
+                            if (!ch.GetDeviceConfigAsync(device, item, (d, cfg) =>
                             {
                                 ConfigRoot cr = cfg as ConfigRoot;
                                 if (cr != null)
@@ -160,7 +161,8 @@ namespace WELTEVIA.Config.Views.DeviceParams
                                     LocalRuntime.DevConfig.MergeRoot(cr);
                                 }
                                 sema.Release();
-                            });
+                            }))
+                                sema.Release();
                         }
 
                         // Blocks until the angle read's callback has run before the view is filled.
