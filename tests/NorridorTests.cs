@@ -113,6 +113,7 @@ namespace WELTEVIA.Tests
         [InlineData((int)GPS_EventType.GPS_ALARM_TYPE_OVERSPEED)]
         [InlineData((int)GPS_EventType.GPS_ALARM_TYPE_END_VIDEO_LOST)]
         [InlineData((int)GPS_EventType.GPS_ALARM_TYPE_OUT_FENCE_LOW_SPEED)]
+        [InlineData((int)GPS_EventType.GPS_ALARM_TYPE_CMS_AREA_LOWSPEED)]
         [InlineData((int)GPS_EventType.GPS_ALARM_TYPE_RAPID_ACCELERATION)]
         public void ParseToNORRIDOREventType_GivesBackTheDeviceCode(int code)
         {
@@ -222,6 +223,17 @@ namespace WELTEVIA.Tests
             onMessage((int)GPS_Download_MSG.GPS_DOWNLOAD_MSG_FINISHED, 0, (IntPtr)7);
 
             Assert.Equal(new[] { TrackQueryCallbackEventType.Transfering, TrackQueryCallbackEventType.Finished }, got.ToArray());
+        }
+
+        [Fact]
+        public void PlaybackDownloadMessage_ForADownloadNoLongerListed_IsPassedOver()
+        {
+            // As the SDK calls back after the download was stopped and taken off the list.
+            var service = new MediaService();
+            var onMessage = typeof(MediaService).GetMethod("OnPlaybackDownloadMessage", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            onMessage.Invoke(service, new object[] { (int)REAL_MSG_TYPE.NETMEDIA_REAL_MSG_PLAY_FINISHED, (IntPtr)99 });
+            onMessage.Invoke(service, new object[] { (int)REAL_MSG_TYPE.NETMEDIA_REAL_MSG_USR_ERROR, (IntPtr)99 });
         }
 
         // ---- vehicle status ----

@@ -76,27 +76,28 @@ namespace Platform.NORRIDOR
                 var ret = 0;
                 NetClientAPI.NETCLIENT_DOWNOpenAppInfo(ref ret);
                 // The callback writes the captured locals info and hadGetAppInfo, and the polling
-                // loop below reads them.
-                NetClientAPI.NETCLIENT_DOWNRegAppInfoCB(ret, (IntPtr)ret,
-                (type, data, userData) =>
+                // loop below reads them. The delegate is kept alive until the record is closed, as
+                // native code holds it until then.
+                FUNDownAppInfoCB appInfoCallback = (type, data, userData) =>
                 {
                     if (type == 1)
                     {
                         info = Funs.PtrToStruct<GPSAppInfo_S>(data);
-                        hadGetAppInfo = true;
+                        Volatile.Write(ref hadGetAppInfo, true);
                     }
-                }
-                );
+                };
+                NetClientAPI.NETCLIENT_DOWNRegAppInfoCB(ret, (IntPtr)ret, appInfoCallback);
 
                 NetClientAPI.NETCLIENT_DOWNStartAppInfo(ret);
-                // Blocks until the SDK callback delivers a type 1 record. If the callback never
-                // fires, this loop never ends.
-                while (!hadGetAppInfo)
+                // Blocks until the SDK callback delivers a type 1 record. If the SDK never
+                // delivers one, this loop never ends.
+                while (!Volatile.Read(ref hadGetAppInfo))
                 {
                     Thread.Sleep(10);
                 }
                 NetClientAPI.NETCLIENT_DOWNStopAppInfo(ret);
                 NetClientAPI.NETCLIENT_DOWNCloseAppInfo(ret);
+                GC.KeepAlive(appInfoCallback);
                 return info;
             }
             catch (Exception ex)

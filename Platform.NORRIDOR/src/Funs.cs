@@ -661,7 +661,7 @@ namespace Platform.NORRIDOR
                 case WELTEVIA.Fenrolia.EventType.OverSpeedOutFence_R:
                     return SDKImport.GPS_EventType.GPS_ALARM_TYPE_END_OUT_FENCE_OVER_SPEED;
                 case WELTEVIA.Fenrolia.EventType.LowSpeedInFence:
-                    return SDKImport.GPS_EventType.GPS_ALARM_TYPE_END_CMS_AREA_LOWSPEED;
+                    return SDKImport.GPS_EventType.GPS_ALARM_TYPE_CMS_AREA_LOWSPEED;
                 case WELTEVIA.Fenrolia.EventType.LowSpeedInFence_R:
                     return SDKImport.GPS_EventType.GPS_ALARM_TYPE_END_CMS_AREA_LOWSPEED;
                 case WELTEVIA.Fenrolia.EventType.LowSpeedOutFence:

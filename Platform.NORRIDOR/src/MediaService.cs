@@ -35,6 +35,7 @@ namespace Platform.NORRIDOR
       _realDecoderCallback = new SDKImport.FUNRealDecCB(OnRealDecode);
 
       _talkMsgCallback = (msg, userData) => { };
+      _listenMsgCallback = (msg, userData) => { };
       _broadcastMsgCallback = (msg, userData) => { };
       _queryMsgCallback = (msg, param, userData) => { OnQueryMessage(msg, param, userData); };
       _queryFileCallback = (filePtr, pUsr) => { this.OnQueryFile(filePtr, pUsr); };
@@ -57,6 +58,7 @@ namespace Platform.NORRIDOR
     SDKImport.FUNRealDecCB _realDecoderCallback = null;
     SDKImport.FUNRealDecCB _playbackDecoderCallback = null;
     SDKImport.FUNRealMsgCB _talkMsgCallback;
+    SDKImport.FUNRealMsgCB _listenMsgCallback;
     SDKImport.FUNRealMsgCB _broadcastMsgCallback;
     SDKImport.FUNFileCB _queryFileCallback;
     SDKImport.FUNMsgCB2 _queryMsgCallback;
@@ -411,9 +413,7 @@ namespace Platform.NORRIDOR
         int ret = SDKImport.NetMediaAPI.NETMEDIA_RAOpenRealAudio(camera.DVR.DeviceNo, camera.Number, 0, 0, true, out listenHandle);
         if (ret == 0)
         {
-          // This delegate is created inline and not stored in a field, so nothing keeps it alive
-          // once the call returns.
-          SDKImport.NetMediaAPI.NETMEDIA_RASetRAudioMsgCallBack(listenHandle, (IntPtr)listenHandle, (SDKImport.FUNRealMsgCB)((msgtype, pUsr) => { }));
+          SDKImport.NetMediaAPI.NETMEDIA_RASetRAudioMsgCallBack(listenHandle, (IntPtr)listenHandle, _listenMsgCallback);
           ret = SDKImport.NetMediaAPI.NETMEDIA_RAStartRealAudio(listenHandle);
           // When start fails the handle is closed, yet SUCCESS is still returned below, and
           // listenHandle still holds the closed handle.
@@ -2041,9 +2041,10 @@ namespace Platform.NORRIDOR
     {
       int handle = (int)userData;
 
-      // task is used below without a null check, so a message for an already-stopped download
-      // throws inside the callback.
+      // A message for a download that was stopped and taken off the list is passed over.
       MediaHandle task = this._tasks.Find(t => t.DownloadHandleUser == handle);
+      if (task == null)
+        return;
 
       SDKImport.REAL_MSG_TYPE msg2 = (SDKImport.REAL_MSG_TYPE)msg;
       switch (msg2)

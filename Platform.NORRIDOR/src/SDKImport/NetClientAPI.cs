@@ -25,7 +25,7 @@ namespace Platform.NORRIDOR.SDKImport
         [DllImport(_netClientAPIFilePath, EntryPoint = "NETCLIENT_LogoutDirSvr")]
         public static extern int NETCLIENT_LogoutDirSvr();
         [DllImport(_netClientAPIFilePath, EntryPoint = "NETCLIENT_GetDirSvr")]
-        public static extern int NETCLIENT_GetDirSvr(string pSvrIP, uint nIPLen, ref ushort pPort, IntPtr pSession, uint nSessionLen);
+        public static extern int NETCLIENT_GetDirSvr(StringBuilder pSvrIP, uint nIPLen, ref ushort pPort, IntPtr pSession, uint nSessionLen);
         [DllImport(_netClientAPIFilePath, EntryPoint = "NETCLIENT_SetUserSvrInfo")]
         public static extern int NETCLIENT_SetUserSvrInfo(string pSvrIP, ushort usPort);
         [DllImport(_netClientAPIFilePath, EntryPoint = "NETCLIENT_GetSession")]
