@@ -11,7 +11,7 @@ namespace WELTEVIA.DeviceParam {
         /// </summary>
         public string ShellExportName {
             get {
-                return "ModuleMessage";
+                return "ModuleDeviceParam";
             }
         }
         public void Initialize() {

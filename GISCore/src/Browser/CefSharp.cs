@@ -128,8 +128,10 @@ namespace GISCore.Browser {
         }
 
         public void OnMapClick(double lng, double lat) {
-            // Params is left unset here, so handlers receive no coordinates for a left click.
-            this._cef.OnJSCallback(new ScriptEventArgs() { Command = (int)ScriptCommands.OnMapClick });
+            this._cef.OnJSCallback(new ScriptEventArgs() {
+                Command = (int)ScriptCommands.OnMapClick,
+                Params = new object[] { lng, lat }
+            });
         }
 
         public void OnMapRClick(double lng, double lat) {

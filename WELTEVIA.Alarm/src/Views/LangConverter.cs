@@ -52,11 +52,15 @@ namespace WELTEVIA.Alarm.Views
     /// </summary>
     internal class BitToCheckedConverter : IValueConverter
     {
+        /// <summary>The flag value last shown, whose other bits ConvertBack keeps.</summary>
+        int _value;
+
         public object Convert(object value, Type targetType, object parameter,
                               System.Globalization.CultureInfo culture)
         {
             var p = int.Parse(parameter.ToString());
-            return (int.Parse(value.ToString()) & (int) Math.Pow(2, p)) == Math.Pow(2, p);
+            _value = int.Parse(value.ToString());
+            return (_value & (int) Math.Pow(2, p)) == Math.Pow(2, p);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter,
@@ -65,9 +69,8 @@ namespace WELTEVIA.Alarm.Views
             var p = int.Parse(parameter.ToString());
             if (value == null) return 0;
 
-            // Returns only this bit's weight. Merging it with the other bits is left to the
-            // binding.
-            return bool.Parse(value.ToString()) ? (int) Math.Pow(2, p) : 0;
+            // Sets or clears this bit in the value last shown; the other bits stay.
+            return bool.Parse(value.ToString()) ? _value | (int) Math.Pow(2, p) : _value & ~(int) Math.Pow(2, p);
         }
     }
 

@@ -40,9 +40,9 @@ namespace WELTEVIA.Controls.Bussiness
             {
                 if (_audioService != null)
                 {
-                    // This subscribes again every time Loaded runs, and the handler is never
-                    // removed.
-                    _audioService.AudioModeChanged += (d) =>
+                    // The shared service outlives the window, so the handler is removed when the
+                    // window has closed.
+                    Action<AudioMode> onAudioModeChanged = (d) =>
                     {
                         if (_audioService.Mode == AudioMode.Broadcast)
                         {
@@ -55,6 +55,8 @@ namespace WELTEVIA.Controls.Bussiness
                             ViewModel.Running = false;
                         }
                     };
+                    _audioService.AudioModeChanged += onAudioModeChanged;
+                    this.Closed += (s, e) => _audioService.AudioModeChanged -= onAudioModeChanged;
                     // Shows the current mode immediately, since the change event only fires on
                     // later transitions.
                     if (_audioService.Mode == AudioMode.Broadcast)

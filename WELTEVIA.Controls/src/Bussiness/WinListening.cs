@@ -112,8 +112,9 @@ namespace WELTEVIA.Controls.Bussiness
             if (_audioService != null)
             {
                 // Mode changes may be raised off the UI thread, so the UI updates are marshalled
-                // through AppDispatcher.
-                _audioService.AudioModeChanged += (a) =>
+                // through AppDispatcher. The shared service outlives the window, so the handler is
+                // removed when the window has closed.
+                Action<AudioMode> onAudioModeChanged = (a) =>
                 {
                     AppDispatcher.BeginInvoke(() =>
                     {
@@ -148,6 +149,8 @@ namespace WELTEVIA.Controls.Bussiness
                         }
                     });
                 };
+                _audioService.AudioModeChanged += onAudioModeChanged;
+                Closed += (s, e) => _audioService.AudioModeChanged -= onAudioModeChanged;
             }
         }
 

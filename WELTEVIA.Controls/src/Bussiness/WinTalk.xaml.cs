@@ -84,9 +84,9 @@ namespace WELTEVIA.Controls.Bussiness
             if (this._audioService != null)
             {
                 // AudioModeChanged may be raised off the UI thread, so every update is marshalled
-                // through AppDispatcher. The handler is never detached, so the service keeps a
-                // reference to this window after it closes.
-                this._audioService.AudioModeChanged += (a) =>
+                // through AppDispatcher. The shared service outlives the window, so the handler is
+                // removed when the window has closed.
+                Action<AudioMode> onAudioModeChanged = (a) =>
                 {
                     AppDispatcher.BeginInvoke(() =>
                     {
@@ -127,6 +127,8 @@ namespace WELTEVIA.Controls.Bussiness
                         }
                     });
                 };
+                this._audioService.AudioModeChanged += onAudioModeChanged;
+                this.Closed += (s, e) => this._audioService.AudioModeChanged -= onAudioModeChanged;
             }
         }
 

@@ -462,9 +462,10 @@ namespace WELTEVIA.Controls.DeviceTree
                 TreeNode treeNode = null;
                 List<int> indexs = new List<int>();
 
-                RecursionContainPathNode(ViewModel.Nodes, node, ref indexs, ref treeNode);
-
-                findTreeItem(indexs);
+                // A name found only beneath a non-group node gives no path, and nothing to bring
+                // into view.
+                if (RecursionContainPathNode(ViewModel.Nodes, node, ref indexs, ref treeNode))
+                    findTreeItem(indexs);
 
                 Pop.IsOpen = false;
                 // The handlers are detached while the list and text are cleared, so that clearing
@@ -823,8 +824,8 @@ namespace WELTEVIA.Controls.DeviceTree
             TreeNode treeNode = null;
             List<int> indexs = new List<int>();
 
-            RecursionContainPathNode(ViewModel.Nodes, node, ref indexs, ref treeNode);
-            findTreeItem(indexs);
+            if (RecursionContainPathNode(ViewModel.Nodes, node, ref indexs, ref treeNode))
+                findTreeItem(indexs);
 
             Pop.IsOpen = false;
             device_list.SelectionChanged -= device_list_SelectionChanged;

@@ -375,11 +375,8 @@ namespace WELTEVIA.Controls.Video
                 if (PresetSelected != null)
                 {
                     _presetIndex = PresetSelected.Number - 1;
-                    // Recalling a preset also clears its Seted flag in the list, the same way
-                    // delete does.
+                    // Recalling a preset leaves it set on the camera, so its Seted flag stays.
                     _mediaService.PTZControl(LiveVideoHandle, action, PTZSpeed.ToString(), PresetSelected.Number.ToString(), VideoChannel.Number.ToString(), VideoChannel.DVR);
-                    var p = Presets[_presetIndex];
-                    p.Seted = false;
                 }
             }
             catch(Exception ex)

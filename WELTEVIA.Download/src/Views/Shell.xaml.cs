@@ -29,10 +29,10 @@ namespace WELTEVIA.Download.Views
         IRegionManager _regionMng;
 
         /// <summary>
-        /// Mirrors the Tag of the last clicked menu button; the Loaded handler uses it to pick
-        /// which page to show.
+        /// Mirrors the Tag of the last clicked menu button, its position in the menu that
+        /// cbBussiness shows; the Loaded handler uses it to pick which page to show.
         /// </summary>
-        int btnIndexCurrent = 0; // 0=本地录像下载， 1=本地录像下载已完成, 2=自动录像下载页面
+        int btnIndexCurrent = 0;
 
         [ImportingConstructor]
         public Shell(IRegionManager rm)
@@ -50,10 +50,10 @@ namespace WELTEVIA.Download.Views
         /// </summary>
         private void Shell_Loaded(object sender, RoutedEventArgs e)
         {
-            if (btnIndexCurrent == 0)
+            if (btnIndexCurrent == 0 && cbBussiness.SelectedIndex == 0)
                 _regionMng.RequestNavigate(RegionNames.DownloadWorkspace, new Uri("/" + ViewNames.LocalDownloading, UriKind.Relative));
             else
-                ViewModel.LocalMenuDownloadFinishedCommand?.Execute(null);
+                ((cbBussiness.SelectedIndex == 0 ? localDownloadMenu : autoDownloadMenu).Children[btnIndexCurrent] as ButtonEx)?.Command?.Execute(null);
         }
 
         [Import]

@@ -1002,8 +1002,9 @@ namespace WELTEVIA.Playback.ViewModels
                         return;
                     }))
                 {
-                    // Only the start failure is shown here; the working tip opened above is closed
-                    // by the QueryFailed callback, not on this path.
+                    // A search that does not start calls back nothing, so the working tip opened
+                    // above is closed here.
+                    MessageTip.CloseWorkingTip();
                     MessageTip.ShowTipCenter(Localization.GetLanguageText("msgQueryFaild"));
                 }
             }
