@@ -4,8 +4,10 @@ using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Prism.Events;
 using WELTEVIA.DataCore;
+using WELTEVIA.DataCore.Events;
 using WELTEVIA.DataCore.Services;
 using WELTEVIA.DbContext;
 using WELTEVIA.Download.Model;
@@ -113,6 +115,52 @@ namespace WELTEVIA.Tests
             finally
             {
                 SetService("DataService", null);
+                SetService("MediaService", null);
+            }
+        }
+
+        /// <summary>
+        /// A file kept on the device, downloading through the client's DownloadServiceImp: its
+        /// timer asks the media plug-in for the progress each second, and the plug-in's message
+        /// ends the task.
+        /// </summary>
+        [Fact]
+        public void A_download_keeps_its_progress_after_a_failed_query_and_ends_on_a_failure_message()
+        {
+            bool failing = true;
+            int queries = 0;
+            SetService("MediaService", new Fake<IMediaService>((name, a) =>
+            {
+                if (name == "DownloadFile") { a[0] = 7; a[3] = a[2]; }   // handle 7, saved where asked
+                if (name == "GetDownloadProgress")
+                {
+                    Interlocked.Increment(ref queries);
+                    if (failing) throw new IOException("no answer");
+                    a[0] = 50;
+                }
+                return ErrorCodes.Success;
+            }).GetTransparentProxy());
+            try
+            {
+                var events = new EventAggregator();
+                var container = new CompositionContainer(new TypeCatalog(typeof(WELTEVIAClient.Bootstrater).Assembly.GetType("WELTEVIAClient.Service.DownloadServiceImp")));
+                container.ComposeExportedValue<IEventAggregator>(events);
+                var service = container.GetExportedValue<IDownloadService>();
+                var task = Row("device-file.mp4").Task;
+                task.RecordInfo.QueryType = PlaybackQueryType.Download;
+                Assert.True(service.StartDownload(task));
+
+                // A query that throws does not stop the timer: the next answer still comes in.
+                Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref queries) > 0, 5000));
+                failing = false;
+                Assert.True(SpinWait.SpinUntil(() => task.Progress == 50, 5000));
+
+                events.GetEvent<DownloadMsgEvent>().Publish(new DownloadMsgEventArgs { DownloadHandle = 7, DownloadType = PlaybackQueryType.Download, MsgType = MsgType.Failed, ErrorMsg = "file not found" });
+                Assert.False(task.IsDownloading);
+                Assert.Equal("file not found", task.DownLoadingTxt);
+            }
+            finally
+            {
                 SetService("MediaService", null);
             }
         }

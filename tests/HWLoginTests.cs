@@ -143,6 +143,18 @@ namespace WELTEVIA.Tests
             }
         }
 
+        [Fact]
+        public void What_the_platform_no_longer_answers_is_not_told_as_done()
+        {
+            // After the login nothing answers at the platform's address: the password change, a new
+            // fence and a file download fail, and the download's task is told.
+            var rs = AdminJob("unreachable");
+
+            Assert.Equal("False", rs["changed"]);
+            Assert.Equal("False", rs["fence"]);
+            Assert.Equal("Failed Failed", rs["download"]);
+        }
+
         /// <summary>The administrator's login and the named job (none: the login and device loading alone), against a stand-in of its own.</summary>
         static Dictionary<string, string> AdminJob(string job)
         {
@@ -161,8 +173,9 @@ namespace WELTEVIA.Tests
                 domain.SetData("user", user);
                 domain.SetData("password", password);
                 domain.SetData("job", job);
+                domain.SetData("deadPort", FreePort());
                 domain.DoCallBack(InClient.Start);
-                return new[] { "login", "loaded", "devices", "vehicles", "alarms", "oil", "location", "mapkeys", "drivers", "track", "trackEnd", "handled", "gps", "pushed", "linkage", "changed" }
+                return new[] { "login", "loaded", "devices", "vehicles", "alarms", "oil", "location", "mapkeys", "drivers", "track", "trackEnd", "handled", "gps", "pushed", "linkage", "changed", "fence", "download" }
                     .ToDictionary(k => k, k => (string)domain.GetData(k));
             }
             finally
@@ -259,6 +272,16 @@ namespace WELTEVIA.Tests
                         try { refused = ds.UpdatePwd("wrong", NewPassword, NewPassword).ToString(); }
                         catch (Exception ex) { refused = ex.Message; }
                         d.SetData("changed", $"{refused};{ds.UpdatePwd((string)d.GetData("password"), NewPassword, NewPassword)}");
+                        break;
+                    case "unreachable":
+                        int deadPort = (int)d.GetData("deadPort");
+                        ds.GetType().GetProperty("Port").SetValue(ds, deadPort);
+                        var told = new List<string>();
+                        Events.GetEvent<DownloadMsgEvent>().Subscribe(m => told.Add(m.MsgType.ToString()), ThreadOption.PublisherThread, true);
+                        var got = ds.DownLoadHwAsync($"http://127.0.0.1:{deadPort}/vss/pictures/0000A1_ch1_075000.png", Path.GetTempFileName(), new WELTEVIA.Infrastructure.Services.DownloadTask()).Result;
+                        d.SetData("download", $"{got} {string.Join(";", told)}");
+                        d.SetData("changed", ds.UpdatePwd((string)d.GetData("password"), NewPassword, NewPassword).ToString());
+                        d.SetData("fence", ds.AddOrUpdateFence("2", "Depot", DateTime.Today, DateTime.Today.AddHours(8), "", "").ToString());
                         break;
                 }
             }

@@ -2,12 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using Microsoft.Practices.ServiceLocation;
 using Platform.NORRIDOR;
 using Platform.NORRIDOR.SDKImport;
 using Prism.Events;
+using WELTEVIA.DataCore;
 using WELTEVIA.DataCore.GPS;
 using WELTEVIA.Fenrolia;
+using WELTEVIA.Fenrolia.Media;
+using WELTEVIA.FilePlayer.NORRIDOR;
+using WELTEVIA.FilePlayer.NORRIDOR.import;
 using WELTEVIA.Model;
 using WELTEVIA.Model.DevParam;
 using Xunit;
@@ -234,6 +239,37 @@ namespace WELTEVIA.Tests
 
             onMessage.Invoke(service, new object[] { (int)REAL_MSG_TYPE.NETMEDIA_REAL_MSG_PLAY_FINISHED, (IntPtr)99 });
             onMessage.Invoke(service, new object[] { (int)REAL_MSG_TYPE.NETMEDIA_REAL_MSG_USR_ERROR, (IntPtr)99 });
+        }
+
+        [Fact]
+        public void PlaybackGpsFrame_ForAPlaybackNoLongerListed_IsPassedOver()
+        {
+            // As the SDK hands on a GPS side frame (a valid fix) after StopPlayback took the playback off.
+            var service = new MediaService();
+            var onFrame = typeof(MediaService).GetMethod("OnPlaybackFrame", BindingFlags.Instance | BindingFlags.NonPublic);
+            var frame = Marshal.AllocHGlobal(44);
+            try
+            {
+                Marshal.Copy(new byte[44], 0, frame, 44);
+                Marshal.WriteInt16(frame, 0, 1);
+                Marshal.WriteByte(frame, 4, (byte)'A');
+                onFrame.Invoke(service, new object[] { frame, 44, 'c' << 24 | 'd' << 16 | '9' << 8 | '9', 0UL, (IntPtr)99 });
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(frame);
+            }
+        }
+
+        [Fact]
+        public void PlayedTime_OfALocalFilePlayedToItsEnd_IsItsLengthInSeconds()
+        {
+            var service = new MediaService();
+            var tasks = (System.Collections.IDictionary)service.FilePlayer.GetType().GetField("_playTasks", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(service.FilePlayer);
+            tasks[41] = new PlayTask { PlayCompleted = true, FileInfos = new List<AVFILEInfo_S> { new AVFILEInfo_S { nTotalMinSecond = 65000 } } };
+
+            Assert.Equal(ErrorCodes.Success, service.PlayControl(41, PlayMode.PlayLocalFile, PlayControlCmd.GetTimePlayed, out int seconds));
+            Assert.Equal(65, seconds);
         }
 
         // ---- vehicle status ----

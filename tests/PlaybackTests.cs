@@ -9,6 +9,7 @@ using WELTEVIA.DataCore;
 using WELTEVIA.DataCore.GPS;
 using WELTEVIA.DataCore.Media;
 using WELTEVIA.DataCore.Services;
+using WELTEVIA.Controls.UIItem;
 using WELTEVIA.Fenrolia;
 using WELTEVIA.Fenrolia.Media;
 using WELTEVIA.Infrastructure;
@@ -180,9 +181,21 @@ namespace WELTEVIA.Tests
             Assert.Equal("QueryPic", Assert.Single(_calls).Item1);
             Assert.Equal("RecordQuerying Transferring Transferring Transferring Success", Names(got.Select(e => e.Process)));
             Assert.All(got, e => Assert.Equal(PlaybackQueryType.Image, e.QueryType));
-            // The first Transferring marks the start; then one per picture with its record, as found.
-            Assert.Equal("pictures/late.png 09:00 Normal, pictures/early.png 08:00 Alarm",
-                string.Join(", ", got.Where(e => e.Record != null).Select(e => $"{e.Record.FilePath} {e.Record.Begin:HH:mm} {e.Record.RecordType}")));
+            // The first Transferring marks the start; then one per picture with its record, as found,
+            // on the channel counted from 0.
+            Assert.Equal("pictures/late.png 09:00 Normal 1, pictures/early.png 08:00 Alarm 0",
+                string.Join(", ", got.Where(e => e.Record != null).Select(e => $"{e.Record.FilePath} {e.Record.Begin:HH:mm} {e.Record.RecordType} {e.Record.ChannelNum}")));
+        }
+
+        [Fact]
+        public void The_last_hour_choice_searches_the_hour_up_to_now()
+        {
+            var vm = Shell(PlaybackQueryType.Record);
+            vm.TimeItemSelected = vm.TimeItems.First(t => t.Section == TimeSection.LastHour);
+
+            // From an hour ago, or from midnight in the day's first hour: a search runs on one day.
+            Assert.InRange(vm.DateTimeBegin, DateTime.Now.AddMinutes(-61), vm.DateTimeEnd);
+            Assert.Equal(vm.DateTimeEnd.Date, vm.DateTimeBegin.Date);
         }
 
         [Theory]

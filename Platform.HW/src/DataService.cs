@@ -488,11 +488,13 @@ namespace Platform.HW
 
             control.action = action;
 
-            if (args?.Channel != -1)
+            // The channel joins the payload that the command set (AudioMonitor's disk name).
+            if (args != null && args.Channel != -1)
             {
                 control.payload = new M_vehicle_Control_ChannelList()
                 {
-                    channelList = (args?.Channel + 1).ToString()
+                    channelList = (args.Channel + 1).ToString(),
+                    num = control.payload?.num
                 };
             }
 
@@ -1032,7 +1034,7 @@ namespace Platform.HW
                 }
                 else
                 {
-                    return true;
+                    return false;
                 }
             }
             catch (Exception ex)
@@ -1565,7 +1567,7 @@ namespace Platform.HW
                     throw new Exception(rsObj.msg);
             }
 
-            return true;
+            return false;
         }
 
         public string GetDashBoardUrl(Cultures culture)
@@ -1941,7 +1943,7 @@ namespace Platform.HW
                                     AppDispatcher.BeginInvoke(() => (task as DownloadTask).Progress = p);
                                 }
 
-                                if ((task as DownloadTask).Progress >= 100)
+                                if (p >= 100)
                                 {
                                     _eventAggregator?.GetEvent<WELTEVIA.DataCore.Events.DownloadMsgEvent>().Publish(new WELTEVIA.DataCore.Events.DownloadMsgEventArgs
                                     {
@@ -1960,9 +1962,18 @@ namespace Platform.HW
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                Logger.Error("下载自定义声音失败 ");
+                // A failed or unmeasurable transfer is reported to the task, as the completion is.
+                Logger.Exp(ex);
+                _eventAggregator?.GetEvent<WELTEVIA.DataCore.Events.DownloadMsgEvent>().Publish(new WELTEVIA.DataCore.Events.DownloadMsgEventArgs
+                {
+                    DownloadHandle = (task as DownloadTask).DownloadHandle,
+                    DownloadType = PlaybackQueryType.Download,
+                    MsgType = MsgType.Failed,
+                    ErrorMsg = ex.Message
+                });
+                return ErrorCodes.Failed;
             }
 
             return ErrorCodes.Success;

@@ -353,6 +353,10 @@ namespace Platform.NORRIDOR
             /// 设备句柄
             /// </summary>
             public WELTEVIA.Model.Device Device { get; set; }
+            /// <summary>
+            /// The reply callback, kept here so that it is not collected before the reply
+            /// </summary>
+            public FUNMCMsgCB Callback { get; set; }
         }
 
         /// <summary>

@@ -752,12 +752,14 @@ namespace Platform.NORRIDOR
                 Marshal.StructureToPtr(flowMsg, ptr, true);
                 var handle = -1;
                 // The result callback reads the reply but does not change the return value, which
-                // is true once the request has been sent.
-                var rs = NetClientAPI.NETCLIENT_MCSetNetFlowParam(dev.DeviceNo, ptr, IntPtr.Zero,
-                    (msg, userData) =>
+                // is true once the request has been sent. It is kept in a field, as native code
+                // calls it after this returns.
+                if (_netFlowSetCallback == null)
+                    _netFlowSetCallback = (msg, userData) =>
                     {
                         var result = Marshal.PtrToStructure<GPSMCMsg_S>(msg);
-                    }, out handle);
+                    };
+                var rs = NetClientAPI.NETCLIENT_MCSetNetFlowParam(dev.DeviceNo, ptr, IntPtr.Zero, _netFlowSetCallback, out handle);
                 return true;
             }
             catch (Exception ex)
@@ -777,8 +779,8 @@ namespace Platform.NORRIDOR
                 var handle = -1;
                 var getting = true;
                 var netflow = new GPSNetFlowStatistics_S();
-                var rs = NetClientAPI.NETCLIENT_MCReadNetFlowStatistics(dev.DeviceNo, (IntPtr)1000,
-                    (msg, userData) =>
+                // Kept alive until the reply has come, as native code holds it until then.
+                FUNMCMsgCB onReply = (msg, userData) =>
                     {
                         var result = Marshal.PtrToStructure<GPSMCMsg_S>(msg);
                         if (result.nResult == 0)
@@ -788,8 +790,10 @@ namespace Platform.NORRIDOR
                             netflow = Marshal.PtrToStructure<GPSNetFlowStatistics_S>(result.pParam[0]);
                             getting = false;
                         }
-                    }, out handle);
+                    };
+                var rs = NetClientAPI.NETCLIENT_MCReadNetFlowStatistics(dev.DeviceNo, (IntPtr)1000, onReply, out handle);
                 while (getting) Thread.Sleep(10);
+                GC.KeepAlive(onReply);
                 var config = new NetFlowStatisticsConfig
                 {
                     DayFlowLimit = netflow.FlowParam.fDayLimit,
@@ -822,8 +826,8 @@ namespace Platform.NORRIDOR
                 // callback uses to find the device.
                 var userData = HandleGlobal;
                 var netflow = new GPSNetFlowStatistics_S();
-                var rs = NetClientAPI.NETCLIENT_MCReadNetFlowStatistics(dev.DeviceNo, (IntPtr)userData,
-                    (msg, userD) =>
+                // The task entry holds the callback until the reply, as native code calls it later.
+                FUNMCMsgCB onReply = (msg, userD) =>
                     {
                         try
                         {
@@ -854,7 +858,8 @@ namespace Platform.NORRIDOR
                         {
                             Logger.Exp(ex);
                         }
-                    }, out handle);
+                    };
+                var rs = NetClientAPI.NETCLIENT_MCReadNetFlowStatistics(dev.DeviceNo, (IntPtr)userData, onReply, out handle);
                 if (rs == (int)ErrorCodeNORRIDOR.GPS_OK)
                 {
                     // A task is registered only when the SDK accepted the request. An older entry
@@ -863,7 +868,7 @@ namespace Platform.NORRIDOR
                     {
                         _netFlowTasks.Remove(userData);
                     }
-                    _netFlowTasks.Add(userData, new NetflowInfoHandle() { Device = dev, Handle = userData });
+                    _netFlowTasks.Add(userData, new NetflowInfoHandle() { Device = dev, Handle = userData, Callback = onReply });
                 }
 
                 return true;

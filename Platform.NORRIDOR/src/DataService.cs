@@ -109,6 +109,8 @@ namespace Platform.NORRIDOR
         private FUNLoginMsgCB _fUNLoginMsgCB;
         // 报警处理回调
         private FUNMCMsgCB _alarmHandleCallback;
+        // 流量参数设置回调
+        private FUNMCMsgCB _netFlowSetCallback;
         #endregion
 
         /// <summary>

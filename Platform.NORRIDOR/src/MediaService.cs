@@ -415,12 +415,12 @@ namespace Platform.NORRIDOR
         {
           SDKImport.NetMediaAPI.NETMEDIA_RASetRAudioMsgCallBack(listenHandle, (IntPtr)listenHandle, _listenMsgCallback);
           ret = SDKImport.NetMediaAPI.NETMEDIA_RAStartRealAudio(listenHandle);
-          // When start fails the handle is closed, yet SUCCESS is still returned below, and
-          // listenHandle still holds the closed handle.
+          // When start fails the handle is closed and the failure returned.
           if (ret != 0)
           {
             SDKImport.NetMediaAPI.NETMEDIA_RAStopRealAudio(listenHandle);
             SDKImport.NetMediaAPI.NETMEDIA_RACloseRealAudio(listenHandle);
+            return ErrorCodes.Failed;
           }
 
           return ErrorCodes.Success;
@@ -1034,9 +1034,9 @@ namespace Platform.NORRIDOR
               }
               else if (playMode == PlayMode.PlayLocalFile)
               {
-                // For local mode ret stays -1, so FAILURED is returned even when the volume was
-                // set.
                 this.FilePlayer?.SetVolume(playHandle, paramIn);
+
+                ret = 0;
               }
 
               return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
@@ -1131,13 +1131,14 @@ namespace Platform.NORRIDOR
               }
               else if (playMode == PlayMode.PlaybackRemote)
               {
-                // paramIn is seconds and the SDK takes milliseconds; for local mode ret stays -1,
-                // so FAILURED is returned.
+                // paramIn is seconds and the SDK takes milliseconds.
                 ret = SDKImport.NetMediaAPI.NETMEDIA_PBSetPlayTime(playHandle, paramIn * 1000);
               }
               else if (playMode == PlayMode.PlayLocalFile)
               {
                 this.FilePlayer?.SetTimePlayed(playHandle, paramIn * 1000);
+
+                ret = 0;
               }
 
               return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
@@ -1176,6 +1177,8 @@ namespace Platform.NORRIDOR
                 int pos = 0;
                 this.FilePlayer?.GetTimePlayed(playHandle, out pos);
                 paramOut = pos / 1000;
+
+                ret = 0;
               }
 
               return ret == 0 ? ErrorCodes.Success : ErrorCodes.Failed;
@@ -1353,6 +1356,9 @@ namespace Platform.NORRIDOR
         }
 
         StringBuilder builder = new StringBuilder(1000);
+        // A whole-file download (no begin or end given) is named by the file's own times.
+        beginTime = beginTime ?? file.Begin;
+        endTime = endTime ?? file.End;
         SDKImport.SystemTime starttime = new SDKImport.SystemTime()
         {
           wDay = (ushort)beginTime?.Day,
@@ -1983,7 +1989,9 @@ namespace Platform.NORRIDOR
 
           // Only a fix with status 'A' is published; any other status is silently skipped, so the
           // track has gaps rather than invalid points.
-          if (gps.cGpsStatus == 'A')
+          // A frame that arrives after StopPlayback took its task off is passed over.
+          PlaybackTask task;
+          if (gps.cGpsStatus == 'A' && _playbackTasks.TryGetValue(playhandle, out task))
           {
             // Degrees, minutes, and seconds scaled by 10^7 are combined into decimal degrees, e.g.
             // 31°12' with lLatitudeSec 300000000 gives 31 + 12/60 + 30/3600 = 31.2083.
@@ -2011,11 +2019,11 @@ namespace Platform.NORRIDOR
               SpeedUnit = gps.cSpeedUnit == 0 ? SpeedUnit.KM : (gps.cSpeedUnit == 1 ? SpeedUnit.KNOT : SpeedUnit.MetersPerSecond),
               Direction = (int)((double)gps.usGpsAngle / 100),
               Time = DateTime.Parse("1970-01-01").AddSeconds(llFrameStamp / 1000000),
-              DeviceID = _playbackTasks[playhandle].Device.ID
+              DeviceID = task.Device.ID
             };
 
             //播放进度变化
-            this._eventAggregator?.GetEvent<PlaybackGPSCallbackEvent>().Publish(new PlaybackGPSCallbackEventArgs() { Device = _playbackTasks[playhandle].Device, GPS = data });
+            this._eventAggregator?.GetEvent<PlaybackGPSCallbackEvent>().Publish(new PlaybackGPSCallbackEventArgs() { Device = task.Device, GPS = data });
           }
         }
         else if (nFrameLen == 10 && h1v == (ushort)0x0002)

@@ -171,9 +171,10 @@ namespace WELTEVIA.Controls.Base
 
                 string txt = tb.Text.Substring(0, tb.SelectionStart) + e.Text + tb.Text.Substring(tb.SelectionStart + tb.SelectionLength);
 
-                // Short input skips the range check. With Max 100 the limit is 3 digits: "50" is
-                // accepted as typed, and "500" is then checked and rejected.
-                if (txt.Replace(".", "").Length < Max.ToString().Length)
+                // Short input skips the range check, not the dot check (none in an integer, one at
+                // most). With Max 100 the limit is 3 digits: "50" is accepted as typed, and "500" is
+                // then checked and rejected; LostFocus raises a value below Min.
+                if (txt.Replace(".", "").Length < Max.ToString().Length && txt.Count(d => d == '.') <= (IsDouble ? 1 : 0))
 
                 {
 
@@ -183,9 +184,15 @@ namespace WELTEVIA.Controls.Base
 
                 }
 
-                if (txt.Count(d => d == '.') == 2)
+                if (txt.Count(d => d == '.') >= 2)
+
+                {
+
+                    e.Handled = true;
 
                     return;
+
+                }
 
 
 

@@ -7,6 +7,7 @@ namespace WELTEVIA.Controls.Bussiness
     using System.Collections.ObjectModel;
     using System.ComponentModel;
     using System.ComponentModel.Composition;
+    using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Forms;
@@ -159,8 +160,7 @@ namespace WELTEVIA.Controls.Bussiness
         {
             try
             {
-                // The device list only guards against starting with nothing listed. The broadcast
-                // itself targets the service's BroadcastDevices, not this list.
+                // The broadcast targets the devices listed here, as the user left the list.
                 if (ViewModel.Devices.Count == 0)
                 {
                     MessageTip.ShowTipCenter(this.GetLangText("msgNoDeviceSelected"));
@@ -178,7 +178,7 @@ namespace WELTEVIA.Controls.Bussiness
                     }
                     else
                     {
-                        _audioService.Broadcast(_audioService.BroadcastDevices, false);
+                        _audioService.Broadcast(ViewModel.Devices.Select(d => d.Device).ToList(), false);
                         ViewModel.Running = true;
                         _ucTree.IsEnabled = false;
                     }

@@ -340,8 +340,8 @@ namespace WELTEVIA.Controls.DeviceTree
             {
                 TreeNode tn = item.DataContext as TreeNode;
 
-                // The drag flags are checked per node type; a Vehicle node is not covered by
-                // VehicleNodeDragable, which tests ModelTypes.Device.
+                // The drag flags are checked per node type. The tree shows each vehicle as its
+                // device's node (ModelTypes.Device), so VehicleNodeDragable tests that type.
                 if (tn == null)
                     return;
                 else if (!FleetNodeDragable && tn.ModelTypes == ModelTypes.Fleet)

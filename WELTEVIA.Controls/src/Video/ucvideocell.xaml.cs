@@ -973,14 +973,14 @@ namespace WELTEVIA.Controls.Video
                     }
                 }
                 curPos = 0;
-                // Passes 0 when I-frame-only playback is already on and 1 when it is off. Either
-                // way a success leaves PlayIFrame true and the status IFrameForward.
+                // Passes 0 when I-frame-only playback is already on and 1 when it is off. A success
+                // turns it off back to playing, or on with the status IFrameForward.
                 int curType = ViewModel.PlayIFrame ? 0 : 1;
                 var ec2 = _mediaService.PlayControl(PlayHandle, ViewModel.PlayMode, PlayControlCmd.PlayIFrame, out curPos, curType);
                 if (ec2 == ErrorCodes.Success)
                 {
-                    ViewModel.PlayStatus = PlayStatus.IFrameForward;
-                    ViewModel.PlayIFrame = true;
+                    ViewModel.PlayStatus = curType == 1 ? PlayStatus.IFrameForward : PlayStatus.Playing;
+                    ViewModel.PlayIFrame = curType == 1;
                 }
             }
             catch (Exception ex)

@@ -1962,16 +1962,13 @@ namespace WELTEVIA.Live.Views
                                     var dvr = DataEntry.Instance.GetModel<Device>(d => d.DeviceNo == vcp.DeviceNo);
                                     if (dvr != null)
                                     {
-                                        // The saved channel number is checked against the current
-                                        // channel count. A device that now has fewer channels is
-                                        // skipped instead of throwing an out-of-range exception.
-                                        if (vcp.Number >= 0 && vcp.Number < dvr.Channels.Count)
+                                        // The saved value is the channel's Number, which is not its
+                                        // place in the list when a channel is left out. A channel the
+                                        // device no longer has is skipped.
+                                        var ch = dvr.Channels.Find(c => c.Number == vcp.Number);
+                                        if (ch != null)
                                         {
-                                            var ch = dvr.Channels[vcp.Number];
-                                            if (ch != null)
-                                            {
-                                                _ucVideo.StartLiveView(ch);
-                                            }
+                                            _ucVideo.StartLiveView(ch);
                                         }
                                     }
                                 }

@@ -248,7 +248,8 @@ namespace WELTEVIA.Playback.ViewModels
                         case TimeSection.Custom:
                             break;
                         case TimeSection.LastHour:
-                            DateTimeBegin = DateTime.Now.Date;
+                            // The hour up to now, kept within today, as a search runs on one day.
+                            DateTimeBegin = DateTime.Now.Hour == 0 ? DateTime.Now.Date : DateTime.Now.AddHours(-1);
                             DateTimeEnd = DateTime.Now;
                             break;
                         case TimeSection.LastThreeDays:
@@ -849,7 +850,8 @@ namespace WELTEVIA.Playback.ViewModels
                                         Begin = f.start,
                                         Size = f.size,
                                         Type = f.type,
-                                        ChannelNum = Convert.ToInt32(f.channel),
+                                        // One-based from the service, as in the FTP search.
+                                        ChannelNum = Math.Max(Convert.ToInt32(f.channel) - 1, 0),
                                         FileNameLocal = fileNameLocal,
                                         RecordType = stype > 0 ? RecordType.Alarm : RecordType.Normal,
                                         AlarmType = (EventType)(stype < 30 ? stype : stype + 1000),

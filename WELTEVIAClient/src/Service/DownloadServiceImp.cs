@@ -135,6 +135,9 @@ namespace WELTEVIAClient.Service
                                 {
                                     case MsgType.Failed:
                                         {
+                                            task.IsDownloading = false;
+                                            StopDownload(task);
+                                            task.DownLoadingTxt = e.ErrorMsg;
                                         }
                                         break;
 
@@ -160,15 +163,17 @@ namespace WELTEVIAClient.Service
                                 }
                                 #endregion
                                 break;
-                            // Handled the same as offline downloads: exceptions are ignored and
-                            // success marks the task complete.
+                            // Handled the same as offline downloads: a failure stops the task and
+                            // shows its message, and success marks the task complete.
                             case PlaybackQueryType.Download://下载远程主机中保存的视频文件
                                 #region 回放
                                 switch (e.MsgType)
                                 {
                                     case MsgType.Failed:
                                         {
-
+                                            task.IsDownloading = false;
+                                            StopDownload(task);
+                                            task.DownLoadingTxt = e.ErrorMsg;
                                         }
                                         break;
                                     case MsgType.Completed:
@@ -437,30 +442,37 @@ namespace WELTEVIAClient.Service
             // The timer is paused during the pass so slow progress queries never overlap the next
             // tick.
             _timerForProgress.Enabled = false;
-            foreach (var item in Tasks.FindAll(t => t.DownloadHandle > 0 && t.IsDownloading))
+            try
             {
-                int progress = 0;
-                DataEntry.Instance.MediaService.GetDownloadProgress(out progress, item.DownloadHandle);
-                // A reported 0 keeps the last known value, so progress never drops back to 0 on a
-                // failed query.
-                progress = progress == 0 ? item.Progress : progress;
-                AppDispatcher.Invoke(new Action(() =>
+                foreach (var item in Tasks.FindAll(t => t.DownloadHandle > 0 && t.IsDownloading))
                 {
-                    // Completion fires only when progress crosses to 100, so it is raised once
-                    // even if later ticks still report 100.
-                    bool reachedEnd = progress >= 100 && item.Progress < 100;
-                    item.Progress = progress;
-                    this.DownloadProgress?.Invoke(item, progress);
-                    WELTEVIA.DbContext.Slqlite.UpdateTaskProgress(item.GUID, progress);
-                    if (reachedEnd)
+                    int progress = 0;
+                    DataEntry.Instance.MediaService.GetDownloadProgress(out progress, item.DownloadHandle);
+                    // A reported 0 keeps the last known value, so progress never drops back to 0 on a
+                    // failed query.
+                    progress = progress == 0 ? item.Progress : progress;
+                    AppDispatcher.Invoke(new Action(() =>
                     {
-                        item.IsDownloading = false;
-                        this.TaskStateChanged?.Invoke(item, TaskState.Finished);
-                        WELTEVIA.DbContext.Slqlite.UpdateTaskStatu(item.GUID, true);
-                    }
-                }));
+                        // Completion fires only when progress crosses to 100, so it is raised once
+                        // even if later ticks still report 100.
+                        bool reachedEnd = progress >= 100 && item.Progress < 100;
+                        item.Progress = progress;
+                        this.DownloadProgress?.Invoke(item, progress);
+                        WELTEVIA.DbContext.Slqlite.UpdateTaskProgress(item.GUID, progress);
+                        if (reachedEnd)
+                        {
+                            item.IsDownloading = false;
+                            this.TaskStateChanged?.Invoke(item, TaskState.Finished);
+                            WELTEVIA.DbContext.Slqlite.UpdateTaskStatu(item.GUID, true);
+                        }
+                    }));
+                }
             }
-            // Reenabled after each pass; the timer is stopped only by StopTimer.
+            catch (Exception ex)
+            {
+                Logger.Exp(ex);
+            }
+            // Reenabled after each pass, a failed one too; the timer is stopped only by StopTimer.
             _timerForProgress.Enabled = true;
         }
     }
