@@ -171,24 +171,25 @@ namespace WELTEVIA.Controls.Base
 
                 string txt = tb.Text.Substring(0, tb.SelectionStart) + e.Text + tb.Text.Substring(tb.SelectionStart + tb.SelectionLength);
 
-                // Short input skips the range check, not the dot check (none in an integer, one at
-                // most). With Max 100 the limit is 3 digits: "50" is accepted as typed, and "500" is
-                // then checked and rejected; LostFocus raises a value below Min.
-                if (txt.Replace(".", "").Length < Max.ToString().Length && txt.Count(d => d == '.') <= (IsDouble ? 1 : 0))
+                // An integer takes no dot and a decimal one at most, however short the input.
+                if (txt.Count(d => d == '.') > (IsDouble ? 1 : 0))
 
                 {
 
-                    e.Handled = false;
+                    e.Handled = true;
 
                     return;
 
                 }
 
-                if (txt.Count(d => d == '.') >= 2)
+                // Short input skips the range check. With Max 100 the limit is 3 digits: "50" is
+                // accepted as typed, and "500" is then checked and rejected; LostFocus raises a
+                // value below Min.
+                if (txt.Replace(".", "").Length < Max.ToString().Length)
 
                 {
 
-                    e.Handled = true;
+                    e.Handled = false;
 
                     return;
 
@@ -200,8 +201,8 @@ namespace WELTEVIA.Controls.Base
 
                 {
 
-                    // int.Parse throws on text that contains a dot, and the catch below then
-                    // rejects the character.
+                    // Text that int.Parse cannot read throws, and the catch below then rejects the
+                    // character.
                     int val = int.Parse(txt);
 
                     if (val >= Min && val <= Max)
